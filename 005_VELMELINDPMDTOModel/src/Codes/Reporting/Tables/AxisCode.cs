@@ -1,0 +1,28 @@
+using VELMELIN.DPM.DTO.Model.Codes.Concepts;
+using VELMELIN.DPM.Model.Enums;
+
+namespace VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
+
+/// <summary>
+/// Orientation and Order are part of equality, so axes sharing a business code and table stay
+/// distinct when either differs.
+/// </summary>
+public readonly record struct AxisCode(
+    string BusinessCode,
+    Orientation Orientation,
+    int Order,
+    TableCode TableCode,
+    OwnerCode OwnerCode,
+    ReleaseCode? ReleaseCode
+) : ITableCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
+{
+    public AxisCode(string businessCode, Orientation orientation, int order, TableCode tableCode, OwnerCode ownerCode)
+        : this(businessCode, orientation, order, tableCode, ownerCode, null)
+    {
+    }
+
+    /// <summary>
+    /// The text ends with the table code's own description in parentheses.
+    /// </summary>
+    public override string ToString() => $"axis: orientation: ({Orientation}), order: ({Order}), owner: ({OwnerCode}), release: ({ReleaseCode?.ToString() ?? string.Empty}), ({TableCode})";
+}

@@ -1,0 +1,11 @@
+namespace VELMELIN.DPM.Model.Enums;
+
+/// <summary>
+/// Each value's underlying number is the character code of its axis letter.
+/// </summary>
+public enum Orientation
+{
+	ROW = 'y',
+	COLUMN = 'x',
+	SHEET = 'z',
+}

@@ -1,0 +1,32 @@
+using System.Data;
+using VELMELIN.DPM.Model.Extractor.DpmDb.Interfaces;
+
+namespace VELMELIN.DPM.Model.Extractor.DpmDb.Model
+{
+    /// <summary>
+    /// Expects DomainsQuery or DomainByCodeQuery column order; ConceptID at column 6 must not be
+    /// NULL.
+    /// </summary>
+    public class mDomain : IDataReaderBuildable<mDomain>
+    {
+        public mDomain Build(IDataReader row)
+        {
+            ID = row.GetInt32(0);
+            Code = row.IsDBNull(1) ? null : row.GetString(1);
+            Label = row.IsDBNull(2) ? null : row.GetString(2);
+            Description = row.IsDBNull(3) ? null : row.GetString(3);
+            DataType = row.IsDBNull(4) ? null : row.GetString(4);
+            IsTypedDomain = !row.IsDBNull(5) && row.GetBoolean(5);
+            ConceptID = row.GetInt32(6);
+            return this;
+        }
+
+        internal int ConceptID { get; private set; }
+        internal int ID { get; private set; }
+        internal string Code { get; private set; }
+        internal bool IsTypedDomain { get; private set; }
+        internal string Label { get; private set; }
+        internal string Description { get; private set; }
+        internal string DataType { get; private set; }
+    }
+}

@@ -1,0 +1,2 @@
+// This file is just to throw in global using statements.
+global using JetBrains.Annotations;

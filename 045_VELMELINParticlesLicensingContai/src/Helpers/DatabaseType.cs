@@ -1,0 +1,9 @@
+namespace VELMELIN.Particles.Licensing.ContainerUtility.Helpers
+{
+    public enum DatabaseType
+    {
+        DataContainer,
+        MappingContainer,
+        ValidationContainer
+    }
+}

@@ -1,0 +1,48 @@
+namespace VELMELIN.RTK.DDS.Structure.Builder
+{
+    using VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models;
+    using RTK.DDS.Structure.Model;
+    using System.Collections.Generic;
+    using Utilities.Enums;
+
+    /// <summary>
+    /// Backs the generation of IDDSRCCodes
+    /// </summary>
+    internal class RCCodeBuilder
+    {
+        /// <summary>
+        /// Builds a RCCode for a given orientated header
+        /// </summary>
+        /// <param name="headerElement">the header used to generate the code</param>
+        /// <returns>the resulting code</returns>
+        public IDDSRCCode BuildRCCode(HeaderElement headerElement)
+        {
+            // The code goes in the slot for its orientation and the other two stay empty.
+            // DDSRCCode takes its arguments in column, row, sheet order.
+            switch (headerElement.Orientation)
+            {
+                case HeaderOrientation.COL: return new DDSRCCode(headerElement.Code, string.Empty, string.Empty);
+                case HeaderOrientation.ROW: return new DDSRCCode(string.Empty, headerElement.Code, string.Empty);
+                case HeaderOrientation.SHEET: return new DDSRCCode(string.Empty, string.Empty, headerElement.Code);
+                // Any orientation other than column, row or sheet throws.
+                default: throw new System.NotImplementedException();
+            }
+        }
+
+        /// <summary>
+        /// Builds a RCCode for a sets of given orientated headers
+        /// </summary>
+        /// <param name="mapping">the headers used to generate the code</param>
+        /// <returns>the resulting code</returns>
+        public IDDSRCCode BuildRCCode(Dictionary<HeaderOrientation, List<string>> mapping)
+        {
+            // An orientation missing from the mapping becomes an empty list instead of failing the
+            // lookup. The three lists are passed in column, row, sheet order, the same as the
+            // single-header overload.
+            List<string> colCodes = mapping.ContainsKey(HeaderOrientation.COL) ? mapping[HeaderOrientation.COL] : new List<string>();
+            List<string> rowCodes = mapping.ContainsKey(HeaderOrientation.ROW) ? mapping[HeaderOrientation.ROW] : new List<string>();
+            List<string> sheetCodes = mapping.ContainsKey(HeaderOrientation.SHEET) ? mapping[HeaderOrientation.SHEET] : new List<string>();
+            return new DDSRCCode(colCodes, rowCodes, sheetCodes);
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Security.Cryptography;
+
+namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
+{
+    public class ViewStructureCode
+    {
+        private int? hashCode;
+
+        public ViewStructureCode(string frameworkOwner, string frameworkCode, string frameworkRelease, string taxonomyOwner, string taxonomyCode, string taxonomyVersion, string taxonomyRelease, string tableOwner, string tableCode, string release)
+        {
+            FrameworkOwner = frameworkOwner;
+            FrameworkCode = frameworkCode;
+            FrameworkRelease = frameworkRelease;
+            TaxonomyOwner = taxonomyOwner;
+            TaxonomyCode = taxonomyCode;
+            TaxonomyVersion = taxonomyVersion;
+            TaxonomyRelease = taxonomyRelease;
+            TableOwner = tableOwner;
+            TableCode = tableCode;
+            TableRelease = release;
+        }
+
+        public string FrameworkOwner
+        {
+            get;
+        }
+        public string FrameworkCode
+        {
+            get;
+        }
+        public string FrameworkRelease
+        {
+            get;
+        }
+        public string TaxonomyOwner
+        {
+            get;
+        }
+        public string TaxonomyCode
+        {
+            get;
+        }
+        public string TaxonomyVersion
+        {
+            get;
+        }
+        public string TaxonomyRelease
+        {
+            get;
+        }
+        public string TableOwner
+        {
+            get;
+        }
+        public string TableCode
+        {
+            get;
+        }
+        public string TableRelease
+        {
+            get;
+        }
+
+        public override bool Equals(object obj)
+        {
+            try
+            {
+                if (obj is ViewStructureCode)
+                    return this == (ViewStructureCode)obj;
+                return false;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override int GetHashCode()
+        {
+            if (hashCode.HasValue) return hashCode.Value;
+            hashCode = FrameworkOwner.GetHashCode();
+            var frameworkCode = FrameworkCode.GetHashCode();
+            var taxonomyOwner = TaxonomyOwner.GetHashCode();
+            var taxonomyCode = TaxonomyCode.GetHashCode();
+            var tableOwner = TableOwner.GetHashCode();
+            var tableCode = TableCode.GetHashCode();
+            var taxonomyVersion = TaxonomyVersion.GetHashCode();
+            var tableRelease = TableRelease.GetHashCode();
+            var frameworkRelease = FrameworkRelease.GetHashCode();
+            var taxonomyRelease = TaxonomyRelease.GetHashCode();
+
+            hashCode = (hashCode ^ frameworkCode) * frameworkCode;
+            hashCode = (hashCode ^ taxonomyOwner) * taxonomyOwner;
+            hashCode = (hashCode ^ taxonomyCode) * taxonomyCode;
+            hashCode = (hashCode ^ tableOwner) * tableOwner;
+            hashCode = (hashCode ^ tableCode) * tableCode;
+            hashCode = (hashCode ^ taxonomyVersion) * taxonomyVersion;
+            hashCode = (hashCode ^ tableRelease) * tableRelease;
+            hashCode = (hashCode ^ frameworkRelease) * frameworkRelease;
+            hashCode = (hashCode ^ taxonomyRelease) * taxonomyRelease;
+            return (int)hashCode;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
+{
+    using Codes = VELMELIN.RTK.DPM.DTO.Codes;
+    using Model = Model;
+    using OldModel = VELMELIN.OLDDPM.Model;
+
+    public class MetricHierarchyNodeMapper
+    {
+        ConceptMapper mapper = new ConceptMapper();
+
+        /// <summary>
+        /// The node code is qualified by the given hierarchy owner, code and release; MetricCode
+        /// points at the node's member by that member's own owner, code and release.
+        /// </summary>
+        public Model.MetricHierarchyNode Map(OldModel.HierarchyNode srcHierarchyNode, string hierarchyCode, string hierarchyOwner, string hierarchyRelease)
+        {
+            var destNode = new Model.MetricHierarchyNode();
+
+            mapper.Map(srcHierarchyNode, destNode);
+
+            destNode.ComparisonOperator = srcHierarchyNode.ComparisonOperator;
+            destNode.Code = new Codes.HierCode(hierarchyOwner, hierarchyCode, hierarchyRelease, ((OldModel.Concept)srcHierarchyNode.Owner).Code, ((OldModel.Concept)srcHierarchyNode).Code, ((OldModel.Concept)srcHierarchyNode).Release);
+            destNode.ExternalCodes = ((OldModel.Concept)srcHierarchyNode).ExternalCodes;
+            destNode.IsAbstract = srcHierarchyNode.isAbstract;
+
+            // A node whose Member is not a Concept gets null from the "as" cast and throws here.
+            destNode.MetricCode = new Codes.Code(((OldModel.Concept)(srcHierarchyNode.Member as OldModel.Concept).Owner).Code, (srcHierarchyNode.Member as OldModel.Concept).Code, (srcHierarchyNode.Member as OldModel.Concept).Release);
+
+            destNode.Weight = srcHierarchyNode.Weight;
+
+            return destNode;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ModelHelpers
+{
+    using VELMELIN.RTK.DPM.DTO.Codes;
+    using  VELMELIN.RTK.DPM.DTO.Model;
+    using VELMELIN.RTK.DPM.DTO.Repository;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// Builds an ID-to-label cache from the whole repository when constructed; duplicate IDs make
+    /// ToDictionary throw.
+    /// </summary>
+    public abstract class DTOHelperBase<T,S> where T : IConcept<S> where S : Code
+    {
+        public DTOHelperBase(IRepository<T,S> repository)
+        {
+            Cache = repository.GetAll().ToDictionary(x => x.ID, x => x.Label);
+        }
+
+        public IReadOnlyDictionary<int, string> Cache { get; }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Data.SQLite;
+using VELMELIN.IntervalArithmetics;
+using System.Linq;
+using VELMELIN.IntervalArithmetics.XPathImplementation;
+
+namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scalar
+{
+    /// <summary>
+    /// Multiplies two interval JSON arguments. A NULL on either side gives NULL.
+    /// </summary>
+    [SQLiteFunction(Name = "intervalArithmeticMultiply", Arguments = 2, FuncType = FunctionType.Scalar)]
+    public class IntervalArithmeticMultiply : ScalarBaseAggregateSQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args.Any(x => (x is System.DBNull)))
+            {
+                return null;
+            }
+
+            var interval1 = Interval.FromJSON(args.First() as string);
+            var interval2 = Interval.FromJSON(args.Last() as string);
+
+            var multiply = _intervalArithmetic.Multiply(interval1, interval2);
+
+            return multiply.ToJSON();
+        }
+    }
+}

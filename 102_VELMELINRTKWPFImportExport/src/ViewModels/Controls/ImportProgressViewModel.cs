@@ -1,0 +1,157 @@
+extern alias Particles;
+
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows;
+using VELMELIN.RTK.ReportRepository;
+using VELMELIN.RTK.WPF.Utilities;
+using VELMELIN.RTK.ImportExport.Import;
+using VELMELIN.RTK.ImportExport.Notifications;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.WPF.ImportExport.Interfaces;
+using VELMELIN.RTK.WPF.ImportExport.Helpers;
+using VELMELIN.RTK.WPF.ImportExport.Models.Import;
+using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using Autofac;
+using VELMELIN.RTK.DDS.Repository;
+using VELMELIN.RTK.DDS.Structure.Model;
+using log4net;
+using VELMELIN.RTK.FilingIndicatorRepository;
+using System.IO;
+
+namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
+{
+    /// <summary>
+    /// Progress view for importing a file into a freshly created report, which is deleted again if
+    /// import or commit fails.
+    /// </summary>
+    public class ImportProgressViewModel : ProcessProgressControlViewModel
+    {
+        private readonly IContainer _container;
+        ILog _logger;
+        private string _defaulCurrency;
+
+        public string WindowTitle => "Import Status";
+
+        public string ProcessTitle => "Importing a report";
+
+        public string ProcessFinishedLabel => "Import has finished";
+
+        public string OpenLocationButtonLabel => string.Empty;
+
+        public Visibility OpenLocationButtonVisibility => Visibility.Collapsed;
+
+        public Visibility OpenArelleButtonVisibility => Visibility.Collapsed;
+
+        public ImportProgressViewModel(
+            IContainer container,
+            IReport report,
+            IReportRepository reportRepository,
+            IFileFormat fileFormat,
+            string fileLocation,
+            ChooseTablesViewModel chooseTablesViewModel,
+            IEventBus eventBus,
+            IFilingIndicatorRepository filingIndicatorRepository,
+            string defaultCurrency
+        ) : base(new[] { chooseTablesViewModel }, true)
+        {
+            _container = container;
+            _defaulCurrency = defaultCurrency;
+            _logger = LogManager.GetLogger(typeof(ImportProgressViewModel));
+
+            RunImport(report, reportRepository, fileFormat, chooseTablesViewModel, fileLocation, eventBus, filingIndicatorRepository);
+        }
+
+        private async void RunImport(
+            IReport report,
+            IReportRepository reportRepository,
+            IFileFormat fileFormat,
+            ChooseTablesViewModel chooseTablesViewModel,
+            string fileLocation,
+            IEventBus eventBus,
+            IFilingIndicatorRepository filingIndicatorRepository
+        )
+        {
+            await Task.Run(() =>
+            {
+                // A new report is created first so a failed import can be rolled back by deleting
+                // it without touching the original report.
+                IReport newLocalReport = reportRepository.CreateNewReport(report);
+                IReadOnlyDictionary<IDDSStructure, IDDSRepository> DDSs = new Dictionary<IDDSStructure, IDDSRepository>();
+
+                // XBRL and XBRL-CSV imports get an empty table map; only the other formats use the
+                // chosen tables and the Excel resave.
+                if (fileFormat.Type != FormatType.XBRL && fileFormat.Type != FormatType.XBRLCSV)
+                {
+                    DDSs = chooseTablesViewModel.DDSStructure(newLocalReport);
+
+                    ExcelResaver excelResaver = new ExcelResaver();
+                    // The resave runs only when Excel is present; without it the file is imported
+                    // as it stands.
+                    if (excelResaver.IsExcelInstalled())
+                        excelResaver.ResaveXlsx(fileLocation);
+                }
+
+
+                using (var lifetimeScope = ImporterProvider.ImporterLifetimeScope(_container))
+                {
+                    var importCreator = new ImporterProvider();
+                    IImporter importer = importCreator.ImporterForType(fileFormat, newLocalReport, DDSs, lifetimeScope);
+
+                    var reportHelper = new ImportedReportHelper();
+                    AppendNotificationProviders(importer, reportHelper);
+
+                    IReport internalReport;
+                    try
+                    {
+                        // Import and commit share one try block, so a failure in either one
+                        // deletes the new report.
+                        internalReport = importer.Import(fileLocation);
+
+                        internalReport = reportHelper.CommitImportedReport(report, reportRepository, fileFormat, DDSs, internalReport, filingIndicatorRepository);
+                    }
+                    catch (IOException)
+                    {
+                        HandleException(() =>
+                        {
+                            MessageBox.Show($@"Make sure that the file you are trying to import/export is not opened in any other application and try again.",
+                                "Problem accessing the file", MessageBoxButton.OK, MessageBoxImage.Information);
+                        }, newLocalReport, reportRepository);
+                        // Returning skips the event publication, so listeners hear only of reports
+                        // that were committed.
+                        return;
+                    }
+                    catch (Exception exception)
+                    {
+                        _logger.Error(exception);
+                        Provider_OnLog(this, new OnLoggingEventArgument(exception.Message), LogSeverity.Fatal);
+                        HandleException(() =>
+                        {
+                            MessageBox.Show($"Error during import.\n\nDetails: {exception.Message}",
+                                "Import Unsuccessful", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        }, newLocalReport, reportRepository);
+                        return;
+                    }
+
+                    // Any exception thrown here or earlier outside the try is not caught, and
+                    // async void lets it escape without cleanup.
+                    eventBus.PublishEvent(new VELMELIN.RTP.WPF.SharedEvents.ImportedReportEvent(internalReport));
+                    ProcessFinished = true;
+                }
+            }
+        );
+        }
+
+        /// <summary>
+        /// Order: progress stops before the blocking message box, and the report is deleted only
+        /// after the user dismisses it.
+        /// </summary>
+        private void HandleException(Action userInterfaceAction, IReport report, IReportRepository reportRepository)
+        {
+            StopProgress();
+            userInterfaceAction?.Invoke();
+            reportRepository.DeleteReport(report);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace VELMELIN.RTK.ViewStructure
+{
+	/// <summary>
+	/// The owner and code pairs that identify a table within its framework and taxonomy.
+	/// </summary>
+	public interface ICode
+	{
+		string FrameworkOwner { get; }
+		string FrameworkCode { get; }
+		string TaxonomyOwner { get; }
+		string TaxonomyCode { get; }
+		string TableOwner { get; }
+		string TableCode { get; }
+		string TaxonomyVersion { get; }
+	}
+}

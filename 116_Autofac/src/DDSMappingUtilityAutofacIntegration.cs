@@ -1,0 +1,19 @@
+using Autofac;
+
+using VELMELIN.PRIVEVIO.DDS.MappingUtility;
+
+namespace Autofac
+{
+    public static class DDSMappingUtilityAutofacIntegration
+    {
+        public static ContainerBuilder AddDDSMappingUtilityIntegration(this ContainerBuilder containerBuilder)
+        {
+            // Registered with Autofac's default per-dependency lifetime, so each resolve creates a
+            // new instance.
+            containerBuilder.RegisterType<DDSMappingUtility>().As<IDDSMappingUtility>();
+
+            // Returns the builder so further registrations can be chained.
+            return containerBuilder;
+        }
+    }
+}

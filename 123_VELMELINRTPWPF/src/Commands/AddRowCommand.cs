@@ -1,0 +1,47 @@
+using VELMELIN.RTK.Utilities.Enums;
+using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.WPF.Controls.Extensions;
+using VELMELIN.RTP.WPF.Event;
+using VELMELIN.RTP.WPF.Extensions;
+using Microsoft.Practices.ServiceLocation;
+using System;
+using System.Windows.Input;
+using Xceed.Wpf.AvalonDock;
+
+namespace VELMELIN.RTP.WPF.Commands
+{
+	/// <summary>
+	/// Adds a row to the table of the active tab or floating window.
+	/// </summary>
+	internal class AddRowCommand : Command, ICommand
+	{
+		public event EventHandler CanExecuteChanged;
+
+		public bool CanExecute(object parameter)
+		{
+			// The parameter is expected to be the DockingManager; with no active document the
+			// command is disabled.
+			ExtendedLayoutDocument activeTabOrFloatingWindow = (parameter as DockingManager).GetActiveTabOrFloatingWindow();
+			if (activeTabOrFloatingWindow == null)
+			{
+				return false;
+			}
+			return activeTabOrFloatingWindow.TableManager.CanAddRemoveRow();
+		}
+
+		public void Execute(object parameter)
+		{
+			ExtendedLayoutDocument activeTabOrFloatingWindow = (parameter as DockingManager).GetActiveTabOrFloatingWindow();
+			// Vertical orientation means row headers are expanded. Execute assumes CanExecute was
+			// true, so an active document exists.
+			ServiceLocator.Current.GetInstance<IEventBus>().PublishEvent(new ExpandTableStructureEvent(HeaderOrientation.Vertical, activeTabOrFloatingWindow.TableManager, activeTabOrFloatingWindow.ControlManager));
+		}
+
+		public override void RaiseCanExecuteChanged()
+		{
+			// Throws when nothing is subscribed, because the event is invoked without a null
+			// check.
+			CanExecuteChanged(this, null);
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using Microsoft.Win32;
+
+namespace VELMELIN.RTP.WPF.Helpers
+{
+    /// <summary>
+    /// Holds an open dialog and a save dialog, both limited to .xlsx workbooks. The open dialog
+    /// allows only one file to be selected.
+    /// </summary>
+    public class ExcelFileDialog
+    {
+        public ExcelFileDialog()
+        {
+            OpenFileDialog = new OpenFileDialog();
+            SaveFileDialog = new SaveFileDialog();
+
+            SetUpFileDialog();
+        }
+
+        private void SetUpFileDialog()
+        {
+            SetUpOpenFileDialog();
+            SetUpCloseFileDialog();
+        }
+
+        /// <summary>
+        /// Despite its name, this configures the save dialog.
+        /// </summary>
+        private void SetUpCloseFileDialog()
+        {
+            SaveFileDialog.Filter = "Excel workbook|*.xlsx";
+            SaveFileDialog.Title = "Save an excel workbook";
+            SaveFileDialog.ValidateNames = true;
+        }
+
+        private void SetUpOpenFileDialog()
+        {
+            OpenFileDialog.Filter = "Excel workbook|*.xlsx";
+            OpenFileDialog.Title = "Select existing excel workbook";
+            OpenFileDialog.Multiselect = false;
+            OpenFileDialog.ValidateNames = true;
+        }
+
+        public OpenFileDialog OpenFileDialog { get; private set; }
+
+        public SaveFileDialog SaveFileDialog { get; private set; }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VELMELIN.RTK.DDS.Repository.Exception;
+using VELMELIN.RTK.DDS.Repository.Implementation.InMemory;
+using VELMELIN.RTK.DDS.Structure.Model;
+using VELMELIN.RTK.Utilities.Enums;
+
+namespace VELMELIN.RTK.DDS.Repository.Implementation.Randomize
+{
+    public class RandomizeDDSRow : DDSRow, IDDSRow
+    {
+        private readonly RandomizeDDSRepository _repository;
+        public IDDSRow UnderlayingDDSRow { get; }
+        private Dictionary<string, dynamic> _enumerations;
+
+        public RandomizeDDSRow(IDDSRow ddsRow, RandomizeDDSRepository repository) : base(repository.GetColums(), repository.GetMultiCurrencyColumns())
+        {
+            _repository = repository;
+            UnderlayingDDSRow = ddsRow;
+            _enumerations = new Dictionary<string, dynamic>();
+        }
+
+        /// <summary>
+        /// The first read of a cell fixes its value for this row, so repeated reads and Values
+        /// agree and the shared counter moves only once per cell.
+        /// </summary>
+        public new object this[string index] {
+            get {
+                if (_enumerations.Keys.Contains(index))
+                {
+                    return _enumerations[index];
+                }
+
+                if (_repository.ShouldRandomizeData(index))
+                {
+                    _enumerations.Add(index, GetRandomData(index));
+                    return _enumerations[index];
+                }
+                _enumerations.Add(index, UnderlayingDDSRow[index]);
+
+                return _enumerations[index];
+            }
+            // Writes skip the cache, so an already read cell keeps showing its old value.
+            set {
+                UnderlayingDDSRow[index] = value;
+            }
+        }
+        public int ID => UnderlayingDDSRow.ID;
+        public IEnumerable<object> Values => GetRandomValues();
+
+        public bool IsDirty => UnderlayingDDSRow.IsDirty;
+
+        private object GetRandomData(string index)
+        {
+            try
+            {
+                // Single throws InvalidOperationException when the column is missing or listed
+                // twice, or when an enumeration column has no members, and each case surfaces as
+                // ColumnNotFoundException.
+                switch (_repository.DDSStructure.Columns.Single(x => x.ColumnName == index).DataType)
+                {
+                    case DataType.BoolType:
+                        return true;
+                    case DataType.DateTimeType:
+                        return DateTime.Now;
+                    case DataType.EnumerationType:
+                        // The cast yields null for a column that is not an enumeration fact
+                        // column, and First then fails.
+                        return (_repository.DDSStructure.FactColumns.Single(x => x.ColumnName == index) as IDDSEnumerationFactColumn).PossibleMembers.First().ID;
+                    case DataType.IntType:
+                        // Truncates toward zero; the value stays below 1000000, so it fits an int.
+                        return (int) _repository.GetRandomValue();
+                    case DataType.DecimalType:
+                    case DataType.MixedMeasureDataType:
+                    case DataType.MultiCurrencyIndicatorDataType:
+                        return _repository.GetRandomValue();
+                    case DataType.StringType:
+                        return "XY-ZQ";
+                    case DataType.XBRLBooleanType:
+                        return true;
+                    default:
+                        throw new NotImplementedException();
+                }
+            }
+            catch(InvalidOperationException)
+            {
+                throw new ColumnNotFoundException(index);
+            }
+        }
+
+        private IEnumerable<object> GetRandomValues()
+        {
+            // Reading in column order advances the shared counter, so which cells get randomized
+            // depends on the order cells are first read.
+            return _repository.GetColums().Select(x => this[x]).ToList();
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VELMELIN.Particles.DDS.Structure;
+
+namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
+{
+    /// <summary>
+    /// A set of context-column values plus a running Index; two combinations with equal values but
+    /// different indexes are different keys.
+    /// </summary>
+    public class ContextCombination
+    {
+        public ContextCombination()
+        {
+            Values = new Dictionary<IDdsContextColumn, object>();
+        }
+        public Dictionary<IDdsContextColumn, object> Values { get; }
+
+        public bool IsEmpty => !Values.Any();
+        public int Index { get; set; }
+
+        public override bool Equals(object obj)
+        {
+            var other = obj as ContextCombination;
+            // Cheap hash, index and count checks come first; only then are the pairs compared as
+            // sets, so the insertion order of Values does not matter.
+            if (other != null && other.GetHashCode() == GetHashCode() && other.Index == Index && other.Values.Count == Values.Count)
+            {
+                var setA = new HashSet<KeyValuePair<IDdsContextColumn, object>>(Values);
+                setA.SymmetricExceptWith(other.Values);
+
+                return setA.Count == 0;
+            }
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            if (IsEmpty) return 371857150;
+
+            int hash = 1430287;
+            foreach (var pair in Values)
+            {
+                // Only keys and null values feed the hash; non-null values are left out, so
+                // combinations differing only in values collide and fall back to Equals.
+                hash = hash * 7302013 ^ pair.Key.GetHashCode();
+                if (pair.Value == null)
+                    hash = hash * 7302013 ^ 371857150;
+            }
+
+            return hash * 7302013 ^ Index.GetHashCode();
+        }
+    }
+}
