@@ -19,7 +19,7 @@ public static class SqlKataAutofacIntegration
                     var databaseTypeProvider = c.Resolve<IDatabaseTypeProvider>();
                     // Only SQLite gets a compiler; any other database type throws when the
                     // Compiler is first resolved.
-                    if (databaseTypeProvider.DatabaseType == DatabaseType.Sqlite)
+                    if (databaseTypeProvider.DatabaseType == DatabaseType.SQLite)
                     {
                         return new SqliteCompiler();
                     }

@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using SQLitePCL;
+using NativeLibrary = System.Runtime.InteropServices.NativeLibrary;
 
 namespace SQLite3MultipleCiphers;
 

@@ -74,8 +74,8 @@ public static class SQLite3MultipleCiphersAdapter
         var libraryAdapter = new NativeLibraryAdapter(binaryPath);
         // The adapter is never disposed here, so the library stays loaded while the provider uses
         // it.
-        SQLite3Provider_dynamic_stdcall.Setup("sqlite3", libraryAdapter);
-        var provider = new SQLite3Provider_dynamic_stdcall();
+        SQLite3Provider_dynamic_cdecl.Setup("sqlite3", libraryAdapter);
+        var provider = new SQLite3Provider_dynamic_cdecl();
         raw.SetProvider(provider);
     }
 }
