@@ -52,11 +52,11 @@ namespace VELMELIN.RTP.DDS.Helpers
                 {
                     // The cell indexer result is compared with the dynamic binder; the comparison
                     // is strict, so a value equal to the bound is dropped.
-                    rowsToFilter = rowsToFilter.Where(x => x[filter.ColumnCode] > filter.Value);
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] > filter.Value);
                 }
                 else if (filter.Comparator == Filter.ComparatorEnum.Less)
                 {
-                    rowsToFilter = rowsToFilter.Where(x => x[filter.ColumnCode] < filter.Value);
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] < filter.Value);
                 }
             }
             return rowsToFilter;
