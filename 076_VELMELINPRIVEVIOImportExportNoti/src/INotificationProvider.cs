@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 
-namespace VELMELIN.PRIVEVIO.ImportExport.Notifications {
+namespace VELMELIN.RTK.ImportExport.Notifications {
     /// <summary>
     /// A job announces logging at four levels, its steps, step changes and progress figures.
     /// Handlers subscribe through these events.

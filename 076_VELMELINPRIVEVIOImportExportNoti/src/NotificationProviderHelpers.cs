@@ -1,7 +1,7 @@
 using System;
-using VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 
-namespace VELMELIN.PRIVEVIO.ImportExport.Notifications {
+namespace VELMELIN.RTK.ImportExport.Notifications {
     public static class NotificationProviderHelpers {
         /// <summary>
         /// Subscribes the given handlers to the child's events so a parent receives the sub-job's

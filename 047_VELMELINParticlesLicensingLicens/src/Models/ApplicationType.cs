@@ -7,6 +7,9 @@ namespace VELMELIN.Particles.Licensing.LicenseFile.Models
     {
         Desktop = 1,
         CommandLine = 2,
-        WebApi = 3
+        WebApi = 3,
+        Particles = 4,
+        RTP = 5,
+        Production = 6
     }
 }

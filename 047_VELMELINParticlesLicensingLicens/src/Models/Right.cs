@@ -22,6 +22,16 @@ namespace VELMELIN.Particles.Licensing.LicenseFile.Models
       ExportDPL,
       ImportReport,
       GenerateInstance,
-      ExportValidations
+      ExportValidations,
+      XbrlCsvImport,
+      ExcelImport,
+      ExportToPDF,
+      XLSXExport_WebService_API,
+      // Names 123 checks for rights listed above under another name.
+      ReportImport = ImportReport,
+      InstanceGeneration = GenerateInstance,
+      FullXbrlImport = ImportXbrl,
+      ExportToXBRL = ExportXbrl,
+      IntegratedCsvExport = ExportCsv
     }
 }

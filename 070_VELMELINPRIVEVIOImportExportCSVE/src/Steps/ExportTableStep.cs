@@ -1,4 +1,4 @@
-using VELMELIN.PRIVEVIO.ImportExport.Notifications;
+using VELMELIN.RTK.ImportExport.Notifications;
 
 namespace VELMELIN.PRIVEVIO.ImportExport.CSV.Export.Steps
 {

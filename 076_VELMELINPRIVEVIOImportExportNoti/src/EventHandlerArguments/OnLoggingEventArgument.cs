@@ -1,4 +1,4 @@
-namespace VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments {
+namespace VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments {
     public class OnLoggingEventArgument {
         /// <summary>
         /// Context is an optional object carried alongside the message for handlers that need it.

@@ -1,4 +1,4 @@
-namespace VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments {
+namespace VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments {
     public class OnNextStepEventArgument {
         /// <summary>
         /// Carries both ends of a step change so handlers can close the previous step and start the

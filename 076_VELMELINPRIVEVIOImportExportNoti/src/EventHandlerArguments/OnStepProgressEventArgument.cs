@@ -1,4 +1,4 @@
-namespace VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments {
+namespace VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments {
     public class OnStepProgressEventArgument {
         /// <summary>
         /// Both figures are stored as given, with no range check.

@@ -1,4 +1,4 @@
-using VELMELIN.PRIVEVIO.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 using ClosedXML.Excel;
 using System;
 using System.Collections.Generic;
