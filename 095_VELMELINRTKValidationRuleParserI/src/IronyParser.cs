@@ -1,6 +1,5 @@
 using VELMELIN.RTK.Validation.RuleParser.Irony.IronyGrammar;
 using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Factory;
-using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Exceptions;
 using VELMELIN.RTK.Validation.RuleParser.Model;
 using Irony.Parsing;
 using System;

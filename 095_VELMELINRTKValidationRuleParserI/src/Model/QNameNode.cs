@@ -1,6 +1,4 @@
 using System.Linq;
-using VELMELIN.RTK.Utilities.Extensions;
-using VELMELIN.RTK.Utilities.Structs;
 using VELMELIN.RTK.Validation.RuleParser.Irony.Model.Abstract;
 using VELMELIN.RTK.Validation.RuleParser.Model;
 

@@ -100,9 +100,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Model
                 // Addresses are ordered y, then x, then z, each group sorted by text, so insertion
                 // order does not change the result.
                 var addList = new List<IVariableAddress>();
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.y).OrderBy(a => a.ToString()));
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.x).OrderBy(a => a.ToString()));
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.z).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.ROWS).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.COLUMNS).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.SHEETS).OrderBy(a => a.ToString()));
 
                 _toString = "{t:" + table +
                             string.Join(",", addList.Select(a => MapPrefix(a.Orientation) + a.ToString())) +
@@ -120,11 +120,11 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Model
         {
             switch (orientation)
             {
-                case Utilities.Enums.HeaderOrientation.x:
+                case Utilities.Enums.HeaderOrientation.COLUMNS:
                     return "x:";
-                case Utilities.Enums.HeaderOrientation.y:
+                case Utilities.Enums.HeaderOrientation.ROWS:
                     return "y:";
-                case Utilities.Enums.HeaderOrientation.z:
+                case Utilities.Enums.HeaderOrientation.SHEETS:
                     return "z:";
                 default:
                     throw new NotImplementedException();
@@ -143,9 +143,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Model
                 var refIndicator = !string.IsNullOrEmpty(ReferenceIndicator) ? ",ri:" + ReferenceIndicator : null;
 
                 var addList = new List<IVariableAddress>();
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.y).OrderBy(a => a.ToString()));
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.x).OrderBy(a => a.ToString()));
-                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.z).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.ROWS).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.COLUMNS).OrderBy(a => a.ToString()));
+                addList.AddRange(_address.Where(a => a.Orientation == Utilities.Enums.HeaderOrientation.SHEETS).OrderBy(a => a.ToString()));
 
                 _hashCodeToString = "{t:" +
                     table +

@@ -45,7 +45,7 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract
 			return nodes;
 		}
 
-		protected void EnsureArgCount(ParseTreeNode functionNode, int min, int? max)
+		protected void EnsureArgCount(ParseTreeNode functionNode, int min, int? max = null)
 		{
 			var args = GetArguments(functionNode).Count();
 

@@ -47,7 +47,7 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
                 var variablNode = param1 as IVariableNode;
                 // Builds a new VariableNode from Table, ReferenceIndicator and DefaultValue only;
                 // other members of the parsed node are not carried over.
-                var variableNode = new VariableNode(variablNode.Table, variablNode.ReferenceIndicator, variablNode.DefaultValue);
+                var variableNode = new VariableNode(variablNode.Table, variablNode.ReferenceIndicator, variablNode.DefaultValue, null);
 
                 return new ExDimValWithVariableNode(variableNode, arg2);
             }

@@ -3,6 +3,7 @@ using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Abstract;
 using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract;
 using VELMELIN.RTK.Validation.RuleParser.Model;
 using Irony.Parsing;
+using Parser = VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract.Parser;
 
 namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 {

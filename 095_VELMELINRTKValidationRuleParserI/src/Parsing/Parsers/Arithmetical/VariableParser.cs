@@ -7,6 +7,7 @@ using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Abstract;
 using VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract;
 using VELMELIN.RTK.Validation.RuleParser.Model;
 using Irony.Parsing;
+using Parser = VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract.Parser;
 
 namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 {
@@ -98,11 +99,11 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 			switch (key)
 			{
 				case "x":
-					return HeaderOrientation.X;
+					return HeaderOrientation.COLUMNS;
 				case "y":
-					return HeaderOrientation.Y;
+					return HeaderOrientation.ROWS;
 				case "z":
-					return HeaderOrientation.Z;
+					return HeaderOrientation.SHEETS;
 				default:
 					// This cannot be reached from Parse, which only passes keys from the address
 					// list.

@@ -1,0 +1,6 @@
+namespace VELMELIN.RTK.Validation.RuleParser.Model
+{
+    public interface INumericNode : IValueNode
+    {
+    }
+}
