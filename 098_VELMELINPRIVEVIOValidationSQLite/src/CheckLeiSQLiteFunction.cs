@@ -4,7 +4,7 @@ using System.Text;
 using System.Data.SQLite;
 using System.Text;
 
-namespace VELMELIN.PRIVEVIO.Validation.SQLite.BoundFunctions.LEI
+namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
 {
     /// <summary>
     /// Registered with SQLite as the one-argument scalar "checkLEI"; SQL NULL arrives as null and

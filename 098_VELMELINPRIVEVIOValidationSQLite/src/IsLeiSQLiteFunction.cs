@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Data.SQLite;
 
-namespace VELMELIN.PRIVEVIO.Validation.SQLite.BoundFunctions.LEI
+namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
 {
     /// <summary>
     /// Registered with SQLite as "hasLEIstructure"; SQL NULL input yields NULL rather than false.

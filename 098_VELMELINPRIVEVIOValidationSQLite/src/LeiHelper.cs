@@ -1,4 +1,4 @@
-namespace VELMELIN.PRIVEVIO.Validation.SQLite.BoundFunctions.LEI
+namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
 {
     public class LeiHelper
     {

@@ -1,7 +1,7 @@
 using System.Numerics;
 using System.Text;
 
-namespace VELMELIN.PRIVEVIO.Validation.SQLite.BoundFunctions.LEI
+namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
 {
     public class LeiValidator
     {
