@@ -1,0 +1,110 @@
+// Stands in for Xceed AvalonDock's layout model (Xceed.Wpf.AvalonDock.Layout, not served here).
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows.Markup;
+
+namespace Xceed.Wpf.AvalonDock.Layout
+{
+    [ContentProperty(nameof(RootPanel))]
+    public class LayoutRoot
+    {
+        public LayoutPanel RootPanel { get; set; }
+    }
+
+    [ContentProperty(nameof(Children))]
+    public class LayoutPanel
+    {
+        public ObservableCollection<object> Children { get; } = new ObservableCollection<object>();
+    }
+
+    [ContentProperty(nameof(Children))]
+    public class LayoutDocumentPaneGroup
+    {
+        public ObservableCollection<LayoutDocumentPane> Children { get; } = new ObservableCollection<LayoutDocumentPane>();
+    }
+
+    [ContentProperty(nameof(Children))]
+    public class LayoutDocumentPane
+    {
+        public LayoutDocumentPane()
+        {
+            Children.CollectionChanged += (s, e) =>
+            {
+                foreach (LayoutContent added in e.NewItems ?? new LayoutContent[0])
+                {
+                    added.Parent = this;
+                }
+            };
+        }
+
+        public ObservableCollection<LayoutContent> Children { get; } = new ObservableCollection<LayoutContent>();
+
+        public void InsertChildAt(int index, LayoutContent element)
+        {
+            Children.Insert(index, element);
+        }
+    }
+
+    [ContentProperty(nameof(Content))]
+    public abstract class LayoutContent
+    {
+        private bool _isActive;
+        private bool _isSelected;
+
+        public string Title { get; set; }
+
+        public object Content { get; set; }
+
+        public bool IsActive
+        {
+            get => _isActive;
+            set
+            {
+                if (_isActive != value)
+                {
+                    _isActive = value;
+                    IsActiveChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set
+            {
+                if (_isSelected != value)
+                {
+                    _isSelected = value;
+                    IsSelectedChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public event EventHandler IsActiveChanged;
+
+        public event EventHandler IsSelectedChanged;
+
+        public event EventHandler<CancelEventArgs> Closing;
+
+        public LayoutDocumentPane Parent { get; internal set; }
+
+        /// <summary>
+        /// Raises Closing; unless a handler cancels, removes the document from its pane.
+        /// </summary>
+        public void Close()
+        {
+            var args = new CancelEventArgs();
+            Closing?.Invoke(this, args);
+            if (!args.Cancel)
+            {
+                Parent?.Children.Remove(this);
+            }
+        }
+    }
+
+    public class LayoutDocument : LayoutContent
+    {
+    }
+}
