@@ -3,7 +3,7 @@ using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Controls.Extensions;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Windows.Input;
 using Xceed.Wpf.AvalonDock;
@@ -15,7 +15,7 @@ namespace VELMELIN.RTP.WPF.Commands
 	/// </summary>
 	internal class AddColumnCommand : Command, ICommand
 	{
-		public event EventHandler CanExecuteChanged;
+		public event System.EventHandler CanExecuteChanged;
 
 		public bool CanExecute(object parameter)
 		{

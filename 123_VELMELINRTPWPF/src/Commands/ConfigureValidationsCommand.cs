@@ -13,7 +13,7 @@ namespace VELMELIN.RTP.WPF.Commands
     /// </summary>
     public class ConfigureValidationsCommand : Command, ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

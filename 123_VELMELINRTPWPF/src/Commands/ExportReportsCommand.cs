@@ -12,7 +12,7 @@ namespace VELMELIN.RTP.WPF.Commands
     /// </summary>
     internal class ExportReportsCommand : Command, ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

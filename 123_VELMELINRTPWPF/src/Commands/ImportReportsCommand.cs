@@ -38,7 +38,7 @@ namespace VELMELIN.RTP.WPF.Commands
             }
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
         public event PropertyChangedEventHandler PropertyChanged;
 
         public bool CanExecute(object parameter)

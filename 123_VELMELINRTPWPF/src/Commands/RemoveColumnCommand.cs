@@ -7,7 +7,7 @@ using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.CellDynamicObject;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTK.Utilities.Enums;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +22,7 @@ namespace VELMELIN.RTP.WPF.Commands
     /// </summary>
     public class RemoveColumnCommand : Command, ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

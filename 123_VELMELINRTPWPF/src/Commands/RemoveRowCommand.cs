@@ -6,7 +6,7 @@ using VELMELIN.RTP.WPF.Extensions;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.CellDynamicObject;
 using VELMELIN.RTK.Utilities.Enums;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +21,7 @@ namespace VELMELIN.RTP.WPF.Commands
     /// </summary>
     public class RemoveRowCommand : Command, ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

@@ -5,7 +5,7 @@ using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Extensions;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -18,7 +18,7 @@ namespace VELMELIN.RTP.WPF.Commands
     /// </summary>
     public class RemoveSheetCommand : Command, ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

@@ -21,7 +21,7 @@ namespace VELMELIN.RTP.WPF.Commands
 
         #region ICommand Members
 
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

@@ -8,7 +8,7 @@ using VELMELIN.RTP.WPF.Extensions;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTP.WPF.Views;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.ComponentModel;
 using System.Windows;
 using DialogResult = System.Windows.Forms.DialogResult;

@@ -10,7 +10,7 @@ using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Extensions;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using static System.AppDomain;
 
 namespace VELMELIN.RTP.WPF.Helpers

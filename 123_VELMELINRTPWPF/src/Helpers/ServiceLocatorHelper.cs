@@ -42,19 +42,19 @@ namespace VELMELIN.RTP.WPF.Helpers
     /// </summary>
     internal class ServiceLocatorHelper
     {
-        public SettingsProvider SettingsProvider => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<SettingsProvider>();
+        public SettingsProvider SettingsProvider => CommonServiceLocator.ServiceLocator.Current.GetInstance<SettingsProvider>();
 
-        public ILicenseUtility LicenseUtility => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILicenseUtility>();
+        public ILicenseUtility LicenseUtility => CommonServiceLocator.ServiceLocator.Current.GetInstance<ILicenseUtility>();
 
-        public LicenseHelper LicenseHelper => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<LicenseHelper>();
+        public LicenseHelper LicenseHelper => CommonServiceLocator.ServiceLocator.Current.GetInstance<LicenseHelper>();
 
-        public IContainerUtility ContainerUtility => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IContainerUtility>();
+        public IContainerUtility ContainerUtility => CommonServiceLocator.ServiceLocator.Current.GetInstance<IContainerUtility>();
 
-        public IEventBus EventBus => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventBus>();
+        public IEventBus EventBus => CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventBus>();
 
-        public MessageProvider MessageProvider => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MessageProvider>();
+        public MessageProvider MessageProvider => CommonServiceLocator.ServiceLocator.Current.GetInstance<MessageProvider>();
 
-        public IContainer Container => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IContainer>();
+        public IContainer Container => CommonServiceLocator.ServiceLocator.Current.GetInstance<IContainer>();
 
         /// <summary>
         /// Looks first in SimpleIoc, then in the Autofac container registered by RegisterDatabase;
@@ -69,7 +69,7 @@ namespace VELMELIN.RTP.WPF.Helpers
 
             if (GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.IsRegistered<IContainer>())
             {
-                var autofacContainer = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IContainer>();
+                var autofacContainer = CommonServiceLocator.ServiceLocator.Current.GetInstance<IContainer>();
                 // Checked first so that an unknown type gives the ArgumentException below rather
                 // than an Autofac resolution error.
                 if (autofacContainer.IsRegistered<T>())
@@ -83,12 +83,12 @@ namespace VELMELIN.RTP.WPF.Helpers
 
         public T GetInstance<T>(string key)
         {
-            return Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<T>(key);
+            return CommonServiceLocator.ServiceLocator.Current.GetInstance<T>(key);
         }
 
         public IEnumerable<T> GetAllInstances<T>()
         {
-            return Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetAllInstances<T>();
+            return CommonServiceLocator.ServiceLocator.Current.GetAllInstances<T>();
         }
 
         public bool IsRegistered<T>()
@@ -232,7 +232,7 @@ namespace VELMELIN.RTP.WPF.Helpers
         {
             // Disposing the container releases everything it created; the registration is removed
             // so the next RegisterDatabase can add a new one.
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IContainer>().Dispose();
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<IContainer>().Dispose();
             GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Unregister<IContainer>();
         }
     }

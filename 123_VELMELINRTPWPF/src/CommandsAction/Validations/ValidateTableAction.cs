@@ -8,7 +8,6 @@ using System.Linq;
 using Xceed.Wpf.AvalonDock;
 using Xceed.Wpf.AvalonDock.Controls;
 using Xceed.Wpf.AvalonDock.Layout;
-using Xceed.Wpf.AvalonDock.Layout.Serialization;
 
 namespace VELMELIN.RTP.WPF.CommandsAction.Validations
 {

@@ -15,7 +15,7 @@ using VELMELIN.RTP.WPF.Extensions;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using System.Collections.Generic;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 
 namespace VELMELIN.RTP.WPF.Controls.Custom

@@ -15,7 +15,7 @@ using VELMELIN.RTK.Utilities.Enums;
 using System.Collections.Generic;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Controls.Custom
 {

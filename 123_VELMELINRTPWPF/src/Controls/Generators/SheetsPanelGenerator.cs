@@ -6,7 +6,7 @@ using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -10,7 +10,7 @@ using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Global;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

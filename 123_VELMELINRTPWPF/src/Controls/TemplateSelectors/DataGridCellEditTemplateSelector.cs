@@ -5,7 +5,7 @@ using VELMELIN.RTP.WPF.Controls.DataTemplates;
 using VELMELIN.RTP.WPF.Controls.Models;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers.CellDynamicObject;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.Windows.Controls;
 

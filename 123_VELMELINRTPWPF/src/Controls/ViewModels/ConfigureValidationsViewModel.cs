@@ -11,7 +11,7 @@ using VELMELIN.Particles.Validation.Engine.Repositories;
 using VELMELIN.RTK.WPF.Utilities;
 using VELMELIN.RTP.WPF.Helpers;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Controls.ViewModels
 {

@@ -23,7 +23,7 @@ using System.Windows.Threading;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.Settings;
 using VELMELIN.RTP.Settings.Models;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Controls.ViewModels
 {

@@ -16,7 +16,7 @@ using VELMELIN.RTP.WPF.EventHandler;
 using VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper;
 using VELMELIN.RTK.ViewStructure;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Controls.ViewModels
 {

@@ -7,7 +7,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels.TableView
     abstract class TableViewCommand : ICommand
     {
         protected readonly TableViewModel _tableViewModel;
-        public event EventHandler CanExecuteChanged;
+        public event System.EventHandler CanExecuteChanged;
         public void RaiseCanExecuteChanged()
         {
             if (CanExecuteChanged != null)

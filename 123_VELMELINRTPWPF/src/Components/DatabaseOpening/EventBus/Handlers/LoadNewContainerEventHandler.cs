@@ -16,7 +16,7 @@ using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTK.Utilities;
 using log4net;
 using Microsoft.Data.Sqlite;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 
 namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers

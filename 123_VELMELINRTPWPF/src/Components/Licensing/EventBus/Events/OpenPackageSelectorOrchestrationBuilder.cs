@@ -1,8 +1,6 @@
-using VELMELIN.RTP.EventBusRepository.BusEvent;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.Orchestration;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Orchestrations;
-using VELMELIN.RTP.WPF.Components.MainWindow.EventBus;
 using VELMELIN.RTP.WPF.OrchestrationBuilder;
 
 namespace VELMELIN.RTP.WPF.Components.Licensing.EventBus.Events

@@ -1,11 +1,9 @@
 using System.Windows;
-using VELMELIN.RTP.EventBusRepository.BusEvent;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.Settings;
 using VELMELIN.RTP.WPF.Components.Licensing.Controls.PackageSelector.ViewModels;
 using VELMELIN.RTP.WPF.Components.Licensing.Controls.PackageSelector.Views;
 using VELMELIN.RTP.WPF.Components.Licensing.EventBus.Events;
-using VELMELIN.RTP.WPF.Components.MainWindow.Helpers;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Helpers;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using VELMELIN.DAL.Connector;
-using VELMELIN.RTP.EventBusRepository.BusEvent;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Components.Licensing.EventBus.Events;
 using VELMELIN.RTP.WPF.Controls.Views;

@@ -1,4 +1,3 @@
-using VELMELIN.RTP.EventBusRepository.BusEvent;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Components.LoadingWindow.EventBus.Events;

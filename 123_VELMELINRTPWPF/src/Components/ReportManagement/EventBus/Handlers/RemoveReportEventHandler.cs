@@ -12,7 +12,7 @@ using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper;
 using VELMELIN.RTP.WPF.SharedEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using VELMELIN.Particles.Validation.Engine.Repositories;
 using System.Linq;
 using System.Windows;

@@ -6,7 +6,7 @@ using VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Events;
 using VELMELIN.RTP.WPF.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using VELMELIN.Particles.Validation.Engine.Repositories;
 using System.Linq;
 using System.Windows;

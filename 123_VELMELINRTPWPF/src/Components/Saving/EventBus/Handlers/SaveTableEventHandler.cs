@@ -18,7 +18,7 @@ using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper;
 using VELMELIN.RTP.WPF.Views;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;

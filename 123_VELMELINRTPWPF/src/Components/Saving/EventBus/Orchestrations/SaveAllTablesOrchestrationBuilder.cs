@@ -5,7 +5,7 @@ using VELMELIN.RTP.EventBusRepository.Orchestration;
 using VELMELIN.RTP.WPF.Components.Saving.EventBus.Events;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
 {

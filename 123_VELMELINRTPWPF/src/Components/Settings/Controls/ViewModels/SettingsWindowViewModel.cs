@@ -16,7 +16,7 @@ using VELMELIN.RTP.WPF.Helpers;
 
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Extensions.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels
 {

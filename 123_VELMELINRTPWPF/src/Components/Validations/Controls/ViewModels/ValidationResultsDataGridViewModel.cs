@@ -11,7 +11,7 @@ using VELMELIN.RTK.Validation.RuleParser;
 using VELMELIN.RTK.Validation.RuleParser.Irony;
 using GalaSoft.MvvmLight.Command;
 using VELMELIN.RTK.WPF.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using VELMELIN.RTK.ViewStructure.Builder;
 using VELMELIN.RTK.ReportRepository;
 using Xceed.Wpf.AvalonDock;

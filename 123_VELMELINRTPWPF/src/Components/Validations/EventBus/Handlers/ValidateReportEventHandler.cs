@@ -10,7 +10,7 @@ namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers
     using VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers.Abstraction;
     using VELMELIN.RTP.WPF.Helpers;
     using Microsoft.Extensions.Logging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Data;
     using System.Diagnostics;

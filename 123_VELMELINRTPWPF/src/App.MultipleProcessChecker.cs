@@ -1,0 +1,12 @@
+using VELMELIN.RTP.WPF.Helpers;
+
+namespace VELMELIN.RTP.WPF
+{
+    public partial class App
+    {
+        partial void CheckAppIsOpen()
+        {
+            MultipleProcessChecker.CheckAppIsOpen();
+        }
+    }
+}
