@@ -1,0 +1,48 @@
+using System.Reflection;
+using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
+using VELMELIN.RTP.WPF.Helpers;
+using Xunit;
+
+namespace VELMELIN.WPF.Tests
+{
+    public class StartupRegistrationTests
+    {
+        [Fact]
+        public void Start_PutsEveryHandlerOfTheBuildOnTheBus()
+        {
+            var settingsFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings.json");
+
+            var eventBus = StartupRegistration.Start(settingsFile);
+
+            Assert.Same(eventBus, CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventBus>());
+            var registered = ((IEnumerable<IEventHandler>)typeof(EventBus)
+                .GetField("_handlers", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(eventBus)).Select(handler => handler.GetType()).ToList();
+
+            // 102's assembly joins this list once 123 references it.
+            var handlerTypes = new[] { typeof(StartupRegistration).Assembly }
+                .SelectMany(LoadableTypes)
+                .Where(type => type.IsClass && !type.IsAbstract && type.GetInterfaces()
+                    .Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEventHandler<>)))
+                .ToList();
+
+            Assert.NotEmpty(handlerTypes);
+            Assert.All(handlerTypes, type => Assert.Contains(type, registered));
+            Assert.Equal(registered.Count, registered.Distinct().Count());
+        }
+
+        // Types deriving from WPF types cannot load here; handlers do not.
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(type => type != null);
+            }
+        }
+    }
+}
