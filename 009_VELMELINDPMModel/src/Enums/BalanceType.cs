@@ -7,4 +7,6 @@ public enum BalanceType
 {
 	CREDIT,
 	DEBIT,
+	Credit = CREDIT,
+	Debit = DEBIT,
 }

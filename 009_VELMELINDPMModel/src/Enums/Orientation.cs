@@ -8,4 +8,10 @@ public enum Orientation
 	ROW = 'y',
 	COLUMN = 'x',
 	SHEET = 'z',
+	Row = ROW,
+	Column = COLUMN,
+	Sheet = SHEET,
+	X = COLUMN,
+	Y = ROW,
+	Z = SHEET,
 }

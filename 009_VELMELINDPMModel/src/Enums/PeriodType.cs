@@ -7,4 +7,6 @@ public enum PeriodType
 {
 	STOCK,
 	FLOW,
+	Stock = STOCK,
+	Flow = FLOW,
 }

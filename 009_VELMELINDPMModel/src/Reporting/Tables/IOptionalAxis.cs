@@ -1,5 +1,4 @@
 using VELMELIN.DPM.Model.Dictionary.Dimensions.Categorisations;
-using VELMELIN.DPM.Model.Reporting.Validation;
 
 namespace VELMELIN.DPM.Model.Reporting.Tables
 {

@@ -1,7 +1,6 @@
 using VELMELIN.DPM.Model.Codes;
 using VELMELIN.DPM.Model.Concepts;
 using VELMELIN.DPM.Model.Dictionary.Dimensions.Categorisations;
-using VELMELIN.DPM.Model.Reporting.Validation;
 using System.Collections.Generic;
 
 namespace VELMELIN.DPM.Model.Reporting.Tables

@@ -1,6 +1,5 @@
 using VELMELIN.DPM.Model.Concepts;
 using VELMELIN.DPM.Model.Dictionary.Dimensions.Categorisations;
-using VELMELIN.DPM.Model.Reporting.Validation;
 
 namespace VELMELIN.DPM.Model.Reporting.Tables
 {

@@ -1,5 +1,4 @@
 using VELMELIN.DPM.Model.Concepts;
-using VELMELIN.DPM.Model.Reporting.Validation;
 using System.Collections.Generic;
 
 namespace VELMELIN.DPM.Model.Reporting.Tables

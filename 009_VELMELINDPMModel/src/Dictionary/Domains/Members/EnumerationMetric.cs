@@ -1,6 +1,5 @@
 using System;
 using VELMELIN.DPM.Model.Dictionary.Domains.Hierarchies;
-using VELMELIN.Commons.Utils;
 using VELMELIN.DPM.Model.Concepts;
 
 namespace VELMELIN.DPM.Model.Dictionary.Domains.Members
@@ -30,7 +29,7 @@ namespace VELMELIN.DPM.Model.Dictionary.Domains.Members
 		public EnumerationMetric(IHierarchy hierarchy, IHierarchyNode? hierarchyStartingNode,
 								 IExplicitDomain domain, bool isStartingNodeIncluded,
 								 IMetric member)
-			: this(hierarchy, hierarchyStartingNode, new(domain), isStartingNodeIncluded,
+			: this(hierarchy, hierarchyStartingNode, new Lazy<IExplicitDomain>(domain), isStartingNodeIncluded,
 				   member)
 		{ }
 

@@ -1,7 +1,6 @@
 using VELMELIN.DPM.Extractor.ParticlesDatabase.Helpers;
 using VELMELIN.DPM.Extractor.ParticlesDatabase.Proxies;
 using VELMELIN.DPM.Model.Codes;
-using VELMELIN.DPM.Model.Concepts.Proxies;
 using VELMELIN.DPM.Model.Dictionary.Domains;
 using VELMELIN.DPM.Model.Dictionary.Domains.Members;
 using Microsoft.Extensions.Logging;
