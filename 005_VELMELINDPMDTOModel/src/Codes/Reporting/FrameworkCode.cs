@@ -10,6 +10,11 @@ public readonly record struct FrameworkCode(
     OwnerCode OwnerCode,
     ReleaseCode? ReleaseCode) : IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
+    public FrameworkCode(VELMELIN.DPM.Model.Reporting.IFramework framework)
+        : this(framework.Code, new OwnerCode(framework.Owner), framework.Release is null ? null : new ReleaseCode(framework.Release))
+    {
+    }
+
     public FrameworkCode(string businessCode, OwnerCode ownerCode) : this(businessCode, ownerCode, null)
     {
     }

@@ -12,6 +12,11 @@ public readonly record struct ModuleCode(
     OwnerCode OwnerCode,
     ReleaseCode? ReleaseCode) : ITaxonomyCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
+    public ModuleCode(VELMELIN.DPM.Model.Reporting.IModule module, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+        : this(module.Code, new TaxonomyCode(taxonomy, framework), new OwnerCode(module.Owner), module.Release is null ? null : new ReleaseCode(module.Release))
+    {
+    }
+
     public ModuleCode(string businessCode, TaxonomyCode taxonomyCode, OwnerCode ownerCode) : this(businessCode, taxonomyCode, ownerCode, null)
     {
     }

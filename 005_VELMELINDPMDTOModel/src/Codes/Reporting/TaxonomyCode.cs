@@ -12,6 +12,11 @@ public readonly record struct TaxonomyCode(
     OwnerCode OwnerCode,
     ReleaseCode? ReleaseCode) : IFrameworkCodeProvider, IReleaseCodeProvider, IOwnerCodeProvider, IDTOCode
 {
+    public TaxonomyCode(VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+        : this(taxonomy.Code.Code, taxonomy.Code.Version, new FrameworkCode(framework), new OwnerCode(taxonomy.Owner), taxonomy.Release is null ? null : new ReleaseCode(taxonomy.Release))
+    {
+    }
+
     public TaxonomyCode(string businessCode, string version, FrameworkCode frameworkCode, OwnerCode ownerCode) : this(businessCode, version, frameworkCode, ownerCode, null)
     {
     }

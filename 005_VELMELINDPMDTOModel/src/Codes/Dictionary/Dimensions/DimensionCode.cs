@@ -15,6 +15,14 @@ public readonly record struct DimensionCode(
   ReleaseCode? ReleaseCode = null) : IDomainCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
     /// <summary>
+    /// Builds the code of a model dimension: the local name of its QName, its owner, its domain and its release.
+    /// </summary>
+    public DimensionCode(VELMELIN.DPM.Model.Dictionary.Dimensions.IDimension dimension)
+        : this(dimension.Code.LocalName, new OwnerCode(dimension.Owner), new DomainCode(dimension.Domain), dimension.Release is null ? null : new ReleaseCode(dimension.Release))
+    {
+    }
+
+    /// <summary>
     /// A null release prints as "release: ()".
     /// </summary>
     public override string ToString()

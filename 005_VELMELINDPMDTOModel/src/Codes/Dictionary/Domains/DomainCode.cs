@@ -22,6 +22,14 @@ public struct DomainCode : IEquatable<DomainCode>, IOwnerCodeProvider, IReleaseC
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private readonly ReleaseCode? releaseCode;
 
+	/// <summary>
+	/// Builds the code of a model domain: the local name of its QName, its owner and its release.
+	/// </summary>
+	public DomainCode(VELMELIN.DPM.Model.Dictionary.Domains.IDomain domain)
+		: this(domain.Code.LocalName, new OwnerCode(domain.Owner), domain.Release is null ? null : new ReleaseCode(domain.Release))
+	{
+	}
+
 	public DomainCode(string businessCode, OwnerCode ownerCode)
 		: this(businessCode, ownerCode, (ReleaseCode?)null)
 	{

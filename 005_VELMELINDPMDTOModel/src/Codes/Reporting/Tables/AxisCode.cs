@@ -16,6 +16,11 @@ public readonly record struct AxisCode(
     ReleaseCode? ReleaseCode
 ) : ITableCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
+    public AxisCode(VELMELIN.DPM.Model.Reporting.Tables.IAxis axis, VELMELIN.DPM.Model.Reporting.Tables.ITable table, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+        : this(axis.Code, axis.Orientation, axis.Order, new TableCode(table, taxonomy, framework), new OwnerCode(axis.Owner), axis.Release is null ? null : new ReleaseCode(axis.Release))
+    {
+    }
+
     public AxisCode(string businessCode, Orientation orientation, int order, TableCode tableCode, OwnerCode ownerCode)
         : this(businessCode, orientation, order, tableCode, ownerCode, null)
     {

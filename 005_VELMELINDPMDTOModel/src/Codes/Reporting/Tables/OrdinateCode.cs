@@ -28,6 +28,14 @@ public struct OrdinateCode : IEquatable<OrdinateCode>, IAxisCodeProvider, IOwner
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private readonly ReleaseCode? releaseCode;
 
+	/// <summary>
+	/// The business code is the ordinate's code in the slot of its axis orientation.
+	/// </summary>
+	public OrdinateCode(VELMELIN.DPM.Model.Reporting.Tables.IOrdinate ordinate, VELMELIN.DPM.Model.Reporting.Tables.IAxis axis, VELMELIN.DPM.Model.Reporting.Tables.ITable table, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+		: this(OrdinateStringCode(ordinate.Code, axis.Orientation), new AxisCode(axis, table, taxonomy, framework), new OwnerCode(ordinate.Owner), ordinate.Release is null ? null : new ReleaseCode(ordinate.Release))
+	{
+	}
+
 	public OrdinateCode(string businessCode, AxisCode axisCode, OwnerCode ownerCode)
 		: this(businessCode, axisCode, ownerCode, null)
 	{

@@ -25,6 +25,14 @@ public struct TableCellCode : IEquatable<TableCellCode>, ITableCodeProvider, IOw
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private readonly ReleaseCode? releaseCode;
 
+	/// <summary>
+	/// A cell is no concept of its own, so the owner and release are the table's.
+	/// </summary>
+	public TableCellCode(VELMELIN.DPM.Model.Reporting.Tables.ICell cell, VELMELIN.DPM.Model.Reporting.Tables.ITable table, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+		: this(cell.Code, new TableCode(table, taxonomy, framework), new OwnerCode(table.Owner), table.Release is null ? null : new ReleaseCode(table.Release))
+	{
+	}
+
 	public TableCellCode(CellCode code, TableCode tableCode, OwnerCode ownerCode)
 		: this(code, tableCode, ownerCode, null)
 	{

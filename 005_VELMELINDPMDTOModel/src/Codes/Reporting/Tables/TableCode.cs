@@ -24,6 +24,11 @@ public struct TableCode : IEquatable<TableCode>, ITaxonomyCodeProvider, IOwnerCo
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private readonly ReleaseCode? releaseCode;
 
+	public TableCode(VELMELIN.DPM.Model.Reporting.Tables.ITable table, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
+		: this(table.Code, new TaxonomyCode(taxonomy, framework), new OwnerCode(table.Owner), table.Release is null ? null : new ReleaseCode(table.Release))
+	{
+	}
+
 	public TableCode(string businessCode, TaxonomyCode taxonomyCode, OwnerCode ownerCode)
 		: this(businessCode, taxonomyCode, ownerCode, null)
 	{

@@ -74,8 +74,8 @@ public abstract class OrdinateExtractorBase : ParentBasedExtractorBase<int, int,
         // The code goes only into the slot that matches the axis orientation; the other two slots
         // stay empty.
         return new CellCode(
-           axisOrientation == Orientation.Column ? [ordinateCode] : emptyCodes,
             axisOrientation == Orientation.Row ? [ordinateCode] : emptyCodes,
+            axisOrientation == Orientation.Column ? [ordinateCode] : emptyCodes,
             axisOrientation == Orientation.Sheet ? [ordinateCode] : emptyCodes
         );
     }

@@ -13,6 +13,14 @@ public readonly record struct HierarchyCode(
   DomainCode DomainCode,
   ReleaseCode? ReleaseCode = null) : IDomainCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
+    /// <summary>
+    /// Builds the code of a model hierarchy within the domain that holds it.
+    /// </summary>
+    public HierarchyCode(VELMELIN.DPM.Model.Dictionary.Domains.Hierarchies.IHierarchy hierarchy, VELMELIN.DPM.Model.Dictionary.Domains.IDomain domain)
+        : this(hierarchy.Code, new OwnerCode(hierarchy.Owner), new DomainCode(domain), hierarchy.Release is null ? null : new ReleaseCode(hierarchy.Release))
+    {
+    }
+
     public override string ToString()
         => $"hierarchy: {BusinessCode}, owner: ({OwnerCode}), release: ({ReleaseCode}), ({DomainCode})";
 

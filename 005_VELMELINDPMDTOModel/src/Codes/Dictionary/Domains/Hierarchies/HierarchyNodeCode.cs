@@ -16,6 +16,14 @@ public readonly record struct HierarchyNodeCode(
   ReleaseCode? ReleaseCode = null) : IHierarchyCodeProvider, IMemberCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
     /// <summary>
+    /// Builds the code of a model hierarchy node: the local name of its member's QName, its member and its hierarchy.
+    /// </summary>
+    public HierarchyNodeCode(VELMELIN.DPM.Model.Dictionary.Domains.Hierarchies.IHierarchyNode hierarchyNode, VELMELIN.DPM.Model.Dictionary.Domains.Hierarchies.IHierarchy hierarchy, VELMELIN.DPM.Model.Dictionary.Domains.IDomain domain)
+        : this(hierarchyNode.Code.LocalName, new OwnerCode(hierarchyNode.Owner), new MemberCode(hierarchyNode.Member), new HierarchyCode(hierarchy, domain), hierarchyNode.Release is null ? null : new ReleaseCode(hierarchyNode.Release))
+    {
+    }
+
+    /// <summary>
     /// The nested member and hierarchy print their own owner, release and domain, so one node
     /// string repeats that information.
     /// </summary>

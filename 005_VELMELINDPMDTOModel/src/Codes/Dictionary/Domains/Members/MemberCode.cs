@@ -13,6 +13,14 @@ public readonly record struct MemberCode(
   DomainCode DomainCode,
   ReleaseCode? ReleaseCode = null) : IDomainCodeProvider, IOwnerCodeProvider, IReleaseCodeProvider, IDTOCode
 {
+    /// <summary>
+    /// Builds the code of a model member (or metric): the local name of its QName, its owner, its domain and its release.
+    /// </summary>
+    public MemberCode(VELMELIN.DPM.Model.Dictionary.Domains.Members.IMember member)
+        : this(member.Code.LocalName, new OwnerCode(member.Owner), new DomainCode(member.Domain), member.Release is null ? null : new ReleaseCode(member.Release))
+    {
+    }
+
     public override string ToString()
         => $"member: {BusinessCode}, owner: ({OwnerCode}), release: ({ReleaseCode}), ({DomainCode})";
 
