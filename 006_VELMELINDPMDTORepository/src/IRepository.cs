@@ -1,6 +1,5 @@
 using VELMELIN.DPM.DTO.Model.Codes;
 using VELMELIN.DPM.DTO.Model.Codes.Concepts;
-using VELMELIN.DPM.DTO.Model.Codes.Dictionary.Dimensions.Categorisations;
 using VELMELIN.DPM.DTO.Model.Concepts;
 
 namespace VELMELIN.DPM.DTO.Repository

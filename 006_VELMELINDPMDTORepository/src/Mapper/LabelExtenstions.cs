@@ -1,6 +1,7 @@
 using VELMELIN.DPM.DTO.Model.Codes.Concepts;
 using VELMELIN.DPM.DTO.Model.Concepts;
 using VELMELIN.DPM.Model.Concepts;
+using IConcept = VELMELIN.DPM.Model.Concepts.IConcept;
 using System.Collections.Concurrent;
 
 namespace VELMELIN.DPM.DTO.Repository.Mapper;

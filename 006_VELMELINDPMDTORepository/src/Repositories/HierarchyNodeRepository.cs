@@ -8,10 +8,8 @@ using VELMELIN.DPM.DTO.Model.Dictionary.Dimensions.Categorisations;
 using Microsoft.Extensions.Logging;
 using System;
 using VELMELIN.DPM.DTO.Model.Codes.Concepts;
-using VELMELIN.DPM.Model.Utility;
 using System.Linq;
 using VELMELIN.DPM.DTO.Model.Codes.Dictionary.Domains;
-using VELMELIN.DPM.DTO.Model.Codes.Dictionary.Dimensions.Categorisations;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains;
 
 namespace VELMELIN.DPM.DTO.Repository.Repositories

@@ -19,6 +19,14 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Dimensions
         /// <param name="defaultMember">Member code for the default member of this dimension.</param>
         /// <param name="hierarchyCodes">Collection of hierarchy codes.</param>
         /// <param name="dimension">The dimension to copy.</param>
+        public ExplicitDimension(VELMELIN.DPM.Model.Dictionary.Dimensions.IExplicitDimension explicitDimension)
+            : this(
+                explicitDimension.DefaultMember == null ? null : new MemberCode(explicitDimension.DefaultMember),
+                explicitDimension.Hierarchies.Select(x => new HierarchyCode(x, explicitDimension.Domain)),
+                explicitDimension)
+        {
+        }
+
         public ExplicitDimension(
             MemberCode? defaultMember,
             IEnumerable<HierarchyCode> hierarchyCodes,

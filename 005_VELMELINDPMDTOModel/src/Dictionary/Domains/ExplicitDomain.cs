@@ -17,6 +17,16 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains
         /// <param name="memberCodes">Codes of member children.</param>
         /// <param name="defaultMemberCode">The code of the default member.</param>
         /// <param name="domain">The domain to copy.</param>
+        public ExplicitDomain(VELMELIN.DPM.Model.Dictionary.Domains.IExplicitDomain explicitDomain)
+            : this(
+                explicitDomain.Hierarchies.Select(x => new HierarchyCode(x, explicitDomain)),
+                explicitDomain.Members.Select(x => new MemberCode(x)),
+                explicitDomain.DefaultMember == null ? null : new MemberCode(explicitDomain.DefaultMember),
+                explicitDomain
+            )
+        {
+        }
+
         public ExplicitDomain(
             IEnumerable<HierarchyCode> hierarchyCode,
             IEnumerable<MemberCode> memberCodes,

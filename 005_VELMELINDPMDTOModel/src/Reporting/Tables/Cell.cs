@@ -19,6 +19,21 @@ namespace VELMELIN.DPM.DTO.Model.Reporting.Tables
         /// <summary>
         /// Constructs an instance of an 'Cell'.
         /// </summary>
+        /// <summary>
+        /// Each ordinate's code needs its axis, looked up in <paramref name="ordinateAxes"/>.
+        /// </summary>
+        public Cell(VELMELIN.DPM.Model.Reporting.Tables.ICell cell,
+                    IReadOnlyDictionary<VELMELIN.DPM.Model.Reporting.Tables.IOrdinate, VELMELIN.DPM.Model.Reporting.Tables.IAxis> ordinateAxes,
+                    VELMELIN.DPM.Model.Reporting.Tables.ITable table,
+                    VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy,
+                    VELMELIN.DPM.Model.Reporting.IFramework framework)
+            : this(cell.IsShaded,
+                   cell.Ordinates.Select(x => new OrdinateCode(x, ordinateAxes[x], table, taxonomy, framework)),
+                   cell.Code,
+                   new TableCellCode(cell, table, taxonomy, framework),
+                   cell.Metric == null ? null : new MemberCode(cell.Metric),
+                   cell.IsMultiCurrency) { }
+
         public Cell(bool isShaded,
                     IEnumerable<OrdinateCode> ordinateCodes,
                     C::CellCode cellCode,

@@ -16,6 +16,17 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members
         /// The caller must pass codes that belong together: the starting node should lie in the
         /// given hierarchy. Nothing here checks this.
         /// </summary>
+        /// <summary>
+        /// The hierarchy, its starting node and the domain are those the metric refers to, not the metric domain.
+        /// </summary>
+        public EnumerationMetric(VELMELIN.DPM.Model.Dictionary.Domains.Members.IEnumerationMetric enumerationMetric)
+            : this(new HierarchyCode(enumerationMetric.Hierarchy, enumerationMetric.Domain),
+                   enumerationMetric.HierarchyStartingNode == null ? null : new HierarchyNodeCode(enumerationMetric.HierarchyStartingNode, enumerationMetric.Hierarchy, enumerationMetric.Domain),
+                   new DomainCode(enumerationMetric.Domain),
+                   enumerationMetric.IsStartingNodeIncluded,
+                   enumerationMetric)
+        { }
+
         public EnumerationMetric(HierarchyCode hierarchyCode, HierarchyNodeCode? hierarchyStartingNodeCode, DomainCode domainCode, bool isStartingNodeIncluded, VELMELIN.DPM.Model.Dictionary.Domains.Members.IMetric metric) : base(metric)
         {
             HierarchyCode = hierarchyCode;

@@ -2,6 +2,7 @@ using VELMELIN.DPM.DTO.Model.Codes;
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.DPM.DTO.Model.Concepts;
 using VELMELIN.DPM.Model.Concepts;
+using IConcept = VELMELIN.DPM.Model.Concepts.IConcept;
 
 namespace VELMELIN.DPM.DTO.Mapper;
 public interface IMapper
