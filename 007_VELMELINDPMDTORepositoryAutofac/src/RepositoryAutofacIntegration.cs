@@ -29,7 +29,7 @@ namespace VELMELIN.DPM.DTO.Repository.Autofac
       {
           // AsImplementedInterfaces exposes the mapper only through its interfaces, so consumers
           // must depend on an interface rather than the concrete Mapper type.
-          containerBuilder.RegisterType<Mapper.Mapper>().AsImplementedInterfaces().InstancePerLifetimeScope();
+          containerBuilder.RegisterType<DTO.Mapper.Mapper>().AsImplementedInterfaces().InstancePerLifetimeScope();
 
 
           // Registration order carries no dependency meaning; Autofac resolves constructor
@@ -68,7 +68,7 @@ namespace VELMELIN.DPM.DTO.Repository.Autofac
               // With a single instance, anything this mapper or a repository takes in its
               // constructor is captured for the container's lifetime, even if it was registered
               // per scope.
-              containerBuilder.RegisterType<Mapper.Mapper>().AsImplementedInterfaces().SingleInstance();
+              containerBuilder.RegisterType<DTO.Mapper.Mapper>().AsImplementedInterfaces().SingleInstance();
               containerBuilder.RegisterType<LabelRepository>().AsImplementedInterfaces().SingleInstance();
               containerBuilder.RegisterType<OwnerRepository>().AsImplementedInterfaces().SingleInstance();
               containerBuilder.RegisterType<ReleaseRepository>().AsImplementedInterfaces().SingleInstance();

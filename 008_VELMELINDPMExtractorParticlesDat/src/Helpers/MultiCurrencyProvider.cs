@@ -33,7 +33,7 @@ public class MultiCurrencyProvider : IMultiCurrencyProvider
         // get the cells from db with the column IsMulticurrency
         // If column is empty on db and tableID value is null than this will throw and exception.
         var cellDb = new QueryFactory(_dbConnection, _compiler)
-            .From("mTableCell")
+            .Query("mTableCell")
             .Select()
             .Where("CellID", cell.GetExternalProperty("DatabaseID"))
             .Get()
@@ -77,7 +77,7 @@ public class MultiCurrencyProvider : IMultiCurrencyProvider
         Compiler compiler)
     {
         var multicurrecyTableExistence = new QueryFactory(dbConnection, compiler)
-            .From("sqlite_schema")
+            .Query("sqlite_schema")
             .Select()
             .Where("type", TABLE_TYPE)
             .Where("name", "T__MultiCurrencyColumn")
@@ -86,7 +86,7 @@ public class MultiCurrencyProvider : IMultiCurrencyProvider
         if (multicurrecyTableExistence.Any())
         {
             var multicurrencyCacheData = new QueryFactory(dbConnection, compiler)
-                .From("T__MultiCurrencyColumn")
+                .Query("T__MultiCurrencyColumn")
                 .Select("ColumnCode", "TableCode")
                 .Get();
 

@@ -67,7 +67,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
             // from the joined row.
             Query query = new Query("mConceptTranslation")
                 .Join("mConcept", "mConceptTranslation.ConceptID", "mConcept.ConceptID",
-                    joinType: "inner join");
+                    type: "inner join");
             query.Select("Text");
             query.Select("OwnerID");
             return query;

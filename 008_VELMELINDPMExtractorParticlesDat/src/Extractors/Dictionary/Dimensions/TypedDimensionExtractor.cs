@@ -5,6 +5,7 @@ using VELMELIN.DPM.Model.Dictionary.Dimensions;
 using VELMELIN.DPM.Model.Dictionary.Domains;
 using Microsoft.Extensions.Logging;
 using SqlKata.Compilers;
+using SqlKata.Extensions;
 using System.Data;
 
 namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Dimensions;

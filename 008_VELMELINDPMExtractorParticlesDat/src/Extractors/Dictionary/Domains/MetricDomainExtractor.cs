@@ -1,5 +1,6 @@
 using VELMELIN.DPM.Model.Dictionary.Domains;
 using VELMELIN.DPM.Model.Dictionary.Domains.Members;
+using VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains.Members;
 using Microsoft.Extensions.Logging;
 
 namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains
