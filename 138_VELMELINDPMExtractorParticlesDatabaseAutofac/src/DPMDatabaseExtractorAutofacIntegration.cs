@@ -33,9 +33,12 @@ public static class DPMDatabaseExtractorAutofacIntegration
     /// </summary>
     public static ContainerBuilder AddDPMDatabaseExtractorIntegration(this ContainerBuilder containerBuilder)
     {
-        // Helpers and converters
-        containerBuilder.RegisterType<DataReaderHelper>().AsImplementedInterfaces().SingleInstance();
-        containerBuilder.RegisterType<QNameHelper>().AsImplementedInterfaces().SingleInstance();
+        // The data reader helper keeps the column ordinals of the queries it has read, so each
+        // extractor (and each QName helper) gets its own.
+        containerBuilder.RegisterType<DataReaderHelper>().AsImplementedInterfaces().InstancePerDependency();
+        containerBuilder.RegisterType<QNameHelper>().AsImplementedInterfaces().InstancePerDependency();
+
+        // Converters and helpers
         containerBuilder.RegisterType<AxisOrientationConverter>().AsImplementedInterfaces().SingleInstance();
         containerBuilder.RegisterType<BalanceTypeConverter>().AsImplementedInterfaces().SingleInstance();
         containerBuilder.RegisterType<DataTypeConverter>().AsImplementedInterfaces().SingleInstance();
