@@ -1,0 +1,12 @@
+using VELMELIN.RTK.DPM.DTO.Codes;
+using VELMELIN.RTK.DPM.DTO.Model;
+
+namespace VELMELIN.RTK.DPM.DTO.Repository
+{
+    /// <summary>
+    /// Read-only repository pattern for accessing Framework entities.
+    /// </summary>
+    public interface IFrameworkRepository : IRepository<IFramework, Code>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using VELMELIN.RTK.DPM.DTO.Codes;
+using VELMELIN.RTK.DPM.DTO.Model;
+
+namespace VELMELIN.RTK.DPM.DTO.Repository
+{
+    /// <summary>
+    /// Read-only repository pattern for accessing Metric entities.
+    /// </summary>
+    public interface IMetricRepository : IRepository<IMetric, Code>
+    {
+    }
+}
