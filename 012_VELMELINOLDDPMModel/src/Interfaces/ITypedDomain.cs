@@ -5,5 +5,6 @@ namespace VELMELIN.OLDDPM.Model.Interfaces
     /// </summary>
     public interface ITypedDomain : IDomain
     {
+        int dbID { get; set; }
     }
 }

@@ -118,7 +118,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
                         }
                         // Axes are keyed by the pair (taxonomy, table). A table with no entry for
                         // that pair throws KeyNotFoundException.
-                        int key = HashCodeHelper.GetHashCode(new int[] { taxonomy.dbID, table.dbID });
+                        int key = hashCodeHelper.GetHashCode(taxonomy.dbID, table.dbID);
 
                         HashSet<mAxis> setOfAxesInTable = axesDict[key];
 

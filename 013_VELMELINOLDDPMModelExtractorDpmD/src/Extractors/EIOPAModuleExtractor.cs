@@ -93,7 +93,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             IEnumerable<TableGroup> allGroups = Taxonomy.TableGroupsFlat;
             // Must combine the ids in the same order as the key used when moduleComponents was
             // built, or every lookup misses.
-            int combinationID = IntHashCode.GetHashCode(moduleID, taxonomyID);
+            int combinationID = hashCodeHelper.GetHashCode(moduleID, taxonomyID);
             if (!moduleComponents.ContainsKey(combinationID)) return new List<TableGroup>();
 
             List<TableGroup> tableGroups = new List<TableGroup>();
@@ -113,7 +113,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
         private IEnumerable<Table> MapTablesFor(int moduleID, int taxonomyID, string moduleCode, Taxonomy Taxonomy)
         {
             IEnumerable<Table> allTables = Taxonomy.Tables;
-            int combinationID = IntHashCode.GetHashCode(moduleID, taxonomyID);
+            int combinationID = hashCodeHelper.GetHashCode(moduleID, taxonomyID);
             if (!moduleComponents.ContainsKey(combinationID)) return new List<Table>();
 
             List<Table> tables = new List<Table>();

@@ -92,7 +92,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
         private IEnumerable<TableGroup> MapGroups(Taxonomy Taxonomy, int parent)
         {
             List<TableGroup> result = new List<TableGroup>();
-            int combinationID = IntHashCode.GetHashCode(Taxonomy.dbID, parent);
+            int combinationID = hashCodeHelper.GetHashCode(Taxonomy.dbID, parent);
             if (!_groupsDict.ContainsKey(combinationID)) return result;
 
             foreach (mTableGroup mTg in _groupsDict[combinationID])
@@ -101,7 +101,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
 
                 MapTableGroupCommon(mTg, tableGroup);
 
-                int childCombinationID = IntHashCode.GetHashCode(Taxonomy.dbID, mTg.ID);
+                int childCombinationID = hashCodeHelper.GetHashCode(Taxonomy.dbID, mTg.ID);
                 // Recursion follows parent ids; a cycle in the group rows would recurse without
                 // end.
                 if (_groupsDict.ContainsKey(childCombinationID)) tableGroup.TableGroups = MapGroups(Taxonomy, mTg.ID);
@@ -127,7 +127,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
         {
             List<Table> result = new List<Table>();
 
-            int combinationID = IntHashCode.GetHashCode(Taxonomy.dbID, parent);
+            int combinationID = hashCodeHelper.GetHashCode(Taxonomy.dbID, parent);
             if (!_tablesDict.ContainsKey(combinationID)) return result;
 
             foreach (mTable mTable in _tablesDict[combinationID])

@@ -27,8 +27,8 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Helpers
     {
       switch (type.Trim().ToLower())
       {
-        case "flow": return PeriodType.flow;
-        case "stock": return PeriodType.stock;
+        case "flow": return PeriodType.FLOW;
+        case "stock": return PeriodType.STOCK;
       }
       throw new NotImplementedException("Not recognized PeriodType");
     }
@@ -40,9 +40,9 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Helpers
     {
       switch(orientation)
       {
-        case "X": return Axes.X;
-        case "Y": return Axes.Y;
-        case "Z": return Axes.Z;
+        case "X": return Axes.ROWS;
+        case "Y": return Axes.COLUMNS;
+        case "Z": return Axes.SHEETS;
       }
       throw new NotImplementedException("Not recognized axis type");
     }
