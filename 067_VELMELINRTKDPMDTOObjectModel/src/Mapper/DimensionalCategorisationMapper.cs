@@ -6,6 +6,7 @@ using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Enums;
 using VELMELIN.RTK.DPM.DTO.Exceptions;
 using VELMELIN.RTK.DPM.DTO.Model;
+using IExplicitDimensionalCategorisation = VELMELIN.RTK.DPM.DTO.Model.IExplicitDimensionalCategorisation;
 
 namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
 {

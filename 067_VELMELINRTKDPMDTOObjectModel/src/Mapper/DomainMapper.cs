@@ -62,15 +62,15 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         /// </summary>
         Dictionary<Type, DataType> dataTypeDict = new Dictionary<Type, DataType>()
                                                       {
-                                                          {typeof(MonetaryDomain), DataType.Monetary},
-                                                          {typeof(BooleanDomain), DataType.Boolean},
-                                                          {typeof(DateDomain), DataType.Date},
-                                                          {typeof(DecimalDomain), DataType.Decimal},
-                                                          {typeof(IntegerDomain), DataType.Integer},
-                                                          {typeof(PercentageDomain), DataType.Percentage},
-                                                          {typeof(StringDomain), DataType.String},
-                                                          {typeof(TrueDomain), DataType.True},
-                                                          {typeof(URIDomain), DataType.AnyURI},
+                                                          {typeof(MonetaryDomain), DataType.MONETARY},
+                                                          {typeof(BooleanDomain), DataType.BOOLEAN},
+                                                          {typeof(DateDomain), DataType.DATE},
+                                                          {typeof(DecimalDomain), DataType.DECIMAL},
+                                                          {typeof(IntegerDomain), DataType.INTEGER},
+                                                          {typeof(PercentageDomain), DataType.PERCENTAGE},
+                                                          {typeof(StringDomain), DataType.STRING},
+                                                          {typeof(TrueDomain), DataType.TRUE},
+                                                          {typeof(URIDomain), DataType.URI},
                                                       };
     }
 }

@@ -15,16 +15,16 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         /// </summary>
         private Dictionary<Type, DTO.Enums.DataType> dataTypeDict = new Dictionary<Type, DTO.Enums.DataType>
         {
-            { typeof(OldModel.TypedConcepts.MonetaryMetric), Enums.DataType.monetary },
-            { typeof(OldModel.TypedConcepts.BooleanMetric), Enums.DataType.boolean },
-            { typeof(OldModel.TypedConcepts.DateMetric), Enums.DataType.date },
-            { typeof(OldModel.TypedConcepts.DecimalMetric), Enums.DataType.@decimal },
-            { typeof(OldModel.TypedConcepts.IntegerMetric), Enums.DataType.integer },
-            { typeof(OldModel.TypedConcepts.PercentageMetric), Enums.DataType.percentage },
-            { typeof(OldModel.TypedConcepts.StringMetric), Enums.DataType.@string },
-            { typeof(OldModel.TypedConcepts.TrueMetric), Enums.DataType.@true },
-            { typeof(OldModel.TypedConcepts.URIMetric), Enums.DataType.uri },
-            { typeof(OldModel.TypedConcepts.EnumerationMetric), Enums.DataType.enumeration }
+            { typeof(OldModel.TypedConcepts.MonetaryMetric), Enums.DataType.MONETARY },
+            { typeof(OldModel.TypedConcepts.BooleanMetric), Enums.DataType.BOOLEAN },
+            { typeof(OldModel.TypedConcepts.DateMetric), Enums.DataType.DATE },
+            { typeof(OldModel.TypedConcepts.DecimalMetric), Enums.DataType.DECIMAL },
+            { typeof(OldModel.TypedConcepts.IntegerMetric), Enums.DataType.INTEGER },
+            { typeof(OldModel.TypedConcepts.PercentageMetric), Enums.DataType.PERCENTAGE },
+            { typeof(OldModel.TypedConcepts.StringMetric), Enums.DataType.STRING },
+            { typeof(OldModel.TypedConcepts.TrueMetric), Enums.DataType.TRUE },
+            { typeof(OldModel.TypedConcepts.URIMetric), Enums.DataType.URI },
+            { typeof(OldModel.TypedConcepts.EnumerationMetric), Enums.DataType.ENUMERATION }
         };
 
         public Model.Metric Map(OldModel.Interfaces.IMetric srcMetric)
@@ -57,7 +57,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             var type = srcMetric.GetType();
             // A metric type missing from dataTypeDict throws KeyNotFoundException.
             destMetric.DataType = dataTypeDict[type];
-            if (destMetric.DataType == Enums.DataType.enumeration)
+            if (destMetric.DataType == Enums.DataType.ENUMERATION)
             {
                 var enumerationMetric = srcMetric as OldModel.TypedConcepts.EnumerationMetric;
                 var hierarchy = enumerationMetric.Hierarchy;

@@ -7,6 +7,7 @@ using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper;
 using VELMELIN.RTK.DPM.DTO.Exceptions;
+using Framework = VELMELIN.OLDDPM.Model.Framework;
 
 namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
 {
