@@ -40,8 +40,8 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Helpers
     {
       switch(orientation)
       {
-        case "X": return Axes.ROWS;
-        case "Y": return Axes.COLUMNS;
+        case "X": return Axes.COLUMNS;
+        case "Y": return Axes.ROWS;
         case "Z": return Axes.SHEETS;
       }
       throw new NotImplementedException("Not recognized axis type");
