@@ -1,6 +1,7 @@
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.DPM.DTO.Repository;
 using SqlKata.Execution;
+using SqlKata.Extensions;
 using System.Collections.Immutable;
 using System.Data;
 using System.Globalization;

@@ -19,5 +19,13 @@ namespace VELMELIN.Commons
         MemberType,
         MetricType,
         E = Enumeration,
+        // Other spellings of the same kinds, as the Particles parts write them: an enumeration
+        // fact or a semi-open key holds a member (017, 022, 043); the "true" type is a boolean
+        // flag (017, 043).
+        Member = Enumeration,
+        Item = Enumeration,
+        BooleanId = True,
+        Text = True,
+        URI = Uri,
     }
 }

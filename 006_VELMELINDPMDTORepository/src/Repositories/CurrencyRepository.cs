@@ -28,18 +28,24 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
 
         private readonly ICurrencyMemberRepository _currencyMemberRepository;
 
+        /// <summary>
+        /// Built once, so a currency read twice is the same object (reports compare their currencies).
+        /// </summary>
+        private readonly Lazy<IReadOnlyList<ICurrency>> _currencies;
+
         public CurrencyRepository(ICurrencyMemberRepository currencyMemberRepository)
         {
             _currencyMemberRepository = currencyMemberRepository;
+            _currencies = new Lazy<IReadOnlyList<ICurrency>>(() => _currencyMemberRepository.GetAll()
+                                            .GroupBy(x => x.ISOCurrencyCode)
+                                            .Select(x => new Currency(x.Key, x.Select(y => y.MemberCode).ToList()))
+                                            .ToList());
         }
 
         public IEnumerable<ICurrency> GetAll()
         {
             // One currency per ISO code; several members may stand for the same currency.
-            return _currencyMemberRepository.GetAll()
-                                            .GroupBy(x => x.ISOCurrencyCode)
-                                            .Select(x => new Currency(x.Key, x.Select(y => y.MemberCode).ToList()))
-                                            .ToList();
+            return _currencies.Value;
         }
 
         /// <summary>

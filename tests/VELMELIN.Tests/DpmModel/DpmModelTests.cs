@@ -87,7 +87,7 @@ public class DpmModelTests : IClassFixture<DpmContainerFixture>
     {
         // The metric dimension is no dimension of the dictionary.
         var dimensions = Resolve<IDimensionRepository>().GetAll().ToDictionary(x => x.DimensionCode.BusinessCode);
-        Assert.Equal(["BAS", "KEY"], dimensions.Keys.Order());
+        Assert.Equal(["BAS", "CUS", "KEY"], dimensions.Keys.Order());
         Assert.IsType<TypedDimension>(dimensions["KEY"]);
         Assert.Equal("x0", Assert.IsType<ExplicitDimension>(dimensions["BAS"]).DefaultMemberCode?.BusinessCode);
 
