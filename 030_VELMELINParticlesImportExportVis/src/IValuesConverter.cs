@@ -1,4 +1,3 @@
-using VELMELIN.Particles.DDS.Repository.FactStorage;
 using VELMELIN.Particles.DDS.Repository;
 using VELMELIN.Particles.DDS.Structure;
 using ClosedXML.Excel;

@@ -4,7 +4,6 @@ using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members;
 using VELMELIN.DPM.DTO.Repository;
 using VELMELIN.Particles.DDS.Structure;
-using VELMELIN.Particles.DDS.Structure.DTOs;
 using VELMELIN.Particles.ImportExport.VisualExcel.Helpers;
 using VELMELIN.Particles.ProgressReporting;
 using ClosedXML.Excel;

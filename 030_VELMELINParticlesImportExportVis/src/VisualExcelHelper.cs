@@ -2,7 +2,6 @@ using VELMELIN.Commons;
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.Particles.DDS.Structure;
-using VELMELIN.Particles.ImportExport.VisualExcel.AxisMapping;
 using VELMELIN.Particles.ImportExport.VisualExcel.Helpers;
 using VELMELIN.Particles.ImportExport.VisualExcel.Mapping;
 using ClosedXML.Excel;

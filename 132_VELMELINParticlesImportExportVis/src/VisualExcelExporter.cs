@@ -1,6 +1,5 @@
 using VELMELIN.Particles.DDS.Repository;
 using VELMELIN.Particles.DDS.Structure;
-using VELMELIN.Commons.Utility;
 using VELMELIN.Particles.ImportExport.VisualExcel.Export.Exporters;
 using VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers;
 using VELMELIN.Particles.ImportExport.VisualExcel.Mapping;

@@ -27,5 +27,19 @@ namespace VELMELIN.Commons
         BooleanId = True,
         Text = True,
         URI = Uri,
+        // The Excel parts' spellings: an enumeration is "Enumerated" (025), "Domain" (027),
+        // "Memebership" (132); 030 writes the lowercase names of the XBRL types.
+        Enumerated = Enumeration,
+        Domain = Enumeration,
+        Memebership = Enumeration,
+        boolean = Boolean,
+        date = Date,
+        integer = Integer,
+        @decimal = Decimal,
+        monetary = Monetary,
+        percentage = Percentage,
+        enumeration = Enumeration,
+        @string = String,
+        boolean_flag = True,
     }
 }

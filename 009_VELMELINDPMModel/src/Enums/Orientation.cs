@@ -14,4 +14,7 @@ public enum Orientation
 	X = COLUMN,
 	Y = ROW,
 	Z = SHEET,
+	x = COLUMN,
+	y = ROW,
+	z = SHEET,
 }

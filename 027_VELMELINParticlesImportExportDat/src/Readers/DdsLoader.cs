@@ -6,7 +6,6 @@ using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Hierarchies;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members;
 using VELMELIN.DPM.DTO.Model.Reporting.Tables;
 using VELMELIN.DPM.DTO.Repository;
-using VELMELIN.Particles.DDS.Repository.Impl;
 using ClosedXML.Excel;
 using Microsoft.Extensions.Logging;
 using System.Globalization;

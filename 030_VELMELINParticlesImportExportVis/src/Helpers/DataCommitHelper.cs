@@ -1,7 +1,6 @@
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.Particles.DDS.Repository;
 using VELMELIN.Particles.DDS.Structure;
-using VELMELIN.Particles.DDS.Structure.DTOs;
 using VELMELIN.Particles.FilingIndicatorRepository;
 
 namespace VELMELIN.Particles.ImportExport.VisualExcel.Import.Helpers

@@ -1,4 +1,3 @@
-using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables.Composite;
 using VELMELIN.DPM.Model.Codes;
 using VELMELIN.Particles.DDS.Repository;
 using VELMELIN.Particles.DDS.Structure;

@@ -1,7 +1,5 @@
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
-using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables.Composite;
 using VELMELIN.Particles.DDS.Repository;
-using VELMELIN.Particles.DDS.Repository.Value.Enum;
 using VELMELIN.Particles.DDS.Structure;
 using VELMELIN.Particles.ImportExport.VisualExcel.Helpers;
 using VELMELIN.Particles.ImportExport.VisualExcel.Mapping;

@@ -4,7 +4,6 @@ using VELMELIN.DPM.DTO.Model.Codes.Dictionary.Domains.Members;
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Hierarchies;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members;
-using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Variables;
 using VELMELIN.DPM.DTO.Model.Reporting.Tables;
 using VELMELIN.DPM.DTO.Repository;
 using VELMELIN.DPM.DTO.Repository.Repositories;
@@ -12,7 +11,6 @@ using VELMELIN.DPM.Model.Codes;
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.Particles.DDS.Structure;
 using ClosedXML.Excel;
-using ArrayType = VELMELIN.DPM.Model.Enums.ArrayType;
 
 namespace VELMELIN.Particles.ImportExport.VisualExcel.Helpers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using VELMELIN.DPM.DTO.Model.Codes;
 using VELMELIN.DPM.DTO.Model.Codes.Reporting.Tables;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members;
-using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Variables;
 using VELMELIN.DPM.DTO.Model.Reporting.Tables;
 using VELMELIN.DPM.Model.Codes;
 using VELMELIN.Particles.DDS.Structure;

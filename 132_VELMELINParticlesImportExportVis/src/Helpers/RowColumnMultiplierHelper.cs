@@ -1,9 +1,6 @@
-using VELMELIN.DPM.DTO.Model.Codes.Dictionary.DataDictionary;
 using VELMELIN.DPM.DTO.Model.Dictionary;
-using VELMELIN.DPM.DTO.Model.Dictionary.Domains.DataTypes;
 using VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members;
 using VELMELIN.DPM.DTO.Model.Reporting.Tables;
-using VELMELIN.DPM.Model.Codes.Dictionary.DataDictionary;
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.Particles.ImportExport.VisualExcel.Helpers;
 using ClosedXML.Excel;

@@ -1,4 +1,3 @@
-using VELMELIN.DPM.Model.Codes.Dictionary.DataDictionary;
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.Particles.DDS.Repository;
 using VELMELIN.Particles.DDS.Structure;
