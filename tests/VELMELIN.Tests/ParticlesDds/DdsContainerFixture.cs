@@ -12,6 +12,7 @@ using VELMELIN.Particles.DDS.MappingUtility.Autofac;
 using VELMELIN.Particles.DDS.Repository.Factory.Database.Autofac;
 using VELMELIN.Particles.DDS.Structure.Factory.Autofac;
 using VELMELIN.Particles.FilingIndicatorRepository.Database.Autofac;
+using VELMELIN.Particles.ImportExport.ExcelPropertiesUtility.Writer;
 using VELMELIN.Particles.ReportRepository.Database.Autofac;
 
 namespace VELMELIN.Tests.ParticlesDds;
@@ -47,6 +48,7 @@ public sealed class DdsContainerFixture : IDisposable
             .AddDatabaseFilingIndicatorIntegration()
             .AddDatabaseReportRepositoryIntegration();
         builder.AddDatabaseIntegration(Connection, DatabaseType.SQLite);
+        builder.RegisterType<ReportPropertiesWriter>().As<IReportPropertiesWriter>();
         builder.RegisterGeneric(typeof(Logger<>)).As(typeof(ILogger<>)).InstancePerLifetimeScope();
         builder.RegisterInstance(new LoggerFactory()).As<ILoggerFactory>();
         builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource());
