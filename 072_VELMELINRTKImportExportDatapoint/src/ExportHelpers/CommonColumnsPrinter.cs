@@ -30,7 +30,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers
             // A null index is written as a null value.
             worksheet.Cell(rowID, 6).SetValue(rowIndex);
             // Column 7 holds the converted value; enum members appear as labels.
-            worksheet.Cell(rowID, 7).SetValue(_valueConverter.GetValue(column, ddsRow));
+            worksheet.Cell(rowID, 7).Value = XLCellValue.FromObject(_valueConverter.GetValue(column, ddsRow));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers
         public string GetCurrency(IDDSFactColumn factColumn, IDDSRow ddsRow, IReport report)
         {
             // Only monetary columns have a currency; every other type yields an empty string.
-            if (factColumn.DataType == DataType.Monetary)
+            if (factColumn.DataType == DataType.MONETARY)
             {
                 // Single-currency monetary columns use the report's currency.
                 if (!factColumn.IsMultiCurrency)

@@ -18,7 +18,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers
         public object GetValue(IDDSColumn column, IDDSRow ddsRow)
         {
             // Enum cells hold member IDs, so they are converted to member labels.
-            if (column.DataType == DataType.Enum)
+            if (column.DataType == DataType.ENUMERATION)
             {
                 dynamic value = ddsRow[column.ColumnName];
 

@@ -19,19 +19,19 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ModelHelpers
         where S : Code
         where LoggerCategoryType : DTOHelperBase<T, S, LoggerCategoryType>
     {
-        public DTOHelperBase(IRepositoryContracts<T, S> repository)
+        public DTOHelperBase(IRepository<T, S> repository)
         {
             this.LabelCache = new Lazy<IReadOnlyDictionary<string, IEnumerable<int>>>(() => repository.GetAll()
-                    .Select(x => new { Item = x, Label = x.Label.Replace('°', '0') })
+                    .Select(x => new { Item = x, Label = x.Label.Values.First().Replace('°', '0') })
                     .GroupBy(x => x.Label)
-                    .ToDictionary(x => x.Key, x => x.Select(y => y.Item.Code.ID)))
+                    .ToDictionary(x => x.Key, x => x.Select(y => Convert.ToInt32(y.Item.ExternalCodes["DB"]))))
                 .Value;
 
             // Only the first 500000 concepts get a qualified name entry. A repeated qualified name
             // makes ToDictionary throw.
             this.QNameCache = new Lazy<IReadOnlyDictionary<string, int>>(() => repository.GetAll().Take(500000)
                     .Select(x => new { Item = x, QName = GetQName(x) })
-                    .ToDictionary(x => x.QName, x => x.Item.Code.ID))
+                    .ToDictionary(x => x.QName, x => Convert.ToInt32(x.Item.ExternalCodes["DB"])))
                 .Value;
         }
 
