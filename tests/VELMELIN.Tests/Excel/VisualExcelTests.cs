@@ -1,10 +1,12 @@
 using Autofac;
 using ClosedXML.Excel;
+using VELMELIN.DPM.DTO.Repository;
 using VELMELIN.Particles.DDS.MappingUtility;
 using VELMELIN.Particles.ImportExport.VisualExcel.Export;
 using VELMELIN.Particles.ImportExport.VisualExcel.Export.Autofac;
 using VELMELIN.Particles.ImportExport.VisualExcel.Import;
 using VELMELIN.Particles.ImportExport.VisualExcel.Import.Autofac;
+using VELMELIN.Particles.ReportRepository;
 using Xunit;
 
 namespace VELMELIN.Tests.Excel;
@@ -19,17 +21,26 @@ public class VisualExcelTests : IClassFixture<ExcelContainerFixture>
 
     public VisualExcelTests(ExcelContainerFixture fixture) => _fixture = fixture;
 
+    private byte[] Export(IReport report)
+    {
+        using var scope = _fixture.Container.BeginLifetimeScope(builder => builder.AddVisualExcelExport());
+        using var output = new MemoryStream();
+        scope.Resolve<IVisualExcelExporter>().Export(report, scope.Resolve<IDdsMappingUtility>().GetDdsMapping(report), output);
+        return output.ToArray();
+    }
+
+    private IReport Import(byte[] workbook)
+    {
+        var target = _fixture.NewReport();
+        _fixture.Import(target, builder => builder.AddVisualExcelImport(), (scope, repositories, filingIndicators) =>
+            scope.Resolve<IVisualExcelImporter>().Import(new MemoryStream(workbook), repositories, filingIndicators));
+        return target;
+    }
+
     [Fact]
     public void VisualExcelOfTheSampleReportImportsIntoANewReportWithTheSameValues()
     {
-        var sample = _fixture.SampleReport;
-        byte[] workbook;
-        using (var scope = _fixture.Container.BeginLifetimeScope(builder => builder.AddVisualExcelExport()))
-        using (var output = new MemoryStream())
-        {
-            scope.Resolve<IVisualExcelExporter>().Export(sample, scope.Resolve<IDdsMappingUtility>().GetDdsMapping(sample), output);
-            workbook = output.ToArray();
-        }
+        var workbook = Export(_fixture.SampleReport);
 
         using (var excel = new XLWorkbook(new MemoryStream(workbook)))
         {
@@ -47,9 +58,35 @@ public class VisualExcelTests : IClassFixture<ExcelContainerFixture>
             Assert.Equal(["L1", "300", "tst_BA:x1 (First basis)"], new[] { "A5", "B5", "C5" }.Select(x => open.Cell(x).GetString()));
         }
 
-        var imported = _fixture.NewReport();
-        _fixture.Import(imported, builder => builder.AddVisualExcelImport(), (scope, repositories, filingIndicators) =>
-            scope.Resolve<IVisualExcelImporter>().Import(new MemoryStream(workbook), repositories, filingIndicators));
-        Assert.Equal(ExcelContainerFixture.SampleValues, _fixture.Values(imported));
+        Assert.Equal(ExcelContainerFixture.SampleValues, _fixture.Values(Import(workbook)));
+    }
+
+    [Fact]
+    public void LinesOfAnOpenTableRepeatTheTemplateRowAndAnUnreportedTableStaysEmpty()
+    {
+        var report = _fixture.NewReport();
+        var open = _fixture.Container.Resolve<IDdsMappingUtility>().GetDdsMapping(report).Values.Single(x => x.DdsStructure.Table.TableCode.BusinessCode == "T 02.01");
+        var members = _fixture.Container.Resolve<IMemberRepository>().GetAll();
+        foreach (var (key, amount, member) in new[] { ("A", 1m, "x1"), ("B", 2m, "x2") })
+        {
+            var line = open.CreateNewRow();
+            line[open.DdsStructure.ContextColumns.Single()] = key;
+            foreach (var fact in open.DdsStructure.FactColumns)
+                line[fact] = fact.Cell.CellCode.ColumnCodes.Single() == "c0020" ? amount : members.Single(x => x.MemberCode.BusinessCode == member);
+        }
+        open.CommitChanges();
+        var values = _fixture.Values(report);
+        Assert.Equal(["T 02.01: c0010c0020=1, c0010c0030=x1, key=A", "T 02.01: c0010c0020=2, c0010c0030=x2, key=B"], values);
+
+        var workbook = Export(report);
+        using (var excel = new XLWorkbook(new MemoryStream(workbook)))
+        {
+            var sheet = excel.Worksheet("T 02.01");
+            Assert.Equal(["A", "1", "tst_BA:x1 (First basis)", "B", "2", "tst_BA:x2 (Second basis)"],
+                new[] { "A5", "B5", "C5", "A6", "B6", "C6" }.Select(x => sheet.Cell(x).GetString()));
+            Assert.True(excel.Worksheet("T 01.01").Range("C5:D6").IsEmpty());
+        }
+
+        Assert.Equal(values, _fixture.Values(Import(workbook)));
     }
 }
