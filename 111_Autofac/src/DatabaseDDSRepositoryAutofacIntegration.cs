@@ -1,6 +1,6 @@
 using Autofac;
-using VELMELIN.PRIVEVIO.DDS.Repository.Fabric;
-using VELMELIN.PRIVEVIO.DDS.Repository.Implementation.Database;
+using VELMELIN.RTK.DDS.Repository.Fabric;
+using VELMELIN.RTK.DDS.Repository.Implementation.Database;
 
 namespace Autofac
 {

@@ -1,6 +1,6 @@
 using Autofac;
 
-using VELMELIN.PRIVEVIO.DDS.MappingUtility;
+using VELMELIN.RTK.DDS.MappingUtility;
 
 namespace Autofac
 {

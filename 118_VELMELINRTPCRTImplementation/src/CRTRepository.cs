@@ -30,7 +30,7 @@ namespace VELMELIN.RTP.CRT.Implementation
 
             // Keys are column names, so two enumeration columns with the same name would make
             // ToDictionary throw here. Rows look up coded columns by this name.
-            _enumerationKeyColumnMapping = ddsStructure.Columns.Where(x => x.DataType == DataType.Enumeration).ToDictionary(x => x.ColumnName, x => x);
+            _enumerationKeyColumnMapping = ddsStructure.Columns.Where(x => x.DataType == DataType.ENUMERATION).ToDictionary(x => x.ColumnName, x => x);
             // The column lists are lazy LINQ sequences over the structure, read again each time
             // they are enumerated.
             _crtTable = new CRTTable(_ddsRepository,  _enumerationKeyColumnMapping, _ddsStructure.ContextColumns.Select(x => x.ColumnName), _ddsStructure.FactColumns.Select(x => x.ColumnName));

@@ -60,24 +60,24 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Randomize
                 // ColumnNotFoundException.
                 switch (_repository.DDSStructure.Columns.Single(x => x.ColumnName == index).DataType)
                 {
-                    case DataType.BoolType:
+                    case DataType.BOOLEAN:
                         return true;
-                    case DataType.DateTimeType:
+                    case DataType.DATE:
                         return DateTime.Now;
-                    case DataType.EnumerationType:
+                    case DataType.ENUMERATION:
                         // The cast yields null for a column that is not an enumeration fact
                         // column, and First then fails.
                         return (_repository.DDSStructure.FactColumns.Single(x => x.ColumnName == index) as IDDSEnumerationFactColumn).PossibleMembers.First().ID;
-                    case DataType.IntType:
+                    case DataType.INTEGER:
                         // Truncates toward zero; the value stays below 1000000, so it fits an int.
                         return (int) _repository.GetRandomValue();
-                    case DataType.DecimalType:
-                    case DataType.MixedMeasureDataType:
-                    case DataType.MultiCurrencyIndicatorDataType:
+                    case DataType.DECIMAL:
+                    case DataType.MONETARY:
+                    case DataType.PERCENTAGE:
                         return _repository.GetRandomValue();
-                    case DataType.StringType:
+                    case DataType.STRING:
                         return "XY-ZQ";
-                    case DataType.XBRLBooleanType:
+                    case DataType.TRUE:
                         return true;
                     default:
                         throw new NotImplementedException();

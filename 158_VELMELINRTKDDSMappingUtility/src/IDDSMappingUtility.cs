@@ -1,0 +1,13 @@
+using VELMELIN.RTK.ReportRepository;
+
+namespace VELMELIN.RTK.DDS.MappingUtility
+{
+    /// <summary>
+    /// Gives, for a report, the storage layout of every table of its module together with the
+    /// repository holding the report's rows of that table.
+    /// </summary>
+    public interface IDDSMappingUtility
+    {
+        DDSMapping GetMapping(IReport report);
+    }
+}
