@@ -244,7 +244,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             if (metric == null)
                 throw new Exception("Fact is not described by any metric");
 
-            if (cell.dataType == DataType.UNDEFINED)
+            if (cell.dataType == DataType.NaN)
                 throw new Exception("There is no data type provided for the fact");
 
             // Sorting makes the fact's key independent of element order, e.g. IDs 42, 7, 15 give
@@ -295,9 +295,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             // without a key check.
             Dictionary<HeaderOrientation, List<string>> dict = new Dictionary<HeaderOrientation, List<string>>();
 
-            dict.Add(HeaderOrientation.Column, new List<string>());
-            dict.Add(HeaderOrientation.Row, new List<string>());
-            dict.Add(HeaderOrientation.ZAxis, new List<string>());
+            dict.Add(HeaderOrientation.COLUMNS, new List<string>());
+            dict.Add(HeaderOrientation.ROWS, new List<string>());
+            dict.Add(HeaderOrientation.SHEETS, new List<string>());
 
 
             return dict;
@@ -309,7 +309,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
         /// </summary>
         private bool ShouldIncludeInRcCode(TableStructure ts, ClosedHeaderElement element)
         {
-            if (element.Orientation == HeaderOrientation.ZAxis)
+            if (element.Orientation == HeaderOrientation.SHEETS)
             {
                 if (!element.Children.Any() && ts.Sheets.Count() == 1 && ts.Sheets.Single().Equals(element))
                     return false;

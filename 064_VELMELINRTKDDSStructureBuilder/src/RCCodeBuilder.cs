@@ -21,9 +21,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             // DDSRCCode takes its arguments in column, row, sheet order.
             switch (headerElement.Orientation)
             {
-                case HeaderOrientation.COL: return new DDSRCCode(headerElement.Code, string.Empty, string.Empty);
-                case HeaderOrientation.ROW: return new DDSRCCode(string.Empty, headerElement.Code, string.Empty);
-                case HeaderOrientation.SHEET: return new DDSRCCode(string.Empty, string.Empty, headerElement.Code);
+                case HeaderOrientation.COLUMNS: return new DDSRCCode(headerElement.Code, string.Empty, string.Empty);
+                case HeaderOrientation.ROWS: return new DDSRCCode(string.Empty, headerElement.Code, string.Empty);
+                case HeaderOrientation.SHEETS: return new DDSRCCode(string.Empty, string.Empty, headerElement.Code);
                 // Any orientation other than column, row or sheet throws.
                 default: throw new System.NotImplementedException();
             }
@@ -39,9 +39,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             // An orientation missing from the mapping becomes an empty list instead of failing the
             // lookup. The three lists are passed in column, row, sheet order, the same as the
             // single-header overload.
-            List<string> colCodes = mapping.ContainsKey(HeaderOrientation.COL) ? mapping[HeaderOrientation.COL] : new List<string>();
-            List<string> rowCodes = mapping.ContainsKey(HeaderOrientation.ROW) ? mapping[HeaderOrientation.ROW] : new List<string>();
-            List<string> sheetCodes = mapping.ContainsKey(HeaderOrientation.SHEET) ? mapping[HeaderOrientation.SHEET] : new List<string>();
+            List<string> colCodes = mapping.ContainsKey(HeaderOrientation.COLUMNS) ? mapping[HeaderOrientation.COLUMNS] : new List<string>();
+            List<string> rowCodes = mapping.ContainsKey(HeaderOrientation.ROWS) ? mapping[HeaderOrientation.ROWS] : new List<string>();
+            List<string> sheetCodes = mapping.ContainsKey(HeaderOrientation.SHEETS) ? mapping[HeaderOrientation.SHEETS] : new List<string>();
             return new DDSRCCode(colCodes, rowCodes, sheetCodes);
         }
     }

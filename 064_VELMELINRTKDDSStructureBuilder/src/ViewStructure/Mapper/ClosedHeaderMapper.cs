@@ -5,7 +5,6 @@ using VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models;
 using VELMELIN.RTK.Utilities.Enums;
 using System;
 using System.Collections.Generic;
-using VELMELIN.RTK.DPM.DTO.Context;
 using System.Numerics;
 
 namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper

@@ -50,20 +50,20 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             return new OpenHeaderElement(
                 openLabels,
                 closeLabels,
-                id: id,
-                isCollapsed: true,
-                dataType: null,
+                code: id,
+                includeInAddress: true,
+                factDataType: null,
                 children: new Address(children),
                 orientation: orientation,
                 dimensionCode: dim.Code.ConceptCode,
                 dimensionOwner: dim.Code.ConceptOwner,
                 domainCode: dom.Code.ConceptCode,
                 domainOwner: dom.Code.ConceptOwner,
-                dataTypeEnum: dataType,
-                dimensionId: dimensionId,
-                domainId: domainId,
-                version: axis.Code.Release,
-                id_: _id);
+                dimensionDataType: dataType,
+                dimensionID: dimensionId,
+                domainID: domainId,
+                release: axis.Code.Release,
+                dbID: _id);
         }
     }
 }

@@ -58,14 +58,14 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             return new SemOpenHeaderElement(
                 openLabels,
                 closeLabels,
-                id: id,
-                isCollapsed: true,
-                dataType: null,
+                code: id,
+                includeInAddress: true,
+                factDataType: null,
                 children: new Address(children),
                 orientation: orientation,
                 members: members,
-                version: axis.Code.Release,
-                id_: _id);
+                release: axis.Code.Release,
+                dbID: _id);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
         public Address SheetAddress
         {
-            get => _sheetAddress ?? (_sheetAddress = new Address((from HeaderElement x in address where x.Orientation == VELMELIN.RTK.Utilities.Enums.HeaderOrientation.SHEET select x).ToList()));
+            get => _sheetAddress ?? (_sheetAddress = new Address((from HeaderElement x in address where x.Orientation == VELMELIN.RTK.Utilities.Enums.HeaderOrientation.SHEETS select x).ToList()));
         }
 
         public bool isShaded
@@ -55,7 +55,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
                 }
 
                 // default, natural language
-                return VELMELIN.RTK.Utilities.Enums.DataType.Nonnumeric;
+                return VELMELIN.RTK.Utilities.Enums.DataType.NaN;
             }
             private set { }
         }

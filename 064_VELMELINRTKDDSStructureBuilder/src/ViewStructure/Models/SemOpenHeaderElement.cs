@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Numerics;
 
 namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
@@ -16,7 +15,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
     public class SemOpenHeaderElement : ContextHeaderElement, INotifyPropertyChanged
     {
         /// <summary>
-        /// Children are copied through Address with realCopy set, while Members is passed on as the
+        /// Children are copied through Address with createDeepCopy set, while Members is passed on as the
         /// same sequence rather than rebuilt.
         /// </summary>
         public SemOpenHeaderElement(SemOpenHeaderElement semOpenHeaderElementToCopy)
@@ -27,7 +26,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
             semOpenHeaderElementToCopy.Code,
             semOpenHeaderElementToCopy.IncludeInAddress,
             semOpenHeaderElementToCopy.FactDataType,
-            new Address(semOpenHeaderElementToCopy.Children, realCopy: true),
+            new Address(semOpenHeaderElementToCopy.Children, createDeepCopy: true),
             semOpenHeaderElementToCopy.Orientation,
             semOpenHeaderElementToCopy.Members,
             semOpenHeaderElementToCopy.Release,

@@ -147,21 +147,21 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
             // Combinations are tested from all three axes down to single axes, so the more
             // specific type wins.
             if (!rowsHaveOpenHeaderElement & !columnsHaveOpenHeaderElement & !sheetsAreOpen)
-                tableType = TableType.Fixed;
+                tableType = TableType.Closed;
             else if (rowsHaveOpenHeaderElement & columnsHaveOpenHeaderElement & sheetsAreOpen)
-                tableType = TableType.XYZ;
+                tableType = TableType.OpenRows | TableType.OpenColumns | TableType.OpenSheets;
             else if (rowsHaveOpenHeaderElement & columnsHaveOpenHeaderElement)
-                tableType = TableType.XY;
+                tableType = TableType.OpenRows | TableType.OpenColumns;
             else if (rowsHaveOpenHeaderElement & sheetsAreOpen)
-                tableType = TableType.XZ;
+                tableType = TableType.OpenRows | TableType.OpenSheets;
             else if (columnsHaveOpenHeaderElement & sheetsAreOpen)
-                tableType = TableType.YZ;
+                tableType = TableType.OpenColumns | TableType.OpenSheets;
             else if (rowsHaveOpenHeaderElement)
-                tableType = TableType.X;
+                tableType = TableType.OpenRows;
             else if (columnsHaveOpenHeaderElement)
-                tableType = TableType.Y;
+                tableType = TableType.OpenColumns;
             else if (sheetsAreOpen)
-                tableType = TableType.Z;
+                tableType = TableType.OpenSheets;
             else
                 throw new UnableToDefineTableTypeException();
             return (TableType)tableType;

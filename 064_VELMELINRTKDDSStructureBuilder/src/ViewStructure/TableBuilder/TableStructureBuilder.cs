@@ -51,11 +51,11 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.TableBuilder
             TableStructure TableBuilder = new TableStructure();
             TableBuilder.InstanceID = instanceID;
             TableBuilder.TableCode = TableCode;
-            // Y-oriented axes fill the columns and X-oriented axes fill the rows, while Z gives
-            // the sheets. Swapping X and Y would transpose the table.
-            TableBuilder.EditableColumns = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.Y, TableCode);
-            TableBuilder.EditableRows = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.X, TableCode);
-            TableBuilder.EditableSheets = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.Z, TableCode);
+            // Column axes fill the columns and row axes fill the rows, while sheet axes give
+            // the sheets. Swapping rows and columns would transpose the table.
+            TableBuilder.EditableColumns = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.COLUMNS, TableCode);
+            TableBuilder.EditableRows = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.ROWS, TableCode);
+            TableBuilder.EditableSheets = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.SHEETS, TableCode);
             // Greyouts are built after all three header sets, because the greyout mapper receives
             // the filled structure.
             TableBuilder.Greyouts = this.greyoutsBuilder.Build(TableBuilder);
