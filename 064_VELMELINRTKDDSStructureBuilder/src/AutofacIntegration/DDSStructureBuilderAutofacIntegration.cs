@@ -1,5 +1,6 @@
 using VELMELIN.DAL.Connector;
 using VELMELIN.RTK.DDS.Structure.Builder;
+using DDSStructureBuilder = VELMELIN.RTK.DDS.Structure.Builder.Builder;
 using VELMELIN.RTK.DDS.Structure.Fabric;
 using VELMELIN.RTK.DPM.DTO.Repository;
 
@@ -14,7 +15,7 @@ namespace Autofac
             containerBuilder.Register(c =>
             {
                 var database = c.Resolve<IDatabase>();
-                return new Builder(
+                return new DDSStructureBuilder(
                     c.Resolve<IAxisRepository>(),
                     c.Resolve<IOrdinateRepository>(),
                     c.Resolve<IHierarchyNodeRepository>(),
