@@ -72,7 +72,7 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
                     }
                     result = null;
                     return false;
-                case DataType.DOUBLE:
+                case DataType.MONETARY:
                 case DataType.DECIMAL:
                     decimal number;
                     bool valid = decimal.TryParse(strValue, out number);
@@ -93,8 +93,8 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
                     }
 
                     return valid;
-                // Any non-empty value of an EMPTY type shows as "TRUE".
-                case DataType.EMPTY:
+                // Any non-empty value of a TRUE type shows as "TRUE".
+                case DataType.TRUE:
                     result = "TRUE";
                     return true;
                 case DataType.BOOLEAN:
@@ -135,7 +135,7 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
         }
 
         /// <summary>
-        /// Edit text differs from display only for DOUBLE and DECIMAL: the plain parsed number
+        /// Edit text differs from display only for MONETARY and DECIMAL: the plain parsed number
         /// without grouping or the "~" rounding, so editing keeps full precision. Unparsable text
         /// is handed back unchanged with false.
         /// </summary>
@@ -150,7 +150,7 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
 
             var strValue = value.ToString();
 
-            if (dataType == DataType.DOUBLE || dataType == DataType.DECIMAL)
+            if (dataType == DataType.MONETARY || dataType == DataType.DECIMAL)
             {
                 decimal number;
                 bool valid = decimal.TryParse(strValue, out number);
@@ -195,7 +195,7 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
                 }
 
                 case DataType.DECIMAL:
-                case DataType.DOUBLE:
+                case DataType.MONETARY:
                 {
                     decimal l;
                     if (decimal.TryParse(value, out l))
@@ -262,7 +262,7 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
                     }
 
                     return null;
-                case DataType.EMPTY:
+                case DataType.TRUE:
                     return true;
             }
 

@@ -49,19 +49,19 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
         }
 
         /// <summary>
-        /// Only column, row and web orientations are checked; any other orientation is never open.
+        /// Only column, row and sheet orientations are checked; any other orientation is never open.
         /// </summary>
         public bool HasOpenAxis(HeaderOrientation orientation, ITableStructure tableStructure)
         {
             switch (orientation)
             {
-                case HeaderOrientation.COLUMN:
+                case HeaderOrientation.COLUMNS:
                     return this.HasOpenAxis(tableStructure.Columns);
 
-                case HeaderOrientation.ROW:
+                case HeaderOrientation.ROWS:
                     return this.HasOpenAxis(tableStructure.Rows);
 
-                case HeaderOrientation.WEB:
+                case HeaderOrientation.SHEETS:
                     return this.HasOpenAxis(tableStructure.Sheets);
 
                 default:

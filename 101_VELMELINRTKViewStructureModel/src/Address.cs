@@ -1,4 +1,3 @@
-using VELMELIN.RTK.ViewStructure.Interfaces;
 using System;
 using System.Collections;
 using System.Collections.Generic;

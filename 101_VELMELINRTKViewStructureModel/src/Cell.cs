@@ -3,7 +3,6 @@ using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.Utilities;
 using VELMELIN.RTK.Utilities.Converters;
 using VELMELIN.RTK.Utilities.Enums;
-using VELMELIN.RTK.ViewStructure.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -66,7 +65,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 {
                     // Built once from the sheet-oriented headers and cached, so later address
                     // changes do not refresh it.
-                    sheetAddress = new Address(address.Where(x => x.Orientation == HeaderOrientation.sheet).ToList());
+                    sheetAddress = new Address(address.Where(x => x.Orientation == HeaderOrientation.SHEETS).ToList());
                 }
 
                 return sheetAddress;
@@ -89,11 +88,11 @@ namespace VELMELIN.RTK.ViewStructure.Model
 					return _incorrectValue != null ? _incorrectValue : null;
 				}
 
-                if (DDSColumn.DataType == DataType.Enumeration)
+                if (DDSColumn.DataType == DataType.ENUMERATION)
                 {
                     // The stored value must match exactly one possible member, otherwise Single
                     // throws.
-                    var memberID = (DDSColumn as IDDSEnumerationFactColumn).PossibleMembers.Single(x => x.ID == rowValue).ID;
+                    var memberID = (DDSColumn as IDDSEnumerationFactColumn).PossibleMembers.Single(x => x.ID == Convert.ToInt32(rowValue)).ID;
                     return memberID;
                 }
 
@@ -102,7 +101,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
             set
             {
-                if (DDSColumn.DataType == DataType.Enumeration && value != null)
+                if (DDSColumn.DataType == DataType.ENUMERATION && value != null)
                 {
                     // Enumeration values are taken as member IDs. Single throws if Convert.ToInt32
                     // fails or the ID is not among PossibleMembers.
@@ -138,7 +137,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
             get
             {
                 // The data type comes from the first header, in address order, that inherits one.
-                // The result is Unknown when no header does.
+                // The result is NaN when no header does.
                 foreach (IHeaderElement header in address)
                 {
                     if (header.InheritedFactDataType.HasValue)
@@ -147,7 +146,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                     }
                 }
 
-                return DataType.Unknown;
+                return DataType.NaN;
             }
             private set { }
         }
@@ -160,11 +159,11 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 // address changes.
                 if (_ddsRow == null)
                 {
-                    var axisPositionPureRows = address.Where(e => e.Orientation == HeaderOrientation.row && !(e is IClosedHeaderElement))
+                    var axisPositionPureRows = address.Where(e => e.Orientation == HeaderOrientation.ROWS && !(e is IClosedHeaderElement))
                         .SelectMany(e => (e as HeaderElement).DDSRows);
                     var dataRowKeyIDs = axisPositionPureRows.Select(r => r.ID).Distinct();
 
-                    var axisPositionPureCols = address.Where(e => e.Orientation == HeaderOrientation.column && !(e is IClosedHeaderElement))
+                    var axisPositionPureCols = address.Where(e => e.Orientation == HeaderOrientation.COLUMNS && !(e is IClosedHeaderElement))
                         .SelectMany(e => (e as HeaderElement).DDSRows);
                     var dataColKeyIDs = axisPositionPureCols.Select(r => r.ID).Distinct();
 
@@ -214,30 +213,30 @@ namespace VELMELIN.RTK.ViewStructure.Model
             if (value == null)
                 return true;
 
-            // Validation parses the string form with the current culture. A Percent value may
+            // Validation parses the string form with the current culture. A PERCENTAGE value may
             // carry a trailing sign: "12.5%" is checked as "12.5".
             var cast = value.ToString();
 
             switch (dataType)
             {
-                case DataType.Boolean:
-                case DataType.True:
+                case DataType.BOOLEAN:
+                case DataType.TRUE:
                     bool boolValue;
                     return bool.TryParse(cast, out boolValue);
-                case DataType.Decimal:
-                case DataType.Monetary:
+                case DataType.DECIMAL:
+                case DataType.MONETARY:
                     decimal decValue;
                     return decimal.TryParse(cast, out decValue);
-                case DataType.Percent:
+                case DataType.PERCENTAGE:
                     decimal decRowValue;
                     if (cast.EndsWith("%"))
                         return decimal.TryParse(cast.Substring(0, cast.Length - 1), out decRowValue);
                     else
                         return decimal.TryParse(cast, out decRowValue);
-                case DataType.Integer:
+                case DataType.INTEGER:
                     long intValue;
                     return long.TryParse(cast, out intValue);
-                // All other data types, including Unknown, are accepted without checking.
+                // All other data types, including NaN, are accepted without checking.
                 default:
                     return true;
             }

@@ -1,5 +1,4 @@
 using VELMELIN.RTK.Utilities.Enums;
-using VELMELIN.RTK.ViewStructure.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using VELMELIN.RTK.ViewStructure.Interfaces;
 using System;
 
 namespace VELMELIN.RTK.ViewStructure.Model

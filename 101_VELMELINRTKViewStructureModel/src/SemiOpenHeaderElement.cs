@@ -57,7 +57,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
         var selectedMemberValue = DDSRows.First()[DDSColumn.ColumnName];
 
         // Single throws when no member or more than one member at any depth carries the stored ID.
-        return (selectedMemberValue == null) ? null : flatMembers.Single(m => m.DatabaseID == selectedMemberValue);
+        return (selectedMemberValue == null) ? null : flatMembers.Single(m => m.DatabaseID == Convert.ToInt32(selectedMemberValue));
       }
       set
       {

@@ -221,31 +221,31 @@ namespace VELMELIN.RTK.ViewStructure.Model
             }
             else if (hasOpenOrSemiOpenRow && hasOpenOrSemiOpenColumn && hasOpenOrSemiOpenSheet)
             {
-                this.tableType = TableType.OpenXOpenYOpenZ;
+                this.tableType = TableType.OpenRows | TableType.OpenColumns | TableType.OpenSheets;
             }
             else if (hasOpenOrSemiOpenRow && hasOpenOrSemiOpenColumn)
             {
-                this.tableType = TableType.OpenXOpenY;
+                this.tableType = TableType.OpenRows | TableType.OpenColumns;
             }
             else if (hasOpenOrSemiOpenRow && hasOpenOrSemiOpenSheet)
             {
-                this.tableType = TableType.OpenXOpenZ;
+                this.tableType = TableType.OpenRows | TableType.OpenSheets;
             }
             else if (hasOpenOrSemiOpenColumn && hasOpenOrSemiOpenSheet)
             {
-                this.tableType = TableType.OpenYOpenZ;
+                this.tableType = TableType.OpenColumns | TableType.OpenSheets;
             }
             else if (hasOpenOrSemiOpenRow)
             {
-                this.tableType = TableType.OpenX;
+                this.tableType = TableType.OpenRows;
             }
             else if (hasOpenOrSemiOpenColumn)
             {
-                this.tableType = TableType.OpenY;
+                this.tableType = TableType.OpenColumns;
             }
             else if (hasOpenOrSemiOpenSheet)
             {
-                this.tableType = TableType.OpenZ;
+                this.tableType = TableType.OpenSheets;
             }
             else
             {

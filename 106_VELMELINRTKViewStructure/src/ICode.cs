@@ -7,10 +7,13 @@ namespace VELMELIN.RTK.ViewStructure
 	{
 		string FrameworkOwner { get; }
 		string FrameworkCode { get; }
+		string FrameworkRelease { get; }
 		string TaxonomyOwner { get; }
 		string TaxonomyCode { get; }
 		string TableOwner { get; }
 		string TableCode { get; }
+		string TableRelease { get; }
 		string TaxonomyVersion { get; }
+		string TaxonomyRelease { get; }
 	}
 }
