@@ -1,11 +1,11 @@
-using VELMELIN.PRIVEVIO.DPM.DTO.Codes;
-using VELMELIN.PRIVEVIO.DPM.DTO.Model;
-using VELMELIN.PRIVEVIO.DPM.DTO.Repository;
-using VELMELIN.PRIVEVIO.Utilities.Enums;
+using VELMELIN.RTK.DPM.DTO.Codes;
+using VELMELIN.RTK.DPM.DTO.Model;
+using VELMELIN.RTK.DPM.DTO.Repository;
+using VELMELIN.RTK.Utilities.Enums;
 using System;
 using System.Collections.Generic;
 
-namespace VELMELIN.PRIVEVIO.ViewStructure.Builder.Mapper
+namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
 {
     /// <summary>
     /// Maps one ordinate of a table axis to a closed header element, enriched with metric, data
@@ -51,7 +51,7 @@ namespace VELMELIN.PRIVEVIO.ViewStructure.Builder.Mapper
                     // no same-named member here makes Enum.Parse throw.
                     dataType = (DataType)Enum.Parse(typeof(DataType), newMetric.DataType.ToString());
 
-                    if (dataType == DataType.DATA_TYPE_ENUMERATION)
+                    if (dataType == DataType.ENUMERATION)
                     {
                         // Enumeration members are filled only for enumeration metrics; every other
                         // header gets null.
@@ -83,7 +83,7 @@ namespace VELMELIN.PRIVEVIO.ViewStructure.Builder.Mapper
 
             // Enumeration metrics get the subtype that also carries the allowed members;
             // everything else uses the plain closed header.
-            if (dataType.HasValue && dataType.Value == DataType.DATA_TYPE_ENUMERATION)
+            if (dataType.HasValue && dataType.Value == DataType.ENUMERATION)
             {
                 return new ViewStructure.Model.EnumerationClosedHeaderElement(commonValues.Item1, commonValues.Item2, axisCodeName, includeInAddress, dataType, new ViewStructure.Model.Address(children), orientation, isAbstract, dimensionMemberPairs, metric, axisLabels, axisCode, enumerationMembers, databaseID);
             }

@@ -1,10 +1,10 @@
-using VELMELIN.PRIVEVIO.DPM.DTO.Model;
-using VELMELIN.PRIVEVIO.ViewStructure.Exceptions;
+using VELMELIN.RTK.DPM.DTO.Model;
+using VELMELIN.RTK.ViewStructure.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace VELMELIN.PRIVEVIO.ViewStructure.Builder.Mapper
+namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
 {
     /// <summary>
     /// Resolves a shaded cell's ordinate positions to chains of closed headers, scanning columns,

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using VELMELIN.RTK.DDS.Structure.Groundings.Components;
 using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
-using VELMELIN.RTK.Utilities.TypeManipulation.Extensions;
 using VELMELIN.RTK.ViewStructure.Model;
 using VELMELIN.RTK.ViewStructure.Helpers;
+using Code = VELMELIN.RTK.DPM.DTO.Codes.Code;
 
 namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
 {

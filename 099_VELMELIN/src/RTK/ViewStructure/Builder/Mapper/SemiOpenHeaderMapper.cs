@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VELMELIN.RTK.DDS.Structure.Groundings.Components;
 using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.Utilities.Enums;
 using VELMELIN.RTK.ViewStructure.Model;
+using Code = VELMELIN.RTK.DPM.DTO.Codes.Code;
 
 namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
 {
@@ -75,7 +75,7 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                                              true, 
                                              default(DataType?),
                                              new Address(children),
-                                             HeaderOrientation.Z,
+                                             HeaderOrientation.SHEETS,
                                              nodes,
                                              dimID);
 

@@ -32,9 +32,9 @@ namespace VELMELIN.RTK.ViewStructure.Builder.TableBuilder
             var tableStructure = new TableStructure();
             tableStructure.InstanceID = instanceID;
             tableStructure.TableCode = TableCode;
-            tableStructure.EditableColumns = this.headerBuilder.Build(AxisOrientation.COLUMN, TableCode);
-            tableStructure.EditableRows = this.headerBuilder.Build(AxisOrientation.ROW, TableCode);
-            tableStructure.EditableSheets = this.headerBuilder.Build(AxisOrientation.Z, TableCode);
+            tableStructure.EditableColumns = this.headerBuilder.Build(AxisOrientation.COLUMNS, TableCode);
+            tableStructure.EditableRows = this.headerBuilder.Build(AxisOrientation.ROWS, TableCode);
+            tableStructure.EditableSheets = this.headerBuilder.Build(AxisOrientation.SHEETS, TableCode);
             tableStructure.Greyouts = this.greyoutsBuilder.Build(tableStructure);
 
             var tableStructureHelper = new TableStructureHelper();
