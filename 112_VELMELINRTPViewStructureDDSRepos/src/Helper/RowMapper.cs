@@ -51,7 +51,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
             // The page address is read from the copy, so the header elements it holds are the ones
             // bound below and returned as the key.
             var zHeaderElements = newTableStructure.FlatHeaderList
-                .Where(x => x.Orientation == HeaderOrientation.Z);
+                .Where(x => x.Orientation == HeaderOrientation.SHEETS);
 
             return new AddressHelper().GetAddress(zHeaderElements.ToList());
         }
@@ -67,7 +67,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
         private void MapFirstRow(ITableStructure newTableStructure, IDDSRow firstRow, IDDSStructure ddsStructure)
         {
             var firstRowHeaderElements = newTableStructure.FlatHeaderList
-                .Where(x => x.Orientation != HeaderOrientation.Z)
+                .Where(x => x.Orientation != HeaderOrientation.SHEETS)
                 .ToList();
 
             foreach (var headerElement in firstRowHeaderElements)

@@ -27,7 +27,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
                 // The first row is skipped because the template already holds one slot, bound
                 // earlier to that row. With both axes closed, nothing is expanded.
                 HandleOneOpenOrientation(tableStructure, rowsForExpansion.Skip(1), ddsStructure,
-                    isOpenRow ? HeaderOrientation.ROW : HeaderOrientation.COLUMN);
+                    isOpenRow ? HeaderOrientation.ROWS : HeaderOrientation.COLUMNS);
             }
         }
 
@@ -40,7 +40,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
             {
                 IHeaderElement newElement;
 
-                if (orientation == HeaderOrientation.COLUMN)
+                if (orientation == HeaderOrientation.COLUMNS)
                 {
                     tableController.AddColumn(tableStructure);
                     newElement = tableStructure.Columns.Last();

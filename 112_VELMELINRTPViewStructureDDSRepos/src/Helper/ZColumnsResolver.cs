@@ -10,7 +10,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
     {
         public IEnumerable<IDDSContextColumn> ResolveZContextColumns(ITableStructure initialTableStructure, IDDSStructure ddsStructure)
         {
-            var zHeaderElements = initialTableStructure.FlatHeaderList.Where(x => x.Orientation == HeaderOrientation.Z).ToList();
+            var zHeaderElements = initialTableStructure.FlatHeaderList.Where(x => x.Orientation == HeaderOrientation.SHEETS).ToList();
             // A context column is kept only when some Z header resolves to exactly its name; order
             // follows ContextColumns, not the headers.
             return ddsStructure.ContextColumns.Where(x => zHeaderElements.Any(y => new ColumnNameResolver().ResolveColumnName(y) == x.ColumnName)).ToList();
