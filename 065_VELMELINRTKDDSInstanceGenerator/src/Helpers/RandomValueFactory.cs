@@ -41,19 +41,19 @@ namespace VELMELIN.RTK.DDSInstanceGenerator.Helpers
 		/// <returns></returns>
 		public object GetValue(DataType dataType)
 		{
-			// Metric always yields true and AnyUri a fixed string; any other type not listed
+			// TRUE always yields true and URI a fixed string; any other type not listed
 			// throws NotImplementedException.
 			switch (dataType)
 			{
-				case DataType.Boolean: return GetRandomBoolean();
-				case DataType.Date: return GetRandomDateInRange(_datesRange);
-				case DataType.Decimal: return GetRandomDecimalInRange(_decimalRange);
-				case DataType.Integer: return GetRandomIntegerInRange(_integerRange);
-				case DataType.Percentage: return GetRandomDoubleInRange(_percentageRange);
-				case DataType.String: return GetRandomString();
-				case DataType.Monetary: return GetRandomDecimalInRange(_decimalRange);
-				case DataType.Metric: return true;
-				case DataType.AnyUri: return "http://sample-instance.example";
+				case DataType.BOOLEAN: return GetRandomBoolean();
+				case DataType.DATE: return GetRandomDateInRange(_datesRange);
+				case DataType.DECIMAL: return GetRandomDecimalInRange(_decimalRange);
+				case DataType.INTEGER: return GetRandomIntegerInRange(_integerRange);
+				case DataType.PERCENTAGE: return GetRandomDoubleInRange(_percentageRange);
+				case DataType.STRING: return GetRandomString();
+				case DataType.MONETARY: return GetRandomDecimalInRange(_decimalRange);
+				case DataType.TRUE: return true;
+				case DataType.URI: return "http://sample-instance.example";
 				default: throw new NotImplementedException();
 			}
 		}
