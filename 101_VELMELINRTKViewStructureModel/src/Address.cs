@@ -121,7 +121,21 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
         #region INotifyPropertyChanged implementation
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Handlers are not serialized, so a deserialized copy (TableStructure.Copy) watches its
+        /// elements again.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            foreach (IHeaderElement h in _address)
+            {
+                SetPropertyChangedEvent(h);
+            }
+        }
 
         private void SetPropertyChangedEvent(IHeaderElement headerElement)
         {

@@ -93,7 +93,19 @@ namespace VELMELIN.RTK.ViewStructure.Model
         public string Code { get; }
         public HeaderOrientation Orientation { get; }
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Handlers are not serialized, so a deserialized copy (TableStructure.Copy) subscribes
+        /// again as the constructor does.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            ((INotifyPropertyChanged)Children).PropertyChanged += HeaderElement_PropertyChanged;
+            PropertyChanged += HeaderElement_PropertyChanged;
+        }
 
         /// <summary>
         /// Never returns null. Setting null falls back to a new empty list on the next read.
