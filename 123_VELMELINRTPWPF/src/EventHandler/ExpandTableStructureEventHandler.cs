@@ -34,7 +34,7 @@ public class ExpandTableStructureEventHandler : EventHandlerBase, IEventHandler<
             tableManager.TableStructure.AllContextFilled())
         {
             var controller = new OpenTableController();
-            if (_event.Orientation == HeaderOrientation.ROW)
+            if (_event.Orientation == HeaderOrientation.ROWS)
             {
                 controller.AddRow(tableManager.TableStructure);
             }
@@ -106,7 +106,7 @@ public class ExpandTableStructureEventHandler : EventHandlerBase, IEventHandler<
         {
             var scrollViewer = new VisualTreeHelpers().FindVisualChild<System.Windows.Controls.ScrollViewer>(
                 controlManager.TableDataGrid);
-            if (orientation == HeaderOrientation.ROW)
+            if (orientation == HeaderOrientation.ROWS)
             {
                 // A new row is appended at the bottom and a new column at the right, so the scroll
                 // goes to that end.

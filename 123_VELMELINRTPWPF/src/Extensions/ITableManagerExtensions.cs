@@ -115,7 +115,7 @@ namespace VELMELIN.RTP.WPF.Extensions
             // example, with 4 columns a row context may match 4 stored rows before it is reported.
             if (tableManager.IsOpenRowTable && tableManager.IsOpenColumnTable)
             {
-                if (element.Orientation == HeaderOrientation.ROW)
+                if (element.Orientation == HeaderOrientation.ROWS)
                 {
                     equalContextsAllowed = tableManager.TableStructure.Columns.Count;
                 }

@@ -241,17 +241,17 @@ namespace VELMELIN.RTP.WPF.Helpers
                 // Percentage. Date pickers stay visible only for Date.
                 switch (dataType)
                 {
-                    case DataType.Integer:
-                    case DataType.Decimal:
-                    case DataType.Monetary:
-                    case DataType.Percentage:
+                    case DataType.INTEGER:
+                    case DataType.DECIMAL:
+                    case DataType.MONETARY:
+                    case DataType.PERCENTAGE:
                         break;
                     default:
                         filterSelector.lessNumericGroup.Visibility = Visibility.Collapsed;
                         filterSelector.greaterNumericGroup.Visibility = Visibility.Collapsed;
                         break;
                 }
-                if (dataType != DataType.Date)
+                if (dataType != DataType.DATE)
                 {
                     filterSelector.lessDateGroup.Visibility = Visibility.Collapsed;
                     filterSelector.greaterDateGroup.Visibility = Visibility.Collapsed;

@@ -169,7 +169,7 @@ namespace VELMELIN.RTP.WPF.Helpers
 
             // The Microsoft connection is registered after the IDatabase integrations, so it is
             // the last registration for any service both provide.
-            builder.AddDatabaseIntegration(microsoftConnection);
+            builder.AddDatabaseIntegration(microsoftConnection, VELMELIN.DatabaseConnection.DatabaseType.SQLite);
 
             builder.RegisterType<ReportPropertiesWriter>().As<IReportPropertiesWriter>();
 

@@ -65,9 +65,9 @@ namespace VELMELIN.RTP.WPF.Helpers
             // Copied so later edits to the caller's structure cannot change the template handed to
             // each new sheet context.
             this.initialTableStructure = initialTableStructure.Copy();
-            isContextTable = initialTableStructure.GetTableType().HasFlag(TableType.Context);
-            isOpenRowTable = initialTableStructure.GetTableType().HasFlag(TableType.OpenRow);
-            isOpenColumnTable = initialTableStructure.GetTableType().HasFlag(TableType.OpenColumn);
+            isContextTable = initialTableStructure.GetTableType().HasFlag(TableType.OpenSheets);
+            isOpenRowTable = initialTableStructure.GetTableType().HasFlag(TableType.OpenRows);
+            isOpenColumnTable = initialTableStructure.GetTableType().HasFlag(TableType.OpenColumns);
         }
 
         #endregion

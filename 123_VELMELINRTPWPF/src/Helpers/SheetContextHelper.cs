@@ -1,6 +1,5 @@
 using VELMELIN.RTK.ViewStructure;
 using VELMELIN.RTK.ViewStructure.Helpers;
-using VELMELIN.RTK.ViewStructure.Interfaces;
 using System.Collections.Generic;
 
 namespace VELMELIN.RTP.WPF.Helpers

@@ -54,7 +54,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             // in edit mode.
             if (this.datePicker.SelectedDate.HasValue)
             {
-                this.dataValidator.ConvertToDisplay(this.datePicker.SelectedDate, DataType.Date, out var convertedInput);
+                this.dataValidator.ConvertToDisplay(this.datePicker.SelectedDate, DataType.DATE, out var convertedInput);
                 this.listView.Items.Remove(this.elementInEdit);
                 this.inEdit = false;
 
@@ -102,7 +102,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 this.listView.Items.Remove(editedItem);
                 this.srcComboBox.Items.Remove(editedItem);
                 // Kept so the picker opens on the date being replaced.
-                this.selectedDate = (DateTime?)this.dataValidator.ConvertBack(editedItem, DataType.Date);
+                this.selectedDate = (DateTime?)this.dataValidator.ConvertBack(editedItem, DataType.DATE);
             }
         }
 

@@ -43,11 +43,11 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             comboBox.ItemTemplate = dataTemplate;
 
 
-            if (openHeader.DimensionDataType == DataType.Boolean) {
+            if (openHeader.DimensionDataType == DataType.BOOLEAN) {
                 comboBox.Items.Add("TRUE");
                 comboBox.Items.Add("FALSE");
             }
-            else if (openHeader.DimensionDataType == DataType.Integer) {
+            else if (openHeader.DimensionDataType == DataType.INTEGER) {
                 // Integer axes offer only "TRUE" and get no manage entry, so the handler skips
                 // them too.
                 comboBox.Items.Add("TRUE");
@@ -72,7 +72,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             IOpenHeaderElement openHeader = comboBox.HeaderElement as IOpenHeaderElement;
             // Index 0 is only the manage-values entry for axes other than yes/no and integer, so
             // picking it opens a dialog instead of choosing a value.
-            if (openHeader.DimensionDataType != DataType.Boolean && openHeader.DimensionDataType != DataType.Integer && e.AddedItems.Count > 0 && e.AddedItems[0] == comboBox.Items.GetItemAt(0))
+            if (openHeader.DimensionDataType != DataType.BOOLEAN && openHeader.DimensionDataType != DataType.INTEGER && e.AddedItems.Count > 0 && e.AddedItems[0] == comboBox.Items.GetItemAt(0))
             {
                 // The manage entry must never stay selected: the previous selection is restored,
                 // or the box is cleared if there was none. This reassignment raises
@@ -88,7 +88,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 }
                 // the user wants to manage values, lets open our management window
                 ValueManagementWindow valueWindow;
-                if (openHeader.DimensionDataType == DataType.Date)
+                if (openHeader.DimensionDataType == DataType.DATE)
                 {
                     // The dialog is given the combo box itself, and the main window as owner keeps
                     // it modal over the application.

@@ -42,7 +42,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             combo.ItemContainerStyle = style;
             // Sheet headers take their template context from every sheet in the table, not from
             // the table structure's Sheets collection.
-            if (semiOpenHeader.Orientation != HeaderOrientation.Sheet)
+            if (semiOpenHeader.Orientation != HeaderOrientation.SHEETS)
             {
                 IReadOnlyCollection<IHeaderElement> collection = OrientationToCollection(semiOpenHeader.Orientation, tableManager.TableStructure);
                 combo.ItemTemplateSelector = new ComboBoxTemplateSelector(collection);
@@ -55,7 +55,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             combo.Loaded += ComboBoxLoaded;
             // Only row and column combos get the duplicate-combination check and refresh; sheet
             // combos never subscribe.
-            if (semiOpenHeader.Orientation != HeaderOrientation.Sheet)
+            if (semiOpenHeader.Orientation != HeaderOrientation.SHEETS)
                 combo.SelectionChanged += ComboSelectionChanged;
             return combo;
         }
@@ -66,9 +66,9 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         /// </summary>
         private IReadOnlyCollection<IHeaderElement> OrientationToCollection(HeaderOrientation orientation, ITableStructure tableStructure)
         {
-            if (orientation == HeaderOrientation.Column)
+            if (orientation == HeaderOrientation.COLUMNS)
                 return tableStructure.Columns;
-            else if (orientation == HeaderOrientation.Row)
+            else if (orientation == HeaderOrientation.ROWS)
                 return tableStructure.Rows;
             else
                 return tableStructure.Sheets;
@@ -113,7 +113,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             // reflect the current selections.
             foreach (HeaderElementComboBox com in new VisualTreeHelpers().FindVisualChildren<HeaderElementComboBox>(tableView).Where((com) => com.HeaderElement != null && com.HeaderElement.Orientation == semiOpenHeader.Orientation))
             {
-                com.ItemTemplateSelector = new ComboBoxTemplateSelector(semiOpenHeader.Orientation == HeaderOrientation.Column ? tableStructure.Columns : tableStructure.Rows);
+                com.ItemTemplateSelector = new ComboBoxTemplateSelector(semiOpenHeader.Orientation == HeaderOrientation.COLUMNS ? tableStructure.Columns : tableStructure.Rows);
             }
             // The first selection (no previous member) does not announce a data change; later
             // changes, including rejected ones, do.

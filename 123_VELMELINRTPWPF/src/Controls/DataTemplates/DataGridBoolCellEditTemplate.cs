@@ -26,7 +26,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             comboFactory.SetValue(ComboBox.IsDropDownOpenProperty, true);
             // A Boolean cell can have the value True or False or null therefore the list has to contain null and vaules.
             var items = new List<string> { " ", "TRUE" };
-            if (cell.dataType == DataType.Boolean)
+            if (cell.dataType == DataType.BOOLEAN)
             {
                 items.Add("FALSE");
             }

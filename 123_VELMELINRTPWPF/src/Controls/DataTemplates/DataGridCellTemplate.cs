@@ -33,7 +33,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             // marker.
             if (new List<DataType>
                 {
-                    DataType.Boolean, DataType.Date, DataType.Enumeration, DataType.True,
+                    DataType.BOOLEAN, DataType.DATE, DataType.ENUMERATION, DataType.TRUE,
                 }.Contains(cell.dataType))
             {
                 stackPanel.AppendChild(this.DrawTriangle());
@@ -68,7 +68,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             var textBlock = new FrameworkElementFactory(typeof(TextBlock));
 
             List<IMemberElement> flattenedMembers = null;
-            if (cell.dataType == DataType.Enumeration)
+            if (cell.dataType == DataType.ENUMERATION)
             {
                 // Single throws unless the address holds exactly one closed enumeration header.
                 var enumElement = cell.address.Single(header => header is IEnumerationClosedHeaderElement) as IEnumerationClosedHeaderElement;
@@ -78,7 +78,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             textBlock.SetValue(TextBlock.PaddingProperty, new Thickness(7));
             // Numeric types align right; others align left with a 20 right margin that leaves room
             // for the marker.
-            if (cell.dataType == DataType.Integer || cell.dataType == DataType.Monetary || cell.dataType == DataType.Percentage || cell.dataType == DataType.Decimal)
+            if (cell.dataType == DataType.INTEGER || cell.dataType == DataType.MONETARY || cell.dataType == DataType.PERCENTAGE || cell.dataType == DataType.DECIMAL)
             {
                 textBlock.SetValue(TextBlock.TextAlignmentProperty, TextAlignment.Right);
             }

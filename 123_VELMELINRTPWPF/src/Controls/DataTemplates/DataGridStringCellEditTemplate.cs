@@ -16,7 +16,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
         {
             var cellTemplate = new DataTemplate();
             var textBoxCell = new FrameworkElementFactory(typeof(TextBox));
-            if (cell.dataType == DataType.Integer || cell.dataType == DataType.Monetary || cell.dataType == DataType.Percentage || cell.dataType == DataType.Decimal)
+            if (cell.dataType == DataType.INTEGER || cell.dataType == DataType.MONETARY || cell.dataType == DataType.PERCENTAGE || cell.dataType == DataType.DECIMAL)
             {
                 textBoxCell.SetValue(TextBox.TextAlignmentProperty, TextAlignment.Right);
             }
@@ -29,7 +29,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             textBoxCell.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Stretch);
             textBoxCell.SetValue(Control.PaddingProperty, new Thickness(6));
             // Only non-enumeration, non-date cells get a tooltip naming their data type.
-            if (cell.dataType != DataType.Enumeration && cell.dataType != DataType.Date)
+            if (cell.dataType != DataType.ENUMERATION && cell.dataType != DataType.DATE)
             {
                 textBoxCell.SetValue(FrameworkElement.ToolTipProperty, $"Data Type: {cell.dataType}");
             }

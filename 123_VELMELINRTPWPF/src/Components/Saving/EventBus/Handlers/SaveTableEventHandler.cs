@@ -200,7 +200,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 			if (tableManager.SheetContextHelper != null)
 			{
 				var tableStructureHelper = new TableStructureHelper();
-				foreach (var header in tableManager.SheetContextHelper.CurrentSheets.Where(s => s.Orientation == RTKEnums.HeaderOrientation.Sheet && s is not IClosedHeaderElement))
+				foreach (var header in tableManager.SheetContextHelper.CurrentSheets.Where(s => s.Orientation == RTKEnums.HeaderOrientation.SHEETS && s is not IClosedHeaderElement))
 				{
 					var headerId = header.DatabaseID.ToString();
 					dynamic headerMember = header is ISemiOpenHeaderElement ? (header as ISemiOpenHeaderElement).SelectedMember.DatabaseID : (header as IOpenHeaderElement).Value;
@@ -229,7 +229,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 					IEnumerable<ICell> cells = new CellMapper().MapCells(tableManager.TableStructure, tableManager.DDSStructure);
 					// Cells are mapped before SetDDSForLastElementAdded and assigned only after
 					// it, so the new empty row gets its data link before the table uses the cells.
-					new TableExpansionHelper().SetDDSForLastElementAdded(tableManager, RTKEnums.HeaderOrientation.Height);
+					new TableExpansionHelper().SetDDSForLastElementAdded(tableManager, RTKEnums.HeaderOrientation.ROWS);
 					tableManager.Cells = cells;
 				}
 
@@ -296,7 +296,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 			var hemp = new HeaderElementMapper();
 			foreach (var cell in cellsToRemove)
 			{
-				foreach (var header in cell.address.Where(e => e.Orientation != RTKEnums.HeaderOrientation.Sheet))
+				foreach (var header in cell.address.Where(e => e.Orientation != RTKEnums.HeaderOrientation.SHEETS))
 				{
 					// Unmapping uses the row kept in rowsRemoved, since the row is no longer in
 					// the repository once deleted.
@@ -305,8 +305,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 			}
 
 			// Columns are processed before rows, each against the reduced cell set.
-			RemoveDeletedHeaderElementsAndUpdateDDS(tableManager, tableManager.TableStructure.Columns, newCellSet, RTKEnums.HeaderOrientation.Width);
-			RemoveDeletedHeaderElementsAndUpdateDDS(tableManager, tableManager.TableStructure.Rows, newCellSet, RTKEnums.HeaderOrientation.Height);
+			RemoveDeletedHeaderElementsAndUpdateDDS(tableManager, tableManager.TableStructure.Columns, newCellSet, RTKEnums.HeaderOrientation.COLUMNS);
+			RemoveDeletedHeaderElementsAndUpdateDDS(tableManager, tableManager.TableStructure.Rows, newCellSet, RTKEnums.HeaderOrientation.ROWS);
 
 			tableManager.Cells = newCellSet;
 		}
@@ -314,8 +314,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 		private void RemoveDeletedHeaderElementsAndUpdateDDS(ITableManager tableManager, IEnumerable<IHeaderElement> headerElementToCheck, IEnumerable<ICell> newCellSet, RTKEnums.HeaderOrientation orientation)
 		{
 			OpenTableController otc = new OpenTableController();
-			Action add = orientation == RTKEnums.HeaderOrientation.Height ? new Action(() => otc.AddRow(tableManager.TableStructure)) : new Action(() => otc.AddColumn(tableManager.TableStructure));
-			Action<int> remove = orientation == RTKEnums.HeaderOrientation.Height ? new Action<int>((x) => otc.RemoveRow(x, tableManager.TableStructure)) : new Action<int>((x) => otc.RemoveColumn(x, tableManager.TableStructure));
+			Action add = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action(() => otc.AddRow(tableManager.TableStructure)) : new Action(() => otc.AddColumn(tableManager.TableStructure));
+			Action<int> remove = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action<int>((x) => otc.RemoveRow(x, tableManager.TableStructure)) : new Action<int>((x) => otc.RemoveColumn(x, tableManager.TableStructure));
 
 			int removedItemCount = 0;
 
@@ -329,8 +329,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 				{
 					// Removing the only row or column would leave an empty structure, so a new one
 					// is added first.
-					if ((orientation == RTKEnums.HeaderOrientation.Height && tableManager.TableStructure.Rows.Count == 1)
-						|| (orientation == RTKEnums.HeaderOrientation.Width && tableManager.TableStructure.Columns.Count == 1))
+					if ((orientation == RTKEnums.HeaderOrientation.ROWS && tableManager.TableStructure.Rows.Count == 1)
+						|| (orientation == RTKEnums.HeaderOrientation.COLUMNS && tableManager.TableStructure.Columns.Count == 1))
 					{
 						//if removing last row
 						add();

@@ -326,7 +326,7 @@ public class ValidationResultsDataGridViewModel : SearchTextCleaner, INotifyProp
     {
         var dataTypeValidator = new DataTypeValidator();
 
-        dataTypeValidator.ConvertToDisplay(value, DataType.Decimal, out var strValue);
+        dataTypeValidator.ConvertToDisplay(value, DataType.DECIMAL, out var strValue);
 
         return strValue;
     }
