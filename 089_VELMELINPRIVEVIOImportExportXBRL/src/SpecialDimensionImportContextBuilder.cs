@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using VELMELIN.PRIVEVIO.ImportExport.XBRL.Importer.XDocumentBasedParser;
-using VELMELIN.PRIVEVIO.ImportExport.XBRL.Interfaces.Provider;
-using VELMELIN.PRIVEVIO.ImportExport.XBRL.Model.Context;
+using VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser;
+using VELMELIN.RTK.ImportExport.XBRL.Interfaces.Provider;
+using VELMELIN.RTK.ImportExport.XBRL.Model.Context;
 
-namespace VELMELIN.PRIVEVIO.ImportExport.XBRL.ImporterV2
+namespace VELMELIN.RTK.ImportExport.XBRL.ImporterV2
 {
     /// <summary>
     /// Decorates the standard builder: it parses the context first, then swaps matching dimension

@@ -1,4 +1,3 @@
-using VELMELIN.RTK.ImportExport.Notifications.Message.Log;
 using VELMELIN.RTK.ImportExport.XBRL.Interfaces.Resolver;
 using VELMELIN.RTK.DDS.Structure.Model;
 using System;
@@ -27,11 +26,11 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
         /// <returns>interger value which represent the decimal number.</returns>
         public int ResolvDecimal(object value, IDDSFactColumn factColumn)
         {
-            if (factColumn.DataType.Equals(DataType.Decimal))
+            if (factColumn.DataType.Equals(DataType.DECIMAL))
             {
                 return 4;
             }
-            else if (factColumn.DataType.Equals(DataType.Integer))
+            else if (factColumn.DataType.Equals(DataType.INTEGER))
             {
                 return 0;
             }
@@ -45,7 +44,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
                 decimal absoluteValueDecimal = Math.Abs(valueDecimal);
                 // Negative XBRL decimals round to the left of the point: 999.99 gives -1 (tens),
                 // 250000 gives -2 (hundreds), 2000000 gives -3 (thousands).
-                if (factColumn.DataType.Equals(DataType.Monetary))
+                if (factColumn.DataType.Equals(DataType.MONETARY))
                 {
                     // The absolute value is used so that negative amounts fall in the same band as
                     // positive ones.

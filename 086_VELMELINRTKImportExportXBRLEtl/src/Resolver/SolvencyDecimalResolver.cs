@@ -37,10 +37,10 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
         public int ResolvDecimal(dynamic value, IDDSFactColumn factColumn)
         {
             // Monetary facts from the listed tables always get 2 decimals, whatever their size.
-            if (_filingRulesTables.Contains(factColumn.FactTableName) && factColumn.DataType == DataType.Monetary)
+            if (_filingRulesTables.Contains(factColumn.FactTableName) && factColumn.DataType == DataType.MONETARY)
                 return 2;
 
-            if (factColumn.DataType == DataType.Date)
+            if (factColumn.DataType == DataType.DATE)
                 return 4;
 
             // Dates return earlier, so only non-date values reach this conversion and it throws if
@@ -48,7 +48,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
             decimal decodedValue = Convert.ToDecimal(value);
             var absolute = Math.Abs(decodedValue);
 
-            if (factColumn.DataType == DataType.Monetary)
+            if (factColumn.DataType == DataType.MONETARY)
             {
                 // Larger amounts get coarser precision, for example 2500 gives -2 and 5,000,000
                 // gives -3.

@@ -1,4 +1,3 @@
-using VELMELIN.RTK.ImportExport.XBRL.Model.Identifiers;
 
 namespace VELMELIN.RTK.ImportExport.XBRL.Model.Facts
 {
