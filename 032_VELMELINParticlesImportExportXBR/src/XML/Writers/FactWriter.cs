@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using VELMELIN.DPM.Model.Codes;
 using VELMELIN.Particles.ImportExport.XBRL.Export.XML.Helpers;
 using VELMELIN.Particles.ImportExport.XBRL.Model.Context;
-using VELMELIN.Particles.ImportExport.XBRL.Model.Exceptions;
 using VELMELIN.Particles.ImportExport.XBRL.Model.Facts;
 
 namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers;

@@ -7,7 +7,6 @@ using VELMELIN.Particles.ImportExport.XBRL.Import.Helpers;
 using VELMELIN.Particles.ImportExport.XBRL.Model.Context;
 using VELMELIN.Particles.ImportExport.XBRL.Model.Facts;
 using VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.DatabaseProvider;
-using VELMELIN.RTK.ImportExport.XBRL.Interfaces;
 using Microsoft.Extensions.Logging;
 
 namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
@@ -35,7 +34,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
 
         // Public
 
-        public override IEnumerable<(IDdsRepository repository, IDdsFactColumn factColumn)> GetDdsTargets(IEnumerable<IDdsRepository> repositories, FactBase fact, Context context)
+        public override IEnumerable<(IDdsRepository ddsRepository, IDdsFactColumn factColumn)> GetDdsTargets(IEnumerable<IDdsRepository> repositories, FactBase fact, Context context)
         {
             if (!_ddsMapping.ContainsKey(repositories))
                 _ddsMapping.Add(repositories, GetDdsMapping(repositories));

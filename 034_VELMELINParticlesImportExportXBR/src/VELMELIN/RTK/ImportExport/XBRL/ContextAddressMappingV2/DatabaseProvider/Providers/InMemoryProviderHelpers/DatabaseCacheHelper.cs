@@ -44,7 +44,7 @@ public sealed class DatabaseCacheHelper : IDatabaseCacheHelper
     public IReadOnlyDictionary<BigInteger, int> Metrics { get; }
     public IReadOnlyDictionary<int, IReadOnlyDictionary<int, int>> Datapoints { get; }
     public IReadOnlyDictionary<int, IReadOnlyDictionary<int, int>> DatapointAddresses { get; }
-    public IReadOnlyDictionary<int, (int DataTypeId, string Address)> Addresses { get; }
+    public IReadOnlyDictionary<int, (int TableId, string ColumnName)> Addresses { get; }
     public IReadOnlyDictionary<int, IEnumerable<int>> DatapointAddressDimensionMembers { get; }
     public IReadOnlyDictionary<int, string> Dimensions { get; }
     public IReadOnlyDictionary<int, string> Members { get; }
@@ -87,10 +87,10 @@ public sealed class DatabaseCacheHelper : IDatabaseCacheHelper
             return mapping;
         });
 
-    private IReadOnlyDictionary<int, (int DataTypeId, string Address)> GetAddresses(IDbConnection dbConnection)
+    private IReadOnlyDictionary<int, (int TableId, string ColumnName)> GetAddresses(IDbConnection dbConnection)
         => GetMapping(dbConnection, SELECT_ADDRESS_QUERY, reader =>
         {
-            Dictionary<int, (int DataTypeId, string Address)> mapping = [];
+            Dictionary<int, (int TableId, string ColumnName)> mapping = [];
 
             while (reader.Read())
                 mapping.Add(reader.GetInt32(0), (reader.GetInt32(1), reader.GetString(2)));

@@ -9,7 +9,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
     /// </summary>
     public interface IDatabaseCacheHelper
     {
-        IReadOnlyDictionary<int, (int, string)> Addresses { get; }
+        IReadOnlyDictionary<int, (int TableId, string ColumnName)> Addresses { get; }
 
         /// <summary>
         /// Maps a context mapping id to an int key; BigInteger because the ids can exceed the long
@@ -27,9 +27,9 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
         IReadOnlyDictionary<int, IReadOnlyDictionary<int, int>> Datapoints { get; }
 
         /// <summary>
-        /// Each value pairs an address id with a database table id.
+        /// Each value pairs a dimension id with a member id.
         /// </summary>
-        IReadOnlyDictionary<int, (int AddresId, int DatabaseTableId)> DimensionMembers { get; }
+        IReadOnlyDictionary<int, (int DimensionID, int MemberID)> DimensionMembers { get; }
 
         IReadOnlyDictionary<int, string> Dimensions { get; }
 
