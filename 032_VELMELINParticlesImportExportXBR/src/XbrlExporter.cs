@@ -3,6 +3,7 @@ using VELMELIN.Particles.FilingIndicatorRepository;
 using VELMELIN.Particles.ImportExport.XBRL.Export.XML;
 using VELMELIN.Particles.ImportExport.XBRL.Export.XML.Helpers;
 using VELMELIN.Particles.ImportExport.XBRL.Model;
+using FilingIndicator = VELMELIN.Particles.ImportExport.XBRL.Model.FilingIndicator;
 using VELMELIN.Particles.ProgressReporting;
 using VELMELIN.Particles.ReportRepository;
 using Microsoft.Extensions.Logging;
