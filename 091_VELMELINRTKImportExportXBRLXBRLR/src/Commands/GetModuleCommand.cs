@@ -59,8 +59,8 @@ namespace VELMELIN.RTK.ImportExport.XBRL.XBRLReportUtility.Commands
 
         private int GetModuleID(string schemaRef, IDatabase database)
         {
-            string escapedSchemaRef = schemaRef.Replace("\"", "\"\"");
-            using (var dataReader = database.ExecuteReader($"SELECT ModuleID FROM mModule WHERE XBRLSchemaRef = \"{escapedSchemaRef}\""))
+            string escapedSchemaRef = schemaRef.Replace("'", "''");
+            using (var dataReader = database.ExecuteReader($"SELECT ModuleID FROM mModule WHERE XBRLSchemaRef = '{escapedSchemaRef}'"))
             {
                 if (dataReader.Read())
                 {
