@@ -1,4 +1,3 @@
-using VELMELIN.DPM.DTO.Model.Codes.Resolution;
 using VELMELIN.DPM.Model.Codes;
 
 namespace VELMELIN.Particles.ImportExport.XBRL.Import.Helpers
