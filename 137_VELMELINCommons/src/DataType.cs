@@ -18,6 +18,13 @@ namespace VELMELIN.Commons
         Uri,
         MemberType,
         MetricType,
+        // Kinds the XBRL parts (032, 034) name that the data-point model here never gives.
+        SolvencyRatio,
+        AccComparison,
+        MetricDomain,
+        ExplicitDimensionMember,
+        Long,
+        Check,
         E = Enumeration,
         // Other spellings of the same kinds, as the Particles parts write them: an enumeration
         // fact or a semi-open key holds a member (017, 022, 043); the "true" type is a boolean
@@ -27,5 +34,10 @@ namespace VELMELIN.Commons
         BooleanId = True,
         Text = True,
         URI = Uri,
+        // The XBRL parts' spellings (032, 034): a percentage is "Percent", a monetary amount
+        // "Currency", an enumeration "MultipleChoice".
+        Percent = Percentage,
+        Currency = Monetary,
+        MultipleChoice = Enumeration,
     }
 }
