@@ -49,6 +49,8 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Helpers
                 case DataType.Integer:
                 case DataType.MetricDomain:
                 case DataType.Monetary:
+                case DataType.Decimal:
+                case DataType.Percentage:
                     // Invariant culture keeps "." as the decimal separator. Integer values come
                     // back as decimal too.
                     return System.Convert.ToDecimal(value, CultureInfo.InvariantCulture);

@@ -11,31 +11,45 @@ namespace VELMELIN.Tests.Xbrl;
 /// 091 reads an XBRL file's module, date, currency and entity before the import, with the RTK
 /// module repository and database of the program's registrations (as 102's XBRLImporterHelper).
 /// </summary>
-public class XbrlReportUtilityTests : IClassFixture<OldDpmContainerFixture>
+public class XbrlReportUtilityTests : IClassFixture<OldDpmContainerFixture>, IClassFixture<XbrlContainerFixture>
 {
-    private readonly OldDpmContainerFixture _fixture;
+    private readonly OldDpmContainerFixture _rtk;
+    private readonly XbrlContainerFixture _particles;
 
-    public XbrlReportUtilityTests(OldDpmContainerFixture fixture) => _fixture = fixture;
+    public XbrlReportUtilityTests(OldDpmContainerFixture rtk, XbrlContainerFixture particles) => (_rtk, _particles) = (rtk, particles);
 
-    private XBRLReportUtility Utility(string path) => new(path, _fixture.Container.Resolve<IModuleRepository>(), _fixture.Database);
-
-    [Fact]
-    public void SchemaRefThatNamesNoModuleIsRefused()
+    private void WithFile(byte[] content, Action<XBRLReportUtility> action)
     {
         var path = Path.Combine(Path.GetTempPath(), $"velmelin-{Guid.NewGuid():N}.xbrl");
-        File.WriteAllText(path, """
-            <xbrli:xbrl xmlns:xbrli="http://www.xbrl.org/2003/instance" xmlns:link="http://www.xbrl.org/2003/linkbase" xmlns:xlink="http://www.w3.org/1999/xlink">
-              <link:schemaRef xlink:type="simple" xlink:href="http://www.example.com/xbrl/tst/fws/tf/1.0.0/mod/other.xsd" />
-            </xbrli:xbrl>
-            """);
+        File.WriteAllBytes(path, content);
         try
         {
-            var exception = Assert.Throws<ModuleNotFoundException>(() => Utility(path).GetModule());
-            Assert.Contains("other.xsd", exception.Message);
+            action(new XBRLReportUtility(path, _rtk.Container.Resolve<IModuleRepository>(), _rtk.Database));
         }
         finally
         {
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public void ExportedFileGivesItsModuleDateCurrencyAndEntity() => WithFile(XbrlExportImportTests.ExportSampleReport(_particles), utility =>
+    {
+        Assert.Equal("MOD", utility.GetModule().Code.ConceptCode);
+        Assert.Equal(new DateTime(2023, 12, 31), utility.GetReportDate());
+        Assert.Equal("EUR", utility.GetReportCurrency());
+        var entity = utility.GetEntityIdentifier();
+        Assert.Equal(("5299000000000000TS01", "http://standards.iso.org/iso/17442"), (entity.Identifier, entity.Scheme));
+    });
+
+    [Fact]
+    public void SchemaRefThatNamesNoModuleIsRefused() => WithFile("""
+        <xbrli:xbrl xmlns:xbrli="http://www.xbrl.org/2003/instance" xmlns:link="http://www.xbrl.org/2003/linkbase" xmlns:xlink="http://www.w3.org/1999/xlink">
+          <link:schemaRef xlink:type="simple" xlink:href="http://www.example.com/xbrl/tst/fws/tf/1.0.0/mod/other.xsd" />
+        </xbrli:xbrl>
+        """u8.ToArray(), utility =>
+    {
+        var exception = Assert.Throws<ModuleNotFoundException>(() => utility.GetModule());
+        Assert.Contains("other.xsd", exception.Message);
+    });
 }
