@@ -1,0 +1,11 @@
+namespace VELMELIN.Particles.Validation.Engine.Models;
+
+/// <summary>
+/// One page of stored results; PageNumber counts from 0.
+/// </summary>
+public interface IValidationResultsPage
+{
+    IEnumerable<IValidationResult> ValidationResults { get; }
+    int PageNumber { get; }
+    int PageCount { get; }
+}

@@ -1,0 +1,8 @@
+namespace VELMELIN.Particles.Validation.Engine.Validators;
+
+/// <summary>
+/// Validates a whole report.
+/// </summary>
+public interface IReportValidator : IValidator
+{
+}
