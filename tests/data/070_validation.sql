@@ -7,7 +7,8 @@
 -- Result (1 pass, 0 fail), Expression, Formula, Left, Right, Scope, Context. For report 100:
 --   v0001_m (T 01.01)          r0020/c0010 >= r0010/c0010: 2500 >= 1500.25, passes;
 --   v0002_m (T 01.01, T 02.01) r0020/c0010 = r0010/c0010 + sum(T 02.01 c0020): 2500 = 1800.25, fails;
---   v0003_m (T 02.01)          c0020 > 0 on each line, passes; prerequisite 1: T 02.01 is filed.
+--   v0003_m (T 02.01)          c0020 > 0 on each line, passes; prerequisite 1: T 02.01 is filed;
+--   v0004_m (T 01.01)          reads a data table this container lacks: its SQL fails and is skipped.
 
 CREATE TABLE vValidationRuleExpressions (
     ValidationID   INTEGER PRIMARY KEY,
@@ -76,12 +77,17 @@ INSERT INTO vValidationRuleExpressions (ValidationID, ValidationCode, SQL, Error
     (3, 'v0003_m',
      'SELECT intervalArithmeticGreater(intervalArithmeticGetValueDecimal(o."5", ''T 02.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 02.01'', ''Monetary'')), o."5" || '' > 0'', ''{t:T 02.01, x:c0020} > 0'', o."5", 0, NULL, ''{t:T 02.01, x:c0010}="'' || k."7" || ''"'' FROM T__2__C k JOIN T__2__F1 o ON o.PK_ID = k.PK_ID WHERE k.INSTANCE = @INSTANCE',
      'Each line''s amount must be positive.', 1,
-     '{t:T 02.01, x:c0020} > 0', NULL);
+     '{t:T 02.01, x:c0020} > 0', NULL),
+    (4, 'v0004_m',
+     'SELECT intervalArithmeticGreaterEqual(intervalArithmeticGetValueDecimal(f."1_5", ''T 01.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 01.01'', ''Monetary'')), f."1_5" || '' >= 0'', ''{t:T 01.01, y:r0030, x:c0010} >= 0'', f."1_5", 0, NULL, NULL FROM T__1__C c JOIN T__1__F2 f ON f.PK_ID = c.PK_ID WHERE c.INSTANCE = @INSTANCE',
+     'The third row must not be negative.', 1,
+     '{t:T 01.01, y:r0030, x:c0010} >= 0', NULL);
 INSERT INTO vValidationRuleTables (ValidationID, TableID, ModuleID, Severity) VALUES
     (1, 1, 1, 'Error'),
     (2, 1, 1, 'Error'),
     (2, 2, 1, 'Error'),
-    (3, 2, 1, 'Warning');
+    (3, 2, 1, 'Warning'),
+    (4, 1, 1, 'Error');
 INSERT INTO vValidationRuleToPrerequisites (ValidationID, ValidationRulePrerequisitesID) VALUES (3, 1);
 INSERT INTO vPrerequisitesQuery (PrerequisitesTableQuery) VALUES (
 'DELETE FROM PrerequisitesResults;

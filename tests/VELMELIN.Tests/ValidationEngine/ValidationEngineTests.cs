@@ -34,6 +34,8 @@ public class ValidationEngineTests : IClassFixture<ValidationFixture>
     [Fact]
     public void ReportValidationGivesTheFailingRuleAndThePassingOnes()
     {
+        // v0004_m runs too: its SQL fails, and it is logged and skipped.
+        Assert.Contains("v0004_m", _fixture.RulesRepository.GetValidationRules(SampleReport).Select(x => x.Code));
         var results = ValidateReport(SampleReport);
 
         var failed = Assert.Single(All(results.FailedResultsRepository));
@@ -58,7 +60,7 @@ public class ValidationEngineTests : IClassFixture<ValidationFixture>
         try
         {
             var results = ValidateReport(report);
-            Assert.Equal(["v0001_m", "v0002_m"], _fixture.RulesRepository.GetValidationRules(report).Select(x => x.Code).Order());
+            Assert.Equal(["v0001_m", "v0002_m", "v0004_m"], _fixture.RulesRepository.GetValidationRules(report).Select(x => x.Code).Order());
             Assert.False(results.FailedResultsRepository.HasResults || results.PassedResultsRepository.HasResults);
         }
         finally
