@@ -73,9 +73,9 @@ namespace VELMELIN.RTK.Validation.Implementation.Repositories.ResultRepositories
                 switch (_resultValue)
                 {
                     case 0:
-                        return ResultType.Pass;
-                    case 1:
                         return ResultType.Fail;
+                    case 1:
+                        return ResultType.Pass;
                     default:
                         return ResultType.Error;
                 }
