@@ -29,7 +29,7 @@ UPDATE mAxisOrdinate SET IsRowKey = 0;
 UPDATE mAxisOrdinate SET IsRowKey = 1, TypeOfKey = 'PK' WHERE OrdinateID = 7;
 
 -- 013 reads an ordinate's categorisation through its member (inner join), so the key column's
--- typed categorisation names a member of the typed domain.
-INSERT INTO mConcept (ConceptID, OwnerID, CreationDate, ModificationDate, FromDate, ToDate) VALUES (100, 1, '2024-01-01', '2024-01-01', '2024-01-01', NULL);
-INSERT INTO mMember (MemberID, DomainID, MemberCode, MemberXBRLCode, IsDefaultMember, ConceptID) VALUES (100, 3, 'x0', 'tst_typ:x0', 0, 100);
+-- typed categorisation names a member of the typed domain; it has no concept, so the newer
+-- extractor (which reads only members with a concept) keeps it typed.
+INSERT INTO mMember (MemberID, DomainID, MemberCode, MemberXBRLCode, IsDefaultMember, ConceptID) VALUES (100, 3, 'x0', 'tst_typ:x0', 0, NULL);
 UPDATE mOrdinateCategorisation SET MemberID = 100 WHERE OrdinateID = 7;

@@ -18,11 +18,8 @@ namespace VELMELIN.Tests.Xbrl;
 
 /// <summary>
 /// The test container opened as 123's ServiceLocatorHelper.RegisterDatabase opens it (as
-/// DdsContainerFixture), for the XBRL jobs. Two changes to the container come first:
-/// - the open table's key ordinate is categorised by its typed dimension alone, as 010 has it:
-///   020 gives it a member for the older extractor (013), which the Particles extractor would
-///   then also read as an explicit categorisation of every cell of that table;
-/// - with oldMapping, the V2 mapping tables' marker table is dropped, so the V1 layout is used.
+/// DdsContainerFixture), for the XBRL jobs. With oldMapping, the V2 mapping tables' marker table
+/// is dropped, so the V1 layout is used.
 /// </summary>
 public sealed class XbrlContainerFixture : IDisposable
 {
@@ -37,7 +34,6 @@ public sealed class XbrlContainerFixture : IDisposable
         Connection = new SqliteConnection("Data Source=:memory:");
         Connection.Open();
         Execute("ATTACH DATABASE @path AS [Data]", _testContainer.Path);
-        Execute("UPDATE mOrdinateCategorisation SET MemberID = NULL WHERE OrdinateID = 7");
         if (oldMapping)
             Execute("DROP TABLE Datapoint_Address_Dimension_Member");
 
