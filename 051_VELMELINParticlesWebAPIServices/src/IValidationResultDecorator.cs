@@ -1,6 +1,7 @@
 using VELMELIN.Particles.WebAPI.Services.Models;
 using VELMELIN.RTK.Validation.Abstraction.Models;
 using System.Collections.Generic;
+using IValidationResult = VELMELIN.Particles.WebAPI.Services.Models.IValidationResult;
 
 namespace VELMELIN.Particles.WebAPI.Services
 {

@@ -4,6 +4,8 @@ using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.Validation.Abstraction.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using IValidationRule = VELMELIN.Particles.WebAPI.Services.Models.IValidationRule;
+using IValidationResult = VELMELIN.Particles.WebAPI.Services.Models.IValidationResult;
 
 namespace VELMELIN.Particles.WebAPI.Services
 {

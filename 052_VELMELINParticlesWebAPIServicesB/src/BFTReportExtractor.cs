@@ -10,6 +10,7 @@ using VELMELIN.RTK.DPM.DTO.Enums;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver;
 using VELMELIN.RTK.ReportRepository;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 
 namespace VELMELIN.Particles.WebAPI.Services.BFTService
 {
@@ -29,7 +30,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService
         public IBFTReport GetBFTReport(IReport report)
         {
             // Create the BFT database (SQLite).
-            IDictionary<string, string> contextColumnsMapping = new ContextColumnMappingHelper().GetContextColumnsMapping(_database);
+            var contextColumnsMapping = new ContextColumnMappingHelper().GetContextColumnsMapping(_database);
             // Both this working database and the container are disposed on return, so the model
             // has to be fully built inside these blocks.
             using (var bftDatabase = new BFTDatabaseHelper().CreateDatabase(contextColumnsMapping))

@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.RTK.ImportExport.DatapointList.Export.Autofac;
 
 namespace VELMELIN.Particles.WebAPI.Services.DPLExcelExportService

@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.Particles.WebAPI.Services.Helpers;
 using VELMELIN.Particles.WebAPI.Services.Models;
 using VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers;
@@ -20,7 +21,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using IValidationRule = VELMELIN.Particles.WebAPI.Services.Models.IValidationRule;
 using IValidationResult = VELMELIN.Particles.WebAPI.Services.Models.IValidationResult;
-using VELMELIN.Particles.WebAPI.Services.ValidationService.ValidationService.ValidationResultDecorators;
 
 namespace VELMELIN.Particles.WebAPI.Services.ValidationService
 {

@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.RTK.ImportExport.Export;
 using VELMELIN.RTK.ImportExport.VisualExcel.Export;
 

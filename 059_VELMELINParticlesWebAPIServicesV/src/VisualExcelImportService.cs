@@ -43,7 +43,7 @@ namespace VELMELIN.Particles.WebAPI.Services.VisualExcelImportService
                     storageEntity = _reportStorageManager.Create(databaseCollectionPaths.DataContainerPath, databaseCollectionPaths.MappingContainerPath, databaseCollectionPaths.ValidationContainerPath, -1, packageGUID);
                     // The database is opened on the paths the storage entry holds, not the ones
                     // passed in.
-                    using (var database = _databaseManager.GetDatabase(storageEntity.DataContainerPath, JournalMode.Delete, storageEntity.MappingContainerPath, null))
+                    using (var database = _databaseManager.GetDatabase(storageEntity.DataContainerPath, JournalMode.DELETE, storageEntity.MappingContainerPath, null))
                     using (var container = _importerConfiguration.GetContainer(database))
                     {
                         // The report must exist before mapping, since the mapping is taken from

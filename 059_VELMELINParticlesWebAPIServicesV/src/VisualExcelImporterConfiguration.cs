@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.RTK.DDS.MappingUtility;
 using VELMELIN.RTK.ImportExport.Import;
 using VELMELIN.RTK.ImportExport.VisualExcel.Import;

@@ -50,7 +50,7 @@ namespace VELMELIN.Particles.WebAPI.Services.XbrlImportService
                     {
                         var reportStorageEntity = reportStorageEntities.ElementAt(i);
                         var inputFileName = inputFileNames.ElementAt(i);
-                        using (var database = _databaseManager.GetDatabase(reportStorageEntity.DataContainerPath, JournalMode.Delete, reportStorageEntity.MappingContainerPath, null))
+                        using (var database = _databaseManager.GetDatabase(reportStorageEntity.DataContainerPath, JournalMode.DELETE, reportStorageEntity.MappingContainerPath, null))
                         {
                             // Each file gets its own container over its own database, so
                             // registrations never span two reports.
@@ -99,13 +99,13 @@ namespace VELMELIN.Particles.WebAPI.Services.XbrlImportService
         /// <summary>
         /// Reads only the identifier and scheme, without creating storage or a container.
         /// </summary>
-        public Task<(string Identifier, string Scheme)> GetEntityIdentifier(string inputFileName)
+        public Task<(string scheme, string identifier)> GetEntityIdentifier(string inputFileName)
         {
             return Task.Run(() =>
             {
                 var reportUtility = new XBRLReportUtility(inputFileName, null, null);
                 var entityIdentifier = reportUtility.GetEntityIdentifier();
-                return (entityIdentifier.Identifier, entityIdentifier.Scheme);
+                return (entityIdentifier.Scheme, entityIdentifier.Identifier);
             });
         }
     }

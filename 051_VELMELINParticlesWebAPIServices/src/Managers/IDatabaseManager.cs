@@ -9,7 +9,9 @@ namespace VELMELIN.Particles.WebAPI.Services.Managers
     { 
         WAL,
         MEMORY,
-        OFF
+        OFF,
+        DELETE,
+        NONE
     }
 
     public interface IDatabaseManager

@@ -145,17 +145,17 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
 
                     // The ordinate code plus a "c" prefix must match the column code exactly once,
                     // for example code 010 matches c010; no match or two matches throws.
-                    if (ordinateaxis[AxisOrientation.X].Any())
+                    if (ordinateaxis[AxisOrientation.COLUMNS].Any())
                         ordinateHelper.GetXOrdinates(
                             report,
-                            ordinateaxis[AxisOrientation.X]
+                            ordinateaxis[AxisOrientation.COLUMNS]
                             .Single(x => $"c{((Code)x.Current.Code).ConceptCode}" == report.ColumnCode));
                     // Rows match the same way with an "r" prefix, for example code 020 matches
                     // r020.
-                    if (ordinateaxis[AxisOrientation.Y].Any())
+                    if (ordinateaxis[AxisOrientation.ROWS].Any())
                         ordinateHelper.GetYOrdinates(
                             report,
-                            ordinateaxis[AxisOrientation.Y]
+                            ordinateaxis[AxisOrientation.ROWS]
                                 .Single(x => $"r{((Code)x.Current.Code).ConceptCode}" == report.RowCode));
 
                     foreach (var item in context)

@@ -19,16 +19,16 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
             var resultMapping = new Dictionary<AxisOrientation, IEnumerable<OrdinateParentMapping>>();
 
             var xOrdinates = new List<OrdinateParentMapping>();
-            this.GetFlatMapping(axes, AxisOrientation.X, xOrdinates, ordinateRepository);
-            resultMapping.Add(AxisOrientation.X, xOrdinates);
+            this.GetFlatMapping(axes, AxisOrientation.COLUMNS, xOrdinates, ordinateRepository);
+            resultMapping.Add(AxisOrientation.COLUMNS, xOrdinates);
 
             var yOrdinates = new List<OrdinateParentMapping>();
-            this.GetFlatMapping(axes, AxisOrientation.Y, yOrdinates, ordinateRepository);
-            resultMapping.Add(AxisOrientation.Y, yOrdinates);
+            this.GetFlatMapping(axes, AxisOrientation.ROWS, yOrdinates, ordinateRepository);
+            resultMapping.Add(AxisOrientation.ROWS, yOrdinates);
 
             var zOrdinates = new List<OrdinateParentMapping>();
-            this.GetFlatMapping(axes, AxisOrientation.Z, zOrdinates, ordinateRepository);
-            resultMapping.Add(AxisOrientation.Z, zOrdinates);
+            this.GetFlatMapping(axes, AxisOrientation.SHEETS, zOrdinates, ordinateRepository);
+            resultMapping.Add(AxisOrientation.SHEETS, zOrdinates);
 
             return resultMapping;
         }

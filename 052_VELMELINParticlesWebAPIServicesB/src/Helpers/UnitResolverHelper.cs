@@ -11,7 +11,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
         /// </summary>
         public string GetUnitForFact(IDDSFactColumn factColumn, string currency)
         {
-            if (factColumn.DataType == DataType.Monetary)
+            if (factColumn.DataType == DataType.MONETARY)
                 return currency;
 
             return "PURE";

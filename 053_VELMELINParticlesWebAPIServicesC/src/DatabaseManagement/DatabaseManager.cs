@@ -36,10 +36,10 @@ public sealed class DatabaseManager : IDatabaseManager
             case JournalMode.WAL:
                 database.ExecuteNonQuery($"PRAGMA [Data].journal_mode=WAL;");
                 break;
-            case JournalMode.Memory:
+            case JournalMode.MEMORY:
                 database.ExecuteNonQuery($"PRAGMA [Data].journal_mode=MEMORY;");
                 break;
-            case JournalMode.Off:
+            case JournalMode.OFF:
                 database.ExecuteNonQuery($"PRAGMA [Data].journal_mode=OFF;");
                 break;
         }

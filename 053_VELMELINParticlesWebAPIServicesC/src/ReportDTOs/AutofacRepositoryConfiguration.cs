@@ -4,6 +4,7 @@ namespace VELMELIN.Particles.WebAPI.Services.ContainerManagementService.ReportDT
 
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 
 #endregion
 

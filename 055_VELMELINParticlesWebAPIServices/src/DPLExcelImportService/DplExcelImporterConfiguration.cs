@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.DAL.Connector;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.RTK.FilingIndicatorRepository;
 using VELMELIN.RTK.FilingIndicatorRepository.SQLite.Repositories;
 using VELMELIN.RTK.ImportExport.DatapointList.Import.Autofac;

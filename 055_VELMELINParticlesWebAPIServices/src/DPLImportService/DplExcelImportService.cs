@@ -60,7 +60,7 @@ namespace VELMELIN.Particles.WebAPI.Services.DPLImportService
                         -1,
                         packageGUID);
                     // The database must outlive the container built on it, hence the outer using.
-                    using (var database = _databaseManager.GetDatabase(report.DataContainerPath, JournalMode.None, report.MappingContainerPath))
+                    using (var database = _databaseManager.GetDatabase(report.DataContainerPath, JournalMode.NONE, report.MappingContainerPath))
                     using (var container = _importerConfiguration.GetContainer(database))
                     {
                         var newReport = GetReport(container, inputFileName);

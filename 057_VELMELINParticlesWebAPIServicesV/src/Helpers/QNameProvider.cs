@@ -156,11 +156,11 @@ namespace VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers
         {
             switch (orientation)
             {
-                case Enums.HeaderOrientation.COLUMN:
+                case Enums.HeaderOrientation.COLUMNS:
                     return "x";
-                case Enums.HeaderOrientation.ROW:
+                case Enums.HeaderOrientation.ROWS:
                     return "y";
-                case Enums.HeaderOrientation.SHEET:
+                case Enums.HeaderOrientation.SHEETS:
                     return "z";
                 default:
                     // Any other orientation aborts construction of the whole provider.

@@ -27,7 +27,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
                 {
                     // Semi-open columns store a member id, so the label is looked up; Single
                     // throws unless exactly one possible member has that id.
-                    result.Add(dimensionCode, GetMemberLabel(sourceDatabase, semiOpenColumn.PossibleMembers.Single(x => x.ID == mappingValue).Code));
+                    result.Add(dimensionCode, GetMemberLabel(sourceDatabase, semiOpenColumn.PossibleMembers.Single(x => x.ID == System.Convert.ToInt32(mappingValue)).Code));
                 }
                 else
                 {

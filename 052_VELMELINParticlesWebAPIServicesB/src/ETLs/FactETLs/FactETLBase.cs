@@ -24,10 +24,10 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.FactETLs
         {
             switch (dataType)
             {
-                case DataType.Decimal:
-                case DataType.Integer:
-                case DataType.Monetary:
-                case DataType.Percentage:
+                case DataType.DECIMAL:
+                case DataType.INTEGER:
+                case DataType.MONETARY:
+                case DataType.PERCENTAGE:
                     return true;
                 default:
                     return false;
@@ -56,7 +56,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.FactETLs
         /// </summary>
         protected object GetValue(IDDSFactColumn factColumn, dynamic value)
         {
-            if (factColumn.DataType == DataType.Enumeration && value != null)
+            if (factColumn.DataType == DataType.ENUMERATION && value != null)
             {
                 // Any failure, whether converting to an integer or looking up the label, falls
                 // back to storing the raw value.

@@ -8,7 +8,7 @@ using VELMELIN.RTK.DPM.DTO.ObjectModel.AutofacIntegration;
 using VELMELIN.RTK.FilingIndicatorRepository;
 using VELMELIN.RTK.FilingIndicatorRepository.SQLite.Repositories;
 using VELMELIN.RTK.DDS.MappingUtility.AutofacIntegration;
-using VELMELIN.RTK.DPM.Model.Extractor.DpmDb.AutofacIntegration;
+using VELMELIN.OLDDPM.Model.Extractor.DpmDb.AutofacIntegration;
 using VELMELIN.RTK.ImportExport.Export;
 using VELMELIN.RTK.ImportExport.XBRL.AutofacIntegration;
 using VELMELIN.RTK.ReportRepository;
