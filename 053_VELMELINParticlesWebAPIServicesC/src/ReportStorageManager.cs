@@ -30,8 +30,9 @@ public sealed class ReportStorageManager : IReportStorageManager, IDisposable
     {
         _resultDirectory = resultDirectory;
         // Named, initially signalled auto-reset handle shared by every process using this name, so
-        // ID allocation and the data copy are serialised across processes.
-        _eventWaitHandle = new EventWaitHandle(true, EventResetMode.AutoReset, "VELMELIN.RTK.Licensing.ContainerUtility.Helpers.HashUtility");
+        // ID allocation and the data copy are serialised across processes. Named handles exist on
+        // Windows only; elsewhere it is unnamed and serialises this instance's callers only.
+        _eventWaitHandle = new EventWaitHandle(true, EventResetMode.AutoReset, OperatingSystem.IsWindows() ? "VELMELIN.RTK.Licensing.ContainerUtility.Helpers.HashUtility" : null);
 
         try
         {

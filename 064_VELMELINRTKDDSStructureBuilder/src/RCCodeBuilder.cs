@@ -18,11 +18,11 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
         public IDDSRCCode BuildRCCode(HeaderElement headerElement)
         {
             // The code goes in the slot for its orientation and the other two stay empty.
-            // DDSRCCode takes its arguments in column, row, sheet order.
+            // DDSRCCode takes its arguments in row, column, sheet order.
             switch (headerElement.Orientation)
             {
-                case HeaderOrientation.COLUMNS: return new DDSRCCode(headerElement.Code, string.Empty, string.Empty);
-                case HeaderOrientation.ROWS: return new DDSRCCode(string.Empty, headerElement.Code, string.Empty);
+                case HeaderOrientation.COLUMNS: return new DDSRCCode(string.Empty, headerElement.Code, string.Empty);
+                case HeaderOrientation.ROWS: return new DDSRCCode(headerElement.Code, string.Empty, string.Empty);
                 case HeaderOrientation.SHEETS: return new DDSRCCode(string.Empty, string.Empty, headerElement.Code);
                 // Any orientation other than column, row or sheet throws.
                 default: throw new System.NotImplementedException();
@@ -37,12 +37,12 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
         public IDDSRCCode BuildRCCode(Dictionary<HeaderOrientation, List<string>> mapping)
         {
             // An orientation missing from the mapping becomes an empty list instead of failing the
-            // lookup. The three lists are passed in column, row, sheet order, the same as the
+            // lookup. The three lists are passed in row, column, sheet order, the same as the
             // single-header overload.
             List<string> colCodes = mapping.ContainsKey(HeaderOrientation.COLUMNS) ? mapping[HeaderOrientation.COLUMNS] : new List<string>();
             List<string> rowCodes = mapping.ContainsKey(HeaderOrientation.ROWS) ? mapping[HeaderOrientation.ROWS] : new List<string>();
             List<string> sheetCodes = mapping.ContainsKey(HeaderOrientation.SHEETS) ? mapping[HeaderOrientation.SHEETS] : new List<string>();
-            return new DDSRCCode(colCodes, rowCodes, sheetCodes);
+            return new DDSRCCode(rowCodes, colCodes, sheetCodes);
         }
     }
 }

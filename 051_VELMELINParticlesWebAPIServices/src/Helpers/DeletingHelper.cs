@@ -26,8 +26,9 @@ namespace VELMELIN.Particles.WebAPI.Services.Helpers
         public void DeleteFile(FileInfo file, int retry = 5)
         {
             // A named system-wide wait handle keyed on the file name serialises deletes of
-            // same-named files across threads and processes.
-            using (EventWaitHandle ewh = new EventWaitHandle(true, EventResetMode.AutoReset, file.Name))
+            // same-named files across threads and processes. Named handles exist on Windows only;
+            // elsewhere the handle is unnamed and serialises nothing.
+            using (EventWaitHandle ewh = new EventWaitHandle(true, EventResetMode.AutoReset, OperatingSystem.IsWindows() ? file.Name : null))
             {
                 try
                 {
