@@ -18,5 +18,13 @@ public enum TableMappingType
 {
     DoraRcBased,
     RcBased,
-    DimensionsBased
+    DimensionsBased,
+    // The spellings of the export (038) and import (041) factories: DORA templates have columns
+    // only, the others rows and columns.
+    OpenTable = DimensionsBased,
+    ClosedTableWithRows = RcBased,
+    ClosedTableWithoutRows = DoraRcBased,
+    Row = RcBased,
+    Column = DoraRcBased,
+    Dimensional = DimensionsBased
 }

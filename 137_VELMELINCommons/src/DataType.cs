@@ -25,6 +25,8 @@ namespace VELMELIN.Commons
         ExplicitDimensionMember,
         Long,
         Check,
+        // 041 reads it beside String, so it is a kind of its own.
+        IntegerOrString,
         E = Enumeration,
         // Other spellings of the same kinds, as the Particles parts write them: an enumeration
         // fact or a semi-open key holds a member (017, 022, 043); the "true" type is a boolean

@@ -20,6 +20,16 @@ public struct QName
     }
 
 
+    /// <summary>
+    /// Without a namespace, which matches any namespace (see ==).
+    /// </summary>
+    public QName(string prefix,
+                 string localName)
+        : this(null, prefix, localName)
+    {
+    }
+
+
     public string? Namespace { get; }
     public string  Prefix    { get; }
     public string  LocalName { get; }

@@ -1,6 +1,4 @@
-using VELMELIN.DPM.Model.DataStructures.StructuresClasses;
 using System.Collections.Generic;
-using static VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.EbaCsvConst;
 
 namespace VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.JsonModels.EBA
 {
