@@ -72,21 +72,48 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     {
         var package = ExportSampleReport(_fixture);
         using var fixture = new XbrlContainerFixture();
-        var report = Import(fixture, package);
+        AssertSampleValues(fixture, Import(fixture, package));
+    }
 
-        using var readScope = fixture.Container.BeginLifetimeScope();
-        var mapping = readScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report).ToDictionary(x => x.Key.Table.TableCode.BusinessCode, x => x.Value);
-        var closed = mapping["T 01.01"];
-        var row = Assert.Single(closed.Rows);
-        Assert.Equal(1500.25, Convert.ToDouble(row[Fact(closed, "r0010", "c0010")]));
-        Assert.Equal(0.125, Convert.ToDouble(row[Fact(closed, "r0010", "c0020")]));
-        Assert.Equal(2500, Convert.ToDouble(row[Fact(closed, "r0020", "c0010")]));
-        var open = mapping["T 02.01"];
-        var line = Assert.Single(open.Rows);
-        Assert.Equal("L1", line[open.DdsStructure.ContextColumns.Single()]);
-        Assert.Equal(300, Convert.ToDouble(line[Fact(open, "c0010", "c0020")]));
-        Assert.Same(readScope.Resolve<IMemberRepository>().GetAll().Single(x => x.MemberCode.BusinessCode == "x1"), line[Fact(open, "c0010", "c0030")]);
-        Assert.Equal(2, readScope.Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report).Count(x => x.IsReported && x.IsFiled));
+    [Fact]
+    public void DimensionBasedModuleIsExportedAndImportedByDatapoint()
+    {
+        using var fixture = new XbrlContainerFixture();
+        // The module of an "eba" owner, whose tables list their datapoints by dimensions, the open
+        // table's key as a typed dimension of the fact value.
+        using (var command = fixture.Connection.CreateCommand())
+        {
+            command.CommandText = """
+                INSERT INTO mOwner (OwnerID, OwnerName, OwnerNamespace, OwnerLocation, OwnerPrefix, OwnerCopyright) VALUES (2, 'Authority', 'http://www.example.com/xbrl/eba', 'http://www.example.com/xbrl', 'eba', NULL);
+                UPDATE mConcept SET OwnerID = 2 WHERE ConceptID = (SELECT ConceptID FROM mModule WHERE ModuleID = 1);
+                UPDATE mTable SET TableCSV = @closed WHERE TableID = 1;
+                UPDATE mTable SET TableCSV = @open WHERE TableID = 2;
+                """;
+            const string Namespaces = """{ "documentInfo": { "namespaces": { "tst_met": "http://www.example.com/xbrl/tst/dict/met", "tst_dim": "http://www.example.com/xbrl/tst/dict/dim", "tst_BA": "http://www.example.com/xbrl/tst/dict/BA" } }, "tableTemplates": """;
+            command.Parameters.AddWithValue("@closed", System.Text.Encoding.UTF8.GetBytes(Namespaces + """
+                { "T_01.01": { "columns": { "datapoint": { "propertyGroups": {
+                  "dp1": { "decimals": "$decimalsMonetary", "dimensions": { "concept": "tst_met:mi1", "tst_dim:BAS": "tst_BA:x1" } },
+                  "dp2": { "decimals": "$decimalsPercentage", "dimensions": { "concept": "tst_met:pi1", "tst_dim:BAS": "tst_BA:x1" } },
+                  "dp3": { "decimals": "$decimalsMonetary", "dimensions": { "concept": "tst_met:mi1", "tst_dim:BAS": "tst_BA:x2" } } } },
+                  "factValue": { "dimensions": { } } } } } }
+                """));
+            command.Parameters.AddWithValue("@open", System.Text.Encoding.UTF8.GetBytes(Namespaces + """
+                { "T_02.01": { "columns": { "datapoint": { "propertyGroups": {
+                  "dp5": { "decimals": "$decimalsMonetary", "dimensions": { "concept": "tst_met:mi1" } },
+                  "dp6": { "dimensions": { "concept": "tst_met:ei1" } } } },
+                  "factValue": { "dimensions": { "tst_dim:KEY": "$c0010" } }, "c0010": { } } } } }
+                """));
+            command.ExecuteNonQuery();
+        }
+
+        var package = ExportSampleReport(fixture);
+        var files = Read(package);
+        // One row per datapoint, the open table's key beside it; the values as in the row-column layout.
+        Assert.Equal("datapoint,factValue\ndp1,1500.25d-2\ndp2,0.125\ndp3,2500d-2", files["Sample entity/reports/t_01.01.csv"]);
+        Assert.Equal("datapoint,factValue,c0010\ndp5,300d-1,L1\ndp6,tst_BA:x1,L1", files["Sample entity/reports/t_02.01.csv"]);
+
+        // The datapoints of one key value fill one row of the open table.
+        AssertSampleValues(fixture, Import(fixture, package));
     }
 
     /// <summary>
@@ -104,6 +131,26 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
         return report;
     }
 
-    internal static IDdsFactColumn Fact(IDdsRepository repository, string row, string column) =>
+    /// <summary>
+    /// The imported report holds the sample's values in one row per table, and both tables are filed.
+    /// </summary>
+    private static void AssertSampleValues(XbrlContainerFixture fixture, IReport report)
+    {
+        using var readScope = fixture.Container.BeginLifetimeScope();
+        var mapping = readScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report).ToDictionary(x => x.Key.Table.TableCode.BusinessCode, x => x.Value);
+        var closed = mapping["T 01.01"];
+        var row = Assert.Single(closed.Rows);
+        Assert.Equal(1500.25, Convert.ToDouble(row[Fact(closed, "r0010", "c0010")]));
+        Assert.Equal(0.125, Convert.ToDouble(row[Fact(closed, "r0010", "c0020")]));
+        Assert.Equal(2500, Convert.ToDouble(row[Fact(closed, "r0020", "c0010")]));
+        var open = mapping["T 02.01"];
+        var line = Assert.Single(open.Rows);
+        Assert.Equal("L1", line[open.DdsStructure.ContextColumns.Single()]);
+        Assert.Equal(300, Convert.ToDouble(line[Fact(open, "c0010", "c0020")]));
+        Assert.Same(readScope.Resolve<IMemberRepository>().GetAll().Single(x => x.MemberCode.BusinessCode == "x1"), line[Fact(open, "c0010", "c0030")]);
+        Assert.Equal(2, readScope.Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report).Count(x => x.IsReported && x.IsFiled));
+    }
+
+    private static IDdsFactColumn Fact(IDdsRepository repository, string row, string column) =>
         repository.DdsStructure.FactColumns.Single(x => x.Cell.CellCode.RowCodes.SequenceEqual([row]) && x.Cell.CellCode.ColumnCodes.SequenceEqual([column]));
 }
