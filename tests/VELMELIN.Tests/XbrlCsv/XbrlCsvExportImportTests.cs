@@ -76,6 +76,22 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     }
 
     [Fact]
+    public void TableFileMissingFromThePackageIsSkippedAndTheOtherTablesImported()
+    {
+        using var stream = new MemoryStream();
+        stream.Write(ExportSampleReport(_fixture));
+        using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            zip.GetEntry("Sample entity/reports/t_02.01.csv").Delete();
+        using var fixture = new XbrlContainerFixture();
+        var report = Import(fixture, stream.ToArray());
+
+        using var readScope = fixture.Container.BeginLifetimeScope();
+        var mapping = readScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report).ToDictionary(x => x.Key.Table.TableCode.BusinessCode, x => x.Value);
+        Assert.Equal(1500.25, Convert.ToDouble(Assert.Single(mapping["T 01.01"].Rows)[Fact(mapping["T 01.01"], "r0010", "c0010")]));
+        Assert.Empty(mapping["T 02.01"].Rows);
+    }
+
+    [Fact]
     public void DimensionBasedModuleIsExportedAndImportedByDatapoint()
     {
         using var fixture = new XbrlContainerFixture();
