@@ -9,6 +9,8 @@
 --   T 01.01 (closed): one column per cell, keyed "row_column";
 --   T 02.01 (open): its key column c0010 has no dimensions, so it is a context column; the cells are
 --     keyed by their column code.
+-- The dimension-based layout (an "eba" module: datapoints by dimensions, typed keys in factValue) is
+-- tried by XbrlCsvExportImportTests on its own copy of the container.
 -- The module JSON's namespaces also give the prefixes of the entity scheme (lei) and of currencies.
 
 UPDATE mModule SET ModuleCSV = CAST('{
