@@ -104,8 +104,8 @@ static string BuildContainer(string sqlFolder, string work)
 
 /// <summary>
 /// 053's DatabaseManager opens containers with the container key of 093 BaseInfo, which is not in
-/// this code; an unencrypted container needs no key, so it is attached here without one, under the
-/// same aliases, as the tests do.
+/// this code; an unencrypted container needs no key, so it is attached here without one, as [Data],
+/// as the tests do (a container built from tests/data holds its mapping and validation tables itself).
 /// </summary>
 internal sealed class UnencryptedDatabaseManager : IDatabaseManager
 {

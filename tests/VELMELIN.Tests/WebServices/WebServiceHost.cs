@@ -51,7 +51,8 @@ public sealed class WebServiceHost : IDisposable
 
     /// <summary>
     /// 053's DatabaseManager from the step after the container key: the key (093 BaseInfo) is not in
-    /// this code, so the unencrypted container is attached without it, under the same aliases.
+    /// this code, so the unencrypted container is attached without it, as [Data] (it holds the
+    /// mapping and validation tables itself).
     /// </summary>
     private sealed class BehindTheKeyDatabaseManager : IDatabaseManager
     {
