@@ -1,6 +1,5 @@
 using System.Windows;
 using VELMELIN.RTK.WPF.Utilities;
-using VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Components.Settings.Controls.Views;
 
 namespace VELMELIN.RTP.WPF.ViewModels
@@ -12,7 +11,6 @@ namespace VELMELIN.RTP.WPF.ViewModels
             OpenSettingsCommand = new CommandHandler(parameter =>
             {
                 var settingsWindow = new SettingsWindow { Owner = Application.Current.MainWindow };
-                settingsWindow.DataContext = new SettingsWindowViewModel();
                 settingsWindow.ShowDialog();
             }, parameter => true);
         }

@@ -29,9 +29,12 @@ namespace VELMELIN.RTP.WPF.Controls.Views
 
         private readonly MessageBoxIcon _icon;
 
-        public CustomMessageBox(MessageStructure messageStructure)
+        /// <summary>
+        /// The arguments fill the message's {0}, {1}... placeholders.
+        /// </summary>
+        public CustomMessageBox(MessageStructure messageStructure, params string[] messageArguments)
             : this(
-                messageStructure.Message, 
+                messageArguments.Length > 0 ? string.Format(messageStructure.Message, messageArguments) : messageStructure.Message, 
                 messageStructure.Header, 
                 messageStructure.YesButton, 
                 messageStructure.NoButton,

@@ -7,6 +7,7 @@ using VELMELIN.RTP.WPF.Components.ContainerManagement.Helpers;
 using VELMELIN.RTP.WPF.Components.Licensing.Helpers;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Helpers;
+using IDatabase = VELMELIN.DAL.Connector.IDatabase;
 
 namespace VELMELIN.RTP.WPF.Components.ContainerManagement.EventBus.Handlers
 {

@@ -6,6 +6,7 @@ using VELMELIN.RTP.EventBusRepository.Orchestration;
 using VELMELIN.RTP.WPF.Components.ContainerManagement.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.LoadingWindow.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels;
+using VELMELIN.RTP.WPF.Components.Settings.Controls.Views;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Helpers;
 using log4net;

@@ -2,7 +2,6 @@ using VELMELIN.Particles.Licensing.LicenseFile;
 using VELMELIN.RTP.EventBusRepository.Event.Abstract;
 using VELMELIN.RTP.EventBusRepository.Orchestration;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
-using VELMELIN.RTP.WPF.Components.DatabaseOpening.Package;
 using VELMELIN.RTP.WPF.Helpers;
 
 namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events

@@ -15,6 +15,8 @@ namespace VELMELIN.RTP.WPF.Components.Settings.Controls.Views
         public SettingsWindow()
         {
             InitializeComponent();
+            // Every caller opens the window bare, so it makes its own view model.
+            DataContext = new SettingsWindowViewModel();
             this.KeyDown += KeyDownHandler;
         }
         

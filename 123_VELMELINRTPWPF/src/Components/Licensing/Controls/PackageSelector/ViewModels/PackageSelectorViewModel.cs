@@ -11,7 +11,7 @@ using VELMELIN.RTK.WPF.Utilities;
 using VELMELIN.RTP.Settings;
 using VELMELIN.RTP.WPF.Components.Licensing.Helpers;
 using VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels;
-using VELMELIN.RTP.WPF.Controls.Structures;
+using VELMELIN.RTP.WPF.Components.Settings.Controls.Views;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Helpers;
 using System.Diagnostics;
