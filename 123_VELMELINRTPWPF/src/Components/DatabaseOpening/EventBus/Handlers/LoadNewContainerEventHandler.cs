@@ -7,8 +7,6 @@ using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Aggregate;
 using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Scalar;
 using VELMELIN.Particles.SqliteBoundFunctions.ISIN;
 using VELMELIN.Particles.SqliteBoundFunctions.LEI;
-using VELMELIN.Particles.Validation.Engine.Helpers;
-using VELMELIN.Particles.Validation.Engine.Repositories;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events;
