@@ -22,6 +22,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using VELMELIN.RTK.ViewStructure;
 using System.Windows.Threading;
 using VELMELIN.RTP.WPF.Controls.Models;
+using VELMELIN.RTK.WPF.Controls.ReportProperties.Models;
 using VELMELIN.RTP.WPF.Controls.Extensions;
 using Xceed.Wpf.AvalonDock;
 using VELMELIN.RTP.WPF.Helpers.CellDynamicObject;

@@ -1,5 +1,6 @@
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.ReportRepository;
+using VELMELIN.RTK.WPF.Controls.ReportProperties.Models;
 using VELMELIN.RTP.Settings.Models;
 using System.Collections.Generic;
 using System.ComponentModel;

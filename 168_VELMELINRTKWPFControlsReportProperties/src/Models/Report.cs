@@ -2,7 +2,7 @@ using VELMELIN.RTK.ReportRepository;
 using System;
 using VELMELIN.RTK.DPM.DTO.Model;
 
-namespace VELMELIN.RTP.WPF.Controls.Models
+namespace VELMELIN.RTK.WPF.Controls.ReportProperties.Models
 {
 	public class Report : IReport
 	{
