@@ -6,9 +6,10 @@ namespace VELMELIN.RTP.EventBusRepository.Orchestration
     public interface IOrchestration
     {
         /// <summary>
-        /// Events with no handler when added are discarded.
+        /// Events with no handler when added are discarded. Returns the orchestration, so adds can
+        /// be chained.
         /// </summary>
-        void AddEvent<T>(int step, T _event) where T : IOrchestrationEvent;
+        IOrchestration AddEvent<T>(int step, T _event) where T : IOrchestrationEvent;
 
         int HighestUsedStep { get; }
 

@@ -45,7 +45,7 @@ namespace VELMELIN.RTP.EventBusRepository.Orchestration
             _orchestration = new Dictionary<int, List<object>>();
         }
 
-        public void AddEvent<T>(int step, T _event) where T : IOrchestrationEvent
+        public IOrchestration AddEvent<T>(int step, T _event) where T : IOrchestrationEvent
         {
             // An event with no registered handler at the time of adding is dropped silently and
             // never reaches any step.
@@ -63,6 +63,8 @@ namespace VELMELIN.RTP.EventBusRepository.Orchestration
                 }
                 
             }
+
+            return this;
         }
 
         public Task Execute()
