@@ -4,9 +4,7 @@ using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.LoadingWindow.EventBus.Events;
-using VELMELIN.RTP.WPF.Components.PackageContainer.Window.ViewModels;
 using VELMELIN.RTP.WPF.Components.RecentContainers;
-using VELMELIN.RTP.WPF.Comparer;
 using VELMELIN.RTP.WPF.Components.Validations.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Controls.Models;
 using VELMELIN.RTP.WPF.Controls.Views;
@@ -15,15 +13,11 @@ using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Views;
 using VELMELIN.RTK.DPM.DTO;
 using VELMELIN.RTK.ReportRepository;
-using VELMELIN.RTK.ViewStructure.Models.Returning;
 using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper;
 using System;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using VELMELIN.RTP.WPF.Components.MRUItems;
-using VELMELIN.RTP.WPF.UserControls.ViewModels.Databases;
-using VELMELIN.RTK.ViewStructure.Models.Structural;
 
 namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
 {
