@@ -1,9 +1,11 @@
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Ioc;
 using log4net;
+using System.IO;
 using VELMELIN.RTK.WPF.Messages;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.Settings;
+using VELMELIN.RTP.WPF.Components.RecentContainers;
 using VELMELIN.RTP.WPF.Components.LoadingWindow.EventBus.Handlers;
 using VELMELIN.RTP.WPF.EventHandler;
 using VELMELIN.RTP.WPF.ViewModels;
@@ -24,8 +26,9 @@ namespace VELMELIN.RTP.WPF.Helpers
             ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
 
             SimpleIoc.Default.Register(() => SettingsProvider.Instance);
-            // Created on first use, when messages.en.json is read.
-            SimpleIoc.Default.Register(() => new MessageProvider());
+            // Created on first use, when messages.en.json is read from the program's folder.
+            SimpleIoc.Default.Register(() => new MessageProvider(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "messages.en.json")));
+            SimpleIoc.Default.Register(() => new RecentContainerProvider(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "recentcontainers.json")));
 
             IEventBus eventBus = new EventBusRepository.EventBus.Abstract.EventBus(LogManager.GetLogger(typeof(EventBusRepository.EventBus.Abstract.EventBus)));
             SimpleIoc.Default.Register(() => eventBus);

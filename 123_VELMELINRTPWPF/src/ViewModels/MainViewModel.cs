@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Input;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.WPF.Components.RecentContainers;
+using VELMELIN.RTP.WPF.Helpers;
 
 namespace VELMELIN.RTP.WPF.ViewModels
 {
@@ -17,6 +19,7 @@ namespace VELMELIN.RTP.WPF.ViewModels
         public MainViewModel(IEventBus eventBus)
         {
             _eventBus = eventBus;
+            RecentContainers = new ServiceLocatorHelper().GetInstance<RecentContainerProvider>();
 
             CreateContainerCommands();
             CreateReportCommands();
@@ -28,6 +31,8 @@ namespace VELMELIN.RTP.WPF.ViewModels
         // Container
         public ICommand ChangePackageCommand { get; private set; }
         public ICommand OpenContainerCommand { get; private set; }
+        public ICommand OpenRecentContainerCommand { get; private set; }
+        public RecentContainerProvider RecentContainers { get; }
         public ICommand CreateNewContainerCommand { get; private set; }
 
         // Reports
