@@ -8,17 +8,13 @@ namespace VELMELIN.RTP.WPF.Helpers
         static partial void RegisterDatabaseOpeningEventHandlers(IEventBus eventBus)
         {
             eventBus.RegisterEventHandler(new CheckContainerAgainstLicenseEventHandler());
-            eventBus.RegisterEventHandler(new CloseAllTabsEventHandler(eventBus));
             eventBus.RegisterEventHandler(new CopyDatabaseFileEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new EnsureAllTablesSavedEventHandler(eventBus));
             eventBus.RegisterEventHandler(new LoadDatabaseErrorEventHanlder());
             eventBus.RegisterEventHandler(new LoadNewContainerEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new LoadReportsEventHandler(eventBus));
             eventBus.RegisterEventHandler(new LoadValidationsEventHandler(eventBus));
             eventBus.RegisterEventHandler(new OpenCreateNewContainerWindowEventHandler(eventBus));
             eventBus.RegisterEventHandler(new OpenDatabaseFromFilePathEventHandler(eventBus));
             eventBus.RegisterEventHandler(new RegisterDatabaseEventHandler());
-            eventBus.RegisterEventHandler(new UnloadCurrentContainerEventHandler(eventBus));
         }
     }
 }

@@ -1,5 +1,6 @@
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers;
+using VELMELIN.RTP.WPF.EventHandler;
 
 namespace VELMELIN.RTP.WPF.Helpers
 {
@@ -11,13 +12,8 @@ namespace VELMELIN.RTP.WPF.Helpers
             eventBus.RegisterEventHandler(new CreateNewReportFinishedEventHandler(eventBus));
             eventBus.RegisterEventHandler(new EditReportPropertiesStartEventHandler());
             eventBus.RegisterEventHandler(new EditReportPropertiesFinishedEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new RemoveReportEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new OpenReportSelectorEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new UpdateReportListEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new ImportReportEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new ImportedReportEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new ExportReportEventHandler(eventBus));
             eventBus.RegisterEventHandler(new CreateSampleReportEventHandler(eventBus));
+            eventBus.RegisterEventHandler(new OpenEntityIdentifierWindowEventHandler(eventBus));
         }
     }
 }

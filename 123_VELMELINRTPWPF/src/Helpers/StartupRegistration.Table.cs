@@ -23,7 +23,6 @@ namespace VELMELIN.RTP.WPF.Helpers
             eventBus.RegisterEventHandler(new ApplyFilterEventHandler(eventBus));
             eventBus.RegisterEventHandler(new UpdateWarningMessageEventHandler());
             eventBus.RegisterEventHandler(new PresentValidationResultEventHandler(eventBus));
-            eventBus.RegisterEventHandler(new OpenEntityIdentifierWindowEventHandler(eventBus));
         }
     }
 }

@@ -56,7 +56,10 @@ namespace VELMELIN.RTP.WPF.Helpers
             RegisterLicensingEventHandlers(eventBus);
             RegisterContainerManagementEventHandlers(eventBus);
             RegisterDatabaseOpeningEventHandlers(eventBus);
+            RegisterDatabaseOpeningTabEventHandlers(eventBus);
             RegisterReportManagementEventHandlers(eventBus);
+            RegisterReportListEventHandlers(eventBus);
+            RegisterImportExportEventHandlers(eventBus);
             RegisterSavingEventHandlers(eventBus);
             RegisterValidationsEventHandlers(eventBus);
             RegisterTableEventHandlers(eventBus);
@@ -74,7 +77,13 @@ namespace VELMELIN.RTP.WPF.Helpers
 
         static partial void RegisterDatabaseOpeningEventHandlers(IEventBus eventBus);
 
+        static partial void RegisterDatabaseOpeningTabEventHandlers(IEventBus eventBus);
+
         static partial void RegisterReportManagementEventHandlers(IEventBus eventBus);
+
+        static partial void RegisterReportListEventHandlers(IEventBus eventBus);
+
+        static partial void RegisterImportExportEventHandlers(IEventBus eventBus);
 
         static partial void RegisterSavingEventHandlers(IEventBus eventBus);
 
