@@ -1,5 +1,4 @@
 using VELMELIN.RTK.WPF.Utilities;
-using VELMELIN.RTP.WPF.Commands;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events;
 using VELMELIN.RTP.WPF.SharedEvents;
 
@@ -11,9 +10,6 @@ namespace VELMELIN.RTP.WPF.ViewModels
         {
             OpenReportsCommand = new CommandHandler(parameter => _eventBus.PublishEvent(new OpenReportsSelectorEvent()), parameter => true);
             CreateReportCommand = new CommandHandler(parameter => _eventBus.PublishEvent(new CreateNewReportStartEvent()), parameter => true);
-            ImportReportsCommand = new ImportReportsCommand();
-            ExportReportsCommand = new ExportReportsCommand();
-            CreateSampleInstanceCommand = new CreateSampleInstanceCommand();
         }
     }
 }

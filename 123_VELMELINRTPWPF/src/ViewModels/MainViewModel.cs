@@ -23,6 +23,7 @@ namespace VELMELIN.RTP.WPF.ViewModels
 
             CreateContainerCommands();
             CreateReportCommands();
+            CreateImportExportCommands();
             CreateTableCommands();
             CreateValidationCommands();
             CreateSettingsCommands();
@@ -70,6 +71,8 @@ namespace VELMELIN.RTP.WPF.ViewModels
         partial void CreateContainerCommands();
 
         partial void CreateReportCommands();
+
+        partial void CreateImportExportCommands();
 
         partial void CreateTableCommands();
 
