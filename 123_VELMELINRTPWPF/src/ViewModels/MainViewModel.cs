@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows.Input;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.RecentContainers;
+using VELMELIN.RTP.WPF.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Helpers;
 
 namespace VELMELIN.RTP.WPF.ViewModels
@@ -34,6 +35,12 @@ namespace VELMELIN.RTP.WPF.ViewModels
         public ICommand OpenContainerCommand { get; private set; }
         public ICommand OpenRecentContainerCommand { get; private set; }
         public RecentContainerProvider RecentContainers { get; }
+
+        /// <summary>
+        /// The report list's view model (IReportsTableViewModel, registered with the program's
+        /// services), shown beside the tables.
+        /// </summary>
+        public object ReportsTable => new ServiceLocatorHelper().GetInstance<IReportsTableViewModel>();
         public ICommand CreateNewContainerCommand { get; private set; }
 
         // Reports
