@@ -34,16 +34,15 @@ namespace VELMELIN.RTP.WPF.ViewModels
         public ICommand ChangePackageCommand { get; private set; }
         public ICommand OpenContainerCommand { get; private set; }
         public ICommand OpenRecentContainerCommand { get; private set; }
+        public ICommand CreateNewContainerCommand { get; private set; }
         public RecentContainerProvider RecentContainers { get; }
 
+        // Reports
         /// <summary>
         /// The report list's view model (IReportsTableViewModel, registered with the program's
         /// services), shown beside the tables.
         /// </summary>
         public object ReportsTable => new ServiceLocatorHelper().GetInstance<IReportsTableViewModel>();
-        public ICommand CreateNewContainerCommand { get; private set; }
-
-        // Reports
         public ICommand OpenReportsCommand { get; private set; }
         public ICommand CreateReportCommand { get; private set; }
         public ICommand ImportReportsCommand { get; private set; }
