@@ -1,9 +1,10 @@
 namespace VELMELIN.RTK.ImportExport.Notifications {
     /// <summary>
-    /// One stage of a job: its name, the text shown while it runs, and its place in the order.
+    /// One stage of a job: its name, the text shown while it runs, and its place in the order
+    /// (0 when not given).
     /// </summary>
     public class Step {
-        public Step(string name, string progressMessage, int order) {
+        public Step(string name, string progressMessage, int order = 0) {
             Name = name;
             ProgressMessage = progressMessage;
             Order = order;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using VELMELIN.RTK.DDS.Repository;
 using VELMELIN.RTK.DDS.Repository.Fabric;
 using VELMELIN.RTK.DDS.Structure.Fabric;
@@ -5,6 +8,7 @@ using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 using VELMELIN.RTK.ReportRepository;
 
 namespace VELMELIN.RTK.DDS.MappingUtility
@@ -22,13 +26,16 @@ namespace VELMELIN.RTK.DDS.MappingUtility
             _ddsRepositoryFabric = ddsRepositoryFabric;
         }
 
+        public event EventHandler<OnStepProgressEventArgument> OnStepProgress;
+
         public DDSMapping GetMapping(IReport report)
         {
             var result = new DDSMapping();
 
             // Tables come from the report's module, so reports sharing a module get the same set
             // of keys.
-            foreach (ITable table in _tableRepository.GetModuleTables(report.Module.Code))
+            List<ITable> tables = _tableRepository.GetModuleTables(report.Module.Code).ToList();
+            foreach (ITable table in tables)
             {
                 FraTaxCode c = table.Code;
                 IDDSStructure ddsStructure = _ddsStructureFabric.GetIDDSStructureForTable(c.FrameworkOwner, c.FrameworkCode, c.FrameworkRelease,
@@ -39,6 +46,7 @@ namespace VELMELIN.RTK.DDS.MappingUtility
                 IDDSRepository ddsRepository = _ddsRepositoryFabric.GetRepository(report, ddsStructure);
 
                 result.Add(ddsStructure, ddsRepository);
+                OnStepProgress?.Invoke(this, new OnStepProgressEventArgument(result.Count, tables.Count));
             }
 
             return result;

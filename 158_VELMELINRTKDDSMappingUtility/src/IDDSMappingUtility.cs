@@ -1,3 +1,5 @@
+using System;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 using VELMELIN.RTK.ReportRepository;
 
 namespace VELMELIN.RTK.DDS.MappingUtility
@@ -9,5 +11,10 @@ namespace VELMELIN.RTK.DDS.MappingUtility
     public interface IDDSMappingUtility
     {
         DDSMapping GetMapping(IReport report);
+
+        /// <summary>
+        /// Raised by GetMapping after each table, as that table's place out of the module's tables.
+        /// </summary>
+        event EventHandler<OnStepProgressEventArgument> OnStepProgress;
     }
 }

@@ -20,5 +20,14 @@ public enum FormatType
     XBRL,
     DPL,
     VisualExcel,
-    XBRLCSV
+    XBRLCSV,
+    // Offered by the program, with no exporter: FileFormat leaves them unavailable.
+    Pdf,
+    Csv,
+    // Names the program (123) uses for the formats above.
+    Xbrl = XBRL,
+    FullXbrlInstance = XBRL,
+    XbrlCsv = XBRLCSV,
+    SimpleXbrlInstance = XBRLCSV,
+    ExcelConvention = VisualExcel
 }

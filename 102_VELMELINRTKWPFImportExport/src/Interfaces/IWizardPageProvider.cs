@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using VELMELIN.RTK.WPF.ImportExport.Pages;
 
 namespace VELMELIN.RTK.WPF.ImportExport.Interfaces;
 

@@ -6,7 +6,6 @@ using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
-using VELMELIN.RTK.DPM.Model;
 using VELMELIN.RTK.FilingIndicatorRepository;
 using VELMELIN.RTK.ImportExport.Export;
 using VELMELIN.RTK.ImportExport.Import;

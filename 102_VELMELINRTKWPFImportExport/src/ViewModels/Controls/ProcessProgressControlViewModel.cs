@@ -124,7 +124,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
         }
         #endregion
         #region Methods
-        public void AppendNotificationProviders(IEnumerable<INotificationProvider> notificationProviders)
+        public void AppendNotificationProviders(params IEnumerable<INotificationProvider> notificationProviders)
         {
             // Handlers are attached only to the new providers, so providers already held are not
             // subscribed twice.

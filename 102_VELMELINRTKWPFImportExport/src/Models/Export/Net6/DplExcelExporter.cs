@@ -8,6 +8,8 @@ using VELMELIN.RTK.DDS.MappingUtility;
 using VELMELIN.RTK.DDS.Repository;
 using VELMELIN.RTK.ImportExport.Export;
 using VELMELIN.RTK.ImportExport.Notifications;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using DplAutofac = VELMELIN.Particles.ImportExport.DatapointList.Export.Autofac.DatapointListExporterAutofacIntegration;
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
 using IDdsStructric = VELMELIN.Particles.DDS.Structure.IDdsStructure;

@@ -9,6 +9,8 @@ using VELMELIN.RTK.DDS.Repository;
 using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.ImportExport.Export;
 using VELMELIN.RTK.ImportExport.Notifications;
+using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
+using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using VELMELIN.RTK.WPF.ImportExport.Helpers;
 using VisualExcelAutofac = VELMELIN.Particles.ImportExport.VisualExcel.Export.Autofac.VisualExcelExporterAutofacExtension;
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;

@@ -15,6 +15,7 @@ using DbsAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImpor
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
 using IDdsStructure = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IReport = VELMELIN.RTK.ReportRepository.IReport;
+using IReportRepository = VELMELIN.Particles.ReportRepository.IReportRepository;
 using XbrlCsvAutofac = VELMELIN.Particles.ImportExport.XbrlCsv.Import.Autofac.XbrlCsvImportAutofacExtension;
 
 namespace VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6;

@@ -1,4 +1,5 @@
 using Autofac;
+using VELMELIN.Particles.ImportExport.XbrlCsv.Import.Autofac;
 using VELMELIN.Particles.ImportExport.XbrlCsv.Import.ReportUtility;
 using VELMELIN.RTK.DPM.DTO.Codes;
 using VELMELIN.RTK.DPM.DTO.Repository;
@@ -71,7 +72,7 @@ public class XbrlCsvImporterHelper
         try
         {
             var rawEntityIdentifier = utilityResult.GetEntityIdentifier();
-            EntityIdentifier entityIdentifier = new(rawEntityIdentifier.Scheme, rawEntityIdentifier.Identifier);
+            EntityIdentifier entityIdentifier = new(rawEntityIdentifier.Identifier, rawEntityIdentifier.Scheme);
 
             // SingleOrDefault throws if two registered identifiers share scheme and identifier;
             // that exception lands in the catch below as "not found".

@@ -14,6 +14,7 @@ using DbsAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImpor
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
 using IDdsStructure = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IReport = VELMELIN.RTK.ReportRepository.IReport;
+using IReportRepository = VELMELIN.Particles.ReportRepository.IReportRepository;
 
 namespace VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6;
 
