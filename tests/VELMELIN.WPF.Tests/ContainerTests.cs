@@ -49,7 +49,7 @@ namespace VELMELIN.WPF.Tests
             _serviceLocatorHelper.RegisterDatabase(_databaseOutput.Database, _databaseOutput.Net6Database);
         }
 
-        private static DatabaseOutput Open(string path)
+        internal static DatabaseOutput Open(string path)
         {
             IDatabase database = new SQLiteDatabase("Data Source=:memory:;Version=3;");
             database.ExecuteNonQuery("ATTACH DATABASE ? AS [Data]", path);

@@ -1,4 +1,5 @@
 using System.Reflection;
+using VELMELIN.RTK.WPF.ImportExport.Models.Import;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Helpers;
@@ -20,10 +21,10 @@ namespace VELMELIN.WPF.Tests
                 .GetField("_handlers", BindingFlags.NonPublic | BindingFlags.Instance)
                 .GetValue(eventBus)).Select(handler => handler.GetType()).ToList();
 
-            // 102's assembly joins this list once 123 references it.
-            var handlerTypes = new[] { typeof(StartupRegistration).Assembly }
+            // 102's ImportWizardPageProvider registers itself when the import wizard creates it.
+            var handlerTypes = new[] { typeof(StartupRegistration).Assembly, typeof(ImporterProvider).Assembly }
                 .SelectMany(LoadableTypes)
-                .Where(type => type.IsClass && !type.IsAbstract && type.GetInterfaces()
+                .Where(type => type.IsClass && !type.IsAbstract && type != typeof(ImportWizardPageProvider) && type.GetInterfaces()
                     .Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEventHandler<>)))
                 .ToList();
 

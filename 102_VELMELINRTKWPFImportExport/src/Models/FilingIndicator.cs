@@ -14,7 +14,9 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models
     {
         private bool _isReported;
         private bool _isFiled;
-        private Visibility _isVisible = Visibility.Visible;
+        // Kept as a flag, so that the import's commit step, which runs off the screen, can build
+        // rows without loading WPF.
+        private bool _isHidden;
 
         public FilingIndicator(IFilingIndicator filingIndicator)
         {
@@ -50,10 +52,10 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models
 
         public Visibility IsVisible
         {
-            get => _isVisible;
+            get => _isHidden ? Visibility.Hidden : Visibility.Visible;
             set
             {
-                _isVisible = value;
+                _isHidden = value != Visibility.Visible;
                 OnPropertyChanged(nameof(IsVisible));
             }
         }

@@ -5,7 +5,6 @@ using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.Views;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
-using VELMELIN.RTP.Settings.Services;
 using GalaSoft.MvvmLight.Threading;
 using System.Windows;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;

@@ -84,11 +84,12 @@ internal class XbrlExporter : Net6ComponentIntegrator, IExporter, INotificationP
         Particles.ReportRepository.IReport report,
         IEnumerable<RTK.FilingIndicatorRepository.IFilingIndicator> selectedFilingIndicators)
     {
-        // Keyed by table business code. ToDictionary throws if two different tables share a code.
+        // Keyed by table business code, in the RTK model's form of it (its spaces as underscores).
+        // ToDictionary throws if two different tables share a code.
         Dictionary<string, ITable> filingTables = container
             .Resolve<Particles.FilingIndicatorRepository.IFilingIndicatorRepository>()
             .GetFilingIndicatorsForReport(report).Select(x => x.Table).Distinct()
-            .ToDictionary(x => x.TableCode.BusinessCode, x => x);
+            .ToDictionary(x => x.TableCode.BusinessCode.Replace(" ", "_"), x => x);
 
         List<IFilingIndicator> mappedIndicators = new();
         // Selected indicators are matched by concept code. A table with no filing indicator for

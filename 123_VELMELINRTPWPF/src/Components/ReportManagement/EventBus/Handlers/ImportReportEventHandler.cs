@@ -1,6 +1,5 @@
 using VELMELIN.DAL.Connector;
 using VELMELIN.DPM.DTO.Model.Reporting;
-using VELMELIN.DPM.DTO.Repository;
 using VELMELIN.Particles.InstanceGenerator;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.FilingIndicatorRepository;
@@ -23,6 +22,7 @@ using VELMELIN.RTK.WPF.ImportExport.Views;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using IDatabase = VELMELIN.DAL.Connector.IDatabase;
 
 namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
 {

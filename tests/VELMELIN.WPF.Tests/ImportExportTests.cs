@@ -1,0 +1,236 @@
+using Autofac;
+using GalaSoft.MvvmLight.Ioc;
+using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.Logging;
+using VELMELIN.DAL.Connector;
+using VELMELIN.Particles.ImportExport.XbrlCsv.Import.ReportUtility;
+using VELMELIN.Particles.ProgressReporting;
+using VELMELIN.RTK.DDS.MappingUtility;
+using VELMELIN.RTK.DDS.Repository;
+using VELMELIN.RTK.DDS.Structure.Model;
+using VELMELIN.RTK.DPM.DTO.Repository;
+using VELMELIN.RTK.FilingIndicatorRepository;
+using VELMELIN.RTK.ImportExport.Notifications;
+using VELMELIN.RTK.ImportExport.XBRL.XBRLReportUtility;
+using VELMELIN.RTK.ReportRepository;
+using VELMELIN.RTK.WPF.Controls.ReportProperties.Models;
+using VELMELIN.RTK.WPF.ImportExport.Helpers.QuickExcelReader;
+using VELMELIN.RTK.WPF.ImportExport.Interfaces;
+using VELMELIN.RTK.WPF.ImportExport.Models.Export;
+using VELMELIN.RTK.WPF.ImportExport.Models.Import;
+using VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6;
+using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
+using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
+using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.Models;
+using VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers;
+using VELMELIN.RTP.WPF.Helpers;
+using VELMELIN.RTP.WPF.SharedEvents;
+using VELMELIN.Tests;
+using VELMELIN.Tests.Excel;
+using Xunit;
+
+namespace VELMELIN.WPF.Tests
+{
+    /// <summary>
+    /// Import (P12), export (P13) and the sample report (P16) as the program runs them once its
+    /// wizard or window has the user's choices: 102's exporters and importers from its providers
+    /// (ExportProgressViewModel, ImportProgressViewModel), 123's handler, on the registrations of
+    /// RegisterDatabase over the test container (opened as in ContainerTests), with the taxonomy's
+    /// Visual Excel template stored in it.
+    /// </summary>
+    public sealed class ImportExportTests : IDisposable
+    {
+        private readonly TestContainer _testContainer = new();
+        private readonly ServiceLocatorHelper _serviceLocatorHelper = new();
+        private readonly DatabaseOutput _databaseOutput;
+        private readonly string _folder = Directory.CreateTempSubdirectory("velmelin-export-").FullName;
+
+        public ImportExportTests()
+        {
+            using (var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = _testContainer.Path, Pooling = false }.ToString()))
+            {
+                connection.Open();
+                using var command = connection.CreateCommand();
+                command.CommandText = "UPDATE mTaxonomy SET ExcelTemplate = $template";
+                command.Parameters.AddWithValue("$template", VisualExcelTemplate.Build());
+                command.ExecuteNonQuery();
+            }
+
+            SimpleIoc.Default.Reset();
+            CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
+            _databaseOutput = ContainerTests.Open(_testContainer.Path);
+            _serviceLocatorHelper.RegisterDatabase(_databaseOutput.Database, _databaseOutput.Net6Database);
+        }
+
+        private T Resolve<T>() => _serviceLocatorHelper.GetInstance<T>();
+
+        private IReport Report(int instanceID) => Resolve<IReportRepository>().GetAllReports().Single(x => x.InstanceID == instanceID);
+
+        /// <summary>
+        /// A report's stored data, one line per table row ("table: column=value, ..."), sorted.
+        /// </summary>
+        private IEnumerable<string> Values(IReport report) => Resolve<IDDSMappingUtility>().GetMapping(report)
+            .SelectMany(table => table.Value.Rows.Select(row => table.Key.TableCode.Code + ": " + string.Join(", ",
+                table.Value.GetColums().Where(column => row[column] != null).Select(column => $"{column}={row[column]}").Order())))
+            .Order().ToList();
+
+        private sealed record Format(FormatType Type) : IFileFormat
+        {
+            public string FileExtensions => null;
+            public string FullName => null;
+            public string Name => null;
+            public bool IsAvailable => true;
+        }
+
+        private static string Extension(FormatType type) => type switch { FormatType.XBRL => ".xbrl", FormatType.XBRLCSV => ".zip", _ => ".xlsx" };
+
+        /// <summary>
+        /// As ExportProgressViewModel.RunExport: all tables of the report (the tables page checks
+        /// them all) and, for XBRL, its filing indicators as the filing indicator page gives them.
+        /// </summary>
+        private (string Path, List<string> Steps) Export(IReport report, FormatType type)
+        {
+            var path = Path.Combine(_folder, type + Extension(type));
+            var steps = new List<string>();
+            using var lifetimeScope = ExporterProvider.ExporterLifetimeScope(_serviceLocatorHelper.Container, report);
+            var exporter = new ExporterProvider().ExporterForType(new Format(type), Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report), lifetimeScope);
+            exporter.OnNextStep += (sender, e) => steps.Add(e.NextStep?.Name);
+            exporter.Export(report, Resolve<IDDSMappingUtility>().GetMapping(report), path);
+            return (path, steps);
+        }
+
+        // The program's names of the formats (123's export and import lists); the datapoint list is
+        // offered by neither list, so it goes by 102's name.
+        [Theory]
+        [InlineData(FormatType.Xbrl, FormatType.FullXbrlInstance)]
+        [InlineData(FormatType.XbrlCsv, FormatType.SimpleXbrlInstance)]
+        [InlineData(FormatType.DPL, FormatType.DPL)]
+        [InlineData(FormatType.VisualExcel, FormatType.ExcelConvention)]
+        public void ExportedSampleReport_IsImportedIntoANewReportWithTheSameValues(FormatType exportType, FormatType importType)
+        {
+            var sample = Report(100);
+            var (path, exportSteps) = Export(sample, exportType);
+
+            // ImportProgressViewModel.RunImport: the report the wizard's properties page gives,
+            // stored first; the Excel formats import into the tables chosen, all of them here.
+            var reportRepository = Resolve<IReportRepository>();
+            var wizardReport = new Report(-1, sample.Module, "Imported", sample.Scheme, sample.Identifier, sample.Date, sample.Currency);
+            var target = reportRepository.CreateNewReport(wizardReport);
+            var format = new Format(importType);
+            IReadOnlyDictionary<IDDSStructure, IDDSRepository> tables = importType is FormatType.XBRL or FormatType.XBRLCSV
+                ? new Dictionary<IDDSStructure, IDDSRepository>()
+                : Resolve<IDDSMappingUtility>().GetMapping(target);
+            using (var lifetimeScope = ImporterProvider.ImporterLifetimeScope(_serviceLocatorHelper.Container))
+            {
+                var importer = new ImporterProvider().ImporterForType(format, target, tables, lifetimeScope);
+                var imported = importer.Import(path);
+                new ImportedReportHelper().CommitImportedReport(wizardReport, reportRepository, format, tables, imported, Resolve<IFilingIndicatorRepository>());
+            }
+
+            Assert.Equal(Values(sample), Values(target));
+            Assert.NotEmpty(Values(target));
+            Assert.Equal(new[] { "PreparingExporterStep", "PreparingData", "Exporting", "ExportFinished", null }, exportSteps);
+        }
+
+        private sealed class Integrator(ILifetimeScope lifetimeScope) : Net6ComponentIntegrator(lifetimeScope)
+        {
+            public override IEnumerable<Step> GetSteps() => [];
+
+            public ILifetimeScope BeginLifetimeScope() => LifetimeScope.BeginLifetimeScope(builder => GetContainerBuilderWithLogger(builder));
+        }
+
+        [Fact]
+        public void LibrariesLogEntries_BecomeTheImportersAndExportersNotifications()
+        {
+            var integrator = new Integrator(_serviceLocatorHelper.Container);
+            var notifications = new List<string>();
+            integrator.OnStepProgress += (sender, e) => notifications.Add($"progress {e.CurrentStepProgress}/{e.OverallStepProgress}");
+            integrator.OnInfo += (sender, e) => notifications.Add("info " + e.Message);
+            integrator.OnWarning += (sender, e) => notifications.Add("warning " + e.Message);
+            integrator.OnError += (sender, e) => notifications.Add("error " + e.Message);
+
+            using (var lifetimeScope = integrator.BeginLifetimeScope())
+            {
+                var logger = lifetimeScope.Resolve<ILogger<ImportExportTests>>();
+                logger.LogProgressIfEnabled(() => new CountProgress(3, 8, Status.InProgress, "Importing tables."));
+                logger.LogProgressIfEnabled(() => new PercentageProgress(37.5, Status.InProgress, "Writing."));
+                logger.LogProgressIfEnabled(() => new Progress(Status.Completed, "Reading facts."));
+                // Per-fact progress is logged for debugging only.
+                logger.LogProgressIfEnabled(() => new CountProgress(1, 500, Status.InProgress, "Importing fact."), true);
+                logger.LogInformation("Plain entry.");
+                logger.LogWarning("Row skipped.");
+                logger.LogError("Table failed.");
+            }
+
+            Assert.Equal(new[] { "progress 3/8", "progress 37/100", "info Completed: Reading facts.", "warning Row skipped.", "error Table failed." }, notifications);
+        }
+
+        [Fact]
+        public void ExportedFiles_GiveTheWizardTheirModuleDateAndEntity()
+        {
+            var sample = Report(100);
+            var expected = ("MOD", sample.Date, sample.Identifier, sample.Scheme);
+
+            // XBRLImporterHelper
+            var xbrl = new XBRLReportUtility(Export(sample, FormatType.XBRL).Path, Resolve<IModuleRepository>(), Resolve<IDatabase>());
+            var xbrlEntity = xbrl.GetEntityIdentifier();
+            Assert.Equal(expected, (xbrl.GetModule().Code.ConceptCode, xbrl.GetReportDate(), xbrlEntity.Identifier, xbrlEntity.Scheme));
+
+            // XbrlCsvImporterHelper
+            using (var lifetimeScope = new XbrlCsvImporterHelper().CreateHelperLifetimeScope(_serviceLocatorHelper.Container))
+            using (var xbrlCsv = lifetimeScope.Resolve<IXbrlCsvReportUtilityFactory>().CreateUtilityForReport(Export(sample, FormatType.XBRLCSV).Path))
+            {
+                var xbrlCsvEntity = xbrlCsv.GetEntityIdentifier();
+                Assert.Equal(expected, (xbrlCsv.GetModule().ModuleCode.BusinessCode, xbrlCsv.GetReportDate(), xbrlCsvEntity.Identifier, xbrlCsvEntity.Scheme));
+            }
+
+            // DPLImporterHelper and VisualExcelImporterHelper
+            foreach (var type in new[] { FormatType.DPL, FormatType.VisualExcel })
+            {
+                using var excel = new QuickReportPropertiesReader(Resolve<IModuleRepository>(), Export(sample, type).Path);
+                Assert.Equal(expected, (excel.GetModule().Value.Code.ConceptCode, excel.GetPeriod().Value, excel.GetIdentifier().Value, excel.GetIdentifierSchema().Value));
+            }
+        }
+
+        [Fact]
+        public void SampleReportEvent_CreatesAReportWithDataInItsTables()
+        {
+            var module = Resolve<IModuleRepository>().GetAll().Single();
+            // What SampleInstanceGeneratorViewModel hands on.
+            var configuration = new ReportGenerationConfiguration
+            {
+                ModuleID = Convert.ToInt32(module.ExternalCodes["DB"]),
+                ReportName = "Sample",
+                Currency = "EUR",
+                EntityIdentifier = new VELMELIN.RTP.Settings.Models.EntityIdentifier("5299000000000000TS31", "http://standards.iso.org/iso/17442"),
+                OpenTableRows = 2,
+                FactRangesConfiguration = new RangesConfiguration
+                {
+                    DecimalRange = new RangeValues(0m, 100m),
+                    IntegerRange = new RangeValues(0, 100),
+                    PercentageRange = new RangeValues(0d, 1d),
+                    DateRange = new RangeValues(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31))
+                }
+            };
+
+            new CreateSampleReportEventHandler(new EventBus(log4net.LogManager.GetLogger(typeof(ImportExportTests)))).Handle(new CreateSampleReportEvent(configuration));
+
+            var report = Resolve<IReportRepository>().GetAllReports().Single(x => x.Name == "Sample");
+            Assert.Equal(("5299000000000000TS31", "EUR"), (report.Identifier, report.Currency));
+            var rows = Values(report).GroupBy(x => x.Split(':')[0]).ToDictionary(x => x.Key, x => x.Count());
+            Assert.Equal(1, rows["T_01.01"]);
+            Assert.Equal(2, rows["T_02.01"]);
+        }
+
+        public void Dispose()
+        {
+            _serviceLocatorHelper.UnregisterDatabase();
+            _databaseOutput.Database.Dispose();
+            _databaseOutput.Net6Database.Dispose();
+            SimpleIoc.Default.Reset();
+            _testContainer.Dispose();
+            Directory.Delete(_folder, true);
+        }
+    }
+}
