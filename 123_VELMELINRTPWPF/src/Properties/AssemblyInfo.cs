@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
 
-// The tests of the program's non-UI steps reach the service locator helper the handlers use.
+// The tests of the program's non-UI code (tests/VELMELIN.WPF.Tests) reach its internal helpers,
+// such as ServiceLocatorHelper.RegisterDatabase, as the program's own handlers do.
 [assembly: InternalsVisibleTo("VELMELIN.WPF.Tests")]
