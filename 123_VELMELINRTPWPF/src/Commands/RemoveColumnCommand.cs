@@ -53,7 +53,7 @@ namespace VELMELIN.RTP.WPF.Commands
 
                 if (!context.Any())
                 {
-                    context.AddRange(modelCell.address.Where(el => el.Orientation == HeaderOrientation.Z));
+                    context.AddRange(modelCell.address.Where(el => el.Orientation == HeaderOrientation.SHEETS));
                 }
 
                 // Single throws unless exactly one table column appears in the cell's address.
@@ -78,7 +78,7 @@ namespace VELMELIN.RTP.WPF.Commands
                         cell.RemoveInColumn();
 
                         //mark the header element of this cell that belongs to this column to be removed
-                        foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.X))
+                        foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.COLUMNS))
                         {
                             (headerElement as VELMELIN.RTK.ViewStructure.IRemovableElement).IsMarkedToRemove = true;
                         }
@@ -89,7 +89,7 @@ namespace VELMELIN.RTP.WPF.Commands
                         cell.UndoRemoveInColumn();
 
                         //unmark the header element of this cell that belongs to this column to be removed
-                        foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.X))
+                        foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.COLUMNS))
                         {
                             (headerElement as VELMELIN.RTK.ViewStructure.IRemovableElement).IsMarkedToRemove = false;
                         }

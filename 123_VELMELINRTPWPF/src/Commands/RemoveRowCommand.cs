@@ -64,7 +64,7 @@ namespace VELMELIN.RTP.WPF.Commands
                             cell.RemoveInRow();
 
                             //mark the header element of this cell that belongs to this row to be removed
-                            foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.Y))
+                            foreach (VELMELIN.RTK.ViewStructure.IHeaderElement headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.ROWS))
                             {
                                 (headerElement as VELMELIN.RTK.ViewStructure.IRemovableElement).IsMarkedToRemove = true;
                             }
@@ -75,7 +75,7 @@ namespace VELMELIN.RTP.WPF.Commands
                             cell.UndoRemoveInRow();
 
                             //unmark the header element of this cell that belongs to this row to be removed
-                            foreach (var headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.Y))
+                            foreach (var headerElement in cell.address.Where(e => e is VELMELIN.RTK.ViewStructure.IRemovableElement && e.Orientation == HeaderOrientation.ROWS))
                             {
                                 (headerElement as VELMELIN.RTK.ViewStructure.IRemovableElement).IsMarkedToRemove = false;
                             }

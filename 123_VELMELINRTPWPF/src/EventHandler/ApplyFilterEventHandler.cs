@@ -7,11 +7,13 @@ using VELMELIN.RTP.WPF.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
-using VELMELIN.RTP.WPF.Helpers.Exceptions;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper;
 using VELMELIN.RTK.DDS.Repository;
 using VELMELIN.RTK.ViewStructure;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace VELMELIN.RTP.WPF.EventHandler;
 

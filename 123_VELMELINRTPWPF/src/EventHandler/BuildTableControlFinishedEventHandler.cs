@@ -1,9 +1,7 @@
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.EventBusRepository.EventHandler.Abstract;
 using VELMELIN.RTP.WPF.Components.Validations.Controls.Models;
-using VELMELIN.RTP.WPF.Components.Validations.Helpers;
 using VELMELIN.RTP.WPF.Event;
-using VELMELIN.RTP.WPF.Helpers.Exceptions;
 using VELMELIN.RTK.ViewStructure;
 
 namespace VELMELIN.RTP.WPF.EventHandler;

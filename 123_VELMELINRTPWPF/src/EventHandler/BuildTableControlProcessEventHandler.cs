@@ -5,6 +5,8 @@ using VELMELIN.RTP.WPF.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Controls.Views;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
+using System.Windows;
+using System.Windows.Controls;
 
 namespace VELMELIN.RTP.WPF.EventHandler;
 

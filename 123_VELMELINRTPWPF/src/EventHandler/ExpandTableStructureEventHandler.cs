@@ -80,7 +80,7 @@ public class ExpandTableStructureEventHandler : EventHandlerBase, IEventHandler<
             // Scrolling is passed as a callback so that it runs after the redraw, when the new row
             // or column exists in the view.
             eventBus.PublishEvent(new TableStructureChangedEvent(
-                drawControlsOnly: false,
+                tableViewGenerationRequired: false,
                 _event.TableManager,
                 _event.ControlManager,
                 new List<OnFinishEventCallback>

@@ -92,7 +92,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             var tableCode = tableManager.TableCode.TableCode;
             // Open X-axis elements are the non-closed column headers; only these carry a selected
             // member that can be compared with a context value.
-            var isOpenXElement = new Func<IHeaderElement, bool>(el => !(el is IClosedHeaderElement) && el.Orientation == HeaderOrientation.X);
+            var isOpenXElement = new Func<IHeaderElement, bool>(el => !(el is IClosedHeaderElement) && el.Orientation == HeaderOrientation.COLUMNS);
             var tableVariables = result.VariableScope[tableCode];
             var tableVariablesWithValues =  result.VariableContext.Where(c => c.Key.Table == tableCode);
 
@@ -107,7 +107,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     // parts of other orientations are ignored. Z parts are skipped because sheet
                     // selection is handled by the context comboboxes.
                     var cells = tableManager.Cells.Where(c => c.address
-                        .Where(addr => addr is IClosedHeaderElement && addr.Orientation != HeaderOrientation.Z)
+                        .Where(addr => addr is IClosedHeaderElement && addr.Orientation != HeaderOrientation.SHEETS)
                         .All(cAddr => variable.Address.All(vAddr => cAddr.Orientation != vAddr.Orientation || cAddr.Code.ToLower() == vAddr.ToString().ToLower())));
                     var selectedCells = new List<ICell>();
 
@@ -248,9 +248,9 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     if (openAxesIds.ContainsKey(f.Key))
                     {
                         // member open axes
-                        if (openAxesIds[f.Key] == DataType.Member && !string.IsNullOrEmpty(v))
+                        if (openAxesIds[f.Key] == DataType.ENUMERATION && !string.IsNullOrEmpty(v))
                         {
-                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt32(v), Filter.ComparatorEnum.Equals));                                
+                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt32(v), Filter.ComparatorEnum.Equal));                                
                             continue;
                         }
 
@@ -279,7 +279,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     continue;
                 }
 
-                openAxesIds.Add(header.DatabaseID, DataType.Member);
+                openAxesIds.Add(header.DatabaseID, DataType.ENUMERATION);
                 
             }
 

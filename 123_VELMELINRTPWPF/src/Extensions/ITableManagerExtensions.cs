@@ -1,7 +1,6 @@
 using VELMELIN.RTK.DDS.Repository;
 using VELMELIN.RTK.Utilities.Enums;
 using VELMELIN.RTK.ViewStructure;
-using VELMELIN.RTP.ViewStructure.Extensions;
 using VELMELIN.RTP.WPF.Controls.Models;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using System.Collections.Generic;

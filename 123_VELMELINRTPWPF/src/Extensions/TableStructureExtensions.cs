@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using VELMELIN.RTK.ViewStructure;
-using VELMELIN.RTP.ViewStructure.Extensions;
 
 namespace VELMELIN.RTP.WPF.Extensions
 {

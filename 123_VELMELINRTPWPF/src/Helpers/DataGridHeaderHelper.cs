@@ -188,19 +188,19 @@ namespace VELMELIN.RTP.WPF.Helpers
                     // throws on text that is not a number.
                     if (!string.IsNullOrEmpty(lessText))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(lessText), Filter.ComparatorEnum.GreaterThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(lessText), Filter.ComparatorEnum.Greater));
                     }
                     if (!string.IsNullOrEmpty(greaterText))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(greaterText), Filter.ComparatorEnum.LowerThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(greaterText), Filter.ComparatorEnum.Less));
                     }
                     if (lessDate.HasValue)
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, lessDate.Value, Filter.ComparatorEnum.GreaterThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, lessDate.Value, Filter.ComparatorEnum.Greater));
                     }
                     if (greaterDate.HasValue)
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, greaterDate.Value, Filter.ComparatorEnum.LowerThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, greaterDate.Value, Filter.ComparatorEnum.Less));
                     }
 
                     // FilterApplied drives the bold header font through the binding set in

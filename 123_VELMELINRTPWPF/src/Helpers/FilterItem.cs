@@ -18,7 +18,7 @@ namespace VELMELIN.RTP.WPF.Helpers
             // Stays "N/A" only if ConvertToDisplay leaves it so; for a Memberbox it is replaced,
             // possibly by null when no member matches.
             var displayValue="N/A";
-            if (dataType != DataType.Memberbox)
+            if (dataType != DataType.ENUMERATION)
                 new DataTypeValidator().ConvertToDisplay((dynamic)value, dataType, out displayValue);
             else
             {

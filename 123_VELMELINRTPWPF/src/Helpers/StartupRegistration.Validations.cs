@@ -9,6 +9,8 @@ namespace VELMELIN.RTP.WPF.Helpers
         {
             eventBus.RegisterEventHandler(new ValidateReportEventHandler(eventBus));
             eventBus.RegisterEventHandler(new ExportValidationResultsEventHandler(eventBus));
+            eventBus.RegisterEventHandler(new ValidateTableEventHandler(eventBus));
+            eventBus.RegisterEventHandler(new ValidationResultsUpdateEventHandler(eventBus));
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VELMELIN.RTK.Utilities.Enums;
 using VELMELIN.RTK.ViewStructure;
-using VELMELIN.RTP.WPF.Controls.Common;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Data;

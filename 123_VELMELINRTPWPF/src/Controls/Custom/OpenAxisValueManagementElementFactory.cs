@@ -43,12 +43,12 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                         // double-click.
                         return GetLabelkWithUnderlyingElement(oh, oh => GetDatePicker(oh));
                     }
-                case DataType.INT:
+                case DataType.INTEGER:
                 case DataType.DECIMAL:
                 case DataType.STRING:
-                case DataType.REGEXP:
-                case DataType.PREFIX:
-                case DataType.MONETARYCURRENCY:
+                case DataType.URI:
+                case DataType.PERCENTAGE:
+                case DataType.MONETARY:
                     {
                         return GetLabelkWithUnderlyingElement(oh, oh => GetTextBox(oh));
                     }
@@ -167,7 +167,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             if (dp.TableManager.IsContextDuplicated(dp.HeaderElement))
             {
                 openHeader.Value = tmpValue;
-                dp.SelectedDate = tmpValue;
+                dp.SelectedDate = tmpValue as DateTime?;
 
                 var messageObj = new ServiceLocatorHelper().MessageProvider.GetMessageStructure("OpenAxisValueManagementElementFactory_CombinationExists");
                 var messageBox = new CustomMessageBox(messageObj);

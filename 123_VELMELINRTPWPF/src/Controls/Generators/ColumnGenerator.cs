@@ -12,7 +12,6 @@ using VELMELIN.RTP.WPF.Controls.TemplateSelectors;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using VELMELIN.RTP.WPF.SharedEvents;
-using VELMELIN.RTP.WPF.SharedEvents.Ribbon.Table;
 using log4net;
 using System;
 using System.Windows.Controls;
@@ -185,18 +184,18 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 			if (dataType != null)
 			{
 				column.HeaderTemplate = dataGridHeaderHelper.GetHeadersTemplate(columnName, dbID,
-					hasPrevNeighbours: !first,
-					hasNextNeighbours: !last,
+					left: !first,
+					right: !last,
 					dataType: dataType.Value, 
 					tableManager: tableManager, 
 					controlManager: controlManager,
-					members: memberElements);
+					memberElements: memberElements);
 			}
 			else
 			{
 				column.HeaderTemplate = dataGridHeaderHelper.GetHeadersTemplateNoContextMenu(columnName,
-					hasPrevNeighbours: !first,
-					hasNextNeighbours: !last);
+					left: !first,
+					right: !last);
 			}
 
 

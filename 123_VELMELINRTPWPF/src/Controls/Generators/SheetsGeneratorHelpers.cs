@@ -11,7 +11,6 @@ using VELMELIN.RTK.ViewStructure.Model;
 using VELMELIN.RTP.WPF.Controls.Extensions;
 using VELMELIN.RTP.WPF.Helpers;
 using System.Windows;
-using VELMELIN.RTP.WPF.Controls.Controls.Panels;
 using VELMELIN.RTP.WPF.Controls.TemplateSelectors;
 
 namespace VELMELIN.RTP.WPF.Controls.Generators

@@ -1,5 +1,4 @@
 using VELMELIN.RTK.Utilities.Enums;
-using VELMELIN.RTK.UtilitiesWpf.Collections;
 using VELMELIN.RTK.ViewStructure;
 using VELMELIN.RTK.ViewStructure.Builder.Helpers;
 using VELMELIN.RTK.ViewStructure.Helpers;
@@ -8,7 +7,6 @@ using VELMELIN.RTP.WPF.Controls.Models;
 using VELMELIN.RTP.WPF.Converters;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
-using VELMELIN.RTP.WPF.Helpers.Global;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 using CommonServiceLocator;
 using System.Collections.Generic;
@@ -139,7 +137,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             columnHeadersGrid.ColumnDefinitions.Add(
                     new ColumnDefinition { Width = new GridLength(0, GridUnitType.Auto) });
 
-            Button button = GetAddButton(HeaderOrientation.Columns, tableKey);
+            Button button = GetAddButton(HeaderOrientation.COLUMNS, tableKey);
 
             Grid.SetColumn(button, columnHeadersGrid.ColumnDefinitions.Count - 1);
             Grid.SetRowSpan(button, columnHeadersGrid.RowDefinitions.Count);
@@ -152,7 +150,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             Button button = new Button();
             button.Tag = orientation;
             button.Margin = new Thickness(2);
-            if (orientation == HeaderOrientation.Columns)
+            if (orientation == HeaderOrientation.COLUMNS)
                 button.Width = 15;
             else
                 button.Height = 15;
@@ -434,7 +432,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             // level.
             rowHeadersGrid.RowDefinitions.Add(new RowDefinition());
 
-            Button button = GetAddButton(HeaderOrientation.Rows, tableKey);
+            Button button = GetAddButton(HeaderOrientation.ROWS, tableKey);
 
             Grid.SetColumnSpan(button, rowHeadersGrid.ColumnDefinitions.Count);
             Grid.SetRow(button, rowHeadersGrid.RowDefinitions.Count - 1);
@@ -506,7 +504,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
                 }
                 else
                 {
-                    DataType dataType = DataType.Function;
+                    DataType dataType = DataType.NaN;
                     string code = firstElement.Code;
                     string headerID = firstElement.DatabaseID.ToString();
                     string column11Name = $"{firstElement.CurrentLanguageLabel} ({code})";
@@ -539,7 +537,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             // Only leaves oriented as rows are kept; their order defines which code each data row
             // header shows.
             RowHeadersCollection = columnGenerator.GetAllLeafInCollection(tableRows)
-                .Where(item => item.Orientation == HeaderOrientation.Rows).ToList();
+                .Where(item => item.Orientation == HeaderOrientation.ROWS).ToList();
 
             return RowHeaderDataGrid;
         }
@@ -549,7 +547,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             int count = 0;
             foreach (var treeNode in treeNodeCollection)
             {
-                int underCount = tableStructureHelpers.NonAbstractUnderCount(treeNode, leafCalculation: true);
+                int underCount = tableStructureHelpers.NonAbstractUnderCount(treeNode, true);
                 count += underCount == 0 ? 1 : underCount;
             }
             return count;

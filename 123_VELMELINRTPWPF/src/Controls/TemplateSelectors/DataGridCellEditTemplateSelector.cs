@@ -51,13 +51,13 @@ namespace VELMELIN.RTP.WPF.Controls.TemplateSelectors
             // dataType.
             switch (cellExtension.dataType)
             {
-                case DataType.dtDate:
+                case DataType.DATE:
                     return new DataGridDateCellEditTemplate().GetDataTemplate(cell.Column.Header.ToString(), cellExtension, this.table);
-                case DataType.dtEnumeration:
+                case DataType.ENUMERATION:
                     return new DataGridEnumerationCellEditTemplate().GetDataTemplate(cell.Column.Header.ToString(), cellExtension, this.table);
-                case DataType.dtBoolean:
+                case DataType.BOOLEAN:
                 // Pure values are edited with the same control as booleans.
-                case DataType.dtPure:
+                case DataType.TRUE:
                     return new DataGridBoolCellEditTemplate().GetDataTemplate(cell.Column.Header.ToString(), cellExtension, this.table);
                 default:
                     return new DataGridStringCellEditTemplate().GetDataTemplate(cell.Column.Header.ToString(), cellExtension);

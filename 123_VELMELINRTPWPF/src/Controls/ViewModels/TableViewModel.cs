@@ -125,10 +125,10 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
 
                 // Context menu values are reset to the rendered rows only after the structure
                 // change has been handled.
-                _eventBus.PublishEvent<TableStructureChangedEvent>(new TableStructureChangedEvent(true, _tableManager, _controlManager, new OnFinishEventCallback((t, c) =>
+                _eventBus.PublishEvent<TableStructureChangedEvent>(new TableStructureChangedEvent(true, _tableManager, _controlManager, [new OnFinishEventCallback((t, c) =>
                 {
                     ApplyFilterEventHandler.ResetContextMenuValues(_controlManager, rowsToBeRendered);
-                })));
+                })]));
             }
         }
 

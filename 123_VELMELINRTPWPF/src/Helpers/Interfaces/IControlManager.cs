@@ -1,4 +1,3 @@
-using VELMELIN.RTP.WPF.Controls.Builders;
 using VELMELIN.RTP.WPF.Controls.Views;
 using System.Collections.Generic;
 using System.Windows;

@@ -80,8 +80,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
             string error;
             // Cells of type sheader and list pass without a conversion check; every other cell is
             // valid only if its value converts for display under its data type.
-            if (cell.dataType == DataType.sheader 
-                || cell.dataType == DataType.list 
+            if (cell.dataType == DataType.NaN 
+                || cell.dataType == DataType.ENUMERATION 
                 || _dataTypeValidator.ConvertToDisplay(cell.value, cell.dataType, out error))
             {
                 return true;

@@ -7,6 +7,7 @@ using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.Validation.RuleParser;
 using VELMELIN.RTK.Validation.RuleParser.Model;
+using IValidationRule = VELMELIN.RTK.Validation.RuleParser.Model.IValidationRule;
 
 using VELMELIN.RTP.WPF.Helpers;
 

@@ -24,9 +24,9 @@ using VELMELIN.RTP.WPF.Components.Validations.EventBus.Events;
 using VELMELIN.RTP.WPF.Event;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTK.ViewStructure.Helpers;
-using VELMELIN.RTK.ViewStructure.ViewModels.Enums;
 using VELMELIN.Particles.Licensing.ContainerUtility;
 using VELMELIN.Particles.Validation.Engine.Repositories;
+using ValidationResult = VELMELIN.RTP.WPF.Components.Validations.Controls.Models.ValidationResult;
 
 namespace VELMELIN.RTP.WPF.Components.Validations.Controls.ViewModels;
 
