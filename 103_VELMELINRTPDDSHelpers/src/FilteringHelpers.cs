@@ -52,11 +52,11 @@ namespace VELMELIN.RTP.DDS.Helpers
                 {
                     // The cell indexer result is compared with the dynamic binder; the comparison
                     // is strict, so a value equal to the bound is dropped.
-                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] > filter.Value);
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] > (dynamic)filter.Value);
                 }
                 else if (filter.Comparator == Filter.ComparatorEnum.Less)
                 {
-                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] < filter.Value);
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] < (dynamic)filter.Value);
                 }
             }
             return rowsToFilter;
@@ -93,8 +93,8 @@ namespace VELMELIN.RTP.DDS.Helpers
             foreach (var columnFilters in valuesPerColumn)
             {
                 // Within one column any listed value matches, while separate columns must all
-                // match.
-                filteredRowsListed = filteredRowsListed.Where(x => columnFilters.Value.Any(y => y == x[columnFilters.Key])).ToList();
+                // match. Values are compared by value: a filter holds its own copy of the value.
+                filteredRowsListed = filteredRowsListed.Where(x => columnFilters.Value.Any(y => Equals(y, x[columnFilters.Key]))).ToList();
             }
             return filteredRowsListed;
         }

@@ -6,14 +6,18 @@ using Xunit;
 
 namespace VELMELIN.WPF.Tests
 {
+    [Collection(ProgramCollection.Name)]
     public class StartupRegistrationTests
     {
+        private readonly ProgramFixture _fixture;
+
+        public StartupRegistrationTests(ProgramFixture fixture) => _fixture = fixture;
+
         [Fact]
         public void Start_PutsEveryHandlerOfTheBuildOnTheBus()
         {
-            var settingsFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings.json");
-
-            var eventBus = StartupRegistration.Start(settingsFile);
+            // The fixture has run StartupRegistration.Start.
+            var eventBus = _fixture.EventBus;
 
             Assert.Same(eventBus, CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventBus>());
             var registered = ((IEnumerable<IEventHandler>)typeof(EventBus)

@@ -16,18 +16,23 @@ namespace VELMELIN.RTP.WPF.EventHandler;
 /// </summary>
 public class ErrorEventHandler : EventHandlerBase, IEventHandler<ErrorEvent>
 {
-    private readonly CustomMessageBox _customMessageBox;
+    private CustomMessageBox _customMessageBox;
 
     public ErrorEventHandler(IEventBus eventBus) : base(eventBus)
     {
-        var messageStructure =
-            new ServiceLocatorHelper().MessageProvider.GetMessageStructure("UnexpectedError");
-        // The message box is built once here and reused for every error this handler receives.
-        _customMessageBox = new CustomMessageBox(messageStructure);
     }
 
     public void Handle(ErrorEvent _event)
     {
+        // The message box is built on the first error (not when the program starts and registers
+        // this handler) and reused for every later one.
+        if (_customMessageBox == null)
+        {
+            var messageStructure =
+                new ServiceLocatorHelper().MessageProvider.GetMessageStructure("UnexpectedError");
+            _customMessageBox = new CustomMessageBox(messageStructure);
+        }
+
         LoadingWindowHelper.CloseLoadingWindow(_event);
 
         // BeginInvoke queues the work on the UI thread without blocking the publisher, so the

@@ -234,7 +234,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
            
         }
 
-        private List<Filter> PrepareDynamicValueFilters(IHeaderElement exampleRow, Dictionary<int, List<string>> filters)
+        internal List<Filter> PrepareDynamicValueFilters(IHeaderElement exampleRow, Dictionary<int, List<string>> filters)
         {
             var newFilters = new List<Filter>();
             var openAxesIds = MapOpenAxesDataTypes(exampleRow);
@@ -430,7 +430,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             }
         }
         
-        private void MoveContextToFilterForY(ValidationResult result, IHeaderElement headerElement, IEnumerable<KeyValuePair<IVariableNode, List<string>>> contextValues)
+        internal void MoveContextToFilterForY(ValidationResult result, IHeaderElement headerElement, IEnumerable<KeyValuePair<IVariableNode, List<string>>> contextValues)
         {
             for (var header = headerElement; header != null && !(header is IClosedHeaderElement); header = header.Children.FirstOrDefault())
             {

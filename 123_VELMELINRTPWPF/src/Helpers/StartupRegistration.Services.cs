@@ -14,8 +14,6 @@ namespace VELMELIN.RTP.WPF.Helpers
             // package selector.
             SimpleIoc.Default.Register(() => new LicenseHelper());
             SimpleIoc.Default.Register<IReportsTableViewModel, ReportsTableViewModel>();
-            SimpleIoc.Default.Register<ICellPropertiesViewModel, CellPropertiesViewModel>();
-            SimpleIoc.Default.Register<ValidationResultsDataGridViewModel>();
         }
     }
 }

@@ -1,4 +1,7 @@
+using GalaSoft.MvvmLight.Ioc;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.WPF.Controls.Models;
+using VELMELIN.RTP.WPF.Controls.ViewModels;
 using VELMELIN.RTP.WPF.EventHandler;
 
 namespace VELMELIN.RTP.WPF.Helpers
@@ -7,6 +10,10 @@ namespace VELMELIN.RTP.WPF.Helpers
     {
         static partial void RegisterTableEventHandlers(IEventBus eventBus)
         {
+            // The cell properties panel's view model, which TableSelectedCellsChangedEventHandler
+            // fills.
+            SimpleIoc.Default.Register<ICellPropertiesViewModel, CellPropertiesViewModel>();
+
             eventBus.RegisterEventHandler(new ErrorEventHandler(eventBus));
             eventBus.RegisterEventHandler(new TableListElementClickedEventHandler(eventBus));
             eventBus.RegisterEventHandler(new BuildTableControlStartEventHandler(eventBus));
