@@ -43,6 +43,11 @@ namespace VELMELIN.RTP.WPF.Helpers
                 yield break;
             }
 
+            // Callers search elements that are not shown yet (a new button, a table view before
+            // its tab, a context menu before it opens): their templates are applied first so that
+            // the elements the templates make can be found.
+            (parent as FrameworkElement)?.ApplyTemplate();
+
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
                 var child = VisualTreeHelper.GetChild(parent, i);
