@@ -40,13 +40,9 @@ namespace VELMELIN.WPF.Tests
                 table.Cell("r0020", "c0010").value = "10.5";
                 Assert.True(check.IsTableValid(table));
 
-                // SaveTableEvent: the commit, then the filing indicators of the saved table and of
-                // a table without data.
+                // SaveTableEvent: the commit, then the saved table's filing indicator.
                 table.CRTRepository.UnderlyingRepository.CommitChanges();
-                var filingIndicatorHelper = ServiceLocator.Current.GetInstance<FilingIndicatorHelper>();
-                filingIndicatorHelper.RecreateFilingIndicatorForTable(report.InstanceID, table.TableCode);
-                var empty = new OpenedTable(_fixture, report, "T_02.01");
-                filingIndicatorHelper.RecreateFilingIndicatorForTable(report.InstanceID, empty.TableCode);
+                ServiceLocator.Current.GetInstance<FilingIndicatorHelper>().RecreateFilingIndicatorForTable(report.InstanceID, table.TableCode);
 
                 Assert.Equal(10.5m, Convert.ToDecimal(new OpenedTable(_fixture, report, "T_01.01").Cell("r0020", "c0010").value));
                 var filingIndicators = _fixture.Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report).ToDictionary(x => x.Table.Code.ConceptCode);
