@@ -1,6 +1,9 @@
 using System.ComponentModel;
 using System.Windows.Input;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
+using VELMELIN.RTP.WPF.Components.RecentContainers;
+using VELMELIN.RTP.WPF.Controls.ViewModels;
+using VELMELIN.RTP.WPF.Helpers;
 
 namespace VELMELIN.RTP.WPF.ViewModels
 {
@@ -17,9 +20,11 @@ namespace VELMELIN.RTP.WPF.ViewModels
         public MainViewModel(IEventBus eventBus)
         {
             _eventBus = eventBus;
+            RecentContainers = new ServiceLocatorHelper().GetInstance<RecentContainerProvider>();
 
             CreateContainerCommands();
             CreateReportCommands();
+            CreateImportExportCommands();
             CreateTableCommands();
             CreateValidationCommands();
             CreateSettingsCommands();
@@ -28,9 +33,16 @@ namespace VELMELIN.RTP.WPF.ViewModels
         // Container
         public ICommand ChangePackageCommand { get; private set; }
         public ICommand OpenContainerCommand { get; private set; }
+        public ICommand OpenRecentContainerCommand { get; private set; }
         public ICommand CreateNewContainerCommand { get; private set; }
+        public RecentContainerProvider RecentContainers { get; }
 
         // Reports
+        /// <summary>
+        /// The report list's view model (IReportsTableViewModel, registered with the program's
+        /// services), shown beside the tables.
+        /// </summary>
+        public object ReportsTable => new ServiceLocatorHelper().GetInstance<IReportsTableViewModel>();
         public ICommand OpenReportsCommand { get; private set; }
         public ICommand CreateReportCommand { get; private set; }
         public ICommand ImportReportsCommand { get; private set; }
@@ -65,6 +77,8 @@ namespace VELMELIN.RTP.WPF.ViewModels
         partial void CreateContainerCommands();
 
         partial void CreateReportCommands();
+
+        partial void CreateImportExportCommands();
 
         partial void CreateTableCommands();
 
