@@ -93,7 +93,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             var tableCode = tableManager.TableCode.TableCode;
             // Open X-axis elements are the non-closed column headers; only these carry a selected
             // member that can be compared with a context value.
-            var isOpenXElement = new Func<IHeaderElement, bool>(el => !(el is IClosedHeaderElement) && el.Orientation == HeaderOrientation.X);
+            var isOpenXElement = new Func<IHeaderElement, bool>(el => !(el is IClosedHeaderElement) && el.Orientation == HeaderOrientation.COLUMNS);
             var tableVariables = result.VariableScope[tableCode];
             var tableVariablesWithValues =  result.VariableContext.Where(c => c.Key.Table == tableCode);
 
@@ -108,7 +108,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     // parts of other orientations are ignored. Z parts are skipped because sheet
                     // selection is handled by the context comboboxes.
                     var cells = tableManager.Cells.Where(c => c.address
-                        .Where(addr => addr is IClosedHeaderElement && addr.Orientation != HeaderOrientation.Z)
+                        .Where(addr => addr is IClosedHeaderElement && addr.Orientation != HeaderOrientation.SHEETS)
                         .All(cAddr => variable.Address.All(vAddr => cAddr.Orientation != vAddr.Orientation || cAddr.Code.ToLower() == vAddr.ToString().ToLower())));
                     var selectedCells = new List<ICell>();
 
@@ -235,7 +235,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
            
         }
 
-        private List<Filter> PrepareDynamicValueFilters(IHeaderElement exampleRow, Dictionary<int, List<string>> filters)
+        internal List<Filter> PrepareDynamicValueFilters(IHeaderElement exampleRow, Dictionary<int, List<string>> filters)
         {
             var newFilters = new List<Filter>();
             var openAxesIds = MapOpenAxesDataTypes(exampleRow);
@@ -249,9 +249,9 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     if (openAxesIds.ContainsKey(f.Key))
                     {
                         // member open axes
-                        if (openAxesIds[f.Key] == DataType.Member && !string.IsNullOrEmpty(v))
+                        if (openAxesIds[f.Key] == DataType.ENUMERATION && !string.IsNullOrEmpty(v))
                         {
-                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt32(v), Filter.ComparatorEnum.Equals));                                
+                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt64(v), Filter.ComparatorEnum.Equal));                                
                             continue;
                         }
 
@@ -280,7 +280,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                     continue;
                 }
 
-                openAxesIds.Add(header.DatabaseID, DataType.Member);
+                openAxesIds.Add(header.DatabaseID, DataType.ENUMERATION);
                 
             }
 
@@ -431,7 +431,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             }
         }
         
-        private void MoveContextToFilterForY(ValidationResult result, IHeaderElement headerElement, IEnumerable<KeyValuePair<IVariableNode, List<string>>> contextValues)
+        internal void MoveContextToFilterForY(ValidationResult result, IHeaderElement headerElement, IEnumerable<KeyValuePair<IVariableNode, List<string>>> contextValues)
         {
             for (var header = headerElement; header != null && !(header is IClosedHeaderElement); header = header.Children.FirstOrDefault())
             {
