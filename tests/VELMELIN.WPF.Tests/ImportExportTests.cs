@@ -20,6 +20,7 @@ using VELMELIN.RTK.WPF.ImportExport.Models.Export;
 using VELMELIN.RTK.WPF.ImportExport.Models.Import;
 using VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
+using VELMELIN.RTK.WPF.ImportExport.ViewModels;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
 using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.Models;
@@ -33,11 +34,11 @@ using Xunit;
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// Import (P12), export (P13) and the sample report (P16) as the program runs them once its
-    /// wizard or window has the user's choices: 102's exporters and importers from its providers
-    /// (ExportProgressViewModel, ImportProgressViewModel), 123's handler, on the registrations of
-    /// RegisterDatabase over the test container (opened as in ContainerTests), with the taxonomy's
-    /// Visual Excel template stored in it.
+    /// Import (P12), export (P13), a report's filing indicators (P14) and the sample report (P16) as
+    /// the program runs them once its wizard or window has the user's choices: 102's exporters and
+    /// importers from its providers (ExportProgressViewModel, ImportProgressViewModel), its filing
+    /// indicator selector, 123's handler, on the registrations of RegisterDatabase over the test
+    /// container (opened as in ContainerTests), with the taxonomy's Visual Excel template stored in it.
     /// </summary>
     public sealed class ImportExportTests : IDisposable
     {
@@ -191,6 +192,20 @@ namespace VELMELIN.WPF.Tests
                 using var excel = new QuickReportPropertiesReader(Resolve<IModuleRepository>(), Export(sample, type).Path);
                 Assert.Equal(expected, (excel.GetModule().Value.Code.ConceptCode, excel.GetPeriod().Value, excel.GetIdentifier().Value, excel.GetIdentifierSchema().Value));
             }
+        }
+
+        [Fact]
+        public void FilingIndicatorsWindow_SavesTheIndicatorsAsTicked()
+        {
+            // What FilingIndicatorSettingsWindow's selector holds for report 100 (both tables filed);
+            // Save unticks T_02.01.
+            var repository = Resolve<IFilingIndicatorRepository>();
+            var selector = new FilingIndicatorSelectorViewModel(Report(100), repository);
+            ((VELMELIN.RTK.WPF.ImportExport.Models.FilingIndicator)selector.FilingIndicators.Single(x => x.Table.Code.ConceptCode == "T_02.01")).IsReported = false;
+            selector.SaveFilingIndicators();
+
+            Assert.Equal(new[] { ("T_01.01", true), ("T_02.01", false) },
+                repository.GetFilingIndicatorsForReport(Report(100)).Select(x => (x.Table.Code.ConceptCode, x.IsReported)).OrderBy(x => x.ConceptCode));
         }
 
         [Fact]
