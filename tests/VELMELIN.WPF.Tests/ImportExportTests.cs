@@ -76,6 +76,9 @@ namespace VELMELIN.WPF.Tests
                 table.Value.GetColums().Where(column => row[column] != null).Select(column => $"{column}={row[column]}").Order())))
             .Order().ToList();
 
+        private IEnumerable<string> FilingIndicators(IReport report) => Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report)
+            .Select(x => $"{x.XBRLFilingIndicator} {x.IsReported} {x.IsFiled}").Order().ToList();
+
         private sealed record Format(FormatType Type) : IFileFormat
         {
             public string FileExtensions => null;
@@ -108,7 +111,7 @@ namespace VELMELIN.WPF.Tests
         [InlineData(FormatType.XbrlCsv, FormatType.SimpleXbrlInstance)]
         [InlineData(FormatType.DPL, FormatType.DPL)]
         [InlineData(FormatType.VisualExcel, FormatType.ExcelConvention)]
-        public void ExportedSampleReport_IsImportedIntoANewReportWithTheSameValues(FormatType exportType, FormatType importType)
+        public void ExportedSampleReport_IsImportedIntoANewReportWithTheSameDataAndFilingIndicators(FormatType exportType, FormatType importType)
         {
             var sample = Report(100);
             var (path, exportSteps) = Export(sample, exportType);
@@ -131,6 +134,7 @@ namespace VELMELIN.WPF.Tests
 
             Assert.Equal(Values(sample), Values(target));
             Assert.NotEmpty(Values(target));
+            Assert.Equal(FilingIndicators(sample), FilingIndicators(target));
             Assert.Equal(new[] { "PreparingExporterStep", "PreparingData", "Exporting", "ExportFinished", null }, exportSteps);
         }
 
