@@ -10,6 +10,7 @@ using VELMELIN.DPM.Extractor.ParticlesDatabase.Helpers;
 using VELMELIN.DPM.Model.Enums;
 using Autofac;
 using Xunit;
+using VELMELIN.Tests.ParticlesDds;
 
 namespace VELMELIN.Tests.DpmModel;
 
@@ -17,11 +18,11 @@ namespace VELMELIN.Tests.DpmModel;
 /// The container's data-point model as every job reads it: extracted by 008 and served by the 006
 /// repositories, through the registrations the desktop program uses.
 /// </summary>
-public class DpmModelTests : IClassFixture<DpmContainerFixture>
+public class DpmModelTests : IClassFixture<DdsContainerFixture>
 {
-    private readonly DpmContainerFixture _fixture;
+    private readonly DdsContainerFixture _fixture;
 
-    public DpmModelTests(DpmContainerFixture fixture) => _fixture = fixture;
+    public DpmModelTests(DdsContainerFixture fixture) => _fixture = fixture;
 
     private T Resolve<T>() => _fixture.Container.Resolve<T>();
 

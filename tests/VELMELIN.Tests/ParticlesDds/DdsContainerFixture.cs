@@ -20,13 +20,19 @@ namespace VELMELIN.Tests.ParticlesDds;
 /// <summary>
 /// The test container opened as 123's ServiceLocatorHelper.RegisterDatabase opens a container after
 /// its licence check: an in-memory main database with the container attached as [Data], the
-/// "Particles" registrations over that connection in the program's order, then Prepare().
+/// "Particles" registrations over that connection in the program's order, then Prepare(). A test
+/// may change its own copy of the container before the registrations (e.g. drop the V2 XBRL
+/// mapping tables so that the V1 layout is used).
 /// </summary>
 public sealed class DdsContainerFixture : IDisposable
 {
     private readonly TestContainer _testContainer = new();
 
-    public DdsContainerFixture()
+    public DdsContainerFixture() : this(null)
+    {
+    }
+
+    internal DdsContainerFixture(string changeSql)
     {
         Connection = new SqliteConnection("Data Source=:memory:");
         Connection.Open();
@@ -35,6 +41,12 @@ public sealed class DdsContainerFixture : IDisposable
             attach.CommandText = "ATTACH DATABASE @path AS [Data]";
             attach.Parameters.AddWithValue("@path", _testContainer.Path);
             attach.ExecuteNonQuery();
+        }
+        if (changeSql != null)
+        {
+            using var change = Connection.CreateCommand();
+            change.CommandText = changeSql;
+            change.ExecuteNonQuery();
         }
 
         var builder = new ContainerBuilder();

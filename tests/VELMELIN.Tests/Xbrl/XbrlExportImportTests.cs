@@ -11,6 +11,7 @@ using VELMELIN.Particles.ImportExport.XBRL.Import;
 using VELMELIN.Particles.ImportExport.XBRL.Import.Autofac;
 using VELMELIN.Particles.ReportRepository;
 using Xunit;
+using VELMELIN.Tests.ParticlesDds;
 
 namespace VELMELIN.Tests.Xbrl;
 
@@ -19,16 +20,16 @@ namespace VELMELIN.Tests.Xbrl;
 /// (033 AddXbrlExport, 035 AddXbrlImportIntegration, each in a child scope of the container's
 /// registrations): the sample report 100 is exported, and the file imported into a new report.
 /// </summary>
-public class XbrlExportImportTests : IClassFixture<XbrlContainerFixture>
+public class XbrlExportImportTests : IClassFixture<DdsContainerFixture>
 {
     private static readonly XNamespace Xbrli = "http://www.xbrl.org/2003/instance";
     private static readonly XNamespace Met = "http://www.example.com/xbrl/tst/dict/met";
 
-    private readonly XbrlContainerFixture _fixture;
+    private readonly DdsContainerFixture _fixture;
 
-    public XbrlExportImportTests(XbrlContainerFixture fixture) => _fixture = fixture;
+    public XbrlExportImportTests(DdsContainerFixture fixture) => _fixture = fixture;
 
-    internal static byte[] ExportSampleReport(XbrlContainerFixture fixture)
+    internal static byte[] ExportSampleReport(DdsContainerFixture fixture)
     {
         using var scope = fixture.Container.BeginLifetimeScope(builder => builder.AddXbrlExport());
         var report = scope.Resolve<IReportRepository>().GetReportById(100);
@@ -77,7 +78,7 @@ public class XbrlExportImportTests : IClassFixture<XbrlContainerFixture>
     public void ExportedFileIsImportedIntoANewReport(bool oldMapping)
     {
         var file = ExportSampleReport(_fixture);
-        using var fixture = new XbrlContainerFixture(oldMapping);
+        using var fixture = new DdsContainerFixture(oldMapping ? "DROP TABLE Datapoint_Address_Dimension_Member" : null);
         using var scope = fixture.Container.BeginLifetimeScope(builder => builder.AddXbrlImportIntegration(fixture.Connection));
         // The mapping layout is chosen from the container: V1 without Datapoint_Address_Dimension_Member.
         Assert.IsType(oldMapping ? typeof(Particles.ImportExport.XBRL.Import.Etls.V1.Etl) : typeof(Particles.ImportExport.XBRL.Import.Etls.V2.Etl), scope.Resolve<Particles.ImportExport.XBRL.Import.Etls.IEtl>());

@@ -4,6 +4,7 @@ using VELMELIN.RTK.ImportExport.XBRL.XBRLReportUtility;
 using VELMELIN.RTK.ImportExport.XBRL.XBRLReportUtility.Exceptions.GetModuleExceptions;
 using VELMELIN.Tests.OldDpm;
 using Xunit;
+using VELMELIN.Tests.ParticlesDds;
 
 namespace VELMELIN.Tests.Xbrl;
 
@@ -11,12 +12,12 @@ namespace VELMELIN.Tests.Xbrl;
 /// 091 reads an XBRL file's module, date, currency and entity before the import, with the RTK
 /// module repository and database of the program's registrations (as 102's XBRLImporterHelper).
 /// </summary>
-public class XbrlReportUtilityTests : IClassFixture<OldDpmContainerFixture>, IClassFixture<XbrlContainerFixture>
+public class XbrlReportUtilityTests : IClassFixture<OldDpmContainerFixture>, IClassFixture<DdsContainerFixture>
 {
     private readonly OldDpmContainerFixture _rtk;
-    private readonly XbrlContainerFixture _particles;
+    private readonly DdsContainerFixture _particles;
 
-    public XbrlReportUtilityTests(OldDpmContainerFixture rtk, XbrlContainerFixture particles) => (_rtk, _particles) = (rtk, particles);
+    public XbrlReportUtilityTests(OldDpmContainerFixture rtk, DdsContainerFixture particles) => (_rtk, _particles) = (rtk, particles);
 
     private void WithFile(byte[] content, Action<XBRLReportUtility> action)
     {

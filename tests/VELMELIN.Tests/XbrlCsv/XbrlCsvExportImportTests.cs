@@ -14,6 +14,7 @@ using VELMELIN.Particles.ImportExport.XbrlCsv.Import.Autofac;
 using VELMELIN.Particles.ReportRepository;
 using VELMELIN.Tests.Xbrl;
 using Xunit;
+using VELMELIN.Tests.ParticlesDds;
 
 namespace VELMELIN.Tests.XbrlCsv;
 
@@ -23,13 +24,13 @@ namespace VELMELIN.Tests.XbrlCsv;
 /// each in a child scope of the container's registrations): the sample report 100 is exported as a
 /// package, and the package imported into a new report.
 /// </summary>
-public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
+public class XbrlCsvExportImportTests : IClassFixture<DdsContainerFixture>
 {
-    private readonly XbrlContainerFixture _fixture;
+    private readonly DdsContainerFixture _fixture;
 
-    public XbrlCsvExportImportTests(XbrlContainerFixture fixture) => _fixture = fixture;
+    public XbrlCsvExportImportTests(DdsContainerFixture fixture) => _fixture = fixture;
 
-    internal static byte[] ExportSampleReport(XbrlContainerFixture fixture)
+    internal static byte[] ExportSampleReport(DdsContainerFixture fixture)
     {
         using var scope = fixture.Container.BeginLifetimeScope(builder => builder.AddXbrlCsvExport().AddXbrlExport());
         var report = scope.Resolve<IReportRepository>().GetReportById(100);
@@ -71,7 +72,7 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     public void ExportedPackageIsImportedIntoANewReport()
     {
         var package = ExportSampleReport(_fixture);
-        using var fixture = new XbrlContainerFixture();
+        using var fixture = new DdsContainerFixture();
         AssertSampleValues(fixture, Import(fixture, package));
     }
 
@@ -82,7 +83,7 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
         stream.Write(ExportSampleReport(_fixture));
         using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
             zip.GetEntry("Sample entity/reports/t_02.01.csv").Delete();
-        using var fixture = new XbrlContainerFixture();
+        using var fixture = new DdsContainerFixture();
         var report = Import(fixture, stream.ToArray());
 
         using var readScope = fixture.Container.BeginLifetimeScope();
@@ -94,7 +95,7 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     [Fact]
     public void DimensionBasedModuleIsExportedAndImportedByDatapoint()
     {
-        using var fixture = new XbrlContainerFixture();
+        using var fixture = new DdsContainerFixture();
         // The module of an "eba" owner, whose tables list their datapoints by dimensions, the open
         // table's key as a typed dimension of the fact value.
         using (var command = fixture.Connection.CreateCommand())
@@ -135,7 +136,7 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     /// <summary>
     /// Imports the package into a new report of the sample's module, as 102's XbrlCsvImporter does.
     /// </summary>
-    internal static IReport Import(XbrlContainerFixture fixture, byte[] package)
+    internal static IReport Import(DdsContainerFixture fixture, byte[] package)
     {
         using var scope = fixture.Container.BeginLifetimeScope(builder => builder.AddXbrlCsvImport().AddXbrlImportIntegration(fixture.Connection));
         var reports = scope.Resolve<IReportRepository>();
@@ -150,7 +151,7 @@ public class XbrlCsvExportImportTests : IClassFixture<XbrlContainerFixture>
     /// <summary>
     /// The imported report holds the sample's values in one row per table, and both tables are filed.
     /// </summary>
-    private static void AssertSampleValues(XbrlContainerFixture fixture, IReport report)
+    private static void AssertSampleValues(DdsContainerFixture fixture, IReport report)
     {
         using var readScope = fixture.Container.BeginLifetimeScope();
         var mapping = readScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report).ToDictionary(x => x.Key.Table.TableCode.BusinessCode, x => x.Value);

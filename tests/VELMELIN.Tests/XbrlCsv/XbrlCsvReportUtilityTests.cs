@@ -4,6 +4,7 @@ using VELMELIN.Particles.ImportExport.XbrlCsv.Import.Autofac;
 using VELMELIN.Particles.ImportExport.XbrlCsv.Import.ReportUtility;
 using VELMELIN.Tests.Xbrl;
 using Xunit;
+using VELMELIN.Tests.ParticlesDds;
 
 namespace VELMELIN.Tests.XbrlCsv;
 
@@ -11,11 +12,11 @@ namespace VELMELIN.Tests.XbrlCsv;
 /// 041's report utility reads a package's module, date, currency and entity before the import,
 /// through 042 AddXbrlCsvImportReportUtility in a child scope, as 102's XbrlCsvImporterHelper.
 /// </summary>
-public class XbrlCsvReportUtilityTests : IClassFixture<XbrlContainerFixture>
+public class XbrlCsvReportUtilityTests : IClassFixture<DdsContainerFixture>
 {
-    private readonly XbrlContainerFixture _fixture;
+    private readonly DdsContainerFixture _fixture;
 
-    public XbrlCsvReportUtilityTests(XbrlContainerFixture fixture) => _fixture = fixture;
+    public XbrlCsvReportUtilityTests(DdsContainerFixture fixture) => _fixture = fixture;
 
     private void WithPackage(byte[] package, Action<IXbrlCsvReportUtility> action)
     {
