@@ -15,6 +15,7 @@ using VELMELIN.RTK.Validation.SQLite.BoundFunctions.ISIN;
 using VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI;
 using VELMELIN.RTK.Validation.SQLite.BoundFunctions.Matches;
 using Xunit;
+using VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers;
 
 namespace VELMELIN.Tests.Validation
 {
@@ -32,25 +33,18 @@ namespace VELMELIN.Tests.Validation
             if (provider == "System.Data.SQLite")
             {
                 var database = new SQLiteDatabase("Data Source=:memory:");
-                foreach (var function in new object[]
-                {
-                    new BindedMatches(), new IsIsinSQLiteFunction(), new CheckIsinSQLiteFunction(), new IsLeiSQLiteFunction(),
-                    new CheckLeiSQLiteFunction(), new IntervalArithmeticSum(), new IntervalArithmeticMaxAggregating(),
-                    new IntervalArithmeticMaxScalar(), new IntervalArithmeticMinAggregating(), new IntervalArithmeticMinScalar(),
-                    new IntervalArithmeticGetValue(), new IntervalArithmeticEIOPAGetValueDecimal(), new IntervalArithmeticAbs(),
-                    new IntervalArithmeticAdd(), new IntervalArithmeticDivide(), new IntervalArithmeticEqual(),
-                    new IntervalArithmeticGreater(), new IntervalArithmeticGreaterEqual(), new IntervalArithmeticLess(),
-                    new IntervalArithmeticLessEqual(), new IntervalArithmeticMultiply(), new IntervalArithmeticSubtract(),
-                    new IntervalArithmeticUnaryMinus(), new IntervalArithmeticExp(), new ArithmeticExp()
-                })
-                {
-                    database.BindCustomFunction(function);
-                }
+                new DatabaseHelper().BindValidationFunctions(database);
                 return database.Connection;
             }
 
             var connection = new SqliteConnection("Data Source=:memory:");
             connection.Open();
+            return BindAsTheProgramDoes(connection);
+        }
+
+        /// <summary>The Microsoft.Data.Sqlite functions 123's LoadNewContainerEventHandler binds.</summary>
+        internal static SqliteConnection BindAsTheProgramDoes(SqliteConnection connection)
+        {
             foreach (var add in new Func<SqliteConnection, SqliteConnection>[]
             {
                 MatchesFunction.AddMatches, IsinFunction.AddCheckIsin, IsinFunction.AddHasIsinStructure, LeiFunctions.AddCheckLei,

@@ -28,21 +28,7 @@ public sealed class ValidationFixture : IDisposable
 
     public ValidationFixture()
     {
-        var connection = _dds.Connection;
-        foreach (var add in new Func<SqliteConnection, SqliteConnection>[]
-        {
-            MatchesFunction.AddMatches, IsinFunction.AddCheckIsin, IsinFunction.AddHasIsinStructure, LeiFunctions.AddCheckLei,
-            LeiFunctions.AddHasLeiStructure, UnaryFunctions.AddIntervalAbs, AggregateFunctions.AddIntervalSum,
-            BinaryFunctions.AddIntervalAdd, BinaryFunctions.AddIntervalDivide, BinaryFunctions.AddIntervalEqual,
-            BinaryFunctions.AddIntervalGreater, BinaryFunctions.AddIntervalGreaterOrEqual, BinaryFunctions.AddIntervalLess,
-            BinaryFunctions.AddIntervalLessOrEqual, BinaryFunctions.AddIntervalMultiply, BinaryFunctions.AddIntervalSubtract,
-            UnaryFunctions.AddIntervalUnaryMinus, ExpFunction.AddExpFunction, GetEiopaValueDecimal.AddGetValueDecimal,
-            AggregateFunctions.AddIntervalTotal, AggregateFunctions.AddIntervalMax, AggregateFunctions.AddIntervalMax,
-            ParamsFunctions.AddIntervalMax, AggregateFunctions.AddIntervalMin, ParamsFunctions.AddIntervalMin
-        })
-        {
-            connection = add(connection);
-        }
+        Validation.BoundFunctionsTests.BindAsTheProgramDoes(_dds.Connection);
 
         RulesRepository = new ValidationRulesRepository(_dds.Connection, ValidationDatabaseName,
             Container.Resolve<ITableRepository>(), Container.Resolve<IReportRepository>(), new MissingTableHelper());

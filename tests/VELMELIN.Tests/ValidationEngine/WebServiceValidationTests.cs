@@ -13,6 +13,7 @@ using VELMELIN.RTK.Validation.SQLite.BoundFunctions.ISIN;
 using VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI;
 using VELMELIN.RTK.Validation.SQLite.BoundFunctions.Matches;
 using Xunit;
+using VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers;
 
 namespace VELMELIN.Tests.ValidationEngine;
 
@@ -29,20 +30,7 @@ public class WebServiceValidationTests
         using var testContainer = new TestContainer();
         using var database = new SQLiteDatabase("Data Source=:memory:");
         database.ExecuteNonQuery("ATTACH DATABASE ? AS [Data]", testContainer.Path);
-        foreach (var function in new object[]
-        {
-            new BindedMatches(), new IsIsinSQLiteFunction(), new CheckIsinSQLiteFunction(), new IsLeiSQLiteFunction(),
-            new CheckLeiSQLiteFunction(), new IntervalArithmeticSum(), new IntervalArithmeticMaxAggregating(),
-            new IntervalArithmeticMaxScalar(), new IntervalArithmeticMinAggregating(), new IntervalArithmeticMinScalar(),
-            new IntervalArithmeticGetValue(), new IntervalArithmeticEIOPAGetValueDecimal(), new IntervalArithmeticAbs(),
-            new IntervalArithmeticAdd(), new IntervalArithmeticDivide(), new IntervalArithmeticEqual(),
-            new IntervalArithmeticGreater(), new IntervalArithmeticGreaterEqual(), new IntervalArithmeticLess(),
-            new IntervalArithmeticLessEqual(), new IntervalArithmeticMultiply(), new IntervalArithmeticSubtract(),
-            new IntervalArithmeticUnaryMinus(), new IntervalArithmeticExp(), new ArithmeticExp()
-        })
-        {
-            database.BindCustomFunction(function);
-        }
+        new DatabaseHelper().BindValidationFunctions(database);
 
         var builder = new ContainerBuilder();
         builder.RegisterInstance(database).As<IDatabase>().ExternallyOwned();
