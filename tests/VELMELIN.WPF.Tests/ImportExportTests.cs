@@ -201,15 +201,18 @@ namespace VELMELIN.WPF.Tests
         [Fact]
         public void FilingIndicatorsWindow_SavesTheIndicatorsAsTicked()
         {
-            // What FilingIndicatorSettingsWindow's selector holds for report 100 (both tables filed);
-            // Save unticks T_02.01.
+            // What FilingIndicatorSettingsWindow's selector holds for report 200 (T_02.01 filed, T_01.01
+            // with no indicator); Save ticks T_01.01 and unticks T_02.01.
             var repository = Resolve<IFilingIndicatorRepository>();
-            var selector = new FilingIndicatorSelectorViewModel(Report(100), repository);
-            ((VELMELIN.RTK.WPF.ImportExport.Models.FilingIndicator)selector.FilingIndicators.Single(x => x.Table.Code.ConceptCode == "T_02.01")).IsReported = false;
+            var selector = new FilingIndicatorSelectorViewModel(Report(200), repository);
+            VELMELIN.RTK.WPF.ImportExport.Models.FilingIndicator Row(string table) =>
+                (VELMELIN.RTK.WPF.ImportExport.Models.FilingIndicator)selector.FilingIndicators.Single(x => x.Table.Code.ConceptCode == table);
+            Row("T_01.01").IsReported = true;
+            Row("T_02.01").IsReported = false;
             selector.SaveFilingIndicators();
 
-            Assert.Equal(new[] { ("T_01.01", true), ("T_02.01", false) },
-                repository.GetFilingIndicatorsForReport(Report(100)).Select(x => (x.Table.Code.ConceptCode, x.IsReported)).OrderBy(x => x.ConceptCode));
+            Assert.Equal(new[] { ("T_01.01", true, true), ("T_02.01", false, false) },
+                repository.GetFilingIndicatorsForReport(Report(200)).Select(x => (x.Table.Code.ConceptCode, x.IsReported, x.IsFiled)).OrderBy(x => x.ConceptCode));
         }
 
         [Fact]

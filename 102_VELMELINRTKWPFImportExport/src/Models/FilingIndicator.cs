@@ -35,6 +35,9 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models
             get => _isReported;
             set
             {
+                // A table newly ticked is filed; an unticked one is removed whatever its flag.
+                if (value && !_isReported)
+                    _isFiled = true;
                 _isReported = value;
                 OnPropertyChanged(nameof(IsReported));
             }
