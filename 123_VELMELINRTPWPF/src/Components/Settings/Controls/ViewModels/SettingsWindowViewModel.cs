@@ -202,6 +202,7 @@ namespace VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels
                 _proxyAddress = _settings.ProxyAddress;
                 _proxyPort = _settings.ProxyPort;
                 _username = _settings.ProxyUsername;
+                _isAuthenticationRequired = _settings.IsAuthenticationRequired;
                 Password = _proxyHelper.ConvertPasswordFromBytes();
             }
         }
