@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Autofac;
-using VELMELIN.RTK.DDSInstanceGenerator.Models;
+using VELMELIN.RTK.FilingIndicatorRepository.SQLite.Models;
 using VELMELIN.RTK.DDS.MappingUtility;
 using VELMELIN.RTK.DPM.DTO.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;

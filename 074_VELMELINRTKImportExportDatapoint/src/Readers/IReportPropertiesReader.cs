@@ -1,5 +1,6 @@
 using VELMELIN.RTK.DPM.DTO.Model;
 using System;
+using VELMELIN.Particles.ImportExport.DatapointList.Import.Readers;
 
 namespace VELMELIN.RTK.ImportExport.DatapointList.Import.Readers
 {
