@@ -1,5 +1,6 @@
 using VELMELIN.RTK.DDS.Structure.Model;
-using VELMELIN.RTK.ImportExport.VisualExcel.Mapping;
+using VELMELIN.PRIVEVIO.ImportExport.VisualExcel.Mapping;
+using VELMELIN.Particles.ImportExport.VisualExcel.Import;
 using VELMELIN.RTK.Utilities.Enums;
 using ClosedXML.Excel;
 using System;

@@ -1,6 +1,5 @@
 using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.ImportExport.VisualExcel.Export.Helpers;
-using VELMELIN.RTK.ImportExport.VisualExcel.Helpers;
 using VELMELIN.RTK.Utilities.Enums;
 using ClosedXML.Excel;
 using System;
@@ -46,7 +45,7 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
             {
                 // Validation is keyed by column number, so this assumes a one-row template. With a
                 // taller block ToDictionary throws on duplicate columns.
-                indexedDataValidation = toCopy.Cells().ToDictionary(c => c.WorksheetColumn().ColumnNumber(), c => c.DataValidation);
+                indexedDataValidation = toCopy.Cells().ToDictionary(c => c.WorksheetColumn().ColumnNumber(), c => c.GetDataValidation());
             }
 
             // Each copy goes step rows or columns further on. For example, with DATA 5 and step 3,

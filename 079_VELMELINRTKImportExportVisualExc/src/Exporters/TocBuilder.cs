@@ -38,7 +38,7 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
                 var description = tableDescriptions[tableCode];
                 var link = tableOfContents.Cell(currLine, 1);
                 link.SetValue(tableCode);
-                link.Hyperlink = new XLHyperlink("'" + tableCode + "'" + "!A1");
+                link.SetHyperlink(new XLHyperlink("'" + tableCode + "'" + "!A1"));
 
                 if (helpers.IsReported(dds.Value))
                 {
@@ -48,7 +48,7 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
                     {
                         // Sheets multiplied per context no longer carry the bare table name, so
                         // the link points at the first copy.
-                        link.Hyperlink.InternalAddress = "'" + tableCode + " C1'" + "!A1";
+                        link.GetHyperlink().InternalAddress = "'" + tableCode + " C1'" + "!A1";
                     }
                 }
 

@@ -20,7 +20,15 @@ namespace VELMELIN.RTK.Utilities.Enums
     {
         COLUMNS,
         ROWS,
-        SHEETS
+        SHEETS,
+        // the spellings of 079 and 080; ColumnBased is 079's layout that repeats rows
+        COLUMN = COLUMNS,
+        ROW = ROWS,
+        SHEET = SHEETS,
+        X = COLUMNS,
+        Y = ROWS,
+        Z = SHEETS,
+        ColumnBased = ROWS
     }
 
     /// <summary>
@@ -39,6 +47,16 @@ namespace VELMELIN.RTK.Utilities.Enums
         STRING,
         TRUE,
         URI,
-        NaN
+        NaN,
+        // the spellings of 080; in this order ToString still gives the names above
+        DateTime = DATE,
+        Decimal = DECIMAL,
+        Enumeration = ENUMERATION,
+        Integer = INTEGER,
+        Monetary = MONETARY,
+        Percent = PERCENTAGE,
+        Text = STRING,
+        TrueValue = TRUE,
+        Bool = BOOLEAN
     };
 }
