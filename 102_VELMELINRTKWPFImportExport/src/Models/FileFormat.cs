@@ -103,6 +103,17 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models
                     UpgradeMessage = messageProvider.GetMessageStructure("FunctionalityNotEnabled_XbrlCsv").Message;
                     IsAvailable = isAvailable;
                     break;
+                // 123 lists these for export, but no exporter writes them: they stay unavailable.
+                case FormatType.Pdf:
+                    Name = "PDF (.pdf)";
+                    FullName = "Portable Document Format";
+                    FileExtensions = "*.pdf";
+                    break;
+                case FormatType.Csv:
+                    Name = "CSV (.csv)";
+                    FullName = "Comma Separated Values";
+                    FileExtensions = "*.csv";
+                    break;
                 default:
                     break;
             }
