@@ -22,7 +22,10 @@ namespace VELMELIN.RTP.DDS.Helpers
         {
             Equal,
             Greater,
-            Less
+            Less,
+            GreaterThanOrEqual,
+            LowerThanOrEqual,
+            Equals = Equal
         };
     }
 }

@@ -58,6 +58,14 @@ namespace VELMELIN.RTP.DDS.Helpers
                 {
                     rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] < (dynamic)filter.Value);
                 }
+                else if (filter.Comparator == Filter.ComparatorEnum.GreaterThanOrEqual)
+                {
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] >= (dynamic)filter.Value);
+                }
+                else if (filter.Comparator == Filter.ComparatorEnum.LowerThanOrEqual)
+                {
+                    rowsToFilter = rowsToFilter.Where(x => (dynamic)x[filter.ColumnCode] <= (dynamic)filter.Value);
+                }
             }
             return rowsToFilter;
         }
@@ -94,10 +102,15 @@ namespace VELMELIN.RTP.DDS.Helpers
             {
                 // Within one column any listed value matches, while separate columns must all
                 // match. Values are compared by value: a filter holds its own copy of the value.
-                filteredRowsListed = filteredRowsListed.Where(x => columnFilters.Value.Any(y => Equals(y, x[columnFilters.Key]))).ToList();
+                filteredRowsListed = filteredRowsListed.Where(x => columnFilters.Value.Any(y => SameValue(y, x[columnFilters.Key]))).ToList();
             }
             return filteredRowsListed;
         }
+
+        // Integers are equal by number whatever their type: a member ID given as Int32 matches the
+        // Int64 a stored row holds.
+        private static bool SameValue(object a, object b) =>
+            Equals(a, b) || ((a is byte or short or int or long) && (b is byte or short or int or long) && Convert.ToInt64(a) == Convert.ToInt64(b));
 
         private Dictionary<string, List<object>> GetValuesPerColumnsFromFilters(IEnumerable<Filter> filters)
         {

@@ -73,9 +73,12 @@ namespace VELMELIN.WPF.Tests
             string[] Keys(params Filter[] filters) => filtering.GetFilteredRows(filters, repository).Select(r => (string)r["7"]).Order().ToArray();
 
             Assert.Equal(["A1", "A3"], Keys(new Filter("6", member)));
-            // The bounds boxes: "from 15" keeps the larger amounts.
-            Assert.Equal(["A2", "A3"], Keys(new Filter("5", decimal.Parse("15"), Filter.ComparatorEnum.Greater)));
-            Assert.Equal(["A3"], Keys(new Filter("6", member), new Filter("5", decimal.Parse("15"), Filter.ComparatorEnum.Greater)));
+            // A validation result's member filter holds the ID as Int32; the stored rows hold Int64.
+            Assert.Equal(["A1", "A3"], Keys(new Filter("6", Convert.ToInt32(member), Filter.ComparatorEnum.Equals)));
+            // The bounds boxes keep their bound values: "from 20" keeps the amounts of 20, "to 10" that of 10.
+            Assert.Equal(["A2", "A3"], Keys(new Filter("5", decimal.Parse("20"), Filter.ComparatorEnum.GreaterThanOrEqual)));
+            Assert.Equal(["A1"], Keys(new Filter("5", decimal.Parse("10"), Filter.ComparatorEnum.LowerThanOrEqual)));
+            Assert.Equal(["A3"], Keys(new Filter("6", member), new Filter("5", decimal.Parse("15"), Filter.ComparatorEnum.GreaterThanOrEqual)));
         }
     }
 }

@@ -29,16 +29,17 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
             double val = System.Convert.ToDouble(args[0]);
             // Throws if the third argument is not a DataType member name; a non-string turns into
             // a null name and also throws.
-            var dataType = (DataType) System.Enum.Parse(typeof(DataType), args[2] as string, true);
+            var dataType = (DataType) System.Enum.Parse(typeof(DataType), args[2] as string);
 
             switch (dataType)
             {
-                case DataType.MONETARY:
+                case DataType.Monetary:
                     // The decimals argument is negative for monetary (-3) and percentage (-4)
                     // values; any other data type falls through to 0.
                     return Interval.FromValueDecimal(val, -3).ToJSON();
-                case DataType.PERCENTAGE:
+                case DataType.Percentage:
                     return Interval.FromValueDecimal(val, -4).ToJSON();
+                case DataType.Metric:
                 default:
                     return Interval.FromValueDecimal(val, 0).ToJSON();
             }

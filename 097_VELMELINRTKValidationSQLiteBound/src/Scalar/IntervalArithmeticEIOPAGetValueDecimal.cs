@@ -46,21 +46,21 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
 
             double val = System.Convert.ToDouble(args[0]);
             var table = args[1] as string;
-            var dataType = (DataType)System.Enum.Parse(typeof(DataType), args[2] as string, true);
+            var dataType = (DataType)System.Enum.Parse(typeof(DataType), args[2] as string);
 
             // Percentages are checked first, so they get 4 decimals whatever the table is.
-            if (dataType == DataType.PERCENTAGE)
+            if (dataType == DataType.Percentage)
             {
                 return Interval.FromValueDecimal(val, 4).ToJSON();
             }
 
             // Throws if the table argument is not a string, since `table` is then null.
-            if (_tables.Any(x => table.StartsWith(x)) && dataType == DataType.MONETARY)
+            if (_tables.Any(x => table.StartsWith(x)) && dataType == DataType.Monetary)
             {
                 return Interval.FromValueDecimal(val, 2).ToJSON();
             }
 
-            if (dataType == DataType.MONETARY)
+            if (dataType == DataType.Monetary)
             {
                 // Thresholds use the magnitude, so -2500 and 2500 get the same precision.
                 var absolutVal = System.Math.Abs(val);

@@ -251,7 +251,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                         // member open axes
                         if (openAxesIds[f.Key] == DataType.ENUMERATION && !string.IsNullOrEmpty(v))
                         {
-                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt64(v), Filter.ComparatorEnum.Equal));                                
+                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt32(v), Filter.ComparatorEnum.Equals));                                
                             continue;
                         }
 

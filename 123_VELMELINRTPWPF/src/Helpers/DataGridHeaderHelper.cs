@@ -188,19 +188,19 @@ namespace VELMELIN.RTP.WPF.Helpers
                     // throws on text that is not a number.
                     if (!string.IsNullOrEmpty(lessText))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(lessText), Filter.ComparatorEnum.Greater));
+                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(lessText), Filter.ComparatorEnum.GreaterThanOrEqual));
                     }
                     if (!string.IsNullOrEmpty(greaterText))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(greaterText), Filter.ComparatorEnum.Less));
+                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(greaterText), Filter.ComparatorEnum.LowerThanOrEqual));
                     }
                     if (lessDate.HasValue)
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, lessDate.Value, Filter.ComparatorEnum.Greater));
+                        allFilters.Add(new Filter(keyValuePair.Key, lessDate.Value, Filter.ComparatorEnum.GreaterThanOrEqual));
                     }
                     if (greaterDate.HasValue)
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, greaterDate.Value, Filter.ComparatorEnum.Less));
+                        allFilters.Add(new Filter(keyValuePair.Key, greaterDate.Value, Filter.ComparatorEnum.LowerThanOrEqual));
                     }
 
                     // FilterApplied drives the bold header font through the binding set in
