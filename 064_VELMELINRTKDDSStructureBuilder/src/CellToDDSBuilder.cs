@@ -244,7 +244,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             if (metric == null)
                 throw new Exception("Fact is not described by any metric");
 
-            if (cell.dataType == DataType.NaN)
+            if (cell.dataType == DataType.UNDEFINED)
                 throw new Exception("There is no data type provided for the fact");
 
             // Sorting makes the fact's key independent of element order, e.g. IDs 42, 7, 15 give

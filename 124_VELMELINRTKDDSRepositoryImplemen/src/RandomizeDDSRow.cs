@@ -72,8 +72,8 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Randomize
                         // Truncates toward zero; the value stays below 1000000, so it fits an int.
                         return (int) _repository.GetRandomValue();
                     case DataType.DECIMAL:
-                    case DataType.MONETARY:
-                    case DataType.PERCENTAGE:
+                    case DataType.MixedMeasureDataType:
+                    case DataType.MultiCurrencyIndicatorDataType:
                         return _repository.GetRandomValue();
                     case DataType.STRING:
                         return "XY-ZQ";

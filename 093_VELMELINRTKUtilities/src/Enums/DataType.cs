@@ -39,6 +39,20 @@ namespace VELMELIN.RTK.Utilities.Enums
         STRING,
         TRUE,
         URI,
-        NaN
+        NaN,
+        // A cell with no data type of its own holds natural language.
+        Nonnumeric,
+        Metric,
+        REGEXP,
+        PREFIX,
+        MixedMeasureDataType,
+        MultiCurrencyIndicatorDataType,
+        // Other names of the values above; the rule SQL passes numeric types in Pascal case. An
+        // aliased value's ToString may give either name.
+        UNDEFINED = NaN,
+        Decimal = DECIMAL,
+        Integer = INTEGER,
+        Monetary = MONETARY,
+        Percentage = PERCENTAGE
     };
 }

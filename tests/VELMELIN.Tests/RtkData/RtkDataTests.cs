@@ -1,5 +1,6 @@
 using Autofac;
 using VELMELIN.RTK.DDS.MappingUtility;
+using VELMELIN.RTK.DDS.Structure.Builder;
 using VELMELIN.RTK.DDS.Structure.Fabric;
 using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.DPM.DTO.Model;
@@ -17,6 +18,7 @@ using VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper;
 using VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper;
 using Xunit;
 using ViewCode = VELMELIN.RTK.ViewStructure.Model.Code;
+using Dds = VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models;
 
 namespace VELMELIN.Tests.RtkData;
 
@@ -138,6 +140,19 @@ public class RtkDataTests : IClassFixture<RtkDataFixture>
         // An enumeration cell holds the member's database ID (x2).
         var basis = table.Cells.Single(x => x.address.Contains(second) && x.address.Any(h => h.Code == "c0030"));
         Assert.Equal((DataType.ENUMERATION, 6), (basis.dataType, Convert.ToInt32(basis.value)));
+    }
+
+    [Fact]
+    public void CellThatNoHeaderGivesADataTypeIsBuiltAsNaturalLanguage()
+    {
+        // A metric's column header that carries no fact data type.
+        var column = new Dds.ClosedHeaderElement(null, null, "c0010", true, null, new Dds.Address(), HeaderOrientation.COLUMNS, false, [],
+            new Dds.MetricCategorisation { MemberID = 3, MemberOwner = "tst", MemberCode = "mi1" }, null, null, null, 3);
+        var table = new Dds.TableStructure { TableCode = new Dds.ViewStructureCode(null, null, null, null, null, null, null, "tst", "T_01.01", null) };
+        var builder = new CellToDDSBuilder(Resolve<IDomainRepository>(), Resolve<IMemberRepository>(), 50, new MultiCurrencyHelper(_fixture.Database));
+
+        var fact = Assert.Single(builder.CellsToDDS([new Dds.Cell { address = new Dds.Address(column) }], table, 1).FactColumns);
+        Assert.Equal(("T__1__F1", DataType.Nonnumeric), (fact.FactTableName, fact.DataType));
     }
 
     [Fact]

@@ -55,7 +55,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
                 }
 
                 // default, natural language
-                return VELMELIN.RTK.Utilities.Enums.DataType.NaN;
+                return VELMELIN.RTK.Utilities.Enums.DataType.Nonnumeric;
             }
             private set { }
         }

@@ -46,8 +46,8 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 case DataType.INTEGER:
                 case DataType.DECIMAL:
                 case DataType.STRING:
-                case DataType.URI:
-                case DataType.PERCENTAGE:
+                case DataType.REGEXP:
+                case DataType.PREFIX:
                 case DataType.MONETARY:
                     {
                         return GetLabelkWithUnderlyingElement(oh, oh => GetTextBox(oh));
