@@ -74,9 +74,8 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService
         {
             ContainerBuilder builder = new ContainerBuilder();
 
-            // The database is the caller's, so disposing the container must not close it.
-            builder.RegisterInstance(_database).As<IDatabase>().ExternallyOwned();
             builder
+                .AddDatabaseIntegration(_database)
                 .AddDpmDbExtractorIntegration()
                 .AddDTOObjectModelIntegration()
                 .AddDDSStructureBuilderIntegration()

@@ -46,15 +46,16 @@ foreach (var id in ids)
 {
     var report = await management.GetReport(id, packageGUID);
     var entity = await management.GetReportStorageEntity(id, packageGUID);
-    using var database = await management.GetDatabase(id, packageGUID);
     Console.WriteLine($"Report {id}: instance {report.InstanceID}, module {report.Module.Code.ConceptCode}, {report.Identifier}, {report.Date:yyyy-MM-dd}");
 
-    // W1: the flat table.
-    var bft = await new BFTService().CreateBFT(database, report);
+    // W1: the flat table. CreateBFT disposes the database it is given, so the calls below open the
+    // report's database again, as a web host does per call.
+    var bft = await new BFTService().CreateBFT(await management.GetDatabase(id, packageGUID), report);
     foreach (var row in bft.BFTRows)
     {
         Console.WriteLine($"  BFT {row.TableCode} {row.RowCode} {row.ColumnCode} {string.Join(" ", row.DimensionConcepts.Select(x => $"{x.Key.Code}={x.Value}"))} = {row.Value} {row.Unit}");
     }
+    using var database = await management.GetDatabase(id, packageGUID);
 
     // W4: the rules, and the report validated into its result file (cached, zipped beside it).
     var validation = new ValidationService();

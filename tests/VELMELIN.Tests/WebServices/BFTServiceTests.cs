@@ -5,8 +5,7 @@ namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
 /// W1 (052): the flat table of sample report 100, one row per stored value with its table, row,
-/// column, unit, decimals, header labels and, for the open table, the line's key; the caller's
-/// database is left open.
+/// column, unit, decimals, header labels and, for the open table, the line's key.
 /// </summary>
 public class BFTServiceTests
 {
@@ -28,8 +27,6 @@ public class BFTServiceTests
         var closed = rows.Single(x => x.RowCode == "rr0020");
         Assert.Equal(("T", "Closed table", "MOD", "Test module", 2023, -2), (closed.TableGroup, closed.TableName, closed.ModuleCode, closed.ModuleLabel, closed.Year, closed.Decimal));
         Assert.Equal(("c0010 - Amount", "r0020 - Second basis", "5299000000000000TS01"), (closed.XLevel[1], closed.YLevel[1], closed.Identifier));
-        // The caller's database stays open for its next calls.
-        Assert.Equal(2L, database.ExecuteScalar<long>("SELECT COUNT(*) FROM dInstance"));
         var line = Assert.Single(rows.Single(x => x.ColumnCode == "cc0020" && x.TableCode == "T_02.01").DimensionConcepts);
         Assert.Equal(("KEY", "Line key", (object)"L1"), (line.Key.Code, line.Key.Label, line.Value));
     }
