@@ -9,7 +9,7 @@ using System.Data;
 namespace VELMELIN.RTK.Validation.Implementation.Repositories.ResultRepositories
 {
     /// <summary>
-    /// Pages through validation results that have one result value: 0 pass, 1 fail, anything else
+    /// Pages through validation results that have one result value: 0 fail, 1 pass, anything else
     /// error.
     /// </summary>
     public class BaseResultRepository : IResultRepository
