@@ -48,15 +48,27 @@ namespace VELMELIN.RTK.Utilities.Enums
         TRUE,
         URI,
         NaN,
-        // the spellings of 080; in this order ToString still gives the names above
+        // A cell with no data type of its own holds natural language.
+        Nonnumeric,
+        Metric,
+        REGEXP,
+        PREFIX,
+        MixedMeasureDataType,
+        MultiCurrencyIndicatorDataType,
+        // Other names of the values above: the rule SQL passes numeric types in Pascal case, and
+        // 080 and the original 123 lines have their own spellings. In this order ToString gives the
+        // names above, but "Percentage" for PERCENTAGE.
+        Date = DATE,
+        Enumeration = ENUMERATION,
         DateTime = DATE,
         Decimal = DECIMAL,
-        Enumeration = ENUMERATION,
+        Bool = BOOLEAN,
+        Percentage = PERCENTAGE,
         Integer = INTEGER,
         Monetary = MONETARY,
-        Percent = PERCENTAGE,
-        Text = STRING,
+        UNDEFINED = NaN,
         TrueValue = TRUE,
-        Bool = BOOLEAN
+        Text = STRING,
+        Percent = PERCENTAGE
     };
 }
