@@ -6,6 +6,7 @@ using VELMELIN.Particles.Validation.Engine.Validators;
 using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.Validation.RuleParser.Irony;
 using VELMELIN.RTP.DDS.Helpers;
+using VELMELIN.RTP.WPF.Components.Validations.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Components.Validations.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers;
 using VELMELIN.RTP.WPF.EventHandler;
@@ -57,10 +58,30 @@ namespace VELMELIN.WPF.Tests
             // of the table's lines.
             var handler = new PresentValidationResultEventHandler(_fixture.EventBus);
             var row = table.TableStructure.Rows.First();
-            handler.MoveContextToFilterForY(result, row, result.VariableContext);
-            var lines = new FilteringHelpers().GetFilteredRows(handler.PrepareDynamicValueFilters(row, result.Filters), table.CRTRepository.UnderlyingRepository);
+            handler.MoveTableContextToFilters(table, result);
+            var filter = Assert.Single(handler.PrepareDynamicValueFilters(row, result.Filters));
+            var lines = new FilteringHelpers().GetFilteredRows([filter], table.CRTRepository.UnderlyingRepository);
 
+            Assert.Equal("L1", filter.Value);
             Assert.Equal("L1", Assert.Single(lines)["7"]);
+        }
+
+        [Fact]
+        public void FailedResultNamesItsTablesAndCells()
+        {
+            var failed = Assert.Single(All(ValidateTable(new OpenedTable(_fixture, Report100, "T_01.01")).FailedResultsRepository));
+            // As the results grid wraps the results ValidationResultsUpdateEventHandler hands it.
+            var result = new ValidationResult(failed, ValidationResultsDataGridViewModel._variableRegex, new IronyParser());
+
+            Assert.Equal(["T_01.01", "T_02.01"], result.DTOTables.Select(x => x.Code.ConceptCode).OrderBy(x => x));
+            Assert.Equal(["T_01.01: r0020 c0010, r0010 c0010", "T_02.01: c0020"],
+                result.VariableScope.OrderBy(x => x.Key).Select(x => x.Key + ": " + string.Join(", ", x.Value.Select(v => string.Join(" ", v.Address)))));
+
+            // The rule sums all lines of T_02.01, so its context filters none of them.
+            var lines = new OpenedTable(_fixture, Report100, "T_02.01");
+            var handler = new PresentValidationResultEventHandler(_fixture.EventBus);
+            Assert.Empty(handler.MoveTableContextToFilters(lines, result));
+            Assert.Empty(handler.PrepareDynamicValueFilters(lines.TableStructure.Rows.First(), result.Filters));
         }
 
         [Fact]

@@ -4,7 +4,9 @@
 -- the schema, so here they sit in the one container. The engines create vValidationRuleResults.
 --
 -- Each rule stores precompiled SQL that reads report @INSTANCE from the T__ data tables and returns
--- Result (1 pass, 0 fail), Expression, Formula, Left, Right, Scope, Context. For report 100:
+-- Result (1 pass, 0 fail), Expression, Formula, Left, Right, Scope, Context. Scope holds the
+-- addresses of the rule's variables, each {t:TABLE,y:ROW,x:COLUMN}, as 123's results grid reads
+-- them. For report 100:
 --   v0001_m (T 01.01)          r0020/c0010 >= r0010/c0010: 2500 >= 1500.25, passes;
 --   v0002_m (T 01.01, T 02.01) r0020/c0010 = r0010/c0010 + sum(T 02.01 c0020): 2500 = 1800.25, fails;
 --   v0003_m (T 02.01)          c0020 > 0 on each line, passes; prerequisite 1: T 02.01 is filed;
@@ -67,19 +69,19 @@ CREATE TABLE vValidationRuleRelativeTaxonomy (
 
 INSERT INTO vValidationRuleExpressions (ValidationID, ValidationCode, SQL, ErrorMessage, IsEnabled, Rule, "Join") VALUES
     (1, 'v0001_m',
-     'SELECT intervalArithmeticGreaterEqual(intervalArithmeticGetValueDecimal(f."1_4", ''T 01.01'', ''Monetary''), intervalArithmeticGetValueDecimal(f."1_3", ''T 01.01'', ''Monetary'')), f."1_4" || '' >= '' || f."1_3", ''{t:T 01.01, y:r0020, x:c0010} >= {t:T 01.01, y:r0010, x:c0010}'', f."1_4", f."1_3", NULL, NULL FROM T__1__C c JOIN T__1__F1 f ON f.PK_ID = c.PK_ID WHERE c.INSTANCE = @INSTANCE',
+     'SELECT intervalArithmeticGreaterEqual(intervalArithmeticGetValueDecimal(f."1_4", ''T 01.01'', ''Monetary''), intervalArithmeticGetValueDecimal(f."1_3", ''T 01.01'', ''Monetary'')), f."1_4" || '' >= '' || f."1_3", ''{t:T 01.01, y:r0020, x:c0010} >= {t:T 01.01, y:r0010, x:c0010}'', f."1_4", f."1_3", ''{t:T 01.01,y:r0020,x:c0010}, {t:T 01.01,y:r0010,x:c0010}'', NULL FROM T__1__C c JOIN T__1__F1 f ON f.PK_ID = c.PK_ID WHERE c.INSTANCE = @INSTANCE',
      'The second row must not be less than the first.', 1,
      '{t:T 01.01, y:r0020, x:c0010} >= {t:T 01.01, y:r0010, x:c0010}', NULL),
     (2, 'v0002_m',
-     'SELECT intervalArithmeticEqual(intervalArithmeticGetValueDecimal(f."1_4", ''T 01.01'', ''Monetary''), intervalArithmeticAdd(intervalArithmeticGetValueDecimal(f."1_3", ''T 01.01'', ''Monetary''), s.Total)), f."1_4" || '' = '' || f."1_3" || '' + '' || s.Amount, ''{t:T 01.01, y:r0020, x:c0010} = {t:T 01.01, y:r0010, x:c0010} + sum({t:T 02.01, x:c0020})'', f."1_4", f."1_3" + s.Amount, NULL, NULL FROM T__1__C c JOIN T__1__F1 f ON f.PK_ID = c.PK_ID, (SELECT intervalArithmeticSum(intervalArithmeticGetValueDecimal(o."5", ''T 02.01'', ''Monetary'')) AS Total, sum(o."5") AS Amount FROM T__2__C k JOIN T__2__F1 o ON o.PK_ID = k.PK_ID WHERE k.INSTANCE = @INSTANCE) s WHERE c.INSTANCE = @INSTANCE',
+     'SELECT intervalArithmeticEqual(intervalArithmeticGetValueDecimal(f."1_4", ''T 01.01'', ''Monetary''), intervalArithmeticAdd(intervalArithmeticGetValueDecimal(f."1_3", ''T 01.01'', ''Monetary''), s.Total)), f."1_4" || '' = '' || f."1_3" || '' + '' || s.Amount, ''{t:T 01.01, y:r0020, x:c0010} = {t:T 01.01, y:r0010, x:c0010} + sum({t:T 02.01, x:c0020})'', f."1_4", f."1_3" + s.Amount, ''{t:T 01.01,y:r0020,x:c0010}, {t:T 01.01,y:r0010,x:c0010}, {t:T 02.01,x:c0020}'', NULL FROM T__1__C c JOIN T__1__F1 f ON f.PK_ID = c.PK_ID, (SELECT intervalArithmeticSum(intervalArithmeticGetValueDecimal(o."5", ''T 02.01'', ''Monetary'')) AS Total, sum(o."5") AS Amount FROM T__2__C k JOIN T__2__F1 o ON o.PK_ID = k.PK_ID WHERE k.INSTANCE = @INSTANCE) s WHERE c.INSTANCE = @INSTANCE',
      'The second row must equal the first plus the lines of T 02.01.', 1,
      '{t:T 01.01, y:r0020, x:c0010} = {t:T 01.01, y:r0010, x:c0010} + sum({t:T 02.01, x:c0020})', NULL),
     (3, 'v0003_m',
-     'SELECT intervalArithmeticGreater(intervalArithmeticGetValueDecimal(o."5", ''T 02.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 02.01'', ''Monetary'')), o."5" || '' > 0'', ''{t:T 02.01, x:c0020} > 0'', o."5", 0, NULL, ''{t:T 02.01, x:c0010}="'' || k."7" || ''"'' FROM T__2__C k JOIN T__2__F1 o ON o.PK_ID = k.PK_ID WHERE k.INSTANCE = @INSTANCE',
+     'SELECT intervalArithmeticGreater(intervalArithmeticGetValueDecimal(o."5", ''T 02.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 02.01'', ''Monetary'')), o."5" || '' > 0'', ''{t:T 02.01, x:c0020} > 0'', o."5", 0, ''{t:T 02.01,x:c0020}'', ''{t:T 02.01, x:c0010}="'' || k."7" || ''"'' FROM T__2__C k JOIN T__2__F1 o ON o.PK_ID = k.PK_ID WHERE k.INSTANCE = @INSTANCE',
      'Each line''s amount must be positive.', 1,
      '{t:T 02.01, x:c0020} > 0', NULL),
     (4, 'v0004_m',
-     'SELECT intervalArithmeticGreaterEqual(intervalArithmeticGetValueDecimal(f."1_5", ''T 01.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 01.01'', ''Monetary'')), f."1_5" || '' >= 0'', ''{t:T 01.01, y:r0030, x:c0010} >= 0'', f."1_5", 0, NULL, NULL FROM T__1__C c JOIN T__1__F2 f ON f.PK_ID = c.PK_ID WHERE c.INSTANCE = @INSTANCE',
+     'SELECT intervalArithmeticGreaterEqual(intervalArithmeticGetValueDecimal(f."1_5", ''T 01.01'', ''Monetary''), intervalArithmeticGetValueDecimal(0, ''T 01.01'', ''Monetary'')), f."1_5" || '' >= 0'', ''{t:T 01.01, y:r0030, x:c0010} >= 0'', f."1_5", 0, ''{t:T 01.01,y:r0030,x:c0010}'', NULL FROM T__1__C c JOIN T__1__F2 f ON f.PK_ID = c.PK_ID WHERE c.INSTANCE = @INSTANCE',
      'The third row must not be negative.', 1,
      '{t:T 01.01, y:r0030, x:c0010} >= 0', NULL);
 INSERT INTO vValidationRuleTables (ValidationID, TableID, ModuleID, Severity) VALUES

@@ -43,7 +43,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
         public void Handle(PresentValidationResultEvent _event)
         {
             var result = _event.ValidationResult;
-            var tableCodes = result.Tables.Split(',');
+            var tableCodes = result.Tables.Replace(" ", "_").Split(',');
             var instanceID = result.InstanceID;
 
             (System.Windows.Application.Current).Dispatcher.Invoke(() =>
@@ -95,7 +95,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             // member that can be compared with a context value.
             var isOpenXElement = new Func<IHeaderElement, bool>(el => !(el is IClosedHeaderElement) && el.Orientation == HeaderOrientation.COLUMNS);
             var tableVariables = result.VariableScope[tableCode];
-            var tableVariablesWithValues =  result.VariableContext.Where(c => c.Key.Table == tableCode);
+            var tableVariablesWithValues =  result.VariableContext.Where(c => c.Key.Table.Replace(" ", "_") == tableCode);
 
             foreach (var variable in tableVariables)
             {             
@@ -340,9 +340,13 @@ namespace VELMELIN.RTP.WPF.EventHandler
             (dockingManager).ColorTabs(Brushes.Red, unchangedTabs.ToArray());
         }
 
-        private void ApplyContext(ITableManager tableManager, IControlManager controlManager, ValidationResult result, Action setFiltersColorCells)
+        /// <summary>
+        /// The result's context in the table; the values of its Y-axis headers become filters of the
+        /// result. The rules name the table with spaces where the program has underscores.
+        /// </summary>
+        internal IEnumerable<KeyValuePair<IVariableNode, List<string>>> MoveTableContextToFilters(ITableManager tableManager, ValidationResult result)
         {
-            var contexts = result.VariableContext.Where(c => c.Key.Table == tableManager.TableCode.TableCode);
+            var contexts = result.VariableContext.Where(c => c.Key.Table.Replace(" ", "_") == tableManager.TableCode.TableCode);
 
             // Sicherstellen, dass auch für die Y-Achse (OpenTable = Row) Filter aufgebaut werden
             if (contexts.Any())
@@ -351,6 +355,13 @@ namespace VELMELIN.RTP.WPF.EventHandler
                 // empty-value check below, so rows are filtered even where no combobox exists.
                 MoveContextToFilterForY(result, tableManager.TableStructure.Rows.FirstOrDefault(), contexts);
             }
+
+            return contexts;
+        }
+
+        private void ApplyContext(ITableManager tableManager, IControlManager controlManager, ValidationResult result, Action setFiltersColorCells)
+        {
+            var contexts = MoveTableContextToFilters(tableManager, result);
 
             // Der eigentliche ApplyContext Kram
             contexts = contexts.Where(c => c.Value.All(v => !string.IsNullOrEmpty(v)));

@@ -35,8 +35,9 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
                 new Lazy<string>(() => string.Join(",", _result.ValidationRule.Tables.Select(t => t.Code.BusinessCode)));
             ITableRepository tableRepository =
                 new ServiceLocatorHelper().GetInstance<ITableRepository>();
-            // Each rule table is looked up by its full owner, framework, taxonomy and table code.
-            // Absent release codes are passed as null. The repository is fetched now, but the
+            // Each rule table is looked up by its full owner, framework, taxonomy and table code,
+            // the last with its spaces as underscores, as the program names its tables (the rules
+            // write "T 01.01", the program "T_01.01"). Absent release codes are passed as null. The repository is fetched now, but the
             // lookups run only on the first read of DTOTables.
             _dtoTables = new Lazy<IEnumerable<ITable>>(() => _result.ValidationRule.Tables.Select((table) =>
                 tableRepository.GetByCode(new VELMELIN.RTK.DPM.DTO.Codes.FraTaxCode(
@@ -48,7 +49,7 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
                     table.TableCode.TaxonomyCode.BusinessCode, table.TableCode.TaxonomyCode.Version,
                     table.TableCode.TaxonomyCode.ReleaseCode.HasValue
                         ? table.TableCode.TaxonomyCode.ReleaseCode.Value.BusinessCode
-                        : null, table.TableCode.OwnerCode.BusinessCode, table.TableCode.BusinessCode,
+                        : null, table.TableCode.OwnerCode.BusinessCode, table.TableCode.BusinessCode.Replace(" ", "_"),
                     table.TableCode.ReleaseCode.HasValue ? table.TableCode.ReleaseCode.Value.BusinessCode : null
                 ))));
             this._variableRegex = variableRegex;
@@ -183,7 +184,7 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
                     var parsedScope =
                         GetParsedValidationRule(null, null, null, newScope, null).Scope.Children.Single() as
                             IVariableNode;
-                    var table = parsedScope.Table;
+                    var table = parsedScope.Table.Replace(" ", "_");
                     if (!variableScope.ContainsKey(table))
                     {
                         variableScope[table] = new List<IVariableNode>();
@@ -209,7 +210,7 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
             foreach (var uncompleteContext in VariableContext.Where(c => c.Value.Any(v => string.IsNullOrEmpty(v))))
             {
                 var nodeInScope =
-                    variableScope.Where(p => p.Key == uncompleteContext.Key.Table);
+                    variableScope.Where(p => p.Key == uncompleteContext.Key.Table.Replace(" ", "_"));
                 if (nodeInScope.Any())
                 {
                     nodeInScope.Single().Value.Clear();

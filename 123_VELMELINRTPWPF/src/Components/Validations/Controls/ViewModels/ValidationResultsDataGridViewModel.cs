@@ -41,7 +41,7 @@ public class ValidationResultsDataGridViewModel : SearchTextCleaner, INotifyProp
     /// gives tableCode "A" and addresses "1;2". The same instance goes to every ValidationResult
     /// and to the export event.
     /// </summary>
-    private readonly Regex _variableRegex = new("{(t:)?(?<tableCode>[^,]+),? ?\\(?((?<addresses>[A-z0-9;:.,-]+))*\\)?\\}", RegexOptions.Compiled);
+    internal static readonly Regex _variableRegex = new("{(t:)?(?<tableCode>[^,]+),? ?\\(?((?<addresses>[A-z0-9;:.,-]+))*\\)?\\}", RegexOptions.Compiled);
     /// <summary>
     /// Only numbers with a decimal point are matched, so integers in a formula keep their original
     /// text. For example, "1.50" is reformatted through DecimalDisplayString(1.5).
