@@ -89,6 +89,37 @@ namespace VELMELIN.WPF.Tests
         }
 
         [Fact]
+        public void ValidationRules_LoadWithARuleSettingsFileThatDidNotExistBefore()
+        {
+            // Real containers hold no rule settings: LoadNewContainerEventHandler attaches them from a
+            // file that a fresh installation does not have yet. The test attaches a new file itself
+            // (the program's attach needs the key), then runs the handler's next step.
+            _databaseOutput.Database.ExecuteNonQuery("DROP TABLE [Data].ValidationRuleEnabledSetting");
+            var path = Path.Combine(Path.GetTempPath(), $"velmelin-settings-{Guid.NewGuid():N}.db");
+            var eventBus = new EventBus(log4net.LogManager.GetLogger(typeof(ContainerTests)));
+            var handler = new LoadNewContainerEventHandler(eventBus);
+            _databaseOutput.Database.ExecuteNonQuery("ATTACH DATABASE ? AS [ValidationRulesEnabledSettings]", path);
+            handler.CreateValidationRuleEnabledSetting(_databaseOutput.Database);
+            using (var command = _databaseOutput.Net6Database.CreateCommand())
+            {
+                command.CommandText = "ATTACH DATABASE $path AS [ValidationRulesEnabledSettings]";
+                command.Parameters.AddWithValue("$path", path);
+                command.ExecuteNonQuery();
+            }
+            handler.CreateValidationRuleEnabledSetting(_databaseOutput.Net6Database);
+
+            try
+            {
+                new LoadValidationsEventHandler(eventBus).Handle(new LoadValidationsEvent(_databaseOutput));
+                Assert.Equal(["v0001_m", "v0002_m", "v0003_m", "v0004_m"], Resolve<IValidationRulesRepository>().GetValidationRules().Select(x => x.Code).OrderBy(x => x));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void Reports_AreCreatedEditedAndRemovedWithTheirData()
         {
             var reportRepository = Resolve<IReportRepository>();

@@ -91,6 +91,7 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
             string query = $"ATTACH DATABASE 'ValidationRulesEnabledSettings.db' AS [ValidationRulesEnabledSettings] KEY '{key}';";
 
             database.ExecuteNonQuery(query);
+            CreateValidationRuleEnabledSetting(database);
         }
 
         private void AttachValidationEnabledSettingsDatabase(SqliteConnection databaseToLoad)
@@ -101,6 +102,24 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
 
                 command.CommandText = query;
 
+                command.ExecuteNonQuery();
+            }
+            CreateValidationRuleEnabledSetting(databaseToLoad);
+        }
+
+        /// <summary>
+        /// On a fresh installation the attach creates an empty file, so the rule settings table the
+        /// rule queries read is created when it is not there.
+        /// </summary>
+        private const string CreateValidationRuleEnabledSettingQuery = "CREATE TABLE IF NOT EXISTS [ValidationRulesEnabledSettings].ValidationRuleEnabledSetting (ValidationContainerName TEXT, ValidationRuleCode TEXT, IsEnabled BOOLEAN, UNIQUE (ValidationContainerName, ValidationRuleCode));";
+
+        internal void CreateValidationRuleEnabledSetting(VELMELIN.DAL.Connector.IDatabase database) => database.ExecuteNonQuery(CreateValidationRuleEnabledSettingQuery);
+
+        internal void CreateValidationRuleEnabledSetting(SqliteConnection database)
+        {
+            using (var command = database.CreateCommand())
+            {
+                command.CommandText = CreateValidationRuleEnabledSettingQuery;
                 command.ExecuteNonQuery();
             }
         }
