@@ -47,14 +47,38 @@ namespace Xceed.Wpf.AvalonDock.Layout
     }
 
     [ContentProperty(nameof(Content))]
-    public abstract class LayoutContent
+    public abstract class LayoutContent : INotifyPropertyChanged
     {
         private bool _isActive;
         private bool _isSelected;
+        private string _title;
+        private object _content;
 
-        public string Title { get; set; }
+        /// <summary>
+        /// Shown in the document's tab.
+        /// </summary>
+        public string Title
+        {
+            get => _title;
+            set
+            {
+                _title = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Title)));
+            }
+        }
 
-        public object Content { get; set; }
+        /// <summary>
+        /// Shown while the document's tab is selected.
+        /// </summary>
+        public object Content
+        {
+            get => _content;
+            set
+            {
+                _content = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Content)));
+            }
+        }
 
         public bool IsActive
         {
@@ -87,6 +111,8 @@ namespace Xceed.Wpf.AvalonDock.Layout
         public event EventHandler IsSelectedChanged;
 
         public event EventHandler<CancelEventArgs> Closing;
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public LayoutDocumentPane Parent { get; internal set; }
 
