@@ -4,8 +4,9 @@ using System.Windows;
 namespace VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper
 {
     /// <summary>
-    /// Shows one loading window for the whole program. Callers that pass themselves as owner keep it
-    /// open until each of them has closed it.
+    /// Shows one loading window for the whole program and disables the main window while it is up.
+    /// An owner that shows it and then hands its work to a later one (a table build, a structure
+    /// change, both ending in DisplayCellEvent) leaves the closing to that later owner.
     /// </summary>
     public static class LoadingWindowHelper
     {
@@ -20,6 +21,7 @@ namespace VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper
                 {
                     _loadingWindow = new Components.LoadingWindow.Controls.Views.LoadingWindow();
                     _loadingWindow.Show();
+                    Application.Current.MainWindow.IsEnabled = false;
                 }
                 _loadingWindow.Update(message);
             });
@@ -35,19 +37,19 @@ namespace VELMELIN.RTP.WPF.Helpers.LoadingWindowHelper
         }
 
         /// <summary>
-        /// Closes the window once no other owner still holds it.
+        /// Closes the window, unless the owner showed it before the last owner that did: then
+        /// that owner keeps it open. An owner that never showed it (an error) closes it too.
         /// </summary>
         public static void CloseLoadingWindow(object owner)
         {
             lock (_owners)
             {
-                _owners.Remove(owner);
-                if (_owners.Count > 0)
+                if (_owners.LastOrDefault() != owner && _owners.Remove(owner))
                 {
                     return;
                 }
             }
-            CloseLoadingWindow(false);
+            CloseLoadingWindow(true);
         }
 
         /// <summary>
