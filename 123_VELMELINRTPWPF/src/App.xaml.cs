@@ -36,7 +36,7 @@ namespace VELMELIN.RTP.WPF
             mainWindow.Show();
 
             // Nothing can be done before a package is chosen.
-            mainViewModel.ChangePackageCommand?.Execute(null);
+            mainViewModel.ChangePackageCommand.Execute(null);
         }
 
         /// <summary>

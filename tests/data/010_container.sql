@@ -1,5 +1,5 @@
 -- The test container: a tiny, unencrypted data-point-model database in the layout of the EBA/EIOPA
--- DPM relational database, as the container extractors read it (notes/dpm-model.md §3).
+-- DPM relational database, as the container extractors read it.
 -- Files tests/data/NNN_*.sql are applied in file-name order; later files add what their areas read
 -- (ALTER TABLE ... ADD COLUMN for extra columns, further rows with IDs from 100 up).
 -- The tables that DatabasePreparer.Prepare() creates (mRelease, mConceptToRelease, mConceptToMatterId,

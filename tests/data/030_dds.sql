@@ -1,5 +1,5 @@
--- Reports, filing indicators and the tables that hold a report's data (notes/excel-dds-licensing.md §3,
--- notes/rtk-data.md §3); the Particles (017, 024, 049) and RTK (064, 069, 092, 109) layers read the same
+-- Reports, filing indicators and the tables that hold a report's data;
+-- the Particles (017, 024, 049) and RTK (064, 069, 092, 109) layers read the same
 -- tables.
 --
 -- Content: currencies EUR and USD; report 100 of module MOD, with T 01.01 and T 02.01 filed and filled

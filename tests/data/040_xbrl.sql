@@ -1,4 +1,4 @@
--- What the XBRL import and export read beyond 010_container.sql (notes/xbrl.md §3): the address
+-- What the XBRL import and export read beyond 010_container.sql: the address
 -- mappings that lead an imported fact (context + metric) to its table and column, in both layouts,
 -- and the multi-currency configuration view (no multi-currency here: no row).
 --

@@ -1,5 +1,5 @@
 -- What the RTK data layer (064 DDS structure builder, 069 filing indicators, 092 reports, 109 DDS
--- repository) reads and writes (notes/rtk-data.md §3). The tables are the ones 030_dds.sql creates
+-- repository) reads and writes. The tables are the ones 030_dds.sql creates
 -- for the Particles layer, in the same layout (CREATE TABLE IF NOT EXISTS, so either file may come
 -- first); rows here take IDs from 200 up.
 --

@@ -1,4 +1,4 @@
--- The Visual Excel template (notes/excel-dds-licensing.md §3): a workbook stored per taxonomy, which the
+-- The Visual Excel template: a workbook stored per taxonomy, which the
 -- Visual Excel export (132) reads by TaxonomyCode and Version. The tests write it (Excel/VisualExcelTemplate.cs).
 ALTER TABLE mTaxonomy ADD COLUMN ExcelTemplate BLOB;
 

@@ -1,4 +1,4 @@
--- Validation rules and their views (notes/validation.md §3). In the program they come from the
+-- Validation rules and their views. In the program they come from the
 -- validation container, attached as [Validation], and ValidationRuleEnabledSetting from the attached
 -- ValidationRulesEnabledSettings.db (WPF) or the web service's main database; neither engine names
 -- the schema, so here they sit in the one container. The engines create vValidationRuleResults.

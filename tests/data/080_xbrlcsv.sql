@@ -1,4 +1,4 @@
--- What the XBRL-CSV export and import (038/041) read beyond 010_container.sql (notes/xbrl.md §3): the
+-- What the XBRL-CSV export and import (038/041) read beyond 010_container.sql: the
 -- module's and the tables' XBRL-CSV JSON, stored as UTF-8 blobs in mModule.ModuleCSV and mTable.TableCSV
 -- (both columns are in 010; DatabasePreparer would add them otherwise). mModuleJsonSchemaRef is created
 -- by DatabasePreparer and left empty, so the module's JSON schema reference is its XBRLSchemaRef with

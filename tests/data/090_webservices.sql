@@ -1,4 +1,4 @@
--- What the web services' flat table (052 BFT, notes/importexport-webapi.md §2) reads beyond the files
+-- What the web services' flat table (052 BFT) reads beyond the files
 -- before: the labels it copies (mModule.ModuleLabel and mDimension.DimensionLabel of the open axis'
 -- dimension) and the 'BusinessTable' rows of mTemplateOrTable, one per table, named by the code of
 -- the RTK table (its DDS structure's table code) under the table group T.

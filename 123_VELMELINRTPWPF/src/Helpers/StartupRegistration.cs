@@ -65,8 +65,7 @@ namespace VELMELIN.RTP.WPF.Helpers
             RegisterTableEventHandlers(eventBus);
         }
 
-        // Each of these is written in StartupRegistration.<Part>.cs and comes into the build with
-        // the handlers it registers (see the project file).
+        // Each of these is written in StartupRegistration.<Part>.cs beside the handlers it registers.
         static partial void RegisterServices();
 
         static partial void RegisterFileDialogsEventHandlers(IEventBus eventBus);

@@ -10,8 +10,7 @@ namespace VELMELIN.RTP.WPF.ViewModels
     /// <summary>
     /// The main window's commands. Each starts the orchestration (or publishes the event) of its
     /// job; the toolbar passes the window's DockingManager as command parameter. The commands are
-    /// made in MainViewModel.&lt;Part&gt;.cs, each of which comes into the build with the classes it
-    /// starts (see the project file); until then its commands stay null.
+    /// made in MainViewModel.&lt;Part&gt;.cs, one part for each group of jobs.
     /// </summary>
     public partial class MainViewModel
     {

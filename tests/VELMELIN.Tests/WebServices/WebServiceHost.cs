@@ -7,7 +7,7 @@ using VELMELIN.Particles.WebAPI.Services.Managers;
 namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
-/// What a web host gives the services (notes/importexport-webapi.md §2): a ReportStorageManager over
+/// What a web host gives the services: a ReportStorageManager over
 /// a data and a result folder, a database manager and 053's AutofacRepositoryConfiguration. The test
 /// container is stored once per report of it (one shared data copy), each record pointing at its report.
 /// </summary>
