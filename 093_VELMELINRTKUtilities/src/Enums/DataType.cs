@@ -28,7 +28,10 @@ namespace VELMELIN.RTK.Utilities.Enums
         X = COLUMNS,
         Y = ROWS,
         Z = SHEETS,
-        ColumnBased = ROWS
+        ColumnBased = ROWS,
+        // the spellings of 123's add row and add column commands
+        Horizontal = COLUMNS,
+        Vertical = ROWS
     }
 
     /// <summary>

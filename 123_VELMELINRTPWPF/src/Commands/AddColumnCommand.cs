@@ -34,7 +34,7 @@ namespace VELMELIN.RTP.WPF.Commands
 			ExtendedLayoutDocument activeTabOrFloatingWindow = (parameter as DockingManager).GetActiveTabOrFloatingWindow();
 			// Horizontal orientation means column headers are expanded. Execute assumes CanExecute
 			// was true, so an active document exists.
-			ServiceLocator.Current.GetInstance<IEventBus>().PublishEvent(new ExpandTableStructureEvent(HeaderOrientation.COLUMNS, activeTabOrFloatingWindow.TableManager, activeTabOrFloatingWindow.ControlManager));
+			ServiceLocator.Current.GetInstance<IEventBus>().PublishEvent(new ExpandTableStructureEvent(HeaderOrientation.Horizontal, activeTabOrFloatingWindow.TableManager, activeTabOrFloatingWindow.ControlManager));
 		}
 
 		public override void RaiseCanExecuteChanged()

@@ -34,7 +34,7 @@ namespace VELMELIN.RTP.WPF.Commands
 			ExtendedLayoutDocument activeTabOrFloatingWindow = (parameter as DockingManager).GetActiveTabOrFloatingWindow();
 			// Vertical orientation means row headers are expanded. Execute assumes CanExecute was
 			// true, so an active document exists.
-			ServiceLocator.Current.GetInstance<IEventBus>().PublishEvent(new ExpandTableStructureEvent(HeaderOrientation.ROWS, activeTabOrFloatingWindow.TableManager, activeTabOrFloatingWindow.ControlManager));
+			ServiceLocator.Current.GetInstance<IEventBus>().PublishEvent(new ExpandTableStructureEvent(HeaderOrientation.Vertical, activeTabOrFloatingWindow.TableManager, activeTabOrFloatingWindow.ControlManager));
 		}
 
 		public override void RaiseCanExecuteChanged()

@@ -16,9 +16,6 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Dimensions
     public sealed class ExplicitDimension
         : Dimension, IExplicitDimension
     {
-        /// <param name="defaultMember">Member code for the default member of this dimension.</param>
-        /// <param name="hierarchyCodes">Collection of hierarchy codes.</param>
-        /// <param name="dimension">The dimension to copy.</param>
         public ExplicitDimension(VELMELIN.DPM.Model.Dictionary.Dimensions.IExplicitDimension explicitDimension)
             : this(
                 explicitDimension.DefaultMember == null ? null : new MemberCode(explicitDimension.DefaultMember),
@@ -27,6 +24,9 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Dimensions
         {
         }
 
+        /// <param name="defaultMember">Member code for the default member of this dimension.</param>
+        /// <param name="hierarchyCodes">Collection of hierarchy codes.</param>
+        /// <param name="dimension">The dimension to copy.</param>
         public ExplicitDimension(
             MemberCode? defaultMember,
             IEnumerable<HierarchyCode> hierarchyCodes,

@@ -13,10 +13,6 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains
     public sealed class ExplicitDomain
         : Domain, IExplicitDomain
     {
-        /// <param name="hierarchyCode">Code of hierarchy children.</param>
-        /// <param name="memberCodes">Codes of member children.</param>
-        /// <param name="defaultMemberCode">The code of the default member.</param>
-        /// <param name="domain">The domain to copy.</param>
         public ExplicitDomain(VELMELIN.DPM.Model.Dictionary.Domains.IExplicitDomain explicitDomain)
             : this(
                 explicitDomain.Hierarchies.Select(x => new HierarchyCode(x, explicitDomain)),
@@ -27,6 +23,10 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains
         {
         }
 
+        /// <param name="hierarchyCode">Code of hierarchy children.</param>
+        /// <param name="memberCodes">Codes of member children.</param>
+        /// <param name="defaultMemberCode">The code of the default member.</param>
+        /// <param name="domain">The domain to copy.</param>
         public ExplicitDomain(
             IEnumerable<HierarchyCode> hierarchyCode,
             IEnumerable<MemberCode> memberCodes,

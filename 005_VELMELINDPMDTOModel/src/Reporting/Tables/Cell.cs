@@ -17,9 +17,6 @@ namespace VELMELIN.DPM.DTO.Model.Reporting.Tables
         #region Constructors
 
         /// <summary>
-        /// Constructs an instance of an 'Cell'.
-        /// </summary>
-        /// <summary>
         /// Each ordinate's code needs its axis, looked up in <paramref name="ordinateAxes"/>.
         /// </summary>
         public Cell(VELMELIN.DPM.Model.Reporting.Tables.ICell cell,
@@ -34,6 +31,9 @@ namespace VELMELIN.DPM.DTO.Model.Reporting.Tables
                    cell.Metric == null ? null : new MemberCode(cell.Metric),
                    cell.IsMultiCurrency) { }
 
+        /// <summary>
+        /// Constructs an instance of an 'Cell'.
+        /// </summary>
         public Cell(bool isShaded,
                     IEnumerable<OrdinateCode> ordinateCodes,
                     C::CellCode cellCode,

@@ -25,14 +25,14 @@ public struct TableGroupCode : IEquatable<TableGroupCode>, ITaxonomyCodeProvider
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private readonly ReleaseCode? releaseCode;
 
-	/// <summary>
-	/// Leaves the release null, which never equals a group that carries a release.
-	/// </summary>
 	public TableGroupCode(VELMELIN.DPM.Model.Reporting.Tables.ITableGroup tableGroup, VELMELIN.DPM.Model.Reporting.ITaxonomy taxonomy, VELMELIN.DPM.Model.Reporting.IFramework framework)
 		: this(tableGroup.Code, new TaxonomyCode(taxonomy, framework), new OwnerCode(tableGroup.Owner), tableGroup.Release is null ? null : new ReleaseCode(tableGroup.Release))
 	{
 	}
 
+	/// <summary>
+	/// Leaves the release null, which never equals a group that carries a release.
+	/// </summary>
 	public TableGroupCode(string businessCode, TaxonomyCode taxonomyCode, OwnerCode ownerCode)
 		: this(businessCode, taxonomyCode, ownerCode, null)
 	{

@@ -13,10 +13,6 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members
         :Metric, IEnumerationMetric
     {
         /// <summary>
-        /// The caller must pass codes that belong together: the starting node should lie in the
-        /// given hierarchy. Nothing here checks this.
-        /// </summary>
-        /// <summary>
         /// The hierarchy, its starting node and the domain are those the metric refers to, not the metric domain.
         /// </summary>
         public EnumerationMetric(VELMELIN.DPM.Model.Dictionary.Domains.Members.IEnumerationMetric enumerationMetric)
@@ -27,6 +23,10 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains.Members
                    enumerationMetric)
         { }
 
+        /// <summary>
+        /// The caller must pass codes that belong together: the starting node should lie in the
+        /// given hierarchy. Nothing here checks this.
+        /// </summary>
         public EnumerationMetric(HierarchyCode hierarchyCode, HierarchyNodeCode? hierarchyStartingNodeCode, DomainCode domainCode, bool isStartingNodeIncluded, VELMELIN.DPM.Model.Dictionary.Domains.Members.IMetric metric) : base(metric)
         {
             HierarchyCode = hierarchyCode;

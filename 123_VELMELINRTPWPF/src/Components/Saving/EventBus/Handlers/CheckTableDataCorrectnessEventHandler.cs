@@ -78,8 +78,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
         private bool CheckCell(ICell cell)
         {
             string error;
-            // Cells of type sheader and list pass without a conversion check; every other cell is
-            // valid only if its value converts for display under its data type.
+            // Cells without a data type and enumeration cells pass without a conversion check;
+            // every other cell is valid only if its value converts for display under its data type.
             if (cell.dataType == DataType.NaN 
                 || cell.dataType == DataType.ENUMERATION 
                 || _dataTypeValidator.ConvertToDisplay(cell.value, cell.dataType, out error))

@@ -1,7 +1,5 @@
 namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers.Abstraction
 {
-    using System;
-    using System.Linq;
     using System.Windows;
     using CommonServiceLocator;
     using Microsoft.Extensions.Logging;
@@ -56,10 +54,9 @@ namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers.Abstraction
         /// </summary>
         protected ILogger CreateLogger(string validatorName)
         {
-            var validatorType = typeof(Validator).Assembly.GetTypes().Single(x => x.Name == validatorName);
             var loggerFactory = new ServiceLocatorHelper().GetInstance<ILoggerFactory>();
 
-            return (ILogger)Activator.CreateInstance(typeof(Logger<>).MakeGenericType(validatorType), loggerFactory);
+            return validatorName == nameof(TableValidator) ? loggerFactory.CreateLogger<TableValidator>() : loggerFactory.CreateLogger<ReportValidator>();
         }
     }
 }
