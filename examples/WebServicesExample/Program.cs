@@ -112,6 +112,11 @@ internal sealed class UnencryptedDatabaseManager : IDatabaseManager
 {
     public IDatabase GetDatabase(string dataContainerPath, JournalMode journalMode, string mappingContainerPath = null, string validationContainerPath = null)
     {
+        // A named file that is missing is refused as 053 refuses it, before SQLite creates it empty.
+        if (!File.Exists(dataContainerPath))
+        {
+            throw new ArgumentException("File " + dataContainerPath + " does not exists.");
+        }
         var database = new SQLiteDatabase("Data Source=:memory:;Version=3;");
         database.ExecuteNonQuery("ATTACH DATABASE ? AS [Data]", dataContainerPath);
         return database;

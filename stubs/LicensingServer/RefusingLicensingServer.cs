@@ -7,6 +7,7 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace VELMELIN.Stubs.LicensingServer
@@ -56,11 +57,19 @@ namespace VELMELIN.Stubs.LicensingServer
                 }
 
                 Requests.Enqueue(context.Request.Url.PathAndQuery);
-                var body = Encoding.UTF8.GetBytes("Refused: this is a stand-in for the licensing server.");
-                context.Response.StatusCode = (int)HttpStatusCode.Forbidden;
-                context.Response.ContentType = "text/plain";
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                try
+                {
+                    var body = Encoding.UTF8.GetBytes("Refused: this is a stand-in for the licensing server.");
+                    context.Response.StatusCode = (int)HttpStatusCode.Forbidden;
+                    context.Response.ContentType = "text/plain";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                catch (Exception e) when (e is ObjectDisposedException || e is HttpListenerException)
+                {
+                    // The framework has already answered this request (a POST without
+                    // Content-Length); the next one is refused as usual.
+                }
             }
         }
 
@@ -70,14 +79,20 @@ namespace VELMELIN.Stubs.LicensingServer
         }
 
         /// <summary>
-        /// Runs the stand-in by hand: "dotnet run [port]" and Enter to stop.
+        /// Runs the stand-in by hand: "dotnet run [port]", until it is stopped (Ctrl+C or a signal).
         /// </summary>
         public static void Main(string[] args)
         {
             using (var server = new RefusingLicensingServer(args.Length > 0 ? int.Parse(args[0]) : 0))
+            using (var stopped = new ManualResetEventSlim())
             {
-                Console.WriteLine($"Licensing server stand-in refusing every request at {server.BaseUrl}. Press Enter to stop.");
-                Console.ReadLine();
+                Console.CancelKeyPress += (sender, e) =>
+                {
+                    e.Cancel = true;
+                    stopped.Set();
+                };
+                Console.WriteLine($"Licensing server stand-in refusing every request at {server.BaseUrl}. Ctrl+C stops it.");
+                stopped.Wait();
             }
         }
     }
