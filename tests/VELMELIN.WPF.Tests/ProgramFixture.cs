@@ -1,16 +1,7 @@
-using CommonServiceLocator;
 using Microsoft.Data.Sqlite;
 using VELMELIN.DAL.Connector;
-using VELMELIN.DAL.Connector.SQLite;
-using VELMELIN.Particles.SqliteBoundFunctions;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Aggregate;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Scalar;
-using VELMELIN.Particles.SqliteBoundFunctions.ISIN;
-using VELMELIN.Particles.SqliteBoundFunctions.LEI;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events;
-using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper;
@@ -35,37 +26,15 @@ namespace VELMELIN.WPF.Tests
         {
             EventBus = StartupRegistration.Start(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings.json"));
 
-            Database = new SQLiteDatabase("Data Source=:memory:;Version=3;");
-            Database.ExecuteNonQuery("ATTACH DATABASE ? AS [Data]", _testContainer.Path);
+            // The attach of OpenDatabaseFromFilePathEventHandler, without the key.
+            var databases = ContainerTests.Open(_testContainer.Path);
+            databases.ValidationDatabaseName = "Validation.db";
+            (Database, Connection) = (databases.Database, databases.Net6Database);
 
-            Connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = ":memory:", Pooling = false }.ToString());
-            Connection.Open();
-            using (var command = Connection.CreateCommand())
-            {
-                command.CommandText = "ATTACH DATABASE $path AS [Data]";
-                command.Parameters.AddWithValue("$path", _testContainer.Path);
-                command.ExecuteNonQuery();
-            }
-
-            foreach (var add in new Func<SqliteConnection, SqliteConnection>[]
-            {
-                MatchesFunction.AddMatches, IsinFunction.AddCheckIsin, IsinFunction.AddHasIsinStructure, LeiFunctions.AddCheckLei,
-                LeiFunctions.AddHasLeiStructure, UnaryFunctions.AddIntervalAbs, AggregateFunctions.AddIntervalSum,
-                BinaryFunctions.AddIntervalAdd, BinaryFunctions.AddIntervalDivide, BinaryFunctions.AddIntervalEqual,
-                BinaryFunctions.AddIntervalGreater, BinaryFunctions.AddIntervalGreaterOrEqual, BinaryFunctions.AddIntervalLess,
-                BinaryFunctions.AddIntervalLessOrEqual, BinaryFunctions.AddIntervalMultiply, BinaryFunctions.AddIntervalSubtract,
-                UnaryFunctions.AddIntervalUnaryMinus, ExpFunction.AddExpFunction, GetEiopaValueDecimal.AddGetValueDecimal,
-                AggregateFunctions.AddIntervalTotal, AggregateFunctions.AddIntervalMax, ParamsFunctions.AddIntervalMax,
-                AggregateFunctions.AddIntervalMin, ParamsFunctions.AddIntervalMin
-            })
-            {
-                add(Connection);
-            }
+            new LoadNewContainerEventHandler(EventBus).BindFunctions(Connection);
 
             var helper = new ServiceLocatorHelper();
             helper.RegisterDatabase(Database, Connection);
-
-            var databases = new DatabaseOutput { Database = Database, Net6Database = Connection, ValidationDatabaseName = "Validation.db" };
             new LoadValidationsEventHandler(EventBus).Handle(new LoadValidationsEvent(databases));
             helper.Register(() => new FilingIndicatorHelper(Database, new SolvencyTableToFilingIndicatorMappingProvider(Database)));
         }

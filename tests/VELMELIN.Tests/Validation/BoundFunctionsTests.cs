@@ -1,66 +1,18 @@
 using System.Data;
-using Microsoft.Data.Sqlite;
-using VELMELIN.DAL.Connector.SQLite;
 using VELMELIN.IntervalArithmetics;
-using VELMELIN.Particles.SqliteBoundFunctions;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Aggregate;
-using VELMELIN.Particles.SqliteBoundFunctions.IntervalArithmetic.Scalar;
-using VELMELIN.Particles.SqliteBoundFunctions.ISIN;
-using VELMELIN.Particles.SqliteBoundFunctions.LEI;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.Exp;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Aggregate;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scalar;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.ISIN;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI;
-using VELMELIN.RTK.Validation.SQLite.BoundFunctions.Matches;
 using Xunit;
-using VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers;
 
 namespace VELMELIN.Tests.Validation
 {
     /// <summary>
-    /// The functions that the rules' precompiled SQL calls, bound as the web service binds them
-    /// on System.Data.SQLite (057 DatabaseHelper) and as the WPF program binds them on
+    /// The functions that the rules' precompiled SQL calls, bound on the connection of
+    /// <see cref="Open"/>: here as the web service binds them on System.Data.SQLite (057
+    /// DatabaseHelper); the WPF tests link this file and bind them as the program does on
     /// Microsoft.Data.Sqlite (123 LoadNewContainerEventHandler.BindFunctions).
     /// </summary>
-    public class BoundFunctionsTests
+    public partial class BoundFunctionsTests
     {
-        public static TheoryData<string> Providers => new TheoryData<string> { "System.Data.SQLite", "Microsoft.Data.Sqlite" };
-
-        private static IDbConnection Open(string provider)
-        {
-            if (provider == "System.Data.SQLite")
-            {
-                var database = new SQLiteDatabase("Data Source=:memory:");
-                new DatabaseHelper().BindValidationFunctions(database);
-                return database.Connection;
-            }
-
-            var connection = new SqliteConnection("Data Source=:memory:");
-            connection.Open();
-            return BindAsTheProgramDoes(connection);
-        }
-
-        /// <summary>The Microsoft.Data.Sqlite functions 123's LoadNewContainerEventHandler binds.</summary>
-        internal static SqliteConnection BindAsTheProgramDoes(SqliteConnection connection)
-        {
-            foreach (var add in new Func<SqliteConnection, SqliteConnection>[]
-            {
-                MatchesFunction.AddMatches, IsinFunction.AddCheckIsin, IsinFunction.AddHasIsinStructure, LeiFunctions.AddCheckLei,
-                LeiFunctions.AddHasLeiStructure, UnaryFunctions.AddIntervalAbs, AggregateFunctions.AddIntervalSum,
-                BinaryFunctions.AddIntervalAdd, BinaryFunctions.AddIntervalDivide, BinaryFunctions.AddIntervalEqual,
-                BinaryFunctions.AddIntervalGreater, BinaryFunctions.AddIntervalGreaterOrEqual, BinaryFunctions.AddIntervalLess,
-                BinaryFunctions.AddIntervalLessOrEqual, BinaryFunctions.AddIntervalMultiply, BinaryFunctions.AddIntervalSubtract,
-                UnaryFunctions.AddIntervalUnaryMinus, ExpFunction.AddExpFunction, GetEiopaValueDecimal.AddGetValueDecimal,
-                AggregateFunctions.AddIntervalTotal, AggregateFunctions.AddIntervalMax, AggregateFunctions.AddIntervalMax,
-                ParamsFunctions.AddIntervalMax, AggregateFunctions.AddIntervalMin, ParamsFunctions.AddIntervalMin
-            })
-            {
-                connection = add(connection);
-            }
-            return connection;
-        }
+        private static partial IDbConnection Open();
 
         private static object[] Row(IDbConnection connection, string sql, params (string Name, object Value)[] parameters)
         {
@@ -87,11 +39,10 @@ namespace VELMELIN.Tests.Validation
             "intervalArithmeticMax(intervalArithmeticGetValueDecimal(@TOTAL, 'S.02.01.01', 'Monetary'), intervalArithmeticGetValueDecimal(1, 'S.02.01.01', 'Monetary')) " +
             "FROM F WHERE InstanceID = @INSTANCE";
 
-        [Theory]
-        [MemberData(nameof(Providers))]
-        public void Interval_sum_equals_a_total_within_the_summed_tolerances(string provider)
+        [Fact]
+        public void Interval_sum_equals_a_total_within_the_summed_tolerances()
         {
-            using var connection = Open(provider);
+            using var connection = Open();
             using (var command = connection.CreateCommand())
             {
                 command.CommandText = "CREATE TABLE F(InstanceID INTEGER, Value REAL); INSERT INTO F VALUES (1, 100.4), (1, 200.3), (1, 300.9);";
@@ -110,11 +61,10 @@ namespace VELMELIN.Tests.Validation
             Assert.All(none.Take(2), v => Assert.Equal(DBNull.Value, v));
         }
 
-        [Theory]
-        [MemberData(nameof(Providers))]
-        public void Lei_isin_matches_and_exp_checks(string provider)
+        [Fact]
+        public void Lei_isin_matches_and_exp_checks()
         {
-            using var connection = Open(provider);
+            using var connection = Open();
             var row = Row(connection,
                 "SELECT checkLEI(@LEI), checkLEI(@BADLEI), hasLEIstructure(@LEI), hasLEIstructure(@ISIN), " +
                 "checkISIN(@ISIN), checkISIN(@BADISIN), hasISINstructure(@ISIN), hasISINstructure(@LEI), " +
@@ -124,7 +74,7 @@ namespace VELMELIN.Tests.Validation
 
             Assert.Equal(new long[] { 1, 0, 1, 0, 1, 0, 1, 0, 1 }, row.Take(9).Select(Convert.ToInt64));
             Assert.Equal(4.0, Convert.ToDouble(row[9]), 9);
-            // NULL reaches the functions as in the web service on both providers.
+            // NULL reaches the functions as in the web service.
             Assert.Equal(DBNull.Value, row[10]);
             Assert.Equal(DBNull.Value, row[11]);
         }

@@ -131,7 +131,7 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
             vm.ConfigureValidationsCommand.CanExecute(null);
         }
 
-        private SqliteConnection BindFunctions(SqliteConnection database)
+        internal SqliteConnection BindFunctions(SqliteConnection database)
         {
             database = MatchesFunction.AddMatches(database);
 
