@@ -38,16 +38,7 @@ namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers
 
             var stopwatch = Stopwatch.StartNew();
 
-            ServiceLocatorHelper serviceLocatorHelper = new ServiceLocatorHelper();
-            IDbConnection database = serviceLocatorHelper.GetInstance<IDbConnection>();
-
-            IValidationRulesRepository rulesRepository = ServiceLocator.Current.GetInstance<IValidationRulesRepository>();
-            // Single throws when no report, or more than one, has the event's instance id.
-            IReport report = serviceLocatorHelper.GetInstance<IReportRepository>().GetAllReports().Single(x => x.InstanceId == _event.InstanceID);
-
-            var logger = CreateLogger("ReportValidator") as ILogger<ReportValidator>;
-            IValidationResultsRepository validationResultsRepository = ResolveIReportValidator(report, database, logger)
-                .GetValidationResults(rulesRepository);
+            IValidationResultsRepository validationResultsRepository = ValidateReport(_event.InstanceID);
 
             // The elapsed time covers resolving services, finding the report and running the
             // rules, but not clearing the old results.
@@ -57,6 +48,24 @@ namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers
 
             // Publish event to indicate that validation is complete
             eventBus.PublishEvent(new ValidationResultsUpdateEvent(validationResultsRepository, _event.DockingManager));
+        }
+
+        /// <summary>
+        /// Runs every enabled rule of the report with this instance id.
+        /// </summary>
+        internal IValidationResultsRepository ValidateReport(int instanceID)
+        {
+            ServiceLocatorHelper serviceLocatorHelper = new ServiceLocatorHelper();
+            IDbConnection database = serviceLocatorHelper.GetInstance<IDbConnection>();
+
+            IValidationRulesRepository rulesRepository = ServiceLocator.Current.GetInstance<IValidationRulesRepository>();
+            // Single throws when no report, or more than one, has the event's instance id.
+            IReport report = serviceLocatorHelper.GetInstance<IReportRepository>().GetAllReports().Single(x => x.InstanceId == instanceID);
+
+            var logger = CreateLogger("ReportValidator") as ILogger<ReportValidator>;
+            IValidationResultsRepository validationResultsRepository = ResolveIReportValidator(report, database, logger)
+                .GetValidationResults(rulesRepository);
+            return validationResultsRepository;
         }
 
         private IReportValidator ResolveIReportValidator(IReport report, IDbConnection database, ILogger<ReportValidator> logger)
