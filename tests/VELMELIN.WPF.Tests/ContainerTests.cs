@@ -13,6 +13,7 @@ using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers;
+using VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper;
 using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper.Resources;
@@ -133,17 +134,12 @@ namespace VELMELIN.WPF.Tests
             reportRepository.UpdateReport(new Report(created) { Name = "Renamed", Currency = "USD" });
             Assert.Equal(("Renamed", "USD"), (Report(created.InstanceID).Name, Report(created.InstanceID).Currency));
 
-            // RemoveReportEventHandler deletes the report, then its rows through the DDS mapping.
+            // RemoveReportEventHandler deletes the report, then its rows through the DDS mapping (here
+            // without the test container's cascade, which would remove them with the report).
+            _databaseOutput.Database.ExecuteNonQuery("PRAGMA foreign_keys = OFF");
             var removed = Report(200);
             reportRepository.DeleteReport(removed);
-            foreach (var repository in Resolve<IDDSMappingUtility>().GetMapping(removed).Values)
-            {
-                foreach (var row in repository.Rows.ToList())
-                {
-                    repository.DeleteRow(row);
-                }
-                repository.CommitChanges();
-            }
+            new RemoveReportEventHandler(null).RemoveReportRows(removed);
 
             Assert.DoesNotContain(reportRepository.GetAllReports(), x => x.InstanceID == 200);
             Assert.Equal(0, Count("SELECT count(*) FROM T__2__C WHERE INSTANCE = ?", 200));

@@ -45,7 +45,25 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
         CloseAllReportTables(reportToDelete.InstanceID);
       });
 
-      IDDSMappingUtility ddsMappingUtility = serviceLocator.GetInstance<IDDSMappingUtility>();
+      RemoveReportRows(reportToDelete);
+      LoadingWindowHelper.CloseLoadingWindow(this);
+
+      IValidationResultsRepository validationResultsRepository = new ServiceLocatorHelper().GetInstance<ValidationResultsDataGridViewModel>().ValidationResultsRepository;
+      // The first failed result stands for the whole result set; results are cleared only when
+      // they belong to the removed report.
+      if (validationResultsRepository.FailedResultsRepository.HasResults &&
+        _event.InstanceID == validationResultsRepository.FailedResultsRepository.GetResults(0).ValidationResults.First().InstanceID)
+      {
+        base.eventBus.PublishEvent(new ValidationResultsUpdateEvent(EmptyValidationResultsRepository.Instance, null));
+      }
+    }
+
+    /// <summary>
+    /// Deletes the stored rows of the report from each table of its DDS mapping.
+    /// </summary>
+    internal void RemoveReportRows(IReport reportToDelete)
+    {
+      IDDSMappingUtility ddsMappingUtility = new ServiceLocatorHelper().GetInstance<IDDSMappingUtility>();
       var ddsMapping = ddsMappingUtility.GetMapping(reportToDelete);
       var ddsRepositories = ddsMapping.Select(x => x.Value).ToList();
 
@@ -58,16 +76,6 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
           repository.DeleteRow(ddsRow);
         }
         repository.CommitChanges();
-      }
-      LoadingWindowHelper.CloseLoadingWindow(this);
-
-      IValidationResultsRepository validationResultsRepository = new ServiceLocatorHelper().GetInstance<ValidationResultsDataGridViewModel>().ValidationResultsRepository;
-      // The first failed result stands for the whole result set; results are cleared only when
-      // they belong to the removed report.
-      if (validationResultsRepository.FailedResultsRepository.HasResults &&
-        _event.InstanceID == validationResultsRepository.FailedResultsRepository.GetResults(0).ValidationResults.First().InstanceID)
-      {
-        base.eventBus.PublishEvent(new ValidationResultsUpdateEvent(EmptyValidationResultsRepository.Instance, null));
       }
     }
 
