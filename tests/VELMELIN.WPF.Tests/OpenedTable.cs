@@ -1,13 +1,11 @@
-using VELMELIN.RTK.DDS.Structure.Fabric;
 using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.Utilities.Enums;
 using VELMELIN.RTK.ViewStructure;
 using VELMELIN.RTK.ViewStructure.Builder.TableBuilder;
-using VELMELIN.RTP.CRT.Implementation;
 using VELMELIN.RTP.CRT.Interface;
-using VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper;
+using VELMELIN.RTP.WPF.EventHandler;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.Helpers.Interfaces;
 
@@ -15,34 +13,20 @@ namespace VELMELIN.WPF.Tests
 {
     /// <summary>
     /// A table of a report opened as BuildTableControlStartEventHandler opens it (its view structure,
-    /// DDS structure, CRT repository and cells), held as the table manager the save and validation
-    /// handlers read. The program's own table manager (SharedTableControlManager) also holds the
-    /// table's WPF controls, which cannot load here.
+    /// DDS structure, CRT repository and cells, through the handler's own steps), held as the table
+    /// manager the save and validation handlers read. The program's own table manager
+    /// (SharedTableControlManager) also holds the table's WPF controls, which cannot load here.
     /// </summary>
     internal sealed class OpenedTable : ITableManager
     {
         public OpenedTable(ProgramFixture fixture, IReport report, string tableCode)
         {
+            var handler = new BuildTableControlStartEventHandler(fixture.EventBus);
             TableCode = new Code(fixture.Resolve<ITableRepository>().GetAll().Single(x => x.Code.ConceptCode == tableCode).Code);
             TableStructure = fixture.Resolve<TableStructureBuilder>().Build(TableCode, report.InstanceID);
-            DDSStructure = fixture.Resolve<IDDSStructureFabric>().GetIDDSStructureForTable(TableCode.FrameworkOwner, TableCode.FrameworkCode,
-                TableCode.FrameworkRelease, TableCode.TaxonomyOwner, TableCode.TaxonomyCode, TableCode.TaxonomyVersion,
-                TableCode.TaxonomyRelease, TableCode.TableOwner, TableCode.TableCode, TableCode.TableRelease);
-            CRTRepository = new CrtRepositoryFactory().GetRepository(fixture.Database, DDSStructure, report);
-
-            // BuildTableControlStartEventHandler.GetCells: an empty table gets a row to hold what is
-            // entered.
-            var repository = CRTRepository.UnderlyingRepository;
-            if (!repository.Rows.Any())
-            {
-                repository.AddRow(repository.CreateNewRow());
-            }
-
-            var mapped = (IsOpenTable
-                ? new DDSRepositoryToViewStructureMapper().Map(TableStructure, repository.Rows.ToList(), DDSStructure)
-                : new DDSRepositoryToViewStructureMapper().Map(TableStructure, repository, DDSStructure)).Single().Value;
-            TableStructure = mapped.TableStructure;
-            Cells = mapped.Cells;
+            DDSStructure = handler.GetDDSStructure(TableStructure.TableCode);
+            CRTRepository = handler.GetCRTRepository(report, DDSStructure);
+            handler.GetCells(this, CRTRepository);
         }
 
         public ICode TableCode { get; }

@@ -1,11 +1,10 @@
-using CommonServiceLocator;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.FilingIndicatorRepository;
 using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.ReportRepository.SQLite.Models;
 using VELMELIN.RTP.DDS.Helpers;
+using VELMELIN.RTP.WPF.Components.Saving.EventBus.Events;
 using VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers;
-using VELMELIN.RTP.WPF.Helpers.FilingIndicatorHelper;
 using Xunit;
 
 namespace VELMELIN.WPF.Tests
@@ -41,8 +40,7 @@ namespace VELMELIN.WPF.Tests
                 Assert.True(check.IsTableValid(table));
 
                 // SaveTableEvent: the commit, then the saved table's filing indicator.
-                table.CRTRepository.UnderlyingRepository.CommitChanges();
-                ServiceLocator.Current.GetInstance<FilingIndicatorHelper>().RecreateFilingIndicatorForTable(report.InstanceID, table.TableCode);
+                new SaveTableEventHandler(_fixture.EventBus).CommitTable(new SaveTableEvent(table, null), table.CRTRepository.UnderlyingRepository);
 
                 Assert.Equal(10.5m, Convert.ToDecimal(new OpenedTable(_fixture, report, "T_01.01").Cell("r0020", "c0010").value));
                 var filingIndicators = _fixture.Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report).ToDictionary(x => x.Table.Code.ConceptCode);

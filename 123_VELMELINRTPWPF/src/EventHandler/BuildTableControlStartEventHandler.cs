@@ -88,7 +88,7 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
         return tables.Any(x => x.Code == dtoTableCode);
     }
 
-    private RTK.DDS.Structure.Model.IDDSStructure GetDDSStructure(RTK.ViewStructure.ICode code)
+    internal RTK.DDS.Structure.Model.IDDSStructure GetDDSStructure(RTK.ViewStructure.ICode code)
     {
         var ddsStructureFabric = new ServiceLocatorHelper().GetInstance<IDDSStructureFabric>();
         return ddsStructureFabric.GetIDDSStructureForTable(
@@ -104,7 +104,7 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
             code.TableRelease);
     }
 
-    private CRT.Interface.ICRTRepository GetCRTRepository(IReport report, RTK.DDS.Structure.Model.IDDSStructure ddsStructure)
+    internal CRT.Interface.ICRTRepository GetCRTRepository(IReport report, RTK.DDS.Structure.Model.IDDSStructure ddsStructure)
     {
         var database = ServiceLocator.Current.GetInstance<DAL.Connector.IDatabase>();
         var factory = new CrtRepositoryFactory();
@@ -115,7 +115,7 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
     /// Fills the manager's cells from the repository; context, open and other tables each take
     /// their own mapping path.
     /// </summary>
-    private void GetCells(ITableManager tableManager, CRT.Interface.ICRTRepository crtRepository)
+    internal void GetCells(ITableManager tableManager, CRT.Interface.ICRTRepository crtRepository)
     {
         RTK.DDS.Repository.IDDSRow? initialRow = null;
         // An empty repository gets one temporary row so that mapping has something to map.

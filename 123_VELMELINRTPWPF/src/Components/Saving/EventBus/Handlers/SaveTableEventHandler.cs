@@ -92,12 +92,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 
 		private void FinalizeSavingProcess(SaveTableEvent _event, IDDSRepository ddsRepo)
 		{
-			// Commit the changes to the DDSRepository
-			ddsRepo.CommitChanges();
-
-			// Recreate the filing indicator for the table
-			ServiceLocator.Current.GetInstance<FilingIndicatorHelper>().RecreateFilingIndicatorForTable(
-											_event.TableManager.TableStructure.InstanceID, _event.TableManager.TableCode);
+			CommitTable(_event, ddsRepo);
 
 			// Remove asterix from the tab name
 			RemoveAsterixFromTabName(_event);
@@ -114,6 +109,19 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 
 			// Close the loading window
 			LoadingWindowHelper.CloseLoadingWindow(_event);
+		}
+
+		/// <summary>
+		/// The part of the save that touches no window: the commit, then the table's filing indicator.
+		/// </summary>
+		internal void CommitTable(SaveTableEvent _event, IDDSRepository ddsRepo)
+		{
+			// Commit the changes to the DDSRepository
+			ddsRepo.CommitChanges();
+
+			// Recreate the filing indicator for the table
+			ServiceLocator.Current.GetInstance<FilingIndicatorHelper>().RecreateFilingIndicatorForTable(
+											_event.TableManager.TableStructure.InstanceID, _event.TableManager.TableCode);
 		}
 
 		private void HandleSavingOpenTable(IEnumerable<IAddress> sheets, int index, SheetContextHelper originalSheet, SaveTableEvent _event, IDDSRepository ddsRepo)
