@@ -105,41 +105,14 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
 					// before the exporter scope is opened.
 					var DDSs = exportChooseTablesViewModel.DDSStructure(report);
 
-					using (var lifetimeScope = ExporterProvider.ExporterLifetimeScope(container, report))
-					{
-						var exporterCreator = new ExporterProvider();
-						// Providers are attached to both the creator and the exporter so messages
-						// from exporter construction and from the export itself both reach the
-						// progress log.
-						AppendNotificationProviders(exporterCreator);
-						var exporter = exporterCreator.ExporterForType(selectedFormat, selectedIndicators, lifetimeScope);
-						AppendNotificationProviders(exporter);
+					_arelleValidationResult = Export(report, selectedIndicators, selectedFormat, DDSs, outputPath, container, taxonomies, disclosureSystem, AppendNotificationProviders);
 
-						if (taxonomies != null)
-						{
-							var arelleValidator = new ArelleValidator();
-							AppendNotificationProviders(arelleValidator);
-
-							exporter.Export(report, DDSs, outputPath);
-
-							// The validator reads the file just written at outputPath, so
-							// validation must follow Export.
-							var generatedFileInfo = new FileInfo(outputPath);
-
-							_arelleValidationResult = arelleValidator.Validate(generatedFileInfo, taxonomies, disclosureSystem);
-						}
-						else
-						{
-							exporter.Export(report, DDSs, outputPath);
-						}
-
-						ProcessFailed = false;
-						ProcessFinished = true;
-						// Command CanExecute state is re-queried on the UI thread; without it,
-						// buttons depending on ProcessFinished stay disabled until the next user
-						// input.
-						Application.Current.Dispatcher.Invoke(() => CommandManager.InvalidateRequerySuggested());
-					}
+					ProcessFailed = false;
+					ProcessFinished = true;
+					// Command CanExecute state is re-queried on the UI thread; without it,
+					// buttons depending on ProcessFinished stay disabled until the next user
+					// input.
+					Application.Current.Dispatcher.Invoke(() => CommandManager.InvalidateRequerySuggested());
 				});
 			}
 			catch (PathTooLongException exception)
@@ -184,6 +157,44 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
 				MessageBox.Show(errorMessage.Message + $"\n\nDetails: {exception.Message}", errorMessage.Header, MessageBoxButton.OK, MessageBoxImage.Error);
 				StopProgress();
 			}
+		}
+
+		/// <summary>
+		/// RunExport's work off the UI thread: the format's exporter writes the chosen tables to
+		/// outputPath and, when taxonomies were supplied, Arelle validates the file written (null
+		/// otherwise). Each notification provider goes to appendNotificationProviders as it is made.
+		/// </summary>
+		internal static IArelleValidationResult Export(IReport report, IEnumerable<IFilingIndicator> selectedIndicators, IFileFormat selectedFormat, IReadOnlyDictionary<IDDSStructure, IDDSRepository> DDSs, string outputPath, IContainer container, IEnumerable<FileInfo> taxonomies, IDisclosureSystem disclosureSystem, Action<IEnumerable<INotificationProvider>> appendNotificationProviders)
+		{
+			using (var lifetimeScope = ExporterProvider.ExporterLifetimeScope(container, report))
+			{
+				var exporterCreator = new ExporterProvider();
+				// Providers are attached to both the creator and the exporter so messages
+				// from exporter construction and from the export itself both reach the
+				// progress log.
+				appendNotificationProviders([exporterCreator]);
+				var exporter = exporterCreator.ExporterForType(selectedFormat, selectedIndicators, lifetimeScope);
+				appendNotificationProviders([exporter]);
+
+				if (taxonomies != null)
+				{
+					var arelleValidator = new ArelleValidator();
+					appendNotificationProviders([arelleValidator]);
+
+					exporter.Export(report, DDSs, outputPath);
+
+					// The validator reads the file just written at outputPath, so
+					// validation must follow Export.
+					var generatedFileInfo = new FileInfo(outputPath);
+
+					return arelleValidator.Validate(generatedFileInfo, taxonomies, disclosureSystem);
+				}
+				else
+				{
+					exporter.Export(report, DDSs, outputPath);
+				}
+			}
+			return null;
 		}
 	}
 }

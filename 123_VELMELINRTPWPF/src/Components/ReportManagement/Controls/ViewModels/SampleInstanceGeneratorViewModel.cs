@@ -26,10 +26,18 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.Controls.ViewModels
         private IEntityIdentifier _selectedEntityIdentifier;
 
         public SampleInstanceGeneratorViewModel(IEnumerable<IModule> modules, IEnumerable<IEntityIdentifier> entityIdentifiers, IEnumerable<string> currencies,
-            string defaultCurrency, IEventBus eventBus, SampleInstanceGeneratorWindow window)
+            string defaultCurrency, IEventBus eventBus, SampleInstanceGeneratorWindow window) : this(modules, entityIdentifiers, currencies, defaultCurrency, eventBus)
+        {
+            _window = window;
+        }
+
+        /// <summary>
+        /// All but the window, which Generate and Cancel close.
+        /// </summary>
+        internal SampleInstanceGeneratorViewModel(IEnumerable<IModule> modules, IEnumerable<IEntityIdentifier> entityIdentifiers, IEnumerable<string> currencies,
+            string defaultCurrency, IEventBus eventBus)
         {
             _eventBus = eventBus;
-            _window = window;
             Modules = modules;
             EntityIdentifiers = entityIdentifiers;
             Currencies = currencies;
@@ -99,8 +107,18 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.Controls.ViewModels
 
         private void Generate(object parameter)
         {
+            var configuration = Configuration();
+            _window.Close();
+            new CreateSampleReportOrchestrationBuilder(_eventBus, configuration).Build().Execute();
+        }
+
+        /// <summary>
+        /// What Generate hands on: the user's choices in the window.
+        /// </summary>
+        internal ReportGenerationConfiguration Configuration()
+        {
             // The generator finds the module by its database ID, which the RTK module keeps as "DB".
-            var configuration = new ReportGenerationConfiguration
+            return new ReportGenerationConfiguration
             {
                 ModuleID = Convert.ToInt32(SelectedModule.ExternalCodes["DB"]),
                 ReportName = ReportName,
@@ -116,9 +134,6 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.Controls.ViewModels
                     DateRange = new RangeValues(DateMinimum, DateMaximum)
                 }
             };
-
-            _window.Close();
-            new CreateSampleReportOrchestrationBuilder(_eventBus, configuration).Build().Execute();
         }
 
         protected void OnPropertyChanged(string name)
