@@ -6,8 +6,6 @@ using VELMELIN.DAL.Connector;
 using VELMELIN.Particles.ImportExport.XbrlCsv.Import.ReportUtility;
 using VELMELIN.Particles.ProgressReporting;
 using VELMELIN.RTK.DDS.MappingUtility;
-using VELMELIN.RTK.DDS.Repository;
-using VELMELIN.RTK.DDS.Structure.Model;
 using VELMELIN.RTK.DPM.DTO.Repository;
 using VELMELIN.RTK.FilingIndicatorRepository;
 using VELMELIN.RTK.ImportExport.Notifications;
@@ -16,14 +14,13 @@ using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.WPF.Controls.ReportProperties.Models;
 using VELMELIN.RTK.WPF.ImportExport.Helpers.QuickExcelReader;
 using VELMELIN.RTK.WPF.ImportExport.Interfaces;
-using VELMELIN.RTK.WPF.ImportExport.Models.Export;
-using VELMELIN.RTK.WPF.ImportExport.Models.Import;
 using VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using VELMELIN.RTK.WPF.ImportExport.ViewModels;
+using VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls;
 using VELMELIN.RTP.EventBusRepository.EventBus.Abstract;
 using VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events.Outputs;
-using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.Models;
+using VELMELIN.RTP.WPF.Components.ReportManagement.Controls.ViewModels;
 using VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers;
 using VELMELIN.RTP.WPF.Helpers;
 using VELMELIN.RTP.WPF.SharedEvents;
@@ -35,9 +32,9 @@ namespace VELMELIN.WPF.Tests
 {
     /// <summary>
     /// Import (P12), export (P13), a report's filing indicators (P14) and the sample report (P16) as
-    /// the program runs them once its wizard or window has the user's choices: 102's exporters and
-    /// importers from its providers (ExportProgressViewModel, ImportProgressViewModel), its filing
-    /// indicator selector, 123's handler, on the registrations of RegisterDatabase over the test
+    /// the program runs them once its wizard or window has the user's choices: the work of 102's
+    /// ExportProgressViewModel and ImportProgressViewModel, its filing indicator selector, 123's
+    /// sample report window and handler, on the registrations of RegisterDatabase over the test
     /// container (opened as in ContainerTests), with the taxonomy's Visual Excel template stored in it.
     /// </summary>
     public sealed class ImportExportTests : IDisposable
@@ -79,6 +76,8 @@ namespace VELMELIN.WPF.Tests
         private IEnumerable<string> FilingIndicators(IReport report) => Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report)
             .Select(x => $"{x.XBRLFilingIndicator} {x.IsReported} {x.IsFiled}").Order().ToList();
 
+        // 102's FileFormat needs 108's MessageProvider, whose messages hold a WinForms type: it
+        // cannot be made here, so the formats chosen in the wizard stand here by their type alone.
         private sealed record Format(FormatType Type) : IFileFormat
         {
             public string FileExtensions => null;
@@ -90,17 +89,15 @@ namespace VELMELIN.WPF.Tests
         private static string Extension(FormatType type) => type switch { FormatType.XBRL => ".xbrl", FormatType.XBRLCSV => ".zip", _ => ".xlsx" };
 
         /// <summary>
-        /// As ExportProgressViewModel.RunExport: all tables of the report (the tables page checks
-        /// them all) and, for XBRL, its filing indicators as the filing indicator page gives them.
+        /// The wizard's export: all tables of the report (the tables page checks them all) and, for
+        /// XBRL, its filing indicators as the filing indicator page gives them.
         /// </summary>
         private (string Path, List<string> Steps) Export(IReport report, FormatType type)
         {
             var path = Path.Combine(_folder, type + Extension(type));
             var steps = new List<string>();
-            using var lifetimeScope = ExporterProvider.ExporterLifetimeScope(_serviceLocatorHelper.Container, report);
-            var exporter = new ExporterProvider().ExporterForType(new Format(type), Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report), lifetimeScope);
-            exporter.OnNextStep += (sender, e) => steps.Add(e.NextStep?.Name);
-            exporter.Export(report, Resolve<IDDSMappingUtility>().GetMapping(report), path);
+            ExportProgressViewModel.Export(report, Resolve<IFilingIndicatorRepository>().GetFilingIndicatorsForReport(report), new Format(type), Resolve<IDDSMappingUtility>().GetMapping(report), path,
+                _serviceLocatorHelper.Container, null, null, providers => providers.ToList().ForEach(x => x.OnNextStep += (sender, e) => steps.Add(e.NextStep?.Name)));
             return (path, steps);
         }
 
@@ -116,26 +113,17 @@ namespace VELMELIN.WPF.Tests
             var sample = Report(100);
             var (path, exportSteps) = Export(sample, exportType);
 
-            // ImportProgressViewModel.RunImport: the report the wizard's properties page gives,
-            // stored first; the Excel formats import into the tables chosen, all of them here.
-            var reportRepository = Resolve<IReportRepository>();
+            // The report the wizard's properties page gives; the Excel formats import into the
+            // tables chosen, all of them here.
             var wizardReport = new Report(-1, sample.Module, "Imported", sample.Scheme, sample.Identifier, sample.Date, sample.Currency);
-            var target = reportRepository.CreateNewReport(wizardReport);
-            var format = new Format(importType);
-            IReadOnlyDictionary<IDDSStructure, IDDSRepository> tables = importType is FormatType.XBRL or FormatType.XBRLCSV
-                ? new Dictionary<IDDSStructure, IDDSRepository>()
-                : Resolve<IDDSMappingUtility>().GetMapping(target);
-            using (var lifetimeScope = ImporterProvider.ImporterLifetimeScope(_serviceLocatorHelper.Container))
-            {
-                var importer = new ImporterProvider().ImporterForType(format, target, tables, lifetimeScope);
-                var imported = importer.Import(path);
-                new ImportedReportHelper().CommitImportedReport(wizardReport, reportRepository, format, tables, imported, Resolve<IFilingIndicatorRepository>());
-            }
+            Assert.True(ImportProgressViewModel.Import(_serviceLocatorHelper.Container, wizardReport, Resolve<IReportRepository>(), new Format(importType),
+                Resolve<IDDSMappingUtility>().GetMapping, path, new EventBus(log4net.LogManager.GetLogger(GetType())), Resolve<IFilingIndicatorRepository>(), providers => { }, (exception, report) => throw exception));
 
+            var target = Resolve<IReportRepository>().GetAllReports().Single(x => x.Name == "Imported");
             Assert.Equal(Values(sample), Values(target));
             Assert.NotEmpty(Values(target));
             Assert.Equal(FilingIndicators(sample), FilingIndicators(target));
-            Assert.Equal(new[] { "PreparingExporterStep", "PreparingData", "Exporting", "ExportFinished", null }, exportSteps);
+            Assert.Equal(new[] { "ExporterProvider", "", "PreparingExporterStep", "PreparingData", "Exporting", "ExportFinished", null }, exportSteps);
         }
 
         private sealed class Integrator(ILifetimeScope lifetimeScope) : Net6ComponentIntegrator(lifetimeScope)
@@ -216,33 +204,25 @@ namespace VELMELIN.WPF.Tests
         }
 
         [Fact]
-        public void SampleReportEvent_CreatesAReportWithDataInItsTables()
+        public void SampleReportWindow_CreatesAReportWithValuesOfTheirTypesInEveryTable()
         {
-            var module = Resolve<IModuleRepository>().GetAll().Single();
-            // What SampleInstanceGeneratorViewModel hands on.
-            var configuration = new ReportGenerationConfiguration
-            {
-                ModuleID = Convert.ToInt32(module.ExternalCodes["DB"]),
-                ReportName = "Sample",
-                Currency = "EUR",
-                EntityIdentifier = new VELMELIN.RTP.Settings.Models.EntityIdentifier("5299000000000000TS31", "http://standards.iso.org/iso/17442"),
-                OpenTableRows = 2,
-                FactRangesConfiguration = new RangesConfiguration
-                {
-                    DecimalRange = new RangeValues(0m, 100m),
-                    IntegerRange = new RangeValues(0, 100),
-                    PercentageRange = new RangeValues(0d, 1d),
-                    DateRange = new RangeValues(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31))
-                }
-            };
+            // The window as it opens, with a currency the container lacks: the generator takes EUR.
+            var window = new SampleInstanceGeneratorViewModel(Resolve<IModuleRepository>().GetAll(), [new VELMELIN.RTP.Settings.Models.EntityIdentifier("5299000000000000TS31", "http://standards.iso.org/iso/17442")], [], "GBP", null);
+            new CreateSampleReportEventHandler(null).Handle(new CreateSampleReportEvent(window.Configuration()));
 
-            new CreateSampleReportEventHandler(new EventBus(log4net.LogManager.GetLogger(typeof(ImportExportTests)))).Handle(new CreateSampleReportEvent(configuration));
-
-            var report = Resolve<IReportRepository>().GetAllReports().Single(x => x.Name == "Sample");
+            var report = Resolve<IReportRepository>().GetAllReports().Single(x => x.Name == window.ReportName);
             Assert.Equal(("5299000000000000TS31", "EUR"), (report.Identifier, report.Currency));
-            var rows = Values(report).GroupBy(x => x.Split(':')[0]).ToDictionary(x => x.Key, x => x.Count());
-            Assert.Equal(1, rows["T_01.01"]);
-            Assert.Equal(2, rows["T_02.01"]);
+            Assert.All(FilingIndicators(report), x => Assert.EndsWith("True True", x));
+            var rows = Resolve<IDDSMappingUtility>().GetMapping(report).ToDictionary(x => x.Key.TableCode.Code, x => x.Value.Rows.ToList());
+            // The closed table gets one row: the monetary column (1) within the decimal range, the
+            // percentage (2) within its own.
+            var row = Assert.Single(rows["T_01.01"]);
+            foreach (var cell in new[] { "1_3", "1_4", "2_3" })
+                Assert.InRange(Convert.ToDouble(row[cell]), 0, cell[0] == '1' ? 1000000 : 1);
+            // The open table gets its lines with distinct keys (7); the enumeration (6) holds a member
+            // of its hierarchy (x0, x1, x2).
+            Assert.Equal(window.OpenTableRows, rows["T_02.01"].Select(x => x["7"]).Distinct().Count());
+            Assert.All(rows["T_02.01"], x => Assert.InRange(Convert.ToInt32(x["6"]), 4, 6));
         }
 
         public void Dispose()
