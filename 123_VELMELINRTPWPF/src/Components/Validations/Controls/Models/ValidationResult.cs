@@ -37,8 +37,8 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
                 new ServiceLocatorHelper().GetInstance<ITableRepository>();
             // Each rule table is looked up by its full owner, framework, taxonomy and table code,
             // the last with its spaces as underscores, as the program names its tables (the rules
-            // write "T 01.01", the program "T_01.01"). Absent release codes are passed as null. The repository is fetched now, but the
-            // lookups run only on the first read of DTOTables.
+            // write "T 01.01", the program "T_01.01"). Absent release codes are passed as null. The
+            // repository is fetched now, but the lookups run only on the first read of DTOTables.
             _dtoTables = new Lazy<IEnumerable<ITable>>(() => _result.ValidationRule.Tables.Select((table) =>
                 tableRepository.GetByCode(new VELMELIN.RTK.DPM.DTO.Codes.FraTaxCode(
                     table.TableCode.TaxonomyCode.FrameworkCode.OwnerCode.BusinessCode,
