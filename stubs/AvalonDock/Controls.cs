@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Xceed.Wpf.AvalonDock.Layout;
 
@@ -87,8 +88,8 @@ namespace Xceed.Wpf.AvalonDock.Controls
     }
 
     /// <summary>
-    /// The header of a document's tab: the document's title on the item's Background, inside its
-    /// border.
+    /// The header of a document's tab: the document's title and a close button on the item's
+    /// Background, inside its border.
     /// </summary>
     public class LayoutDocumentTabItem : Control
     {
@@ -105,12 +106,25 @@ namespace Xceed.Wpf.AvalonDock.Controls
         {
             var title = new FrameworkElementFactory(typeof(TextBlock));
             title.SetBinding(TextBlock.TextProperty, new Binding("Model.Title") { RelativeSource = RelativeSource.TemplatedParent });
+            var closeButton = new FrameworkElementFactory(typeof(Button));
+            closeButton.SetValue(ContentControl.ContentProperty, "\u00D7");
+            closeButton.SetValue(MarginProperty, new Thickness(4, 0, 0, 0));
+            closeButton.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnCloseButtonClick));
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            panel.AppendChild(title);
+            panel.AppendChild(closeButton);
             var border = new FrameworkElementFactory(typeof(Border));
             border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
             border.SetValue(Border.BorderBrushProperty, new TemplateBindingExtension(BorderBrushProperty));
             border.SetValue(Border.BorderThicknessProperty, new TemplateBindingExtension(BorderThicknessProperty));
-            border.AppendChild(title);
+            border.AppendChild(panel);
             return new ControlTemplate(typeof(LayoutDocumentTabItem)) { VisualTree = border };
+        }
+
+        private static void OnCloseButtonClick(object sender, RoutedEventArgs e)
+        {
+            ((LayoutDocumentTabItem)((FrameworkElement)sender).TemplatedParent).Model?.CloseFromTab();
         }
     }
 

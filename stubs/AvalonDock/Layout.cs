@@ -35,6 +35,13 @@ namespace Xceed.Wpf.AvalonDock.Layout
                 {
                     added.Parent = this;
                 }
+
+                // A document that leaves the pane is no longer selected or active.
+                foreach (LayoutContent removed in e.OldItems ?? new LayoutContent[0])
+                {
+                    removed.IsActive = false;
+                    removed.IsSelected = false;
+                }
             };
         }
 
@@ -117,15 +124,24 @@ namespace Xceed.Wpf.AvalonDock.Layout
         public LayoutDocumentPane Parent { get; internal set; }
 
         /// <summary>
-        /// Raises Closing; unless a handler cancels, removes the document from its pane.
+        /// Removes the document from its pane without raising Closing.
         /// </summary>
         public void Close()
+        {
+            Parent?.Children.Remove(this);
+        }
+
+        /// <summary>
+        /// What the tab's close button does: raises Closing; unless a handler cancels, removes
+        /// the document from its pane.
+        /// </summary>
+        internal void CloseFromTab()
         {
             var args = new CancelEventArgs();
             Closing?.Invoke(this, args);
             if (!args.Cancel)
             {
-                Parent?.Children.Remove(this);
+                Close();
             }
         }
     }
