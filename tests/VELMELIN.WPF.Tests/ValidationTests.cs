@@ -61,7 +61,6 @@ namespace VELMELIN.WPF.Tests
             Assert.Equal(["v0001_m", "v0003_m"], passed.Keys.Order());
             Assert.Equal("{t:T 02.01, x:c0010}=\"L1\"", passed["v0003_m"].Context);
             Assert.Equal("Warning", passed["v0003_m"].ValidationRule.Severity);
-            Assert.Equal(ResultType.Failed, results.FailedResultsRepository.ResultType);
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace VELMELIN.RTK.DDSInstanceGenerator.Helpers
 		/// <returns></returns>
 		public object GetValue(DataType dataType)
 		{
-			// TRUE always yields true and URI a fixed string; any other type not listed
+			// Metric always yields true and URI a fixed string; any other type not listed
 			// throws NotImplementedException.
 			switch (dataType)
 			{
@@ -52,7 +52,7 @@ namespace VELMELIN.RTK.DDSInstanceGenerator.Helpers
 				case DataType.PERCENTAGE: return GetRandomDoubleInRange(_percentageRange);
 				case DataType.STRING: return GetRandomString();
 				case DataType.MONETARY: return GetRandomDecimalInRange(_decimalRange);
-				case DataType.TRUE: return true;
+				case DataType.Metric: return true;
 				case DataType.URI: return "http://sample-instance.example";
 				default: throw new NotImplementedException();
 			}

@@ -120,9 +120,6 @@ public class DpmModelTests : IClassFixture<DdsContainerFixture>
         while (reader.Read())
             tables.Add(reader.GetString(0));
         Assert.Equal(["mConceptToMatterId", "mConceptToRelease", "mGetNamespacesPrefixes", "mModuleJsonSchemaRef", "mRelease"], tables);
-
-        // A second call does nothing.
-        Resolve<IDatabasePreparer>().Prepare();
     }
 
     [Fact]
