@@ -122,7 +122,7 @@ namespace VELMELIN.DPM.DTO.Repository
                         foundCodeTypes.Remove(codeType);
                         // Re-indexes the elements under an already indexed parent by that parent's
                         // own parent code, so a grandparent lookup needs no per-object walk.
-                        _parentCache.TryAdd(prop.PropertyType, _parentCache[foundType].SelectMany(x => x, (grouping, element) => new { parent = prop.GetValue(grouping.Key) as IDTOCode, element }).ToLookup(x => x.parent, x => x.element));
+                        _parentCache.TryAdd(prop.PropertyType, _parentCache[foundType].SelectMany(x => x, (grouping, element) => new { parent = grouping.Key == null ? null : prop.GetValue(grouping.Key) as IDTOCode, element }).ToLookup(x => x.parent, x => x.element));
                     }
                 }
             }
