@@ -52,6 +52,11 @@ public abstract class ExtractorBase<TID, TReturnedType> : IModelExtractor<TID, T
     private readonly Lazy<SqlResult> _compiledQuery;
 
     /// <summary>
+    ///     Guards the cached commands while they are bound, executed and read.
+    /// </summary>
+    protected readonly object _commandLock = new();
+
+    /// <summary>
     ///     Initializes a new instance of the <see cref="ExtractorBase{TID, TReturnedType}" /> class.
     /// </summary>
     /// <param name="compiler"> The SQL Kata compiler </param>
@@ -101,46 +106,49 @@ public abstract class ExtractorBase<TID, TReturnedType> : IModelExtractor<TID, T
             return resultType;
         }
 
-        // The parameters for this ID are bound to the cached command; only the first row is read.
-        using var dataReader = GetCommand(_compiledQuery.Value, _dbConnection, GetQueryParameters(id))
-            .ExecuteReader(CommandBehavior.SingleRow);
-
-        if (_logger.IsEnabled(LogLevel.Debug))
+        lock (_commandLock)
         {
-            _logger.LogDebug(
-                "Mapping object of type {TReturnedType} with ID {Id} from database.",
-                typeof(TReturnedType),
-                id);
-        }
+            // The parameters for this ID are bound to the cached command; only the first row is read.
+            using var dataReader = GetCommand(_compiledQuery.Value, _dbConnection, GetQueryParameters(id))
+                .ExecuteReader(CommandBehavior.SingleRow);
 
-        if (dataReader.Read())
-        {
-            // Mapping may recurse into other extractors, which can issue their own commands while
-            // this reader is still open.
-            var mappedReturnedValue = GetMappedObject(id, dataReader);
-
-            // Objects that already carry a database ID keep it; others get the requested ID
-            // attached.
-            if (!mappedReturnedValue.ContainsProperty("DatabaseID"))
+            if (_logger.IsEnabled(LogLevel.Debug))
             {
-                mappedReturnedValue = mappedReturnedValue.WithDatabaseId(id);
+                _logger.LogDebug(
+                    "Mapping object of type {TReturnedType} with ID {Id} from database.",
+                    typeof(TReturnedType),
+                    id);
             }
 
-            // If another thread cached the same ID first, its instance wins and this mapping is
-            // discarded.
-            return _objectCache.GetOrAdd(id, mappedReturnedValue);
-        }
+            if (dataReader.Read())
+            {
+                // Mapping may recurse into other extractors, which can issue their own commands while
+                // this reader is still open.
+                var mappedReturnedValue = GetMappedObject(id, dataReader);
 
-        if (_logger.IsEnabled(LogLevel.Error))
-        {
-            _logger.LogError(
-                "Mapping object of type {TReturnedType} with ID {Id} failed.",
-                typeof(TReturnedType),
-                id);
-        }
+                // Objects that already carry a database ID keep it; others get the requested ID
+                // attached.
+                if (!mappedReturnedValue.ContainsProperty("DatabaseID"))
+                {
+                    mappedReturnedValue = mappedReturnedValue.WithDatabaseId(id);
+                }
 
-        // An ID with no matching row is an error, not a null result.
-        throw new InvalidOperationException("Data reader does not contains any rows");
+                // If another thread cached the same ID first, its instance wins and this mapping is
+                // discarded.
+                return _objectCache.GetOrAdd(id, mappedReturnedValue);
+            }
+
+            if (_logger.IsEnabled(LogLevel.Error))
+            {
+                _logger.LogError(
+                    "Mapping object of type {TReturnedType} with ID {Id} failed.",
+                    typeof(TReturnedType),
+                    id);
+            }
+
+            // An ID with no matching row is an error, not a null result.
+            throw new InvalidOperationException("Data reader does not contains any rows");
+        }
     }
 
     /// <summary>

@@ -95,6 +95,7 @@ public abstract class ParentBasedExtractorBase<TParentID, TID, TReturnedType> : 
         // IDs are collected first and the reader closed before mapping, since mapping runs further
         // commands on the same connection.
         var childIDs = new List<TID>();
+        lock (_commandLock)
         using (var dataReader = GetCommand(_compiledChildrenQuery.Value, _dbConnection,
                    GetChildrenQueryParameters(parentID))
                    .ExecuteReader())
