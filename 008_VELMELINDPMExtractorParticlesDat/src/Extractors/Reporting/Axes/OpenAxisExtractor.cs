@@ -66,6 +66,7 @@ public sealed class OpenAxisExtractor : ParentBasedExtractorBase<int, int, IOpen
         .LeftJoin("mAxisOrdinate", "mOrdinateCategorisation.OrdinateID", "mAxisOrdinate.OrdinateID")
         .LeftJoin("mAxis", "mAxis.AxisID", "mAxisOrdinate.AxisID")
         .Join("mTableAxis", "mTableAxis.AxisID", "mAxis.AxisID")
+        .Where("mDimension.IsTypedDimension", true)
         .Select("mAxisOrdinate.AxisID")
         .Select("mOrdinateCategorisation.OrdinateID")
         .Select("mDimension.DimensionID")
