@@ -67,5 +67,19 @@ public sealed class DataReaderHelper : IDataReaderHelper
         return null;
     }
 
-    private int GetOrdinal(IDataReader dataReader, string column) => _ordinals.GetOrAdd(column, dataReader.GetOrdinal(column));
+    private int GetOrdinal(IDataReader dataReader, string column)
+    {
+        if (_ordinals.TryGetValue(column, out var ordinal)
+            && ordinal >= 0
+            && ordinal < dataReader.FieldCount
+            && string.Equals(dataReader.GetName(ordinal), column, StringComparison.Ordinal))
+        {
+            return ordinal;
+        }
+
+        ordinal = dataReader.GetOrdinal(column);
+        _ordinals[column] = ordinal;
+
+        return ordinal;
+    }
 }
