@@ -122,15 +122,13 @@ public class DatabasePreparer : IDatabasePreparer
             nameof(ParticlesDatabase.AxisOrdinate.ParentOrdinateID)),
             ResolveSchema(tablesToSchemaMapping, "mAxisOrdinate"),
             "mAxisOrdinate");
-        // The schema and existence check come from mAxisOrdinate while the index goes on
-        // mOrdinateCategorisation, so creation depends on mAxisOrdinate existing.
         ExecuteAndDispose(CreateIndexCommand(_dbConnection,
-            ResolveSchema(tablesToSchemaMapping, "mAxisOrdinate"),
+            ResolveSchema(tablesToSchemaMapping, "mOrdinateCategorisation"),
             "mOrdinateCategorisation",
             nameof(ParticlesDatabase.OrdinateCategorisation.DimensionID),
             nameof(ParticlesDatabase.OrdinateCategorisation.OrdinateID)),
-            ResolveSchema(tablesToSchemaMapping, "mAxisOrdinate"),
-            "mAxisOrdinate");
+            ResolveSchema(tablesToSchemaMapping, "mOrdinateCategorisation"),
+            "mOrdinateCategorisation");
         ExecuteAndDispose(CreateIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mTableCell"), "mTableCell", nameof(ParticlesDatabase.TableCell.TableID)),
             ResolveSchema(tablesToSchemaMapping, "mTableCell"),
             "mTableCell");
@@ -142,32 +140,36 @@ public class DatabasePreparer : IDatabasePreparer
         ExecuteAndDispose(CreateIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mTableCell"), "mTableCell", nameof(ParticlesDatabase.TableCell.IsShaded)),
             ResolveSchema(tablesToSchemaMapping, "mTableCell"),
             "mTableCell");
-        // With only two arguments no table name is passed, so ExecuteAndDispose runs these
-        // commands without checking that the table exists.
         ExecuteAndDispose(CreateUniqueIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mTableAxis"), "mTableAxis", nameof(ParticlesDatabase.TableAxis.AxisID)),
+            ResolveSchema(tablesToSchemaMapping, "mTableAxis"),
             "mTableAxis");
         ExecuteAndDispose(
             CreateIndexCommand(_dbConnection,
             ResolveSchema(tablesToSchemaMapping, "mOrdinateCategorisation"),
             "mOrdinateCategorisation",
             nameof(ParticlesDatabase.OrdinateCategorisation.OrdinateID)),
+            ResolveSchema(tablesToSchemaMapping, "mOrdinateCategorisation"),
             "mOrdinateCategorisation");
         ExecuteAndDispose(
             CreateUniqueIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mConceptToRelease"), "mConceptToRelease", nameof(ParticlesDatabase.ConceptToRelease.ConceptId)),
+            ResolveSchema(tablesToSchemaMapping, "mConceptToRelease"),
             "mConceptToRelease");
         ExecuteAndDispose(
             CreateUniqueIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mConceptToMatterId"), "mConceptToMatterId", nameof(ParticlesDatabase.ConceptToMatterIdMapping.ConceptId)),
+            ResolveSchema(tablesToSchemaMapping, "mConceptToMatterId"),
             "mConceptToMatterId");
 
         // Improve query performance when looking up restricted members
         ExecuteAndDispose(
             CreateUniqueIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mOpenAxisValueRestriction"), "mOpenAxisValueRestriction", nameof(ParticlesDatabase.OpenAxisValueRestriction.AxisID), nameof(ParticlesDatabase.OpenAxisValueRestriction.HierarchyID)),
+            ResolveSchema(tablesToSchemaMapping, "mOpenAxisValueRestriction"),
             "mOpenAxisValueRestriction");
 
         ExecuteAndDispose(
            CreateIndexCommand(_dbConnection, ResolveSchema(tablesToSchemaMapping, "mCellPosition"),
            "mCellPosition",
            nameof(ParticlesDatabase.CellPosition.CellID)),
+           ResolveSchema(tablesToSchemaMapping, "mCellPosition"),
            "mCellPosition");
 
         // Improve query performance in GetConceptsByIds
@@ -191,13 +193,13 @@ public class DatabasePreparer : IDatabasePreparer
     private void CreateIndex(IReadOnlyDictionary<string, string> tablesToSchemaMapping, string tableName, params string[] columns)
     {
         var schema = ResolveSchema(tablesToSchemaMapping, tableName);
-        ExecuteAndDispose(CreateIndexCommand(_dbConnection, schema, tableName, columns), tableName);
+        ExecuteAndDispose(CreateIndexCommand(_dbConnection, schema, tableName, columns), schema, tableName);
     }
 
     private void CreateUniqueIndex(IReadOnlyDictionary<string, string> tablesToSchemaMapping, string tableName, params string[] columns)
     {
         var schema = ResolveSchema(tablesToSchemaMapping, tableName);
-        ExecuteAndDispose(CreateUniqueIndexCommand(_dbConnection, schema, tableName, columns), tableName);
+        ExecuteAndDispose(CreateUniqueIndexCommand(_dbConnection, schema, tableName, columns), schema, tableName);
     }
 
     /// <summary>
