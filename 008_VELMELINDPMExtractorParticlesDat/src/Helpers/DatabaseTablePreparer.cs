@@ -72,14 +72,20 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
                                                            """;
 
     /// <summary>
-    /// Adds Role and defaults it to 'label'; if the column already exists the ALTER fails and the
-    /// whole command is abandoned, leaving existing Role values untouched.
+    /// Adds Role; if the column already exists the ALTER fails and only the update below runs.
     /// </summary>
     private const string FILL_ROLE_COLUMN_QUERY = """
 
                                                   ALTER TABLE {0}.mConceptTranslation ADD COLUMN Role TEXT; 
-                                                  UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;
                                                   """;
+
+    /// <summary>
+    /// Defaults every empty Role to 'label'.
+    /// </summary>
+    private const string FILL_NULL_ROLE_QUERY = """
+
+                                                UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;
+                                                """;
 
     private const string ALTER_MTABLE_QUERY = """
 
@@ -188,6 +194,18 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
             if (_logger.IsEnabled(LogLevel.Debug))
                 _logger.LogDebug(e, $"Unable to fill default label role value in table {schema}.");
         }
+
+        try
+        {
+            using IDbCommand command = dbConnection.CreateCommand();
+            command.CommandText = string.Format(FILL_NULL_ROLE_QUERY, schema);
+            command.ExecuteNonQuery();
+        }
+        catch (DbException e)
+        {
+            if (_logger.IsEnabled(LogLevel.Debug))
+                _logger.LogDebug(e, $"Unable to fill default label role value in table {schema}.");
+        }
     }
 
     public void UpdateTable(IDbConnection dbConnection, string tableName, Type requiredColumns, string alterQuery)
@@ -214,6 +232,27 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
         {
             if (_logger.IsEnabled(LogLevel.Debug))
                 _logger.LogDebug(e, $"Unable to update {tableName} table structure.");
+            // A rebuild script that stops after BEGIN leaves its transaction open and foreign keys off.
+            if (alterQuery.Contains("PRAGMA foreign_keys = 'OFF'"))
+                RestoreAfterRebuild(dbConnection);
+        }
+    }
+
+    private void RestoreAfterRebuild(IDbConnection dbConnection)
+    {
+        foreach (var statement in new[] { "ROLLBACK;", "PRAGMA foreign_keys = 'ON';" })
+        {
+            try
+            {
+                using IDbCommand command = dbConnection.CreateCommand();
+                command.CommandText = statement;
+                command.ExecuteNonQuery();
+            }
+            catch (DbException e)
+            {
+                if (_logger.IsEnabled(LogLevel.Debug))
+                    _logger.LogDebug(e, $"Unable to run {statement}");
+            }
         }
     }
 
