@@ -62,7 +62,8 @@ COMMIT;
 PRAGMA foreign_keys = 'ON';
 ";
         private const string FILL_ROLE_COLUMN_QUERY = @"
-ALTER TABLE {0}.mConceptTranslation ADD COLUMN Role TEXT; 
+ALTER TABLE {0}.mConceptTranslation ADD COLUMN Role TEXT; ";
+        private const string FILL_NULL_ROLE_QUERY = @"
 UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;";
 
 
@@ -99,6 +100,18 @@ UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;";
             {
                 if (_logger.IsEnabled(LogLevel.Debug)) _logger.LogDebug(e, "Unable to fill default label role value in table " + schema + ".");
             }
+            try
+            {
+                using (IDbCommand sqliteCommand = dbConnection.CreateCommand())
+                {
+                    sqliteCommand.CommandText = string.Format(FILL_NULL_ROLE_QUERY, schema);
+                    sqliteCommand.ExecuteNonQuery();
+                }
+            }
+            catch (DbException e)
+            {
+                if (_logger.IsEnabled(LogLevel.Debug)) _logger.LogDebug(e, "Unable to fill default label role value in table " + schema + ".");
+            }
 
         }
 
@@ -127,6 +140,7 @@ UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;";
             catch (DbException e)
             {
                 if (_logger.IsEnabled(LogLevel.Debug)) _logger.LogDebug(e, "Unable to update " + tableName + " table structure.");
+                if (alterQuery?.Contains("PRAGMA foreign_keys = 'OFF'") == true) RestoreAfterRebuild(dbConnection);
             }
         }
 
@@ -153,6 +167,25 @@ UPDATE {0}.mConceptTranslation SET Role = 'label' WHERE Role IS NULL;";
             // Columns must match the required set exactly after sorting, so a missing column and
             // an extra column both count as needing an update.
             return columns.OrderBy(x => x).SequenceEqual(requiredColumns.OrderBy(x => x));
+        }
+
+        private void RestoreAfterRebuild(IDbConnection dbConnection)
+        {
+            foreach (var statement in new[] { "ROLLBACK;", "PRAGMA foreign_keys = 'ON';" })
+            {
+                try
+                {
+                    using (IDbCommand sqliteCommand = dbConnection.CreateCommand())
+                    {
+                        sqliteCommand.CommandText = statement;
+                        sqliteCommand.ExecuteNonQuery();
+                    }
+                }
+                catch (DbException e)
+                {
+                    if (_logger.IsEnabled(LogLevel.Debug)) _logger.LogDebug(e, "Unable to run " + statement);
+                }
+            }
         }
 
         private IEnumerable<string> GetaTableRequiredColumns(Type table)
