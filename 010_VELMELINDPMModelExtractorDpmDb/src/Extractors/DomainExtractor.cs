@@ -54,10 +54,9 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
                     domain.Members = MapCorrespondingMembers(item.ID, domain);
 
                     // When no member row is flagged as default, the first member becomes the
-                    // default. A domain with no members makes First() throw
-                    // InvalidOperationException.
+                    // default. A domain with no members is left without a default member.
                     if (domain.DefaultMember == null)
-                        domain.DefaultMember = domain.Members.First();
+                        domain.DefaultMember = domain.Members.FirstOrDefault();
 
                     // Hierarchies are mapped after the members, once the member list and default
                     // member of this domain are set.
@@ -142,7 +141,7 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
         private IEnumerable<ExplicitMember> MapCorrespondingMembers(int domainID, ExplicitDomain domain)
         {
             // A domain with no member rows gets an empty list and not an error; the caller then
-            // fails on First().
+            // leaves its default member unset.
             if (!membersDict.ContainsKey(domainID)) return new List<ExplicitMember>();
 
             var members = membersDict[domainID];
