@@ -11,9 +11,9 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Model
             Label = row.IsDBNull(1) ? null : row.GetString(1);
             Code = row.IsDBNull(2) ? null : row.GetString(2);
             Description = row.IsDBNull(3) ? null : row.GetString(3);
-            // Read with GetInt32 although the property is nullable, so a NULL DomainID in
-            // mDimension fails here.
-            DomainID = row.GetInt32(4);
+            // Read as nullable, so a NULL DomainID in
+            // mDimension stays null here.
+            DomainID = row.IsDBNull(4) ? (int?)null : row.GetInt32(4);
             IsTypedDimension = !row.IsDBNull(5) && row.GetBoolean(5);
             ConceptID = row.GetInt32(6);
             return this;
