@@ -74,8 +74,10 @@ public class MultiplyHelper
 
         if (count < length)
         {
-            string data = this.MultiplyTwoElements(subtotal, sequence[count]);
-            return MultiplyRecursively(sequence, count + 1, _valueThresholdHelper.Split(data));
+            // The first step takes element 0 as given; later steps pass the joined "value;radius"
+            // string, since a tuple would be read as (value, decimals).
+            string data = this.MultiplyTwoElements(count == 1 ? sequence[0] : subtotalParam, sequence[count]);
+            return MultiplyRecursively(sequence, count + 1, data);
         }
         
         return _valueThresholdHelper.Join(subtotal.Item1, subtotal.Item2);
