@@ -264,8 +264,8 @@ public class PythonTranslatedImplementation
 
         if (count < length)
         {
-            string data = iaf_multiply_two_elements(subtotal, sequence[count]);
-            return iaf_multiply_recursive(sequence, count + 1, iaf_splitValueThreshold(data));
+            string data = iaf_multiply_two_elements(count == 1 ? sequence[0] : subtotalParam, sequence[count]);
+            return iaf_multiply_recursive(sequence, count + 1, data);
         }
         else
         {
