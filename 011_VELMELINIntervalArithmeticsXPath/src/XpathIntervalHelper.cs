@@ -39,7 +39,7 @@ namespace VELMELIN.IntervalArithmetics.XPathImplementation
                 return false;
             }
 
-            return GetHashCode() == ((XpathIntervalHelper)obj).GetHashCode();
+            return Equals(Interval, ((XpathIntervalHelper)obj).Interval);
         }
 
         public override int GetHashCode()
