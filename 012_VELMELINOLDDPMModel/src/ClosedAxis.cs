@@ -56,8 +56,9 @@ namespace VELMELIN.OLDDPM.Model
             {
                 // Each ordinate is linked back to this axis before the collection is stored;
                 // Ordinate.Axis also pushes the axis and its type down to child ordinates.
-                foreach (Ordinate o in value) o.Axis = this;
-                _ordinates = value;
+                List<Ordinate> list = value.ToList();
+                foreach (Ordinate o in list) o.Axis = this;
+                _ordinates = list;
             }
         }
     }
