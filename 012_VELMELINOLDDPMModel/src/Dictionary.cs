@@ -65,15 +65,16 @@ namespace VELMELIN.OLDDPM.Model
             }
             set
             {
-                // Splits the given domains by exact runtime type: only objects whose type is
-                // exactly ExplicitDomain go to ExplicitDomains, everything else is cast to
-                // ITypedDomain.
+                // Splits the given domains by exact runtime type: null entries and the metric
+                // domain are skipped, only objects whose type is exactly ExplicitDomain go to
+                // ExplicitDomains, everything else is cast to ITypedDomain.
                 IEnumerable<IDomain> d = value;
                 List<ExplicitDomain> l = new List<ExplicitDomain>();
                 List<ITypedDomain> c = new List<ITypedDomain>();
 
                 foreach (IDomain o in d)
-                    if (o.GetType() == typeof(ExplicitDomain)) l.Add((ExplicitDomain)o);
+                    if (o == null || o is MetricDomain) continue;
+                    else if (o.GetType() == typeof(ExplicitDomain)) l.Add((ExplicitDomain)o);
                     else c.Add((ITypedDomain)o);
                 // Both lists are replaced as a whole; MetricDomain is not changed by this setter.
                 ExplicitDomains = l;
