@@ -27,9 +27,8 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Model
             Label = row.IsDBNull(1) ? null : row.GetString(1);
             Code = row.IsDBNull(2) ? null : row.GetString(2);
             Description = row.IsDBNull(3) ? null : row.GetString(3);
-            // The column is read with GetInt32, so a null here throws even though the property is
-            // nullable.
-            DomainID = row.GetInt32(4);
+            // The column may be null, so it is stored in the nullable property.
+            DomainID = row.IsDBNull(4) ? (int?)null : row.GetInt32(4);
             IsTypedDimension = row.IsDBNull(5) ? false : row.GetBoolean(5);
             ConceptID = row.GetInt32(6);
             Release = row.IsDBNull(7) ? null : row.GetString(7);
