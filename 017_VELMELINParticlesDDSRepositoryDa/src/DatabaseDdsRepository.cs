@@ -122,15 +122,19 @@ namespace VELMELIN.Particles.DDS.Repository.Database
                 {
                     var query = _queryFactory
                         .Query("T__FactProperty")
-                        .Select("PK_ID", "ColumnCode", "Currency")
+                        .Select("PK_ID", "TableCode", "ColumnCode", "Currency")
                         .WhereIn("PK_ID", idsChunk)
                         .WhereIn("TableCode", _databaseFactMapping.Keys);
                     var currencyRows = query.Get();
                     foreach (var currencyRow in currencyRows.Cast<IDictionary<string, object>>())
                     {
-                        // The match uses the column name only, not the table. Single throws unless
-                        // exactly one multi-currency column has that name.
-                        var dataKvp = _multiCurrencyColumns.Single(x => x.Value.Column.Equals(GetColumnCode(currencyRow)));
+                        // The match uses the table and the column name. Rows that match no
+                        // multi-currency column are skipped.
+                        var dataKvp = _multiCurrencyColumns.FirstOrDefault(x => x.Value.Table.Equals(currencyRow["TableCode"]?.ToString()) && x.Value.Column.Equals(GetColumnCode(currencyRow)));
+                        if (dataKvp.Key is null)
+                        {
+                            continue;
+                        }
                         DatabaseDdsRepositoryRow row = rowsById[Convert.ToInt64(currencyRow["PK_ID"])];
                         // A null Currency is passed on as null rather than converted.
                         row.SetCurrency(dataKvp.Key, _dataConverter.GetCurrencyMember(currencyRow["Currency"] is not null ? Convert.ToInt64(currencyRow["Currency"]) : null));
@@ -316,6 +320,13 @@ namespace VELMELIN.Particles.DDS.Repository.Database
                         _logger.LogDebug("Deleting {row} from the database.", row);
                     }
 
+                    foreach (var grouping in _databaseFactMapping)
+                    {
+                        _queryFactory
+                            .Query(grouping.Key)
+                            .Where("PK_ID", ddsRepositoryRow.Id)
+                            .Delete(transaction);
+                    }
                     _queryFactory
                         .Query(_contextTableName)
                         .Where("PK_ID", ddsRepositoryRow.Id)
