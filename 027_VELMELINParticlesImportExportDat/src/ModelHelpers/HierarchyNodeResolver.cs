@@ -48,10 +48,22 @@ namespace VELMELIN.Particles.ImportExport.DatapointList.Import.ModelHelpers
                 hierarchyNodes = _hierarchyNodeRepository.GetFlatHierarchyNodes(factColumn.Cell.MetricCode.Value);
             }
 
-            // ToDictionary throws if two nodes in the hierarchy share a label, and then nothing is
-            // cached for the column.
-            var localCache = hierarchyNodes
-                .ToDictionary(x => _labelRepository.GetLabel(x.Code, "en", "label"), x => _memberRepository.GetByCode(x.MemberCode));
+            // If two nodes in the hierarchy share a label, the first one is kept; nodes without a
+            // label are skipped.
+            var localCache = new Dictionary<string, IMember>();
+            foreach (var node in hierarchyNodes)
+            {
+                string label;
+                try
+                {
+                    label = _labelRepository.GetLabel(node.Code, "en", "label");
+                }
+                catch (KeyNotFoundException)
+                {
+                    continue;
+                }
+                if (!localCache.ContainsKey(label)) localCache.Add(label, _memberRepository.GetByCode(node.MemberCode));
+            }
             _labelCache.Add(column, localCache);
 
             if(localCache.ContainsKey(value)) return localCache[value];
