@@ -143,9 +143,9 @@ public class InsertFactHelper : IInsertFactHelper
         {
             if (_logger.IsEnabled(LogLevel.Warning))
             {
-                // Reached when one axis code is missing from the mapping; Single here expects
-                // exactly one code on each axis.
-                _logger.LogWarning("Unable to find cell with code {rowCode} {columnCode} from worksheet {worksheet} - cell will be ignored.", closedCode.RowCodes.Single(), closedCode.ColumnCodes.Single(), sheet.Name);
+                // Reached when one axis code is missing from the mapping; each axis may carry any
+                // number of codes here, so all are listed.
+                _logger.LogWarning("Unable to find cell with code {rowCode} {columnCode} from worksheet {worksheet} - cell will be ignored.", string.Join(", ", closedCode.RowCodes), string.Join(", ", closedCode.ColumnCodes), sheet.Name);
             }
 
             return null;
