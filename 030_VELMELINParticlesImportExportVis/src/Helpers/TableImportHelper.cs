@@ -86,7 +86,7 @@ public class TableImportHelper : ITableImportHelper
             {
                 // The key is built from value hash codes, so context values must have hash codes
                 // that stay stable and match those of existing row values.
-                sb.Append(pair.Value.GetHashCode().ToString());
+                sb.Append(pair.Value.GetHashCode().ToString()).Append('|');
             }
 
             var key = _hashHelper.CreateMD5(sb.ToString());
@@ -141,7 +141,7 @@ public class TableImportHelper : ITableImportHelper
 
         var contextClosure = contextColumns
             .OrderBy(c => _dtoHelper.GetOpenAxisOrdinateDtoCode(c.Axis).AxisCode.Orientation)
-            .ThenBy(c => _dtoHelper.GetOpenAxisOrdinateDtoCode(c.Axis).AxisCode.BusinessCode);
+            .ThenBy(c => _dtoHelper.GetOpenAxisOrdinateDtoCode(c.Axis).BusinessCode);
 
         foreach (var row in repo.Rows)
         {
@@ -151,7 +151,7 @@ public class TableImportHelper : ITableImportHelper
                 // Null row values are replaced by the marker so they hash the same way as empty
                 // contexts read from the sheet.
                 var element = row[c] ?? new NullContextValue();
-                sb.Append(element.GetHashCode().ToString());
+                sb.Append(element.GetHashCode().ToString()).Append('|');
             }
 
             var key = _hashHelper.CreateMD5(sb.ToString());
@@ -204,10 +204,10 @@ public class TableImportHelper : ITableImportHelper
                         }
                     }
 
-                    // Repeats are skipped only when they hold no facts and every context value is
-                    // the empty marker; in all other cases a row is resolved, and it may be
-                    // created.
-                    if (!_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && combinedContext.All(context => context.Value is EmptyRowColumnSemiOpenContextException))
+                    // Repeats are skipped when any context value is the empty marker, or when they
+                    // hold no facts and have no context values; in all other cases a row is
+                    // resolved, and it may be created.
+                    if (removedAllEmptyContextCoordinatesCoordinates.Any() || (!_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && combinedContext.All(context => context.Value is EmptyRowColumnSemiOpenContextException)))
                     {
                         continue;
                     }
