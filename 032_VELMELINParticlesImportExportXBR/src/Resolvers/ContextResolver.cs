@@ -115,7 +115,7 @@ public sealed class ContextResolver : IContextResolver
         // empty string.
         var reportedTypedValue = contextValue switch
         {
-            DateTime d => d.ToString(DATE_PATTERN),
+            DateTime d => d.ToString(DATE_PATTERN, CultureInfo.InvariantCulture),
             _ => Convert.ToString(contextValue, CultureInfo.InvariantCulture) ?? string.Empty
         };
 
