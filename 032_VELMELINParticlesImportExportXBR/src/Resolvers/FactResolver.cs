@@ -53,8 +53,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
                         : value is DateTime dateTimeValue
                             ? new DateFact(contextId, metricCode.QName, DateOnly.FromDateTime(dateTimeValue), _hashCodeUtility)
                             : new DateFact(contextId, metricCode.QName,
-                            DateOnly.Parse(Convert.ToDateTime(value, CultureInfo.InvariantCulture).ToShortDateString(),
-                                CultureInfo.InvariantCulture, DateTimeStyles.None), _hashCodeUtility),
+                            DateOnly.FromDateTime(Convert.ToDateTime(value, CultureInfo.InvariantCulture)), _hashCodeUtility),
                 Commons.DataType.Member => new QNameFact(contextId, metricCode.QName, (value as IMember)!.QName, _hashCodeUtility),
                 Commons.DataType.String or Commons.DataType.Enumeration => new StringFact(contextId, metricCode.QName,
                     Convert.ToString(value) ?? string.Empty, _hashCodeUtility),
