@@ -42,10 +42,10 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
                 {
                     var table = row["Datapoint_table"] as string ?? throw new InvalidOperationException();
                     var column = row["Datapoint_column"] as string ?? throw new InvalidOperationException();
-                    // The casts expect PK_ID and Currency to come back as 64-bit integers. Any
-                    // other type throws, and the catch then empties the cache.
-                    var id = (long)row["PK_ID"];
-                    var currency = (long)row["Currency"];
+                    // PK_ID and Currency are converted to 64-bit integers whatever integer type
+                    // the database returns.
+                    var id = Convert.ToInt64(row["PK_ID"]);
+                    var currency = Convert.ToInt64(row["Currency"]);
 
                     if (!cache.ContainsKey(table))
                         cache.Add(table, new Dictionary<string, IReadOnlyDictionary<long, QName>>());
@@ -55,9 +55,10 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
                         if (!tableCache.ContainsKey(column))
                             tableCache.Add(column, new Dictionary<long, QName>());
                         var columnCache = tableCache[column] as Dictionary<long, QName>;
-                        // A repeated (table, column, PK_ID) triple or an unknown currency id
-                        // throws, and that too resets the cache to empty.
-                        columnCache?.Add(id, currencies[currency]);
+                        // A repeated (table, column, PK_ID) triple keeps its first currency, and a
+                        // row with an unknown currency id is skipped.
+                        if (columnCache != null && currencies.TryGetValue(currency, out var currencyName))
+                            columnCache.TryAdd(id, currencyName);
                     }
                 }
 
