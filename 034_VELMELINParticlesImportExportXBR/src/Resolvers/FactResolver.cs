@@ -72,7 +72,7 @@ public sealed class FactResolver : XbrlResolverBase, IFactResolver
                 return new IntegerNumberFact(
                     contextReference,
                     metric,
-                    _valueConverter.Convert<long>(factElement.Value, metricDto.DataType),
+                    (long)_valueConverter.Convert<decimal>(factElement.Value, metricDto.DataType),
                     GetDecimals(factElement),
                     GetCurrency(factElement, currencies),
                     _hashCodeUtility);
