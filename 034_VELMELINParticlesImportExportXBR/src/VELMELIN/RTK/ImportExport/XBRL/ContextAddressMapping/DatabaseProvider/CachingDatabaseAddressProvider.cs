@@ -45,9 +45,11 @@ public sealed class CachingDatabaseAddressProvider : IAddressProvider
             _cache.Add(contextMappingID, FetchAddresses(contextMappingID));
         }
 
-        // Throws KeyNotFoundException when the context has no row for this metric, including when
+        // Returns no addresses when the context has no row for this metric, including when
         // the context has no rows at all, since an empty result is still cached.
-        return _cache[contextMappingID][metricMappingID];
+        return _cache[contextMappingID].TryGetValue(metricMappingID, out var addresses)
+            ? addresses
+            : Array.Empty<IAddress>();
     }
 
     private IReadOnlyDictionary<BigInteger, IEnumerable<IAddress>> FetchAddresses(BigInteger contextMappingID)
