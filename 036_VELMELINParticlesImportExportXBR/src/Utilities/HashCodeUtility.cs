@@ -74,13 +74,13 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Model.Utilities
 
 			/// <summary>
 			/// One UTF-16 char (2 bytes) gives 4 Base64 chars, e.g. "é" -&gt; "6QA="; a surrogate
-			/// pair (4 bytes) would need 8, more than the 4-char buffer.
+			/// pair (4 bytes) gives 8.
 			/// </summary>
 			private bool Fallback(string unknownChars, int index)
 			{
 				byte[] bytes = Encoding.Unicode.GetBytes(unknownChars);
-				_ = Convert.ToBase64CharArray(bytes, 0, bytes.Length, _chars, 0);
-				_index = index;
+				_chars = Convert.ToBase64String(bytes).ToCharArray();
+				_index = 0;
 
 				return true;
 			}
