@@ -153,9 +153,8 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
                     );
                 }
 
-                // Single() throws if the duplicated cells resolve to more than one currency, after
-                // the warning is logged.
-                var currency = currencies.Single();
+                // On conflicting currencies the first one is written, after the warning is logged.
+                var currency = currencies.First();
 
                 if (currency.Equals(DefaultCurrencyQname))
                     return string.Empty;
