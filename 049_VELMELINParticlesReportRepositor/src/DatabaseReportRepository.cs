@@ -120,10 +120,15 @@ namespace VELMELIN.Particles.ReportRepository.Database
 
         public IReport UpdateReport(IReport report)
         {
-            // The whole row is rewritten, including the file name, which the mapped record leaves
-            // unset.
+            // The whole row is rewritten; the stored file name, which the mapped record leaves
+            // unset, is read first and carried over.
+            DatabaseReport databaseReport = GetDatabaseReport(report);
+            databaseReport.FileName = _queryFactory.Query(TABLE_NAME).Where(INSTANCE_ID_COLUMN_NAME, report.InstanceId)
+                .Select(nameof(DatabaseReport.FileName))
+                .FirstOrDefault<string>();
+
             int updated = _queryFactory.Query(TABLE_NAME).Where(INSTANCE_ID_COLUMN_NAME, report.InstanceId)
-                .Update(GetDatabaseReport(report));
+                .Update(databaseReport);
 
             // Zero affected rows means no report with this id exists, so null is returned.
             return updated < 1 ? null : GetReportById(report.InstanceId);
