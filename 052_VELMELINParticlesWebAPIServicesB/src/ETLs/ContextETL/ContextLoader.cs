@@ -25,9 +25,9 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
             foreach (var column in columnValueMapping)
             {
                 var columnValue = column.Value;
-                // Null and empty strings are matched with IS NULL, because "= NULL" never matches
+                // Null is matched with IS NULL, because "= NULL" never matches
                 // in SQL.
-                if (columnValue == null || columnValue is string s && string.IsNullOrEmpty(s))
+                if (columnValue == null)
                 {
                     params_list.Add($"{column.Key} IS NULL");
                 }
