@@ -28,8 +28,8 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.DimensionETLs
 
         protected override Table GetValue(IDataReader sourceReader)
         {
-            // A table without a parent has a NULL group, and GetString throws on it.
-            return new Table(sourceReader.GetString(0), sourceReader.GetString(1), sourceReader.GetString(2));
+            // A table without a parent has a NULL group, which is loaded as an empty group.
+            return new Table(sourceReader.IsDBNull(0) ? string.Empty : sourceReader.GetString(0), sourceReader.GetString(1), sourceReader.GetString(2));
         }
 
         public class Table
