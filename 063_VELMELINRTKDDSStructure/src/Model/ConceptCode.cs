@@ -140,9 +140,11 @@ namespace VELMELIN.RTK.DDS.Structure.Model
             }
             else
             {
-                // Equality compares only cached hash codes, so two ConceptCodes whose fields
-                // differ but whose combined hashes collide are reported as equal.
-                return this.GetHashCode() == obj.GetHashCode();
+                // Equality compares every field, so two ConceptCodes whose fields differ are
+                // unequal even when their combined hashes collide.
+                ConceptCode other = (ConceptCode)obj;
+                return ID == other.ID && string.Equals(XBRL, other.XBRL)
+                    && string.Equals(Code, other.Code) && string.Equals(Owner, other.Owner);
             }
         }
     }
