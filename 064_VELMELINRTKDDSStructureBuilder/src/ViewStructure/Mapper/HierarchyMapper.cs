@@ -84,9 +84,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
 
         private IHierarchyNode GetHierarchyNode(DomCode hierarchyCode, DomCode memberCode)
         {
-            // Unlike GetChildNodes, the last release argument here comes from the hierarchy code
-            // and not from the member code.
-            return nodeRepository.GetByCode(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, ((Code)hierarchyCode).ConceptOwner, ((Code)hierarchyCode).ConceptCode, ((Code)hierarchyCode).Release, ((Code)memberCode).ConceptOwner, ((Code)memberCode).ConceptCode, ((Code)hierarchyCode).Release));
+            // As in GetChildNodes, the last release argument here comes from the member code
+            // and not from the hierarchy code.
+            return nodeRepository.GetByCode(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, ((Code)hierarchyCode).ConceptOwner, ((Code)hierarchyCode).ConceptCode, ((Code)hierarchyCode).Release, ((Code)memberCode).ConceptOwner, ((Code)memberCode).ConceptCode, ((Code)memberCode).Release));
         }
 
         private IEnumerable<IHierarchyNode> GetChildNodes(DomCode hierarchyCode, DomCode memberCode)
