@@ -27,6 +27,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
         public Cell(Cell cell) : this()
         {
             address = cell.address;
+            address.PropertyChanged += Address_PropertyChanged;
             isShaded = cell.isShaded;
         }
 
