@@ -124,7 +124,15 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
         // override object.GetHashCode
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Columns.Count;
+                hash = hash * 31 + Rows.Count;
+                hash = hash * 31 + Sheets.Count;
+                hash = hash * 31 + (Greyouts?.Count() ?? 0);
+                return hash;
+            }
         }
 
         private TableType? tableType = null;
