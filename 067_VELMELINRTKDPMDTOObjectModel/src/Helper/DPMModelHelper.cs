@@ -97,9 +97,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Helper
 
             foreach (TableGroup tg in tableGroups)
             {
-                // Release is not compared here, so a group whose code and owner match is returned
-                // whatever its release.
-                if (tg.Code == code && tg.Owner.Code == owner) return tg;
+                // A group matches only when its code, owner and release all match.
+                if (tg.Code == code && tg.Owner.Code == owner && tg.Release == release) return tg;
 
                 TableGroup tg2 = GetTableGroup(code, owner, release, tg.TableGroups);
                 if (tg2 != null) return tg2;
