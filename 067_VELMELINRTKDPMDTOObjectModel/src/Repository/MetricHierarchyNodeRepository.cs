@@ -39,7 +39,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             // Each top-level node is flattened with all of its descendants, so nodes at every
             // depth end up in one list.
             foreach (var hierarchy in ModelContainer.Dictionary.MetricDomain.Hierarchies)
-                foreach (var hierarchyNode in hierarchy.HierarchyNodes) retValue.AddRange(GetHierarchyNodeDTO(hierarchyNode, hierarchyNode.Owner.Code, hierarchyNode.Code, hierarchy.Release));
+                foreach (var hierarchyNode in hierarchy.HierarchyNodes) retValue.AddRange(GetHierarchyNodeDTO(hierarchyNode, hierarchy.Code, (hierarchy.Owner as Concept).Code, hierarchy.Release));
             allMetricHierarchyNodes = retValue.AsReadOnly();
             return allMetricHierarchyNodes;
         }
