@@ -36,13 +36,13 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository {
         }
 
         public ITaxonomy GetByCode(FraCode code) {
-            // Matches on code and owner only; release is not compared. SingleOrDefault throws if
+            // Matches on code, owner and release. SingleOrDefault throws if
             // more than one framework matches.
-            Framework dpmFramework = ModelContainer.ReportingRequirements.Frameworks.SingleOrDefault(x => x.Code == code.FrameworkCode && x.Owner.Code == code.FrameworkOwner);
+            Framework dpmFramework = ModelContainer.ReportingRequirements.Frameworks.SingleOrDefault(x => x.Code == code.FrameworkCode && x.Owner.Code == code.FrameworkOwner && x.Release == code.FrameworkRelease);
             if (dpmFramework == null)
                 throw new FrameworkNotFoundException();
-            // Same rule for the taxonomy: code and owner only, and more than one match throws.
-            Taxonomy dpmTaxonomy = dpmFramework.Taxonomies.SingleOrDefault(x => x.Code == code.ConceptCode && x.Owner.Code == code.ConceptOwner);
+            // Same rule for the taxonomy: code, owner and release, and more than one match throws.
+            Taxonomy dpmTaxonomy = dpmFramework.Taxonomies.SingleOrDefault(x => x.Code == code.ConceptCode && x.Owner.Code == code.ConceptOwner && x.Release == code.Release);
             if (dpmTaxonomy == null)
                 throw new TaxonomyNotFoundException();
             return mapper.Map(dpmTaxonomy, dpmFramework.Code, dpmFramework.Owner.Code, dpmFramework.Release);
