@@ -62,15 +62,15 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ModelHelpers
                 switch (column)
                 {
                     case IDDSSemiOpenContextColumn contextColumn:
-                        return result
+                        return result.Select(x => (int?)x)
                             .SingleOrDefault(x => contextColumn.PossibleMembers.Any(y => y.ID == x));
 
                     case IDDSEnumerationFactColumn factColumn:
-                        return result
+                        return result.Select(x => (int?)x)
                             .SingleOrDefault(x => factColumn.PossibleMembers.Any(y => y.ID == x));
 
                     case IDDSOpenContextColumn openContextColumn:
-                        return result
+                        return result.Select(x => (int?)x)
                             .SingleOrDefault(x => openContextColumn.DimensionCode.ID == x);
                 }
             }
