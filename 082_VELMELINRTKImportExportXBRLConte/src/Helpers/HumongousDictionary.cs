@@ -52,10 +52,9 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.Builder.Helpers
         }
         
         /// <summary>
-        /// Exact only while one segment exists; after that Int32.MaxValue is reported instead of
-        /// the total.
+        /// Total of the entries held in all segments.
         /// </summary>
-        public int Count => _listCount == 1 ? _list.Single().Count : Int32.MaxValue;
+        public int Count => _list.Sum(dict => dict.Count);
 
         public bool IsReadOnly => false;
 
