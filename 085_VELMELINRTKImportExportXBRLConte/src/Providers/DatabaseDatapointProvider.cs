@@ -35,7 +35,8 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
                                                     "JOIN Dimension_Member dm ON ddm.Dimension_Member_ID = dm.ID " +
                                                     "JOIN Dimension d ON d.ID = dm.Dimension_ID " +
                                                     "JOIN Member m ON m.ID = dm.Member_ID " +
-                                                    "WHERE ddm.Datapoint_Address_ID = ?;";
+                                                    "JOIN Datapoint_Address da ON ddm.Datapoint_Address_ID = da.ID " +
+                                                    "WHERE da.Address_ID = ? AND da.Datapoint_ID = ?;";
         private readonly IDatabase _database;
         private readonly ILog _logger;
 
@@ -153,8 +154,8 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
             Dictionary<int, string> dimensions = new Dictionary<int, string>();
             Dictionary<int, List<IMember>> dimensionMemberMapping = new Dictionary<int, List<IMember>>();
 
-            // The query has one positional placeholder but two values are passed; how the extra
-            // one is bound depends on ExecuteReader.
+            // The query has two positional placeholders, bound in order to the address ID and the
+            // datapoint ID.
             using (IDataReader reader = _database.ExecuteReader(GET_DIMENSIONS_QUERY, addressID, datapointID))
             {
                 while (reader.Read())
