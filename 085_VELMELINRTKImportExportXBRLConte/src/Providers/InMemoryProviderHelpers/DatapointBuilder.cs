@@ -32,8 +32,12 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
         {
             List<IAddress> addresses = new List<IAddress>();
 
-            // A datapoint with no Datapoint_Address rows throws KeyNotFoundException here rather
-            // than giving an empty address list.
+            // A datapoint with no Datapoint_Address rows gets an empty address list.
+            if (!databaseCacheHelper.DatapointAddress.ContainsKey(datapointID))
+            {
+                return addresses;
+            }
+
             foreach (KeyValuePair<int, int> datapointAddress in databaseCacheHelper.DatapointAddress[datapointID])
             {
                 // Every referenced address ID must exist in Address, or the lookup throws.
