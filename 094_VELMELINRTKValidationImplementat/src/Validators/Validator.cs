@@ -105,8 +105,9 @@ CREATE TABLE IF NOT EXISTS   vValidationRuleResults(
             // run's outcomes.
             _database.ExecuteNonQuery(CLEAR_VVALIDATIONRESULTS_TABLE);
             // Materialised once, so the rules handed to the results repository are exactly the
-            // rules that were run.
+            // rules that were run without error.
             IEnumerable<IValidationRule> rulesToExecute = GetValidationRulesToExecute(validationRulesRepository).ToList().Where(x => x.IsEnabled).ToList();
+            List<IValidationRule> failedRules = new List<IValidationRule>();
 
             foreach (IValidationRule validationRule in rulesToExecute)
             {                
@@ -145,17 +146,20 @@ CREATE TABLE IF NOT EXISTS   vValidationRuleResults(
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // A failing rule is logged and skipped so the remaining rules still run. Any
-                    // rows it inserted before failing stay in the table.
-                    _log.Warn("Error while executing rule " + validationRule.Code);
+                    // A failing rule is logged and skipped so the remaining rules still run. Rows it
+                    // inserted before failing are removed, as the results repository does not get
+                    // the rule.
+                    _log.Error("Error while executing rule " + validationRule.Code, ex);
+                    _database.ExecuteNonQuery("DELETE FROM vValidationRuleResults WHERE ValidationCode = ?;", validationRule.Code);
+                    failedRules.Add(validationRule);
                 }
             }
 
-            // Receives only the enabled rules that were executed, not every rule from the
-            // repository.
-            return new ValidationResultsRepository(_database, RESULTS_PAGE_SIZE, _instanceID, rulesToExecute);
+            // Receives only the enabled rules that were executed without error, not every rule
+            // from the repository.
+            return new ValidationResultsRepository(_database, RESULTS_PAGE_SIZE, _instanceID, rulesToExecute.Except(failedRules).ToList());
         }
 
         /// <summary>
