@@ -69,9 +69,11 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony
         /// </summary>
         INode ParseNode(string ruleOrFilter, global::Irony.Parsing.Parser parser)
         {
-            // A text that does not fit the grammar gives a tree without a root, so the Root read
-            // below would fail.
+            // A text that does not fit the grammar gives a tree without a root, so its parser
+            // messages are raised before the Root read below.
             var treeParsed = parser.Parse(ruleOrFilter);
+            if (treeParsed.HasErrors())
+                throw new FormatException(string.Join(Environment.NewLine, treeParsed.ParserMessages.Select(m => m.Location + ": " + m.Message)));
             var treeReduced = treeParsed.Root.ChildNodes.Single();
 
             var resolvedNode = _factory.Resolve(treeReduced);
