@@ -124,7 +124,7 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 				var key = split.First();
 				// Colons after the first one are put back, so a value of "a:b:c" under key dv
 				// stays "a:b:c".
-				var value = string.Join(":", split.Skip(1));
+				var value = string.Join(":", split.Skip(1)).Trim();
 
 				switch (key)
 				{
