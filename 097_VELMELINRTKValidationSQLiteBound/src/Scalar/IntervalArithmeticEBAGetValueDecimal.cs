@@ -34,11 +34,11 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
             switch (dataType)
             {
                 case DataType.Monetary:
-                    // The decimals argument is negative for monetary (-3) and percentage (-4)
+                    // The decimals argument is -3 for monetary values and 4 for percentage
                     // values; any other data type falls through to 0.
                     return Interval.FromValueDecimal(val, -3).ToJSON();
                 case DataType.Percentage:
-                    return Interval.FromValueDecimal(val, -4).ToJSON();
+                    return Interval.FromValueDecimal(val, 4).ToJSON();
                 case DataType.Metric:
                 default:
                     return Interval.FromValueDecimal(val, 0).ToJSON();
