@@ -7,8 +7,8 @@ using System.Text;
 namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
 {
     /// <summary>
-    /// Registered with SQLite as the one-argument scalar "checkLEI"; SQL NULL arrives as null and
-    /// yields NULL.
+    /// Registered with SQLite as the one-argument scalar "checkLEI"; SQL NULL arrives as null or
+    /// DBNull and yields NULL.
     /// </summary>
     [SQLiteFunction(Name = "checkLEI", Arguments = 1, FuncType = FunctionType.Scalar)]
     public class CheckLeiSQLiteFunction : SQLiteFunction
@@ -22,7 +22,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
         /// <returns> true if the LEI is valid, false otherwise, null for null input </returns>
         public override object Invoke(object[] args)
         {
-            if (args.Length == 1 && args[0] == null)
+            if (args.Length == 1 && (args[0] == null || args[0] is System.DBNull))
             {
                 return null;
             }
