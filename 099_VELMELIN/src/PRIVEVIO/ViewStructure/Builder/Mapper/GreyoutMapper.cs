@@ -159,6 +159,10 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                     originalPositions.Remove(pair.Key);
                     returnList.Add(test);
                 }
+                else
+                {
+                    break;
+                }
             }
 
             return returnList;
