@@ -158,9 +158,16 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 return false;
             }
 
-            // Equality compares cached hashes only, so two addresses with equal hashes are treated
-            // as the same address.
-            return GetHashCode() == (obj as Address).GetHashCode();
+            // Equality first compares cached hashes, then the sorted element hashes, so element
+            // order is ignored but a collision of the folded hash is not taken as equality.
+            var other = obj as Address;
+            if (GetHashCode() != other.GetHashCode() || Count != other.Count)
+            {
+                return false;
+            }
+
+            return _address.Select(x => x.GetHashCode()).OrderBy(x => x)
+                .SequenceEqual(other._address.Select(x => x.GetHashCode()).OrderBy(x => x));
         }
 
         public override int GetHashCode()
