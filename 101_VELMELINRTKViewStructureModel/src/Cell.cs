@@ -47,8 +47,12 @@ namespace VELMELIN.RTK.ViewStructure.Model
         {
             // The address object is shared with the source cell rather than copied.
             address = cell.address;
+            ((INotifyPropertyChanged)address).PropertyChanged += Address_PropertyChanged;
             isShaded = cell.isShaded;
-            value = cell.value;
+            // The value lives in the DDS row the shared address leads to, so the copy takes the
+            // column and any value kept aside instead of writing the row again.
+            DDSColumn = cell.DDSColumn;
+            _incorrectValue = cell._incorrectValue;
         }
 
         #endregion Constructors
