@@ -47,7 +47,11 @@ namespace VELMELIN.RTK.ViewStructure.Model
             {
                 if (obj is Code)
                 {
-                    return this == (Code)obj as Code;
+                    var other = (Code)obj;
+                    return FrameworkOwner == other.FrameworkOwner && FrameworkCode == other.FrameworkCode && FrameworkRelease == other.FrameworkRelease
+                        && TaxonomyOwner == other.TaxonomyOwner && TaxonomyCode == other.TaxonomyCode && TaxonomyVersion == other.TaxonomyVersion
+                        && TaxonomyRelease == other.TaxonomyRelease && TableOwner == other.TableOwner && TableCode == other.TableCode
+                        && TableRelease == other.TableRelease;
                 }
 
                 return false;
