@@ -114,7 +114,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
             }
 
             // Return true if the fields match
-            if (a.TableCode == b.TableCode &&
+            if (object.Equals(a.TableCode, b.TableCode) &&
                 a.Columns.Count == b.Columns.Count &&
                 a.Rows.Count == b.Rows.Count &&
                 a.Sheets.Count == b.Sheets.Count &&
@@ -125,7 +125,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 // one: a = [x, x] and b = [x, y] pass both checks.
                 foreach (IHeaderElement headerElement in a.Columns)
                 {
-                    if (!b.Columns.Any(x => x == headerElement))
+                    if (!b.Columns.Any(x => object.Equals(x, headerElement)))
                     {
                         return false;
                     }
@@ -133,7 +133,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
                 foreach (IHeaderElement headerElement in a.Rows)
                 {
-                    if (!b.Rows.Any(x => x == headerElement))
+                    if (!b.Rows.Any(x => object.Equals(x, headerElement)))
                     {
                         return false;
                     }
@@ -141,7 +141,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
                 foreach (IHeaderElement headerElement in a.Sheets)
                 {
-                    if (!b.Sheets.Any(x => x == headerElement))
+                    if (!b.Sheets.Any(x => object.Equals(x, headerElement)))
                     {
                         return false;
                     }
@@ -149,7 +149,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
                 foreach (IAddress address in a.Greyouts)
                 {
-                    if (!b.Greyouts.Any(x => x == address))
+                    if (!b.Greyouts.Any(x => object.Equals(x, address)))
                     {
                         return false;
                     }
@@ -195,7 +195,15 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + this.Columns.Count;
+                hash = hash * 31 + this.Rows.Count;
+                hash = hash * 31 + this.Sheets.Count;
+                hash = hash * 31 + (this.Greyouts == null ? 0 : this.Greyouts.Count);
+                return hash;
+            }
         }
 
         public TableType GetTableType()
