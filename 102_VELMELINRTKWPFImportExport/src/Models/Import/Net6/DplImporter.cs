@@ -79,7 +79,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6
                 RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
                 // FileMode.Open throws if the file does not exist. No progress event is raised for
                 // a failure here.
-                using (Stream inputStream = File.Open(inputPath, FileMode.Open))
+                using (Stream inputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     importer.Import(inputStream, ddsMapping.Values, filingIndicators);
                 }
