@@ -78,7 +78,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import.Net6
                 RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
                 // The file is opened for the length of the import only. If it is missing or
                 // locked, File.Open throws before any data is read.
-                using (Stream inputStream = File.Open(inputPath, FileMode.Open))
+                using (Stream inputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     importer.Import(inputStream, ddsMapping.Values, filingIndicators);
                 }
