@@ -68,7 +68,7 @@ public class XbrlCsvImporter : Net6ComponentIntegrator, IImporter
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
         // The file is opened for reading an existing file; a missing path throws here, after three
         // steps have already been raised.
-        using (var outputStream = File.Open(inputPath, FileMode.Open))
+        using (var outputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             xbrlCsvImporter.Import(report, ddsStructureRepositoryDictionary, outputStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Importing, ImportFinished));
