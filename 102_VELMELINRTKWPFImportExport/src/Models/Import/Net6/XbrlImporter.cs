@@ -60,7 +60,7 @@ internal class XbrlImporter : Net6ComponentIntegrator, IImporter
         var ddsStructureRepositoryDictionary = currentLifetimeScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report);
 
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
-        using (var outputStream = File.Open(inputPath, FileMode.Open))
+        using (var outputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             xbrlCsvImporter.Import(report, ddsStructureRepositoryDictionary.Values, outputStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Importing, ImportFinished));
