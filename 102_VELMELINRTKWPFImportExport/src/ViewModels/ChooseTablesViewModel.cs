@@ -116,6 +116,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
             IDDSMappingUtility ddsMappingUtility, bool showSelectedTablesButton)
         {
             _ddsMappingUtility = ddsMappingUtility;
+            _report = report;
             ShowSelectedTablesButton = showSelectedTablesButton;
             SelectReportedTablesCommand = new CommandHandler(SelectReportedTables, parameter => true);
 
@@ -162,6 +163,11 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
                     // Makes WPF re-query the commands' CanExecute after the controls are
                     // re-enabled.
                     CommandManager.InvalidateRequerySuggested();
+
+                    if (manifest.IsFaulted)
+                    {
+                        MessageBox.Show(manifest.Exception.GetBaseException().Message);
+                    }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
