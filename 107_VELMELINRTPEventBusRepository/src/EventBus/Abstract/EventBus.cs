@@ -80,7 +80,11 @@ namespace VELMELIN.RTP.EventBusRepository.EventBus.Abstract
                 log.Error(ex);
 
                 // Failures are turned into an ErrorEvent; if an ErrorEvent handler itself throws,
-                // another ErrorEvent is published, with no limit on repeats.
+                // the failure is only logged.
+                if(_event is Event.ErrorEvent)
+                {
+                    return;
+                }
                 if(_event is IErrorMessageEvent errorMessageEvent)
                 {
                     PublishEvent(new Event.ErrorEvent(ex, errorMessageEvent.ErrorMessage));
