@@ -39,9 +39,8 @@ namespace VELMELIN.RTP.WPF.Commands
 
 		public override void RaiseCanExecuteChanged()
 		{
-			// Throws when nothing is subscribed, because the event is invoked without a null
-			// check.
-			CanExecuteChanged(this, null);
+			// Notifies subscribers, if any, that the result of CanExecute may have changed.
+			CanExecuteChanged?.Invoke(this, null);
 		}
 	}
 }
