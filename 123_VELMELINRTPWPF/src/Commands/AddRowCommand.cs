@@ -39,9 +39,8 @@ namespace VELMELIN.RTP.WPF.Commands
 
 		public override void RaiseCanExecuteChanged()
 		{
-			// Throws when nothing is subscribed, because the event is invoked without a null
-			// check.
-			CanExecuteChanged(this, null);
+			// The event is raised only when something is subscribed.
+			CanExecuteChanged?.Invoke(this, null);
 		}
 	}
 }
