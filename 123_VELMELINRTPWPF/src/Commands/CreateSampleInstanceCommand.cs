@@ -99,7 +99,7 @@ namespace VELMELIN.RTP.WPF.Commands
             // CanExecute, so they are refreshed together.
             OnPropertyChanged("Tooltip");
             OnPropertyChanged("ShowTooltip");
-            CanExecuteChanged(this, new EventArgs());
+            CanExecuteChanged?.Invoke(this, new EventArgs());
         }
 
         protected void OnPropertyChanged(string name)
