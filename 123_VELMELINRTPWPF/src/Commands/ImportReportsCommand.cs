@@ -60,7 +60,7 @@ namespace VELMELIN.RTP.WPF.Commands
             // re-read them here.
             OnPropertyChanged("Tooltip");
             OnPropertyChanged("ShowTooltip");
-            CanExecuteChanged(this, new EventArgs());
+            CanExecuteChanged?.Invoke(this, new EventArgs());
         }
 
         protected void OnPropertyChanged(string name)
