@@ -39,8 +39,8 @@ namespace VELMELIN.RTP.WPF.Commands
 
             var result = customMessageBox.Show();
 
-            // Only an explicit No cancels. Any other result goes on to remove the sheet.
-            if (result == System.Windows.Forms.DialogResult.No)
+            // Only an explicit confirmation goes on to remove the sheet. Any other result cancels.
+            if (result != System.Windows.Forms.DialogResult.Yes && result != System.Windows.Forms.DialogResult.OK)
                 return;
 
             // The sheet is removed before the combo boxes are rebuilt, so their templates list
@@ -67,7 +67,7 @@ namespace VELMELIN.RTP.WPF.Commands
 
         public override void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged(this, new EventArgs());
+            CanExecuteChanged?.Invoke(this, new EventArgs());
         }
 
     }
