@@ -14,8 +14,12 @@ namespace VELMELIN.RTP.WPF.CommandsAction.Saving
     {
         public void StartSaveTable(DockingManager dockingManager)
         {
-            // Assumes an active tab exists; with none, reading TableManager throws.
+            // With no active tab there is nothing to save.
             ExtendedLayoutDocument tab = dockingManager.GetActiveTabOrFloatingWindow();
+            if (tab == null)
+            {
+                return;
+            }
             var tableManager = tab.TableManager;
             var controlManager = tab.ControlManager;
 
