@@ -23,7 +23,12 @@ namespace VELMELIN.RTP.WPF.CommandsAction.Validations
 
             // Read before any saving, so the instance is fixed even if the save prompt closes or
             // changes tabs.
-            int instanceID = GetInstanceIDFromTabObject(dockingManager.GetActiveTabOrFloatingWindow().Title);
+            var activeTab = dockingManager.GetActiveTabOrFloatingWindow();
+            if (activeTab == null)
+            {
+                return;
+            }
+            int instanceID = GetInstanceIDFromTabObject(activeTab.Title);
 
             // A trailing '*' in a tab title marks unsaved changes.
             if (dockingManager.GetAllTabsAndFloatingWindows().Any(t => t.Title.Last() == '*'))
