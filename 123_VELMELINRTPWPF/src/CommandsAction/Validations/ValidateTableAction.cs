@@ -12,15 +12,12 @@ using Xceed.Wpf.AvalonDock.Layout;
 namespace VELMELIN.RTP.WPF.CommandsAction.Validations
 {
     /// <summary>
-    /// Validates only the active table, but still checks every docked pane for unsaved tabs first.
+    /// Validates only the active table, but still checks every tab, docked or floating, for unsaved changes first.
     /// </summary>
     public class ValidateTableAction
     {
         public void StartValidate(DockingManager dockingManager)
         {
-            // Panes come from the visual tree, so only tabs docked in this manager are scanned for
-            // the '*' marker.
-            IEnumerable<LayoutDocumentPane> layoutDocumentPanes = new VisualTreeHelpers().FindVisualChildren<LayoutDocumentPaneControl>(dockingManager).Select(x => x.Model as LayoutDocumentPane);
             ExtendedLayoutDocument tab = dockingManager.GetActiveTabOrFloatingWindow();
             // With no active tab there is nothing to validate.
             if (tab is null)
@@ -29,7 +26,8 @@ namespace VELMELIN.RTP.WPF.CommandsAction.Validations
             }
             var eventBus = new ServiceLocatorHelper().GetInstance<VELMELIN.RTP.EventBusRepository.EventBus.Abstract.IEventBus>();
 
-            if (layoutDocumentPanes.SelectMany(d => d.Children).Any(t => t.Title.Last() == '*'))
+            // Tabs docked in this manager and in its floating windows are scanned for the '*' marker.
+            if (dockingManager.GetAllTabsAndFloatingWindows().Any(t => t.Title.Last() == '*'))
             {
                 HandleUnsavedData handleUnsavedData = new HandleUnsavedData();
                 // The tab is captured before the prompt so the callback validates the table that
