@@ -79,6 +79,12 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 else
                 {
                     this.listView.SelectedItem = convertedInput;
+                    if (this.resetComboValue)
+                    {
+                        this.srcComboBox.SelectedItem = convertedInput;
+                        this.resetComboValue = false;
+                    }
+
                     this.logger.Debug("Element not added, already on the list");
                 }
             }
