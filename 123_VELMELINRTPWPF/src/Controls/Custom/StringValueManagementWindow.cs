@@ -111,8 +111,13 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 else
                 {
                     //remove duplicate
-                    listView.Items.Remove(listView.SelectedItem);
+                    listView.Items.Remove(elementInEdit);
                     listView.SelectedItem = newString;
+                    if (resetComboValue)
+                    {
+                        srcComboBox.SelectedItem = newString;
+                        resetComboValue = false;
+                    }
                     inEdit = false;
                     logger.Debug("Element not added, already on the list");
                 }
