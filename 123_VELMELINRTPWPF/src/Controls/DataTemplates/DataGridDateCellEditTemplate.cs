@@ -63,11 +63,11 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
         }
 
         /// <summary>
-        /// Runs on a timer thread, 300 ms after load, and touches the picker from there.
+        /// Runs on a timer thread, 300 ms after load, and hands the subscription to the picker's dispatcher.
         /// </summary>
         private void Timer_Elapsed(object sender, ElapsedEventArgs e, DatePicker dp, DataGrid table)
         {
-            dp.SelectedDateChanged += new System.EventHandler<SelectionChangedEventArgs>((s, se) => this.Dp_SelectedDateChanged(s, se, table));
+            dp.Dispatcher.BeginInvoke(new System.Action(() => dp.SelectedDateChanged += new System.EventHandler<SelectionChangedEventArgs>((s, se) => this.Dp_SelectedDateChanged(s, se, table))));
         }
 
         private void Dp_SelectedDateChanged(object sender, SelectionChangedEventArgs e, DataGrid table)
