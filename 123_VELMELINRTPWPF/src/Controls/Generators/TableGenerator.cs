@@ -158,9 +158,9 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             button.Content = "＋";
             button.FontSize = 10;
             button.Click += AddRowColumnClicked;
-            // The button's template must already be applied for its ContentPresenter to be found;
+            // The button's template is applied once it is loaded, so its ContentPresenter is looked up then;
             // if none is found, First() throws.
-            visualTree.FindVisualChildren<ContentPresenter>(button).First().Margin = new Thickness(0);
+            button.Loaded += (s, e) => visualTree.FindVisualChildren<ContentPresenter>(button).First().Margin = new Thickness(0);
             return button;
         }
 
