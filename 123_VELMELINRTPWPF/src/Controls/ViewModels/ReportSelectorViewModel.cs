@@ -40,7 +40,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
         #region Attributes
         private readonly Window _window;
         private IEnumerable<IEntityIdentifier> _entityIdentifiers;
-        private readonly ICollectionView _listCollectionView;
+        private ICollectionView _listCollectionView;
         private IEnumerable<IExtendedReport> _reportsList;
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -202,7 +202,12 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             if (button == System.Windows.Forms.DialogResult.Yes)
             {
                 new EntityIdentifierHelper("entityidentifiers.json").AddEntityIdentifier(identifier, scheme);
-                Application.Current.Dispatcher.Invoke(() => FillWindowWithReports());
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    FillWindowWithReports();
+                    _listCollectionView = CollectionViewSource.GetDefaultView(ReportsList);
+                    _listCollectionView.Filter = (ReportFilter);
+                });
             }
 
         }
