@@ -84,6 +84,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             if (e.PropertyName.Equals(nameof(FiltersRows)) && IsFilterApplied)
             {
                 MaxPage = (int)Math.Ceiling((double)FiltersRows.Count() / MaxNumberOfRowsPerPage);
+                RaisePagingCanExecuteChanged();
             }
         }
 
@@ -95,6 +96,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             {
                 MaxPage = _originalMaxPage;
                 CurrentPage = FIRST_PAGE;
+                RaisePagingCanExecuteChanged();
             }
 
         }
@@ -129,6 +131,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
                 {
                     ApplyFilterEventHandler.ResetContextMenuValues(_controlManager, rowsToBeRendered);
                 })]));
+                RaisePagingCanExecuteChanged();
             }
         }
 
@@ -213,6 +216,21 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             LastCommand.RaiseCanExecuteChanged();
             PreviousCommand.RaiseCanExecuteChanged();
             FirstCommand.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// The filter handler changes MaxPage and CurrentPage on a worker thread; the buttons bound
+        /// to these commands requery on the UI thread.
+        /// </summary>
+        private void RaisePagingCanExecuteChanged()
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                NextCommand.RaiseCanExecuteChanged();
+                LastCommand.RaiseCanExecuteChanged();
+                PreviousCommand.RaiseCanExecuteChanged();
+                FirstCommand.RaiseCanExecuteChanged();
+            });
         }
 
         #endregion
