@@ -152,8 +152,6 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
                 tableManager.Cells = item.Value.Cells;
             }
 
-            // Clears the sheet context set during the loop.
-            tableManager.SheetContextHelper = null;
             return;
         }
         else if (tableManager.IsOpenTable)
