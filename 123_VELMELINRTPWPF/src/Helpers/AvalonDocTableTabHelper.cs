@@ -24,10 +24,10 @@ internal class AvalonDocTableTabHelper
 
     public IEnumerable<ExtendedLayoutDocument> GetDockingManagerTableTabs()
     {
-        // Only the first document pane found in the main window is searched, and its non-table
+        // Every document pane found in the main window is searched, and its non-table
         // documents are filtered out.
-        return [.. (new VisualTreeHelpers().FindVisualChild<LayoutDocumentPaneControl>(Application.Current.MainWindow).Model
-            as LayoutDocumentPane).Children
+        return [.. new VisualTreeHelpers().FindVisualChildren<LayoutDocumentPaneControl>(Application.Current.MainWindow)
+            .SelectMany(p => (p.Model as LayoutDocumentPane).Children)
             .Where(x => x is ExtendedLayoutDocument)
             .Select(x => x as ExtendedLayoutDocument)];
     }
