@@ -184,15 +184,15 @@ namespace VELMELIN.RTP.WPF.Helpers
                     var lessDate = filterSelector.lessDatePicker.SelectedDate;
                     var greaterDate = filterSelector.greaterDatePicker.SelectedDate;
                     // The "less" box holds the lower bound, so it becomes GreaterThanOrEqual. For
-                    // example, less=10 and greater=20 keep values from 10 to 20. decimal.Parse
-                    // throws on text that is not a number.
-                    if (!string.IsNullOrEmpty(lessText))
+                    // example, less=10 and greater=20 keep values from 10 to 20. Text that is
+                    // not a number adds no bound.
+                    if (decimal.TryParse(lessText, out var lessValue))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(lessText), Filter.ComparatorEnum.GreaterThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, lessValue, Filter.ComparatorEnum.GreaterThanOrEqual));
                     }
-                    if (!string.IsNullOrEmpty(greaterText))
+                    if (decimal.TryParse(greaterText, out var greaterValue))
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, decimal.Parse(greaterText), Filter.ComparatorEnum.LowerThanOrEqual));
+                        allFilters.Add(new Filter(keyValuePair.Key, greaterValue, Filter.ComparatorEnum.LowerThanOrEqual));
                     }
                     if (lessDate.HasValue)
                     {
