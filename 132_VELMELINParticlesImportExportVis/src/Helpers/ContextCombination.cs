@@ -44,9 +44,10 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
             {
                 // Only keys and null values feed the hash; non-null values are left out, so
                 // combinations differing only in values collide and fall back to Equals.
-                hash = hash * 7302013 ^ pair.Key.GetHashCode();
+                int pairHash = pair.Key.GetHashCode();
                 if (pair.Value == null)
-                    hash = hash * 7302013 ^ 371857150;
+                    pairHash = pairHash * 7302013 ^ 371857150;
+                hash += pairHash;
             }
 
             return hash * 7302013 ^ Index.GetHashCode();
