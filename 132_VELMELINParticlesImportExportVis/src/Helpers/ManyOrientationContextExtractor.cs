@@ -46,18 +46,14 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
                         case Orientation.Row:
                             if (!rowContexts.ContainsKey(pair.Value.Item1))
                                 rowContexts[pair.Value.Item1] = new Dictionary<ContextCombination, int>();
-                            if (!rowContexts[pair.Value.Item1].ContainsKey(pair.Value.Item2))
-                                rowContexts[pair.Value.Item1][pair.Value.Item2] = rowContexts[pair.Value.Item1].Values.DefaultIfEmpty(-1).Max() + 1;
                             // The index is stored on the context itself, so it becomes part of its
                             // equality and hash from here on.
-                            pair.Value.Item2.Index = rowContexts[pair.Value.Item1][pair.Value.Item2];
+                            pair.Value.Item2.Index = FindOrAddIndex(rowContexts[pair.Value.Item1], pair.Value.Item2);
                             break;
                         case Orientation.Column:
                             if (!colContexts.ContainsKey(pair.Value.Item1))
                                 colContexts[pair.Value.Item1] = new Dictionary<ContextCombination, int>();
-                            if (!colContexts[pair.Value.Item1].ContainsKey(pair.Value.Item2))
-                                colContexts[pair.Value.Item1][pair.Value.Item2] = colContexts[pair.Value.Item1].Values.DefaultIfEmpty(-1).Max() + 1;
-                            pair.Value.Item2.Index = colContexts[pair.Value.Item1][pair.Value.Item2];
+                            pair.Value.Item2.Index = FindOrAddIndex(colContexts[pair.Value.Item1], pair.Value.Item2);
                             break;
                     }
 
@@ -82,6 +78,24 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
             }
 
             return contextSet;
+        }
+
+        /// <summary>
+        /// The keys are copies left at Index 0, so setting Index on the context afterwards does not
+        /// change the hash of a key already stored.
+        /// </summary>
+        private static int FindOrAddIndex(Dictionary<ContextCombination, int> known, ContextCombination context)
+        {
+            var key = new ContextCombination();
+            foreach (var value in context.Values)
+                key.Values.Add(value.Key, value.Value);
+
+            if (!known.TryGetValue(key, out var index))
+            {
+                index = known.Values.DefaultIfEmpty(-1).Max() + 1;
+                known[key] = index;
+            }
+            return index;
         }
     }
 }
