@@ -87,7 +87,7 @@ namespace VELMELIN.RTP.WPF.Commands
 
         public override void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged(this, new EventArgs());
+            CanExecuteChanged?.Invoke(this, new EventArgs());
         }
     }
 }
