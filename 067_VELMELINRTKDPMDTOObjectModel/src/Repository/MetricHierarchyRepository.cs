@@ -44,9 +44,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         /// <returns>The metric hierarchy</returns>
         public IMetricHierarchy GetByCode(Code code)
         {
-            // Matches on concept code and owner only and does not compare the release. If two
-            // releases share a code and owner, SingleOrDefault throws InvalidOperationException.
-            var retValue = GetAll().SingleOrDefault(x => x.Code.ConceptCode == code.ConceptCode && x.Code.ConceptOwner == code.ConceptOwner);
+            // Matches on concept code, owner and release.
+            var retValue = GetAll().SingleOrDefault(x => x.Code.ConceptCode == code.ConceptCode && x.Code.ConceptOwner == code.ConceptOwner && x.Code.Release == code.Release);
             if (retValue == null) throw new HierarchyNotFoundException();
             return retValue;
         }
