@@ -56,6 +56,9 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V2.Mapping
         private IEnumerable<IAddress> GetAddresses(int datapointID)
         {
             var addresses = new HashSet<IAddress>();
+            // A datapoint with no Datapoint_Address rows gets an empty address set.
+            if (!_databaseCacheHelper.DatapointAddresses.ContainsKey(datapointID))
+                return addresses;
             // Each pair maps an address key to the datapoint-address ID, which is what the
             // dimension-member lookup is keyed by.
             foreach (var addressPair in _databaseCacheHelper.DatapointAddresses[datapointID])
