@@ -93,8 +93,8 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
             {
                 string s => s,
                 bool b => b.ToString().ToLower(),
-                DateTime dt => dt.ToString("yyyy-MM-dd"),
-                DateOnly dOnly => dOnly.ToString("yyyy-MM-dd"),
+                DateTime dt => dt.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                DateOnly dOnly => dOnly.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
                 DPM.DTO.Model.Dictionary.Domains.Members.IMember member => member.QName.ToString(),
                 null => string.Empty,
                 decimal d => d.ToString(Constants.DecimalNumberFormatInfo),

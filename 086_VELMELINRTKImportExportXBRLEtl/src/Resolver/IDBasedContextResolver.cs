@@ -75,7 +75,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
                 // The value is HTML-encoded so it can sit inside the domain element, and dates are
                 // written as yyyy-MM-dd.
                 var valueString = $"<{contextColumn.DomainCode.XBRL}>" +
-                                  HttpUtility.HtmlEncode(value is DateTime ? ((DateTime)value).ToString(DATE_PATTERN) : value) +
+                                  HttpUtility.HtmlEncode(value is DateTime ? ((DateTime)value).ToString(DATE_PATTERN, System.Globalization.CultureInfo.InvariantCulture) : value) +
                                   $"</{contextColumn.DomainCode.XBRL}>";
 
                 var typedContext = new TypedContext(dimension, valueString, false);

@@ -39,7 +39,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
             // Creating date element
             var periodElement = new XElement(XName.Get("period", "http://www.xbrl.org/2003/instance"));
             var instanceElement = new XElement(XName.Get("instant", "http://www.xbrl.org/2003/instance"));
-            instanceElement.SetValue(report.Date.ToString("yyyy-MM-dd"));
+            instanceElement.SetValue(report.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
 
             periodElement.Add(instanceElement);
             contextElement.Add(periodElement);

@@ -23,7 +23,7 @@ public sealed class FactWriter : IFactWriter
         {
             case DateFact timeFact:
                 // Dates are written as yyyy-MM-dd with no time part.
-                factElement.SetValue(timeFact.Value.ToString("yyyy-MM-dd"));
+                factElement.SetValue(timeFact.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                 break;
             case NumberFact numberFact:
                 factElement.SetAttributeValue("decimals", numberFact.Decimal);

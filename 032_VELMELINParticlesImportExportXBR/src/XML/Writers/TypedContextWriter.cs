@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml.Linq;
 using VELMELIN.Particles.ImportExport.XBRL.Export.XML.Helpers;
 using VELMELIN.Particles.ImportExport.XBRL.Model.Context;
@@ -30,10 +31,10 @@ public sealed class TypedContextWriter : ITypedContextWriter
             switch (typedContext.ValueObject)
             {
                 case DateOnly dateValue:
-                    memberElement.SetValue(dateValue.ToString("yyyy-MM-dd"));
+                    memberElement.SetValue(dateValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                     break;
                 case DateTime dateTimeValue:
-                    memberElement.SetValue(dateTimeValue.ToString("yyyy-MM-dd"));
+                    memberElement.SetValue(dateTimeValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                     break;
                 default:
                     memberElement.SetValue(typedContext.Value);
