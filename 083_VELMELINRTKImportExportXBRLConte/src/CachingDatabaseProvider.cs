@@ -56,9 +56,11 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.DatabaseProvider
                 // skip the database.
                 _cache.Add(contextMappingID, FetchAddresses(contextMappingID));
             }
-            // Throws KeyNotFoundException when the metric has no rows for this context, unlike the
-            // in-memory variant, which returns an empty list.
-            return _cache[contextMappingID][metricMappingID];
+            // Returns an empty list when the metric has no rows for this context, as the in-memory
+            // variant does.
+            return _cache[contextMappingID].TryGetValue(metricMappingID, out var addresses)
+                ? addresses
+                : new List<IAddress>();
         }
 
         private Dictionary<BigInteger, IEnumerable<IAddress>> FetchAddresses(BigInteger contextMappingID)
