@@ -18,7 +18,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.ISIN
         /// <returns> true if the ISIN is valid, false otherwise, null for null input </returns>
         public override object Invoke(object[] args)
         {
-            if (args.Length == 1 && args[0] == null)
+            if (args.Length == 1 && (args[0] == null || args[0] is System.DBNull))
             {
                 return null;
             }

@@ -26,7 +26,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.ISIN
         /// </param>
         public override object Invoke(object[] args)
         {
-            if (args.Length == 1 && args[0] == null)
+            if (args.Length == 1 && (args[0] == null || args[0] is System.DBNull))
             {
                 return null;
             }
