@@ -157,8 +157,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             
             result.Add(currentHeader);
             // Each later position is searched only under the header found before it. After a miss,
-            // currentHeader becomes null, and the next ScanFor call then dereferences a null
-            // Children.
+            // the remaining positions are left for the leftover check.
             foreach (var pair in statefulSortedDictByLength)
             {
                 currentHeader = ScanFor(pair.Key, currentHeader.Children);
@@ -166,6 +165,10 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 {
                     originalPositions.Remove(pair.Key);
                     result.Add(currentHeader);
+                }
+                else
+                {
+                    break;
                 }
             }
 
