@@ -139,9 +139,16 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
             {
                 return false;
             }
-            // Equality rests on the hash value alone. Two addresses holding the same element
-            // hashes in any order compare equal.
-            return this.GetHashCode() == (obj as Address).GetHashCode();
+            // Equality first compares cached hashes, then the sorted element hashes, so element
+            // order is ignored but a collision of the folded hash is not taken as equality.
+            var other = obj as Address;
+            if (this.GetHashCode() != other.GetHashCode() || Count != other.Count)
+            {
+                return false;
+            }
+
+            return _address.Select(x => x.GetHashCode()).OrderBy(x => x)
+                .SequenceEqual(other._address.Select(x => x.GetHashCode()).OrderBy(x => x));
         }
 
         public override int GetHashCode()

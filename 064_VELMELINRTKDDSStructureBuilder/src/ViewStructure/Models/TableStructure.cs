@@ -80,23 +80,23 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
             // Counts must match first; then every element of a needs an equal element somewhere in
             // b, so order is ignored.
-            if ((a.TableCode == b.TableCode)
+            if (object.Equals(a.TableCode, b.TableCode)
                 && (a.Columns.Count == b.Columns.Count)
                 && (a.Rows.Count == b.Rows.Count)
                 && (a.Sheets.Count == b.Sheets.Count)
                 && (a.Greyouts.Count() == b.Greyouts.Count()))
             {
                 foreach (var item in a.Columns)
-                    if (!b.Columns.Any(x => x == item))
+                    if (!b.Columns.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Rows)
-                    if (!b.Rows.Any(x => x == item))
+                    if (!b.Rows.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Sheets)
-                    if (!b.Sheets.Any(x => x == item))
+                    if (!b.Sheets.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Greyouts)
-                    if (!b.Greyouts.Any(x => x == item))
+                    if (!b.Greyouts.Any(x => object.Equals(x, item)))
                         return false;
                 return true;
             }

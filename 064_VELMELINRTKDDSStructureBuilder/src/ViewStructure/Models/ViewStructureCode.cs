@@ -67,7 +67,13 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
             try
             {
                 if (obj is ViewStructureCode)
-                    return this == (ViewStructureCode)obj;
+                {
+                    var other = (ViewStructureCode)obj;
+                    return FrameworkOwner == other.FrameworkOwner && FrameworkCode == other.FrameworkCode && FrameworkRelease == other.FrameworkRelease
+                        && TaxonomyOwner == other.TaxonomyOwner && TaxonomyCode == other.TaxonomyCode && TaxonomyVersion == other.TaxonomyVersion
+                        && TaxonomyRelease == other.TaxonomyRelease && TableOwner == other.TableOwner && TableCode == other.TableCode
+                        && TableRelease == other.TableRelease;
+                }
                 return false;
             }
             catch (Exception)
