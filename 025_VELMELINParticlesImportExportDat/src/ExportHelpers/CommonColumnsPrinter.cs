@@ -138,8 +138,22 @@ namespace VELMELIN.Particles.ImportExport.DatapointList.Export.ExportHelpers
 						hierarchyNodes = _hierarchyNodeRepository.GetFlatHierarchyNodes(factColumn.Cell.MetricCode!.Value);
 				}
 
-				// ToDictionary throws if two hierarchy nodes resolve to the same member.
-				var dic = hierarchyNodes.ToDictionary(x => _memberRepository.GetByCode(x.MemberCode), x => _labelRepository.GetLabel(x.Code, "en", "label"));
+				// Add throws if two hierarchy nodes resolve to the same member; a node without a
+				// label is skipped, so its member falls back to the member's own label.
+				var dic = new Dictionary<IMember, string>();
+				foreach (var node in hierarchyNodes)
+				{
+					string label;
+					try
+					{
+						label = _labelRepository.GetLabel(node.Code, "en", "label");
+					}
+					catch (KeyNotFoundException)
+					{
+						continue;
+					}
+					dic.Add(_memberRepository.GetByCode(node.MemberCode), label);
+				}
 				// Cached even when empty, so a column with no hierarchy is looked up only once.
 				_labelCache.Add(column, dic);
 
