@@ -52,10 +52,9 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
                     domain.Members = MapCorrespondingDomainMembers(d.ID, domain);
 
                     // If the database gives no default member, the first mapped member is used. A
-                    // domain with no members throws here, because First() throws on an empty
-                    // sequence.
+                    // domain with no members is left without a default member.
                     if (domain.DefaultMember == null)
-                        domain.DefaultMember = domain.Members.First();
+                        domain.DefaultMember = domain.Members.FirstOrDefault();
 
                     // adding hierarchies
                     domain.Hierarchies = MapHierarchies(d.ID, domain);

@@ -163,7 +163,8 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
 
         protected IEnumerable<ExplicitMember> MapCorrespondingDomainMembers(int domainID, IDomain domain)
         {
-            // Throws KeyNotFoundException for a domain with no members.
+            // A domain with no member rows gets an empty list.
+            if (!membersDict.ContainsKey(domainID)) return new List<ExplicitMember>();
             var mMembers = membersDict[domainID];
             List<ExplicitMember> ret = new List<ExplicitMember>();
             foreach(var dMem in mMembers)
