@@ -116,6 +116,8 @@ namespace VELMELIN.WPF.Tests
             // The report the wizard's properties page gives; the Excel formats import into the
             // tables chosen, all of them here.
             var wizardReport = new Report(-1, sample.Module, "Imported", sample.Scheme, sample.Identifier, sample.Date, sample.Currency);
+            // The file may still be open in the program that wrote it.
+            using var heldOpen = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
             Assert.True(ImportProgressViewModel.Import(_serviceLocatorHelper.Container, wizardReport, Resolve<IReportRepository>(), new Format(importType),
                 Resolve<IDDSMappingUtility>().GetMapping, path, new EventBus(log4net.LogManager.GetLogger(GetType())), Resolve<IFilingIndicatorRepository>(), providers => { }, (exception, report) => throw exception));
 

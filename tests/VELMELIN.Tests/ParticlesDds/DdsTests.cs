@@ -89,6 +89,9 @@ public class DdsTests : IClassFixture<DdsContainerFixture>
         Resolve<IFilingIndicatorRepository>().SetFilingIndicator(new FilingIndicator(true, true, closed.DdsStructure.Table, created));
 
         var stored = reports.GetReportById(created.InstanceId);
+        // Updating the report keeps the file name its creation stored.
+        reports.UpdateReport(stored);
+        Assert.Equal(1L, Count("SELECT COUNT(*) FROM dInstance WHERE InstanceID = @id AND FileName IS NOT NULL", created.InstanceId));
         Assert.Equal(stored, reports.DeleteReport(stored));
         Assert.Null(reports.GetReportById(created.InstanceId));
         Assert.Equal(0L, Count("SELECT COUNT(*) FROM T__1__C WHERE INSTANCE = @id", created.InstanceId));

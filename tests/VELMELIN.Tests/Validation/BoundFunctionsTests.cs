@@ -68,15 +68,15 @@ namespace VELMELIN.Tests.Validation
             var row = Row(connection,
                 "SELECT checkLEI(@LEI), checkLEI(@BADLEI), hasLEIstructure(@LEI), hasLEIstructure(@ISIN), " +
                 "checkISIN(@ISIN), checkISIN(@BADISIN), hasISINstructure(@ISIN), hasISINstructure(@LEI), " +
-                "matches(@ISIN, '^ISIN/US'), Exp(8, 2, 3), matches(NULL, 'x'), intervalArithmeticAbs(NULL)",
+                "matches(@ISIN, '^ISIN/US'), Exp(8, 2, 3), matches(NULL, 'x'), intervalArithmeticAbs(NULL), " +
+                "checkLEI(NULL), hasLEIstructure(NULL), checkISIN(NULL), hasISINstructure(NULL)",
                 ("@LEI", "LEI/5493001KJTIIGC8Y1R12"), ("@BADLEI", "5493001KJTIIGC8Y1R13"),
                 ("@ISIN", "ISIN/US0378331005"), ("@BADISIN", "US0378331006"));
 
             Assert.Equal(new long[] { 1, 0, 1, 0, 1, 0, 1, 0, 1 }, row.Take(9).Select(Convert.ToInt64));
             Assert.Equal(4.0, Convert.ToDouble(row[9]), 9);
             // NULL reaches the functions as in the web service.
-            Assert.Equal(DBNull.Value, row[10]);
-            Assert.Equal(DBNull.Value, row[11]);
+            Assert.All(row.Skip(10), v => Assert.Equal(DBNull.Value, v));
         }
     }
 }

@@ -31,6 +31,8 @@ namespace VELMELIN.Tests.Validation
             Assert.Equal(new[] { HeaderOrientation.ROWS, HeaderOrientation.COLUMNS }, scoped.Address.Select(a => a.Orientation).OrderByDescending(o => o));
             // Equal variables are one key in the program's context dictionary.
             Assert.Equal(variable, Parser.Parse("{t:S.02.01.01,x:c0010}=\"1\"", null, null, null, null).Formula.Children.First());
+            // Spaces after the colons, as the parser's own example writes them, are not part of the table.
+            Assert.Equal("S.02.01.01", Assert.IsAssignableFrom<IVariableNode>(Parser.Parse("{t: S.02.01.01, x: c0010}=\"1\"", null, null, null, null).Formula.Children.First()).Table);
         }
 
         [Theory]
