@@ -72,6 +72,16 @@ public class XbrlExportImportTests : IClassFixture<DdsContainerFixture>
             "pi1 [tst_dim:BAS=tst_BA:x1] 0.125 xbrli:pure 4"], facts);
     }
 
+    [Fact]
+    public void LinesWhoseKeysDifferInOneLetterGetTheirOwnContexts()
+    {
+        using var fixture = new DdsContainerFixture("UPDATE T__2__C SET \"7\" = 'Möller'; INSERT INTO T__2__C VALUES (101, 100, 'Müller'); INSERT INTO T__2__F1 VALUES (101, 400, 5);");
+        var xbrl = XDocument.Load(new MemoryStream(ExportSampleReport(fixture))).Root;
+
+        Assert.Equal(["Möller", "Müller"], xbrl.Elements(Xbrli + "context").SelectMany(x => x.Descendants(Xbrli + "scenario").Elements())
+            .Where(d => d.Attribute("dimension").Value == "tst_dim:KEY").Select(d => d.Value).Order());
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
