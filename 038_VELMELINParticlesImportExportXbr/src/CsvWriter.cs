@@ -93,8 +93,8 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
             {
                 string s => s,
                 bool b => b.ToString().ToLower(),
-                DateTime dt => dt.ToString("yyyy-MM-dd"),
-                DateOnly dOnly => dOnly.ToString("yyyy-MM-dd"),
+                DateTime dt => dt.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                DateOnly dOnly => dOnly.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
                 DPM.DTO.Model.Dictionary.Domains.Members.IMember member => member.QName.ToString(),
                 null => string.Empty,
                 decimal d => d.ToString(Constants.DecimalNumberFormatInfo),
@@ -153,9 +153,8 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
                     );
                 }
 
-                // Single() throws if the duplicated cells resolve to more than one currency, after
-                // the warning is logged.
-                var currency = currencies.Single();
+                // On conflicting currencies the first one is written, after the warning is logged.
+                var currency = currencies.First();
 
                 if (currency.Equals(DefaultCurrencyQname))
                     return string.Empty;

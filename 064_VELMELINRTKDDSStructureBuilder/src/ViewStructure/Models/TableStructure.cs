@@ -80,23 +80,23 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
             // Counts must match first; then every element of a needs an equal element somewhere in
             // b, so order is ignored.
-            if ((a.TableCode == b.TableCode)
+            if (object.Equals(a.TableCode, b.TableCode)
                 && (a.Columns.Count == b.Columns.Count)
                 && (a.Rows.Count == b.Rows.Count)
                 && (a.Sheets.Count == b.Sheets.Count)
                 && (a.Greyouts.Count() == b.Greyouts.Count()))
             {
                 foreach (var item in a.Columns)
-                    if (!b.Columns.Any(x => x == item))
+                    if (!b.Columns.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Rows)
-                    if (!b.Rows.Any(x => x == item))
+                    if (!b.Rows.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Sheets)
-                    if (!b.Sheets.Any(x => x == item))
+                    if (!b.Sheets.Any(x => object.Equals(x, item)))
                         return false;
                 foreach (var item in a.Greyouts)
-                    if (!b.Greyouts.Any(x => x == item))
+                    if (!b.Greyouts.Any(x => object.Equals(x, item)))
                         return false;
                 return true;
             }
@@ -124,7 +124,15 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
         // override object.GetHashCode
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Columns.Count;
+                hash = hash * 31 + Rows.Count;
+                hash = hash * 31 + Sheets.Count;
+                hash = hash * 31 + (Greyouts?.Count() ?? 0);
+                return hash;
+            }
         }
 
         private TableType? tableType = null;
