@@ -261,13 +261,13 @@ SELECT vre.ValidationCode,
 			var isEnabled = reader.GetBoolean(3);
 			if (_validationRulesCache.ContainsKey(code))
 				return new ExtendedValidationRule(_validationRulesCache[code], isEnabled, severity);
-			var sql = _validationRulesQueries.Value[code].Item2;
-			var errorMessage = _validationRulesQueries.Value[code].Item1;
+			var errorMessage = _validationRulesQueries.Value[code].Item2;
+			var sql = _validationRulesQueries.Value[code].Item1;
 			// Every code returned by the rule queries comes through the join with
 			// vValidationRuleTables, so it has an entry here. A code missing from the map throws
 			// KeyNotFoundException.
 			var tables = _tables[code];
-			var validationRule = new ValidationRule(code, sql, severity, isEnabled, isDefaultEnabled, tables, errorMessage);
+			var validationRule = new ValidationRule(code, errorMessage, severity, isEnabled, isDefaultEnabled, tables, sql);
 			_validationRulesCache.Add(code, validationRule);
 			return validationRule;
 		}

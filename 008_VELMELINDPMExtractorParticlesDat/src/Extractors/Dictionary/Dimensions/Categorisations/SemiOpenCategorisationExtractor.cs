@@ -17,7 +17,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Dimensi
     /// extractors.
     /// </summary>
     public sealed class SemiOpenCategorisationExtractor
-        : ExtractorBase<(int xAxisOrdinateId, int hierarchyId), ISemiOpenCategorisation>
+        : ExtractorBase<(int axisId, int hierarchyId), ISemiOpenCategorisation>
     {
         private readonly IDataReaderHelper _dataReaderHelper;
         private readonly IModelExtractor<int, IExplicitDimension> _explicitDimensionExtractor;
@@ -37,7 +37,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Dimensi
             _hierarchyNodeExtractor = hierarchyNodeExtractor;
         }
 
-        public override ISemiOpenCategorisation GetMappedObject((int xAxisOrdinateId, int hierarchyId) id,
+        public override ISemiOpenCategorisation GetMappedObject((int axisId, int hierarchyId) id,
             IDataReader dataReader)
         {
             // A starting member id of -1 stands for no start node, so the node lookup is skipped.
@@ -70,12 +70,11 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Dimensi
         }
 
         public override IReadOnlyDictionary<string, object> GetQueryParameters(
-            (int xAxisOrdinateId, int hierarchyId) id)
+            (int axisId, int hierarchyId) id)
         {
-            // The axis id parameter is filled from the xAxisOrdinateId part of the key.
             return new Dictionary<string, object>()
             {
-                { "mOpenAxisValueRestriction.AxisID", id.xAxisOrdinateId },
+                { "mOpenAxisValueRestriction.AxisID", id.axisId },
                 { "mOpenAxisValueRestriction.HierarchyID", id.hierarchyId }
             };
         }
