@@ -145,19 +145,19 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
 
             // Single throws unless the least-matched position has exactly one header, so the chain
             // root must be unambiguous.
-            var test = dict.First().Value.Single();
+            var currentHeader = dict.First().Value.Single();
             originalPositions.Remove(dict.First().Key);
             dict.Remove(dict.First().Key);
-            returnList.Add(test);
+            returnList.Add(currentHeader);
             foreach (var pair in dict)
             {
                 // Each later position is searched only under the previous link; if one is missing,
-                // test becomes null and every later position is skipped.
-                test = ScanFor(pair.Key, test.Children);
-                if (test != null)
+                // currentHeader becomes null and every later position is skipped.
+                currentHeader = ScanFor(pair.Key, currentHeader.Children);
+                if (currentHeader != null)
                 {
                     originalPositions.Remove(pair.Key);
-                    returnList.Add(test);
+                    returnList.Add(currentHeader);
                 }
                 else
                 {
