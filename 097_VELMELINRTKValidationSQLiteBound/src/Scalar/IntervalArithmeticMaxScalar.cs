@@ -20,8 +20,8 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
                 return null;
             }
             var intervals = args.Select(x => Interval.FromJSON(x as string));
-            var min = _intervalArithmetic.Max(intervals.ToArray());
-            return min.ToJSON();
+            var max = _intervalArithmetic.Max(intervals.ToArray());
+            return max.ToJSON();
         }
     }
 }
