@@ -30,9 +30,9 @@ namespace VELMELIN.RTK.ReportRepository.SQLite.Helpers
                     var instanceID = reader.GetInt32(0);
                     var name = reader.GetString(1);
                     var moduleID = reader.GetInt32(2);
-                    var identifier = reader.GetString(3);
+                    var moduleCode = reader.GetString(3);
                     var scheme = reader.GetString(4);
-                    var identifier2 = reader.GetString(5);
+                    var identifier = reader.GetString(5);
                     var periodEndDateString = reader.GetString(6);
                     // A period end date that cannot be parsed aborts the whole enumeration instead
                     // of skipping the row.
@@ -47,7 +47,7 @@ namespace VELMELIN.RTK.ReportRepository.SQLite.Helpers
                     // row.
                     var module = moduleRepository.GetAll().Single(x => x.ExternalCodes["DB"] == moduleID.ToString());
 
-                    yield return new Report(instanceID, module, name, scheme, identifier2, periodEndDate, currency);
+                    yield return new Report(instanceID, module, name, scheme, identifier, periodEndDate, currency);
                 }
             }
         }
