@@ -52,7 +52,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             mapper.Map(dsConcept, dsDomain);
             // Domain code uses the owner prefix, while the dimension and hierarchy mappers use the
             // owner code.
-            dsDomain.Code = new Code(((Concept)((Concept)dsConcept)).Owner.Prefix, dsConcept.Code, dsConcept.Release );
+            dsDomain.Code = new Code(dsConcept.Owner.Prefix, dsConcept.Code, dsConcept.Release );
 
             return dsDomain;
         }
