@@ -49,7 +49,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             var dm = new Model.DimensionMember
                          {
                              DimensionCode = new Code(((Concept)((Concept)srcDM.Dimension).Owner).Code, ((Concept)srcDM.Dimension).Code, ((Concept)srcDM.Dimension).Release),
-                             MemberCode = new DomCode(((Concept)((Concept)srcDM.Dimension.Domain)).Owner.Code, ((Concept)srcDM.Dimension.Domain).Code, ((Concept)srcDM.Dimension.Domain).Release, ((Concept)((Concept)srcDM.Members.SingleOrDefault())).Owner.Code, ((Concept)srcDM.Members.SingleOrDefault()).Code, ((Concept)srcDM.Members.SingleOrDefault()).Release),
+                             MemberCode = new DomCode(((Concept)srcDM.Dimension.Domain).Owner.Code, ((Concept)srcDM.Dimension.Domain).Code, ((Concept)srcDM.Dimension.Domain).Release, ((Concept)srcDM.Members.SingleOrDefault()).Owner.Code, ((Concept)srcDM.Members.SingleOrDefault()).Code, ((Concept)srcDM.Members.SingleOrDefault()).Release),
                              DimensionID = ((Concept)srcDM.Dimension).dbID,
                              DomainID = ((Concept)srcDM.Dimension.Domain).dbID,
                              MemberID = ((Concept)srcDM.Members.SingleOrDefault()).dbID

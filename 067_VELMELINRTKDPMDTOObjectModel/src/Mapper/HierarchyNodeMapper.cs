@@ -24,7 +24,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             dtoHierarchyNode.ComparisonOperator = hierarchyNode.ComparisonOperator;            
             // The member's external codes win; the node's own are used only when the member has
             // none.
-            dtoHierarchyNode.ExternalCodes = ((Concept)((Concept)hierarchyNode.Member)).ExternalCodes ?? ((Concept)hierarchyNode).ExternalCodes;
+            dtoHierarchyNode.ExternalCodes = ((Concept)hierarchyNode.Member).ExternalCodes ?? ((Concept)hierarchyNode).ExternalCodes;
             dtoHierarchyNode.IsAbstract = hierarchyNode.isAbstract;
             // Member code reuses the given domain parts, so the member is assumed to sit in the
             // hierarchy's domain.
