@@ -31,7 +31,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.Readers.Helpers
                     // Subtracting one first maps 26 to "Z" rather than carrying into a new letter.
                     var mod = (col - 1) % 26;
                     name = LetterFromNumber(mod) + name;
-                    col = (int)(((col - mod) / 26));
+                    col = (col - mod) / 26;
                 }
 
                 return $"{name}{Row}";
