@@ -125,8 +125,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.Builder.Helpers
                 newContextElements.Add(newContext);
             }
 
-            IEnumerable<ContextElement> ret = newContextElements;
-            return ret;
+            return newContextElements;
         }
     }
 }
