@@ -107,23 +107,23 @@ namespace VELMELIN.RTK.DDS.Structure.Model
             // A field hash of zero is swapped for a fixed constant, because a zero factor would
             // wipe out the running value in the multiply-xor steps below and later fields would
             // stop counting.
-            int _idHashcode = (ID.GetHashCode() == 0) ? ID_HASH_CODE : ID.GetHashCode();
+            int idHashCode = (ID.GetHashCode() == 0) ? ID_HASH_CODE : ID.GetHashCode();
             // XBRL, Code and Owner are read without null checks, so a null in any of them throws
             // NullReferenceException here on the first hash request, not at construction.
-            int _xbarlHashCode = (XBRL.GetHashCode() == 0) ? XBRL_HASH_CODE : XBRL.GetHashCode();
-            int _codeHashCode = (Code.GetHashCode() == 0) ? CODE_HASH_CODE : Code.GetHashCode();
-            int _ownerHashCode = (Owner.GetHashCode() == 0) ? OWNER_HASH_CODE : Owner.GetHashCode();
-            int _hashCode = HASH_CODE;
+            int xbrlHashCode = (XBRL.GetHashCode() == 0) ? XBRL_HASH_CODE : XBRL.GetHashCode();
+            int codeHashCode = (Code.GetHashCode() == 0) ? CODE_HASH_CODE : Code.GetHashCode();
+            int ownerHashCode = (Owner.GetHashCode() == 0) ? OWNER_HASH_CODE : Owner.GetHashCode();
+            int hashCode = HASH_CODE;
             // The steps run in a fixed order (ID, XBRL, Code, Owner), and each one computes h ^
             // (fieldHash * h), since multiplication binds tighter than xor. Unchecked overflow
             // wraps silently.
-            _hashCode = _hashCode ^ _idHashcode * _hashCode;
-            _hashCode = _hashCode ^ _xbarlHashCode * _hashCode;
-            _hashCode = _hashCode ^ _codeHashCode * _hashCode;
-            _hashCode = _hashCode ^ _ownerHashCode * _hashCode;
+            hashCode = hashCode ^ idHashCode * hashCode;
+            hashCode = hashCode ^ xbrlHashCode * hashCode;
+            hashCode = hashCode ^ codeHashCode * hashCode;
+            hashCode = hashCode ^ ownerHashCode * hashCode;
             // A final xor-and-multiply by the constant further mixes the result.
-            _hashCode = (_hashCode ^ HASH_CODE_CONSTANT) * HASH_CODE_CONSTANT;
-            _hashcode = _hashCode;
+            hashCode = (hashCode ^ HASH_CODE_CONSTANT) * HASH_CODE_CONSTANT;
+            _hashcode = hashCode;
             return _hashcode.Value;
         }
         /// <summary>
