@@ -38,19 +38,19 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             // member exactly or Enum.Parse throws.
             DataType dataType = (DataType)Enum.Parse(typeof(DataType), dom.DataType.ToString());
 
-            string id = axis.Code.ConceptCode;
+            string code = axis.Code.ConceptCode;
 
             int dimensionId = axis.DimensionalCategorisation.DimensionID;
             int domainId = axis.DimensionalCategorisation.DomainID;
 
             // The axis must carry a "DB" external code holding an integer; a missing key throws,
             // and Convert.ToInt32 gives 0 for null.
-            int _id = Convert.ToInt32(axis.ExternalCodes["DB"]);
+            int dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
 
             return new OpenHeaderElement(
                 openLabels,
                 closeLabels,
-                code: id,
+                code: code,
                 includeInAddress: true,
                 factDataType: null,
                 children: new Address(children),
@@ -63,7 +63,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 dimensionID: dimensionId,
                 domainID: domainId,
                 release: axis.Code.Release,
-                dbID: _id);
+                dbID: dbID);
         }
     }
 }

@@ -50,22 +50,22 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 version,
                 domainId);
 
-            string id = axis.Code.ConceptCode;
+            string code = axis.Code.ConceptCode;
 
             // The axis must carry a "DB" external code holding an integer; a missing key throws.
-            var _id = Convert.ToInt32(axis.ExternalCodes["DB"]);
+            var dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
 
             return new SemOpenHeaderElement(
                 openLabels,
                 closeLabels,
-                code: id,
+                code: code,
                 includeInAddress: true,
                 factDataType: null,
                 children: new Address(children),
                 orientation: orientation,
                 members: members,
                 release: axis.Code.Release,
-                dbID: _id);
+                dbID: dbID);
         }
     }
 }
