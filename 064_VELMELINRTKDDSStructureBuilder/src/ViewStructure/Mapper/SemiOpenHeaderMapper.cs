@@ -31,9 +31,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             var hierNodeMemberCode = axis.DimensionalCategorisation.HierarchyNodeMemberCode;
             var dimensionCode = axis.DimensionalCategorisation.DimensionCode;
             var dimensionId = axis.DimensionalCategorisation.DimensionID;
-            // The hierarchy's release is reused as the member version, paired with the hierarchy's
-            // domain owner and code.
-            var version = new Code(
+            // The domain code pairs the hierarchy's domain owner and code with the hierarchy's
+            // release.
+            var domainCode = new Code(
                 axis.DimensionalCategorisation.HierarchyCode.DomainOwner,
                 axis.DimensionalCategorisation.HierarchyCode.DomainCode,
                 axis.DimensionalCategorisation.HierarchyCode.Release);
@@ -47,7 +47,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 hierNodeMemberCode,
                 dimensionCode,
                 dimensionId,
-                version,
+                domainCode,
                 domainId);
 
             string code = axis.Code.ConceptCode;
