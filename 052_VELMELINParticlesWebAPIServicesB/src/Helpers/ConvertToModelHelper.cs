@@ -106,7 +106,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
             Dictionary<string, string> contextmapping,
             IReport baseReport)
         {
-            var mrrep = new BFTReport();
+            var bftReport = new BFTReport();
 
             var ordinateHelper = new OrdinateHelper();
 
@@ -116,7 +116,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
             {
                 while (reader.Read())
                 {
-                    var report = new BFTRow
+                    var bftRow = new BFTRow
                     {
                         Value = reader["Value"],
                         Date = Convert.ToDateTime(reader["Date"]),
@@ -137,26 +137,26 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
                     };
 
                     object resultDec = reader["Decimal"];
-                    report.Decimal = resultDec is DBNull ? null : (int?) Convert.ToInt32(resultDec);
+                    bftRow.Decimal = resultDec is DBNull ? null : (int?) Convert.ToInt32(resultDec);
 
                     // Throws if the table code has no axis mapping, and the X and Y orientations
                     // must both be present.
-                    var ordinateaxis = tableClosedAxisMapping[report.TableCode];
+                    var ordinateaxis = tableClosedAxisMapping[bftRow.TableCode];
 
                     // The ordinate code plus a "c" prefix must match the column code exactly once,
                     // for example code 010 matches c010; no match or two matches throws.
                     if (ordinateaxis[AxisOrientation.COLUMNS].Any())
                         ordinateHelper.GetXOrdinates(
-                            report,
+                            bftRow,
                             ordinateaxis[AxisOrientation.COLUMNS]
-                            .Single(x => $"c{((Code)x.Current.Code).ConceptCode}" == report.ColumnCode));
+                            .Single(x => $"c{((Code)x.Current.Code).ConceptCode}" == bftRow.ColumnCode));
                     // Rows match the same way with an "r" prefix, for example code 020 matches
                     // r020.
                     if (ordinateaxis[AxisOrientation.ROWS].Any())
                         ordinateHelper.GetYOrdinates(
-                            report,
+                            bftRow,
                             ordinateaxis[AxisOrientation.ROWS]
-                                .Single(x => $"r{((Code)x.Current.Code).ConceptCode}" == report.RowCode));
+                                .Single(x => $"r{((Code)x.Current.Code).ConceptCode}" == bftRow.RowCode));
 
                     foreach (var item in context)
                     {
@@ -166,7 +166,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
                         {
                             // Every context column must have exactly one entry in the mapping, or
                             // Single throws.
-                            report.AddDimensionConcept(new DimensionConcept(
+                            bftRow.AddDimensionConcept(new DimensionConcept(
                                 contextmapping.Single(x => x.Key == item).Value,
                                 item), 
                             reader[item]);
@@ -174,14 +174,14 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
                     }
 
                     // Entity data comes from the base report, not from the database rows.
-                    report.Scheme = baseReport.Scheme;
-                    report.Identifier = baseReport.Identifier;                      
+                    bftRow.Scheme = baseReport.Scheme;
+                    bftRow.Identifier = baseReport.Identifier;                      
 
-                    mrrep.AddBFTRow(report);
+                    bftReport.AddBFTRow(bftRow);
                 }
             }
         
-            return mrrep;
+            return bftReport;
         }
 
         /// <summary>
