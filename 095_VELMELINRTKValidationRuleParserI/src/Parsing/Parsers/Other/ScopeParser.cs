@@ -35,9 +35,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Other
             // Addresses are matched by their string form in order, so the same parts in a
             // different order count as different.
             var addr1 = vars.First().Address.Select(a => a.ToString());
-            foreach (var a2nov in vars.Skip(1))
+            foreach (var otherVariable in vars.Skip(1))
             {
-                var addr2 = a2nov.Address.Select(a => a.ToString());
+                var addr2 = otherVariable.Address.Select(a => a.ToString());
                 if (!addr1.SequenceEqual(addr2))
                     throw new ArgumentException("Scope() function argument variables addresses must be equal");
             }
