@@ -251,12 +251,12 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
             // "7_15_42".
             cellMembersDbIDS.Sort();
 
-            string dbIDsIppemberConcatenated = "";
+            string memberDbIDsConcatenated = "";
             foreach (int id in cellMembersDbIDS)
-                dbIDsIppemberConcatenated += $"{id}_";
+                memberDbIDsConcatenated += $"{id}_";
             // Removes the trailing separator left by the loop; an address with no closed elements
             // gives an empty key.
-            dbIDsIppemberConcatenated = dbIDsIppemberConcatenated.Trim(new[] { '_' });
+            memberDbIDsConcatenated = memberDbIDsConcatenated.Trim(new[] { '_' });
 
             IDDSRCCode rcCode = new RCCodeBuilder().BuildRCCode(codePerOrientationDictionary);
 
@@ -269,7 +269,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
 
             if (possibleMembers != null)
                 result = new DDSEnumerationFactColumn(
-                    dbIDsIppemberConcatenated,
+                    memberDbIDsConcatenated,
                     rcCode,
                     tableIdColumnCount,
                     cell.dataType,
@@ -278,13 +278,13 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
                     possibleMembers);
             else
                 result = new DDSFactColumn(
-                    dbIDsIppemberConcatenated,
+                    memberDbIDsConcatenated,
                     rcCode,
                     tableIdColumnCount,
                     cell.dataType,
                     metric,
                     dimensionMemberPairs,
-                    _multiCurrencyHelper.IsMultiCurrency(tableIdColumnCount, dbIDsIppemberConcatenated));
+                    _multiCurrencyHelper.IsMultiCurrency(tableIdColumnCount, memberDbIDsConcatenated));
 
             return result;
         }
