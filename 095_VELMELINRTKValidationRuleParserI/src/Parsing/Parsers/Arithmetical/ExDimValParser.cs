@@ -44,10 +44,10 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 
                 AssureCorrectDefinition(param1, Definition.VARIABLE, "ExDimVal() argument");
 
-                var variablNode = param1 as IVariableNode;
+                var parsedVariable = param1 as IVariableNode;
                 // Builds a new VariableNode from Table, ReferenceIndicator and DefaultValue only;
                 // other members of the parsed node are not carried over.
-                var variableNode = new VariableNode(variablNode.Table, variablNode.ReferenceIndicator, variablNode.DefaultValue, null);
+                var variableNode = new VariableNode(parsedVariable.Table, parsedVariable.ReferenceIndicator, parsedVariable.DefaultValue, null);
 
                 return new ExDimValWithVariableNode(variableNode, arg2);
             }

@@ -64,10 +64,10 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 
             AssureCorrectDefinition(param1, Definition.VARIABLE, "[T]TyDimVal() argument");
 
-            var variablNode = param1 as IVariableNode;
+            var parsedVariable = param1 as IVariableNode;
             // Unlike ExDimVal, this passes false as a fourth constructor argument; the copy keeps
             // only Table, ReferenceIndicator and DefaultValue from the parsed node.
-            var variableNode = new VariableNode(variablNode.Table, variablNode.ReferenceIndicator, variablNode.DefaultValue, false);
+            var variableNode = new VariableNode(parsedVariable.Table, parsedVariable.ReferenceIndicator, parsedVariable.DefaultValue, false);
 
             switch (_type)
             {
