@@ -29,7 +29,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser
         /// </summary>
         public Context GetContext(XElement xbrlElement, XElement context, IReadOnlyDictionary<string, string> prefixes)
         {
-            var innerValue = new List<ContextElement>();
+            var contextElements = new List<ContextElement>();
             XElement scenario = context.Element(_scenarioName);
             if (scenario != null)
             {
@@ -48,17 +48,17 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser
                         string innerElementValue = GetInnerValuForTypedDimension(xbrlElement, prefixes, item);
                         bool isNull = IsNull(item);
                         var typedContext = new TypedContext(dimensionprefixName + ":" + dimensionname, innerElementValue, isNull);
-                        innerValue.Add(typedContext);
+                        contextElements.Add(typedContext);
                     }
                     else
                     {
                         string innerElementValue = GetInnerValueForExplicitDimension(prefixes, item);
                         const string separator = ":";
                         var explicitContext = new ExplicitContext(dimensionprefixName + separator + dimensionname, innerElementValue);
-                        innerValue.Add(explicitContext);
+                        contextElements.Add(explicitContext);
                     }
                 }
-                return new Context(innerValue);
+                return new Context(contextElements);
             }
             return new Context(new List<ContextElement>());
         }
