@@ -43,7 +43,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer
         /// The XML Schema instance namespace, which holds the nil attribute used on typed dimension
         /// members.
         /// </summary>
-        public const string XMLSCHEMA_INSTANCE_NAMEPSACE = "http://www.w3.org/2001/XMLSchema-instance";
+        public const string XMLSCHEMA_INSTANCE_NAMESPACE = "http://www.w3.org/2001/XMLSchema-instance";
         public const string NIL_ATTRIBUTE = "nil";
     }
 }

@@ -20,7 +20,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser
         public ImportContextBuilder()
         {
             _scenarioName = XName.Get(NamespacesAndNames.SCENARIO_ELEMENT, NamespacesAndNames.XBRL_NAMESPACE);
-            _nilAttributeName = XName.Get(NamespacesAndNames.NIL_ATTRIBUTE, NamespacesAndNames.XMLSCHEMA_INSTANCE_NAMEPSACE);
+            _nilAttributeName = XName.Get(NamespacesAndNames.NIL_ATTRIBUTE, NamespacesAndNames.XMLSCHEMA_INSTANCE_NAMESPACE);
         }
 
         /// <summary>
