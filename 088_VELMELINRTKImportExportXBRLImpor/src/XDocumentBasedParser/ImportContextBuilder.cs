@@ -45,7 +45,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser
                     // treated as an explicit member.
                     if (item.HasElements)
                     {
-                        string innerElementValue = GetInnerValuForTypedDimension(xbrlElement, prefixes, item);
+                        string innerElementValue = GetInnerValueForTypedDimension(xbrlElement, prefixes, item);
                         bool isNull = IsNull(item);
                         var typedContext = new TypedContext(dimensionprefixName + ":" + dimensionname, innerElementValue, isNull);
                         contextElements.Add(typedContext);
@@ -97,7 +97,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.XDocumentBasedParser
             return prefixName + separator + strParts[1];
         }
 
-        private string GetInnerValuForTypedDimension(XElement xbrlElement, IReadOnlyDictionary<string, string> prefixes, XElement item)
+        private string GetInnerValueForTypedDimension(XElement xbrlElement, IReadOnlyDictionary<string, string> prefixes, XElement item)
         {
             XElement typedMemberContent = item.Elements().Single();
             string localName = typedMemberContent.Name.LocalName;
