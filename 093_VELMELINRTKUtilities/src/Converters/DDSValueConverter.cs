@@ -13,7 +13,7 @@ namespace VELMELIN.RTK.Utilities.Converters
         {
             object converted;
             int intVal;
-            decimal dalVal, percVal;
+            decimal decVal, percVal;
 
             string valueStr = value as string;
 
@@ -32,9 +32,9 @@ namespace VELMELIN.RTK.Utilities.Converters
 
                     case DataType.DECIMAL:
                     case DataType.MONETARY:
-                        if (decimal.TryParse(valueStr, out dalVal))
+                        if (decimal.TryParse(valueStr, out decVal))
                         {
-                            return dalVal;
+                            return decVal;
                         }
                         break;
 
