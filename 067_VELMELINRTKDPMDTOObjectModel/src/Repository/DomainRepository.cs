@@ -27,11 +27,11 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         {
             if (allDomains != null) return allDomains;
 
-            var t = new List<IDomain>();
-            foreach (OLDDPM.Model.Interfaces.IDomain ta in ModelContainer.Dictionary.ExplicitTypedDomains)
-                t.Add(domainMapper.Map(ta));
+            var domains = new List<IDomain>();
+            foreach (OLDDPM.Model.Interfaces.IDomain domain in ModelContainer.Dictionary.ExplicitTypedDomains)
+                domains.Add(domainMapper.Map(domain));
 
-            allDomains = t.AsReadOnly();
+            allDomains = domains.AsReadOnly();
             return allDomains;
 
         }

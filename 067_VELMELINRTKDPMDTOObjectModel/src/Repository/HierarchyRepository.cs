@@ -29,15 +29,15 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         {
             if (allHierachies != null) return allHierachies;
 
-            var ar = new List<IHierarchy>();
+            var hierarchies = new List<IHierarchy>();
 
-            foreach (ExplicitDomain ta in ModelContainer.Dictionary.ExplicitDomains)
+            foreach (ExplicitDomain domain in ModelContainer.Dictionary.ExplicitDomains)
             {
-                foreach (Hierarchy th in ta.Hierarchies)
-                    ar.Add(mapper.Map(th));
+                foreach (Hierarchy hierarchy in domain.Hierarchies)
+                    hierarchies.Add(mapper.Map(hierarchy));
             }
 
-            allHierachies = ar.AsReadOnly();
+            allHierachies = hierarchies.AsReadOnly();
             return allHierachies;
         }
 

@@ -27,17 +27,17 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         {
             if (allMembers != null) return allMembers;
 
-            var t = new List<IExplicitMember>();
+            var members = new List<IExplicitMember>();
 
-            foreach (ExplicitDomain ta in ModelContainer.Dictionary.ExplicitDomains)
+            foreach (ExplicitDomain domain in ModelContainer.Dictionary.ExplicitDomains)
             {
                 // The domain's code, owner and release are passed along because the member's
                 // composite code includes its domain.
-                foreach (ExplicitMember ts in ta.Members)
-                    t.Add(mapper.Map(ts, ta.Code, ta.Owner.Code, ta.Release));
+                foreach (ExplicitMember member in domain.Members)
+                    members.Add(mapper.Map(member, domain.Code, domain.Owner.Code, domain.Release));
             }
 
-            allMembers = t.AsReadOnly();
+            allMembers = members.AsReadOnly();
             return allMembers;
         }
 
