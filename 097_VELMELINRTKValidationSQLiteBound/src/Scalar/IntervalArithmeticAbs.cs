@@ -20,9 +20,9 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
 
             var interval1 = Interval.FromJSON(args.Single() as string);
 
-            var generalSpecificInterval = _intervalArithmetic.Absolute(interval1);
+            var absolute = _intervalArithmetic.Absolute(interval1);
 
-            return generalSpecificInterval.ToJSON();
+            return absolute.ToJSON();
         }
     }
 }
