@@ -27,9 +27,9 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ImporterV2
 
         public Context GetContext(XElement xbrlElement, XElement context, IReadOnlyDictionary<string, string> prefixes)
         {
-            var betterContext = _importContextBuilder.GetContext(xbrlElement, context, prefixes);
+            var parsedContext = _importContextBuilder.GetContext(xbrlElement, context, prefixes);
 
-            var contextElements = betterContext.Elements;
+            var contextElements = parsedContext.Elements;
 
             var modifiedContextElements = new List<ContextElement>();
 
