@@ -184,9 +184,9 @@ namespace VELMELIN.RTK.ViewStructure.Model
             using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
             {
                 var res = md5.ComputeHash(Encoding.Default.GetBytes(string.Join("|", axisPositionHashCodes)));
-                var gHsh = new BigInteger(res);
+                var hashBigInt = new BigInteger(res);
                 // The 16-byte digest becomes a BigInteger only so it can be folded into an int.
-                _hashCode = gHsh.GetHashCode();
+                _hashCode = hashBigInt.GetHashCode();
             }
 
             return _hashCode.Value;

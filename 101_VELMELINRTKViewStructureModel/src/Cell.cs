@@ -296,8 +296,8 @@ namespace VELMELIN.RTK.ViewStructure.Model
             using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
             {
                 var res = md5.ComputeHash(Encoding.Default.GetBytes(string.Join("|", dataToHash)));
-                var gHsh = new BigInteger(res);
-                _hashCode = gHsh.GetHashCode();
+                var hashBigInt = new BigInteger(res);
+                _hashCode = hashBigInt.GetHashCode();
             }
 
             return _hashCode.Value;

@@ -153,8 +153,8 @@ namespace VELMELIN.RTK.ViewStructure.Model
             using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
             {
                 var res = md5.ComputeHash(Encoding.Default.GetBytes(string.Join("|", dataToHash)));
-                var gHsh = new BigInteger(res);
-                HashCode = gHsh.GetHashCode();
+                var hashBigInt = new BigInteger(res);
+                HashCode = hashBigInt.GetHashCode();
             }
 
             return HashCode.Value;
