@@ -15,47 +15,47 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         public Model.Axis Map(VELMELIN.OLDDPM.Model.Framework framework, VELMELIN.OLDDPM.Model.Taxonomy taxonomy, VELMELIN.OLDDPM.Model.Table table, VELMELIN.OLDDPM.Model.Axis axis)
         {
             // order for custom casting according to type          
-            Model.Axis axis_to_cast;
+            Model.Axis dtoAxis;
             // Semi-open is tested before open, because the matching type decides which
             // categorisation mapper overload applies.
             if (axis is VELMELIN.OLDDPM.Model.SemiOpenAxis)
             {
                 var semiOpenAxis = axis as VELMELIN.OLDDPM.Model.SemiOpenAxis;
-                var openx = new Model.SemiOpenAxis
+                var semiOpenDtoAxis = new Model.SemiOpenAxis
                                 {
                                     IsMemberIncluded = semiOpenAxis.isMemberIncluded,
                                     DimensionalCategorisation = dcMapper.Map(semiOpenAxis.DimensionalCategorizations)
                                 };
 
-                axis_to_cast = openx;
+                dtoAxis = semiOpenDtoAxis;
             }
             else
                 if (axis is VELMELIN.OLDDPM.Model.OpenAxis)
                 {
-                    axis_to_cast = new Model.OpenAxis();
-                    ((Model.OpenAxis)axis_to_cast).DimensionalCategorisation = dcMapper.Map((axis as VELMELIN.OLDDPM.Model.OpenAxis).DimensionalCategorizations);
+                    dtoAxis = new Model.OpenAxis();
+                    ((Model.OpenAxis)dtoAxis).DimensionalCategorisation = dcMapper.Map((axis as VELMELIN.OLDDPM.Model.OpenAxis).DimensionalCategorizations);
                 }
                 
                 else
                 {
                     // Anything not semi-open or open is taken as closed; the as cast gives null
                     // for other types and the property access then throws.
-                    axis_to_cast = new Model.ClosedAxis();
-                    ((Model.ClosedAxis)axis_to_cast).DimensionalCategorisations = dcMapper.Map((axis as VELMELIN.OLDDPM.Model.ClosedAxis).DimensionalCategorizations);
+                    dtoAxis = new Model.ClosedAxis();
+                    ((Model.ClosedAxis)dtoAxis).DimensionalCategorisations = dcMapper.Map((axis as VELMELIN.OLDDPM.Model.ClosedAxis).DimensionalCategorizations);
                 }
 
             // Labels and description are copied after the subtype is built, so they land on the
             // returned object.
-            mapper.Map(axis, axis_to_cast);
+            mapper.Map(axis, dtoAxis);
             // Parsing by name requires the old and new orientation enums to share member names;
             // otherwise Enum.Parse throws.
-            axis_to_cast.AxisType = (AxisOrientation)Enum.Parse(typeof(AxisOrientation), axis.AxisType.ToString());
+            dtoAxis.AxisType = (AxisOrientation)Enum.Parse(typeof(AxisOrientation), axis.AxisType.ToString());
             // Code chains owner prefix, code and release of framework, taxonomy, table and axis;
             // taxonomy also adds its version.
-            axis_to_cast.Code = new FraTaxTabCode(framework.Owner.Prefix, framework.Code, framework.Release, taxonomy.Owner.Prefix, taxonomy.Code, taxonomy.Version, taxonomy.Release, table.Owner.Prefix, table.Code, table.Release, axis.Owner.Prefix, axis.Code, axis.Release);
-            axis_to_cast.ExternalCodes = axis.ExternalCodes;
+            dtoAxis.Code = new FraTaxTabCode(framework.Owner.Prefix, framework.Code, framework.Release, taxonomy.Owner.Prefix, taxonomy.Code, taxonomy.Version, taxonomy.Release, table.Owner.Prefix, table.Code, table.Release, axis.Owner.Prefix, axis.Code, axis.Release);
+            dtoAxis.ExternalCodes = axis.ExternalCodes;
 
-            return axis_to_cast;
+            return dtoAxis;
         }
 
         private DimensionalCategorisationMapper dcMapper = new DimensionalCategorisationMapper();
