@@ -215,10 +215,10 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
                     else
                         mem = new ConceptCode(dimMem.MemberID, dimMem.MemberOwner + "_" + dimMem.DomainOwner + "_" + dimMem.DomainCode + ":" + dimMem.MemberCode, dimMem.MemberCode, dimMem.MemberOwner);
 
-                    Code dimDomPair = new Code(dimMem.DomainOwner, dimMem.DomainCode, dimMem.Release);
+                    Code domainCode = new Code(dimMem.DomainOwner, dimMem.DomainCode, dimMem.Release);
                     // Throws KeyNotFoundException if the member's domain is not an explicit domain
                     // loaded at construction.
-                    DomCode defMemb = defaultMembers[dimDomPair];
+                    DomCode defMemb = defaultMembers[domainCode];
                     bool isDefaultMember = false;
                     // A member is flagged as the default when code and owner match the domain's
                     // default member.
