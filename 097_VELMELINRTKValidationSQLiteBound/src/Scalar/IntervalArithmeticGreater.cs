@@ -22,9 +22,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
             var interval2 = Interval.FromJSON(args.Last() as string);
 
             // Returns the comparison result as is, not as JSON, so SQL sees a plain value.
-            var greater = _intervalArithmetic.Greater(interval1, interval2);
-
-            return greater;
+            return _intervalArithmetic.Greater(interval1, interval2);
         }
     }
 }

@@ -22,9 +22,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
             var interval1 = Interval.FromJSON(args.First() as string);
             var interval2 = Interval.FromJSON(args.Last() as string);
             
-            var greaterEqual = _intervalArithmetic.GreaterOrEqual(interval1, interval2);
-
-            return greaterEqual;
+            return _intervalArithmetic.GreaterOrEqual(interval1, interval2);
         }
     }
 }
