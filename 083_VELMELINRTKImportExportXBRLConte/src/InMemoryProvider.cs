@@ -55,8 +55,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.DatabaseProvider
             // empty-list return.
             try
             {
-                var result = _mapping[contextMappingID][metricMappingID];
-                return result;
+                return _mapping[contextMappingID][metricMappingID];
             }
             catch
             {
