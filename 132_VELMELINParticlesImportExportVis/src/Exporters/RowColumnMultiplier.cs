@@ -24,8 +24,7 @@ public class RowColumnMultiplier : IRowColumnMultiplier
     public void FillContextInDirection(IXLWorksheet sheet, IReadOnlyDictionary<string, int> mapping,
         Orientation orientation, int step, IEnumerable<ContextCombination> contexts)
     {
-        // The name is misleading: this is true for Orientation.Y, which repeats rows.
-        var isXOrientation = orientation == Orientation.Y;
+        var isYOrientation = orientation == Orientation.Y;
 
         var lastColumn = sheet.LastColumnUsed().ColumnNumber();
         var lastRow = sheet.LastRowUsed().RowNumber();
@@ -35,7 +34,7 @@ public class RowColumnMultiplier : IRowColumnMultiplier
 
         // For rows, copyFrom is never used (-1). For columns, it is the smallest mapped row of the
         // first context's open-axis codes, where the copied block starts.
-        var copyFrom = isXOrientation ?
+        var copyFrom = isYOrientation ?
             -1 :
             mapping // pick location of the open/semi-open axis (first only, assumption: contexts are represented as last rows/columns)
                     .Where(m => (contexts.First().Values.Keys).Select(c => _dTOHelper.GetOpenAxisOrdinateDtoCode(c.Axis).BusinessCode).Contains(m.Key))
@@ -48,12 +47,12 @@ public class RowColumnMultiplier : IRowColumnMultiplier
         // only the later ones.
         _rcMultiplierHelper.FillContext(sheet, mapping, orientation, contexts.First(), start);
 
-        var range = isXOrientation ? sheet.Range(start, 1, end, lastColumn) : sheet.Range(copyFrom, start, lastRow, end);
+        var range = isYOrientation ? sheet.Range(start, 1, end, lastColumn) : sheet.Range(copyFrom, start, lastRow, end);
 
         Dictionary<int, IXLDataValidation>? rangeValidations = null;
         // Validations are captured before copying, because they are only reapplied when single
         // rows are repeated.
-        var addValidations = isXOrientation && step == 1; // for now add validations for x because it's only implemented there
+        var addValidations = isYOrientation && step == 1; // for now add validations for y because it's only implemented there
         if(addValidations)
             rangeValidations = range.Cells().ToDictionary(c => c.WorksheetColumn().ColumnNumber(), c => c.GetDataValidation());
 
