@@ -32,10 +32,8 @@ public class PerSheetExporter : IPerSheetExporter
         var rowStep = 0;
         var colStep = 0;
 
-        // The names look swapped: xContext holds the Y (row) contexts and yContext holds the X
-        // ones.
-        var xContext = context.OrientationContext[Orientation.Y][sheetContext];
-        var yContext = context.OrientationContext[Orientation.X][sheetContext];
+        var rowContexts = context.OrientationContext[Orientation.Y][sheetContext];
+        var columnContexts = context.OrientationContext[Orientation.X][sheetContext];
 
         // For example, with DATA at 10 and DATAEND at 12, each row context uses 3 rows.
         if(_ddsHelper.ContainsOpenAxis(structure, Orientation.Y))
@@ -45,10 +43,10 @@ public class PerSheetExporter : IPerSheetExporter
             colStep = mapping.Columns["DATAEND"] - mapping.Columns["DATA"] + 1;
 
         if(rowStep != 0)
-            _rcMultiplier.FillContextInDirection(sheet, mapping.Rows, Orientation.Y, rowStep, xContext);
+            _rcMultiplier.FillContextInDirection(sheet, mapping.Rows, Orientation.Y, rowStep, rowContexts);
 
         if(colStep != 0)
-            _rcMultiplier.FillContextInDirection(sheet, mapping.Columns, Orientation.X, colStep, yContext);
+            _rcMultiplier.FillContextInDirection(sheet, mapping.Columns, Orientation.X, colStep, columnContexts);
 
         foreach(var dds in context.DdsWithContext[sheetContext])
             PutValuesInCells(sheet, dds, rowStep, colStep, structure, mapping);
