@@ -50,7 +50,7 @@ internal class XbrlImporter : Net6ComponentIntegrator, IImporter
         );
 
         RaiseOnNextStep(new OnNextStepEventArgument(null, PreparingImporterStep));
-        var xbrlCsvImporter = currentLifetimeScope.Resolve<IXbrlImporter>();
+        var xbrlImporter = currentLifetimeScope.Resolve<IXbrlImporter>();
 
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingImporterStep, PreparingData));
         var reportRepository = currentLifetimeScope.Resolve<IReportRepository>();
@@ -61,7 +61,7 @@ internal class XbrlImporter : Net6ComponentIntegrator, IImporter
 
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
         using (var outputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            xbrlCsvImporter.Import(report, ddsStructureRepositoryDictionary.Values, outputStream);
+            xbrlImporter.Import(report, ddsStructureRepositoryDictionary.Values, outputStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Importing, ImportFinished));
         RaiseOnNextStep(new OnNextStepEventArgument(ImportFinished, null));
