@@ -68,8 +68,8 @@ public class XbrlCsvImporter : Net6ComponentIntegrator, IImporter
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
         // The file is opened for reading an existing file; a missing path throws here, after three
         // steps have already been raised.
-        using (var outputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            xbrlCsvImporter.Import(report, ddsStructureRepositoryDictionary, outputStream);
+        using (var inputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            xbrlCsvImporter.Import(report, ddsStructureRepositoryDictionary, inputStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Importing, ImportFinished));
         // A final transition to null marks the sequence as finished for listeners.

@@ -60,8 +60,8 @@ internal class XbrlImporter : Net6ComponentIntegrator, IImporter
         var ddsStructureRepositoryDictionary = currentLifetimeScope.Resolve<IDdsMappingUtility>().GetDdsMapping(report);
 
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingData, Importing));
-        using (var outputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            xbrlImporter.Import(report, ddsStructureRepositoryDictionary.Values, outputStream);
+        using (var inputStream = File.Open(inputPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            xbrlImporter.Import(report, ddsStructureRepositoryDictionary.Values, inputStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Importing, ImportFinished));
         RaiseOnNextStep(new OnNextStepEventArgument(ImportFinished, null));
