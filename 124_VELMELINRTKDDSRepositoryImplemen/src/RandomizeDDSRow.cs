@@ -12,13 +12,13 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Randomize
     {
         private readonly RandomizeDDSRepository _repository;
         public IDDSRow UnderlayingDDSRow { get; }
-        private Dictionary<string, dynamic> _enumerations;
+        private Dictionary<string, dynamic> _cachedValues;
 
         public RandomizeDDSRow(IDDSRow ddsRow, RandomizeDDSRepository repository) : base(repository.GetColums(), repository.GetMultiCurrencyColumns())
         {
             _repository = repository;
             UnderlayingDDSRow = ddsRow;
-            _enumerations = new Dictionary<string, dynamic>();
+            _cachedValues = new Dictionary<string, dynamic>();
         }
 
         /// <summary>
@@ -27,19 +27,19 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Randomize
         /// </summary>
         public new object this[string index] {
             get {
-                if (_enumerations.Keys.Contains(index))
+                if (_cachedValues.Keys.Contains(index))
                 {
-                    return _enumerations[index];
+                    return _cachedValues[index];
                 }
 
                 if (_repository.ShouldRandomizeData(index))
                 {
-                    _enumerations.Add(index, GetRandomData(index));
-                    return _enumerations[index];
+                    _cachedValues.Add(index, GetRandomData(index));
+                    return _cachedValues[index];
                 }
-                _enumerations.Add(index, UnderlayingDDSRow[index]);
+                _cachedValues.Add(index, UnderlayingDDSRow[index]);
 
-                return _enumerations[index];
+                return _cachedValues[index];
             }
             // Writes skip the cache, so an already read cell keeps showing its old value.
             set {
