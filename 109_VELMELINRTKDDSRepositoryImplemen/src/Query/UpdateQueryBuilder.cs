@@ -69,7 +69,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database.Query
             return command;
         }
 
-        private string GetUpdateQuery(IDDSRow row, List<object> values, string factTableName, IEnumerable<IDDSColumn> columns, ref int i)
+        private string GetUpdateQuery(IDDSRow row, List<object> values, string tableName, IEnumerable<IDDSColumn> columns, ref int i)
         {
             var columnValueTokens = new List<string>();
             
@@ -81,7 +81,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database.Query
                 i++;
             }
             values.Add(row.ID);
-            var updateQuery = $"UPDATE [{factTableName}] SET{string.Join(", ", columnValueTokens)} WHERE [PK_ID] = @p{i};";
+            var updateQuery = $"UPDATE [{tableName}] SET{string.Join(", ", columnValueTokens)} WHERE [PK_ID] = @p{i};";
             i++;
 
             return updateQuery;
