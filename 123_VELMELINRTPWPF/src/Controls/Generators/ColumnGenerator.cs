@@ -30,7 +30,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 		/// Shared accumulator filled by the recursive GetAllLeafInCollection. It must be reset
 		/// before each top-level call, or leaves from an earlier grid are repeated.
 		/// </summary>
-		List<IHeaderElement> countchecked = new List<IHeaderElement>();
+		List<IHeaderElement> leafHeaders = new List<IHeaderElement>();
 
 		/// <summary>
 		/// This method clears existing dataGrid columns and add new
@@ -43,19 +43,19 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 			var generatedColumns = new List<DataGridTemplateColumn>();
 			gridTable.Columns.Clear(); //Clear the exisisting columns
 
-			IReadOnlyCollection<IHeaderElement> getAllChildren = new List<IHeaderElement>();
+			IReadOnlyCollection<IHeaderElement> leaves = new List<IHeaderElement>();
 			// Reset here because GetAllLeafInCollection only appends and returns this same list.
-			countchecked = new List<IHeaderElement>(); // Clear the counts 
+			leafHeaders = new List<IHeaderElement>(); // Clear the collected leaves 
 
-			getAllChildren = GetAllLeafInCollection(columnsCollection); // Get all the children from the given collection
+			leaves = GetAllLeafInCollection(columnsCollection); // Get all the children from the given collection
 
 			Dictionary<IHeaderElement, int> headerCountDictionary = new Dictionary<IHeaderElement, int>();
 
 			HierarchyHelpers hierarchyHelpers = new HierarchyHelpers();
 
-			for (var counter = 0; counter < getAllChildren.Count; counter++)
+			for (var counter = 0; counter < leaves.Count; counter++)
 			{
-				var columnName = getAllChildren.ElementAt(counter);
+				var leaf = leaves.ElementAt(counter);
 
 				VELMELIN.RTK.Utilities.Enums.DataType? dataType = new VELMELIN.RTK.Utilities.Enums.DataType?(); // Only columns of open row tables whose cell is not shaded get a data type
 				string id = null;
@@ -64,7 +64,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 				// First throws if no such cell exists.
 				if (tableManager.IsOpenRowTable && !tableManager.IsOpenColumnTable)
 				{
-					var c = tableManager.Cells.First(cell => cell.address.Contains(columnName));
+					var c = tableManager.Cells.First(cell => cell.address.Contains(leaf));
 					id = CombineDatabaseIDs(c.address);
 					if (!c.isShaded)
 					{
@@ -74,37 +74,37 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
 				List<VELMELIN.RTK.ViewStructure.IMemberElement> members = null;
 
-				if (columnName is IEnumerationClosedHeaderElement)
+				if (leaf is IEnumerationClosedHeaderElement)
 				{
-					var eClosedHeaderElement = columnName as IEnumerationClosedHeaderElement;
+					var eClosedHeaderElement = leaf as IEnumerationClosedHeaderElement;
 					members = hierarchyHelpers.FlattenMemberElementHierarchy(eClosedHeaderElement.Members);
 				}
 
 				// The first and last flags tell the header template whether it has neighbours on
 				// each side.
-				var last = counter == getAllChildren.Count - 1; // Get if the data header is the last column header
+				var last = counter == leaves.Count - 1; // Get if the data header is the last column header
 
 				// Count the header name for multiple same columnHeaders names
-				if (headerCountDictionary.Any(x => x.Key.Equals(columnName)))
+				if (headerCountDictionary.Any(x => x.Key.Equals(leaf)))
 				{
-					headerCountDictionary[columnName]++;
+					headerCountDictionary[leaf]++;
 				}
 				else
 				{
-					headerCountDictionary.Add(columnName, 1);
+					headerCountDictionary.Add(leaf, 1);
 				}
 
 				// A leaf that occurs more than once gets its running ordinal, e.g. code "1.2"
 				// twice gives "1․2 | 1" and "1․2 | 2". Dots are swapped for "․" because the name
 				// also becomes the clipboard binding path, where '.' separates properties.
-				if (getAllChildren.Count(x => x.Equals(columnName)) > 1)
+				if (leaves.Count(x => x.Equals(leaf)) > 1)
 					//Check for the same name columns and append with the count
 				{
-					generatedColumns.Add(GenerateColumn($"{ columnName.Code.Replace(".", "․")} | {headerCountDictionary[columnName]}", id, gridTable, counter == 0, last, tableManager, controlManager, dataType, true,members));
+					generatedColumns.Add(GenerateColumn($"{ leaf.Code.Replace(".", "․")} | {headerCountDictionary[leaf]}", id, gridTable, counter == 0, last, tableManager, controlManager, dataType, true,members));
 				}
 				else
 				{
-					generatedColumns.Add(GenerateColumn(columnName.Code.Replace(".", "․"), id, gridTable, counter == 0, last, tableManager, controlManager, dataType, true,members));
+					generatedColumns.Add(GenerateColumn(leaf.Code.Replace(".", "․"), id, gridTable, counter == 0, last, tableManager, controlManager, dataType, true,members));
 				}
 			}
 
@@ -128,14 +128,14 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 					// If the header is a closed header & is not abstract, take as a leaf column header in grid
 					if (dataHeader is IClosedHeaderElement && !(dataHeader as IClosedHeaderElement).IsAbstractHeader)
 					{
-						countchecked.Add(dataHeader);
+						leafHeaders.Add(dataHeader);
 						headerFound = true;
 					}
 
 					//Header without any children
 					if (dataHeader.Children.Count == 0 && !headerFound)
 					{
-						countchecked.Add(dataHeader);
+						leafHeaders.Add(dataHeader);
 					}
 					//Header with children
 					else if (dataHeader.Children.Count > 0)
@@ -144,7 +144,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 					}
 				}
 			}
-			return countchecked;
+			return leafHeaders;
 		}
 
 		/// <summary>
