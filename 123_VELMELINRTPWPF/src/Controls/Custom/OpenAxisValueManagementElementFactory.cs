@@ -290,20 +290,20 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             (tb.HeaderElement as IEditingPropertiesProvider).InEdit = false;
 
             var border = tb.Parent as Border;
-            var txtblock = tb.Tag as HeaderElementLabel;
+            var label = tb.Tag as HeaderElementLabel;
 
-            if (border != null && txtblock != null)
+            if (border != null && label != null)
             {
-                HandleTextBoxChanged(border, txtblock, tb, commit);
+                HandleTextBoxChanged(border, label, tb, commit);
             }
 
         }
 
-        private void HandleTextBoxChanged(Border border, HeaderElementLabel txtblock, HeaderElementTextBox tb, bool commit)
+        private void HandleTextBoxChanged(Border border, HeaderElementLabel label, HeaderElementTextBox tb, bool commit)
         {
             // The label goes back into the border before validation, so a refused value still
             // leaves the editor closed.
-            border.Child = txtblock;
+            border.Child = label;
             if (commit)
             {
                 TextBoxValueValidation(tb, null);
