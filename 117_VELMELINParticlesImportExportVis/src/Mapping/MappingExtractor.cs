@@ -32,14 +32,14 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Mapping
             // RowsUsed skips empty rows, so blank sheet lines are neither counted nor read; the
             // sequence is enumerated twice, once here for the progress total.
             var rows = mappingSheet.RowsUsed();
-            var rowCounter = rows.Count();
+            var rowCount = rows.Count();
             // Starts at one so the first report reads 1 of N and the last N of N.
             int currentRow = 1;
 
             foreach (var row in rows)
             {
                 _logger.LogProgressIfEnabled(() =>
-                    new CountProgress(currentRow, rowCounter, Status.Running, "Extracting mapping."));
+                    new CountProgress(currentRow, rowCount, Status.Running, "Extracting mapping."));
 
                 string tableCode = row.Cell(1).GetString();
                 string readName = row.Cell(2).GetString();
