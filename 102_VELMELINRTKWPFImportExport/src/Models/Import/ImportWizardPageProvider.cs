@@ -153,7 +153,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
 
         public override void GoNext()
         {
-            ImportChooseFileFormatViewModel fileFormatPr = GetPageViewModel<ImportChooseFileFormatViewModel>();
+            ImportChooseFileFormatViewModel fileFormatVm = GetPageViewModel<ImportChooseFileFormatViewModel>();
             ImportChooseReportViewModel reportVm = GetPageViewModel<ImportChooseReportViewModel>();
             ChooseTablesViewModel chooseTablesVm = GetPageViewModel<ChooseTablesViewModel>();
 
@@ -164,28 +164,28 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
                 // Get page Reference
                 var chooseTablesPage = PageForViewModel(chooseTablesVm);
                 VELMELIN.RTK.WPF.Controls.ReportProperties.Models.Report report = VELMELIN.RTK.WPF.Controls.ReportProperties.Models.Report.EmptyReport();
-                report.Name = Path.GetFileNameWithoutExtension(fileFormatPr.FileLocation);
+                report.Name = Path.GetFileNameWithoutExtension(fileFormatVm.FileLocation);
                 // The tables page is removed first and then added back only by the formats that
                 // allow table selection. Repeated passes through page 0 therefore never add it
                 // twice.
                 _selectedPages.Remove(chooseTablesPage);
-                switch (fileFormatPr.SelectedFormat.Type)
+                switch (fileFormatVm.SelectedFormat.Type)
                 {
                     case FormatType.XBRL:
                         XBRLImporterHelper xbrlImporterHelper = new();
                         // A false result means a message was already shown. Returning keeps the
                         // wizard on this page.
-                        if (!xbrlImporterHelper.HandleXBRLInstance(report, _defaultCurrency, _moduleRepository, _database, _entityIdentifiers, fileFormatPr.FileLocation, _eventBus)) return;
+                        if (!xbrlImporterHelper.HandleXBRLInstance(report, _defaultCurrency, _moduleRepository, _database, _entityIdentifiers, fileFormatVm.FileLocation, _eventBus)) return;
                         break;
                     case FormatType.DPL:
                         DPLImporterHelper dplImporterHelper = new();
-                        if (!dplImporterHelper.HandleDPLInstance(report, _defaultCurrency, _moduleRepository, _entityIdentifiers, fileFormatPr.FileLocation, _eventBus)) return;
+                        if (!dplImporterHelper.HandleDPLInstance(report, _defaultCurrency, _moduleRepository, _entityIdentifiers, fileFormatVm.FileLocation, _eventBus)) return;
                         _selectedPages.Add(chooseTablesPage);
                         break;
 
                     case FormatType.VisualExcel:
                         VisualExcelImporterHelper visualExcelImporterHelper = new(_moduleRepository, _eventBus);
-                        if (!visualExcelImporterHelper.HandleDPLInstance(report, _defaultCurrency, _entityIdentifiers, fileFormatPr.FileLocation)) return;
+                        if (!visualExcelImporterHelper.HandleDPLInstance(report, _defaultCurrency, _entityIdentifiers, fileFormatVm.FileLocation)) return;
                         _selectedPages.Add(chooseTablesPage);
                         break;
 
@@ -195,7 +195,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
                         // for it are released before moving on.
                         using (var xbrlCsvLifetimeScope = xbrlCsvImporterHelper.CreateHelperLifetimeScope(_container))
                         {
-                            if (!xbrlCsvImporterHelper.HandleXBRLInstance(report, _defaultCurrency, _moduleRepository, xbrlCsvLifetimeScope, _entityIdentifiers, fileFormatPr.FileLocation, _eventBus)) return;
+                            if (!xbrlCsvImporterHelper.HandleXBRLInstance(report, _defaultCurrency, _moduleRepository, xbrlCsvLifetimeScope, _entityIdentifiers, fileFormatVm.FileLocation, _eventBus)) return;
                         }
                         break;
 
@@ -207,7 +207,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
                 }
 
                 reportVm.SelectedReport = report;
-                reportVm.ConfigureReportFields(fileFormatPr.SelectedFormat);
+                reportVm.ConfigureReportFields(fileFormatVm.SelectedFormat);
             }
             // The tables page shows the report as it stands after the user's edits on page 1, so
             // it is handed over here and not on page 0.
@@ -258,16 +258,16 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
 
         private void Import()
         {
-            ImportChooseFileFormatViewModel fileFormatPr = GetPageViewModel<ImportChooseFileFormatViewModel>();
+            ImportChooseFileFormatViewModel fileFormatVm = GetPageViewModel<ImportChooseFileFormatViewModel>();
             ImportChooseReportViewModel reportVm = GetPageViewModel<ImportChooseReportViewModel>();
             ChooseTablesViewModel chooseTablesVm = GetPageViewModel<ChooseTablesViewModel>();
 
             var report = reportVm.SelectedReport;
-            var formatType = fileFormatPr.SelectedFormat;
-            var InstanceLocation = fileFormatPr.FileLocation;
+            var fileFormat = fileFormatVm.SelectedFormat;
+            var instanceLocation = fileFormatVm.FileLocation;
             ProcessProgressWindow progressWindow = new()
             {
-                DataContext = new ImportProgressViewModel(_container, report, _reportRepository, formatType, InstanceLocation, chooseTablesVm, _eventBus, _filingIndicatorRepository, _defaultCurrency)
+                DataContext = new ImportProgressViewModel(_container, report, _reportRepository, fileFormat, instanceLocation, chooseTablesVm, _eventBus, _filingIndicatorRepository, _defaultCurrency)
             };
             // Blocks until the import finishes, then closes the wizard whatever the outcome.
             _ = progressWindow.ShowDialog();
