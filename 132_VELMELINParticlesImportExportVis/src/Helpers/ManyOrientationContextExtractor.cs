@@ -18,7 +18,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
             var rowContexts = new Dictionary<ContextCombination, Dictionary<ContextCombination, int>>();
             var colContexts = new Dictionary<ContextCombination, Dictionary<ContextCombination, int>>();
 
-            foreach (var result in repository.Rows)
+            foreach (var row in repository.Rows)
             {
                 // One instance is shared as Item1 by both tuples, so row and column contexts are
                 // grouped under the same sheet key.
@@ -29,14 +29,14 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
                     {Orientation.Column, new Tuple<ContextCombination, ContextCombination>(zContext, new ContextCombination())}
                 };
 
-                foreach (var context in structure.ContextColumns)
+                foreach (var contextColumn in structure.ContextColumns)
                 {
                     // Values are added in ContextColumns order, and Add throws if a column appears
                     // twice.
-                    if (context.Axis.AxisCode.Orientation == Orientation.Sheet)
-                        zContext.Values.Add(context, result[context]);
+                    if (contextColumn.Axis.AxisCode.Orientation == Orientation.Sheet)
+                        zContext.Values.Add(contextColumn, row[contextColumn]);
                     else
-                        orientationContext[context.Axis.AxisCode.Orientation].Item2.Values.Add(context, result[context]);
+                        orientationContext[contextColumn.Axis.AxisCode.Orientation].Item2.Values.Add(contextColumn, row[contextColumn]);
                 }
 
                 foreach (var pair in orientationContext)
@@ -74,7 +74,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
 
                 var yContext = orientationContext[Orientation.Row].Item2;
                 var xContext = orientationContext[Orientation.Column].Item2;
-                contextSet.DdsWithContext[zContext].Add(new DdsRowContext(result, yContext, yContext.Index, xContext, xContext.Index, zContext));
+                contextSet.DdsWithContext[zContext].Add(new DdsRowContext(row, yContext, yContext.Index, xContext, xContext.Index, zContext));
             }
 
             return contextSet;
