@@ -84,9 +84,9 @@ namespace VELMELIN.RTP.WPF.EventHandler
         private void ColorTableCells(ITableManager tableManager, IControlManager controlManager, ValidationResult result)
         {
             // Earlier highlights are reset first, so only the cells of this result end up marked.
-            foreach (var ss in tableManager.Cells)
+            foreach (var cell in tableManager.Cells)
             {
-                (ss as CellViewModelExtension).IsValidationResult = false;
+                (cell as CellViewModelExtension).IsValidationResult = false;
             }
             
             // Wir suchen nach den Variablen, die als betroffen markiert wurden.
@@ -241,22 +241,22 @@ namespace VELMELIN.RTP.WPF.EventHandler
             var openAxesIds = MapOpenAxesDataTypes(exampleRow);
             var converter = new DataTypeValidator();
 
-            foreach (var f in filters)
+            foreach (var filter in filters)
             {
-                foreach (var v in f.Value)
+                foreach (var filterValue in filter.Value)
                 {
                     // Filter keys with no matching open axis in the row chain are dropped.
-                    if (openAxesIds.ContainsKey(f.Key))
+                    if (openAxesIds.ContainsKey(filter.Key))
                     {
                         // member open axes
-                        if (openAxesIds[f.Key] == DataType.ENUMERATION && !string.IsNullOrEmpty(v))
+                        if (openAxesIds[filter.Key] == DataType.ENUMERATION && !string.IsNullOrEmpty(filterValue))
                         {
-                            newFilters.Add(new Filter(f.Key.ToString(), Convert.ToInt32(v), Filter.ComparatorEnum.Equals));                                
+                            newFilters.Add(new Filter(filter.Key.ToString(), Convert.ToInt32(filterValue), Filter.ComparatorEnum.Equals));                                
                             continue;
                         }
 
-                        var value = converter.ConvertBack(v, openAxesIds[f.Key]);
-                        newFilters.Add(new Filter(f.Key.ToString(), value));
+                        var value = converter.ConvertBack(filterValue, openAxesIds[filter.Key]);
+                        newFilters.Add(new Filter(filter.Key.ToString(), value));
                     }
                 }
             }
@@ -296,7 +296,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
                 // is set, the prefix is ": " followed by the code, but nothing is built for it.
                 if (!tabs.Any(t => t.Title.Contains(instanceID.ToString() + ": " + code.ConceptCode)))
                 {
-                    var c = new Code(code);
+                    var tableCode = new Code(code);
                     if (instanceID.HasValue)
                     {
                         var callbacks = new List<OnFinishEventCallback>()
@@ -312,7 +312,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
 
                         // New tabs are built red, and context, filters and coloring run only once
                         // the build has finished.
-                        eventBus.PublishEvent<BuildTableControlStartEvent>(new BuildTableControlStartEvent(c, instanceID.Value, callbacks, Brushes.Red));
+                        eventBus.PublishEvent<BuildTableControlStartEvent>(new BuildTableControlStartEvent(tableCode, instanceID.Value, callbacks, Brushes.Red));
                     }
                 }
             }
