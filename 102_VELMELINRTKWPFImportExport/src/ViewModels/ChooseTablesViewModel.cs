@@ -154,7 +154,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
             // ReportedTables is lazy, so the mapping and the progress reporting run inside
             // SelectTables on the worker thread.
             await Task.Run(() => TableSelectorViewModel.SelectTables(ReportedTables()))
-                .ContinueWith(manifest =>
+                .ContinueWith(selectionTask =>
                 {
                     SelectTablesButtonEnabled = true;
                     SelectTablesProgressVisible = false;
@@ -164,9 +164,9 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
                     // re-enabled.
                     CommandManager.InvalidateRequerySuggested();
 
-                    if (manifest.IsFaulted)
+                    if (selectionTask.IsFaulted)
                     {
-                        MessageBox.Show(manifest.Exception.GetBaseException().Message);
+                        MessageBox.Show(selectionTask.Exception.GetBaseException().Message);
                     }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
         }
