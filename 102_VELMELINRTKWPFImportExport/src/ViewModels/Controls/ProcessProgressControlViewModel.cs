@@ -133,8 +133,8 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
         }
         private void OpenLocation(object parameter)
         {
-            var psi = "/select, \"" + FolderLocation + "\"";
-            Process.Start("explorer.exe", psi);
+            var arguments = "/select, \"" + FolderLocation + "\"";
+            Process.Start("explorer.exe", arguments);
         }
         private void WindowClose(object parameter)
         {
