@@ -111,11 +111,11 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
             this.GenerateDefinitions(tableColumns, DataTableColumns.Count);
 
-            var TablePutData = new TableGeneratorPutDataHelper();
-            TablePutData.PutDataToColumGrid(table, this.gridsOfRows, tableColumns, tableManager);
+            var putDataHelper = new TableGeneratorPutDataHelper();
+            putDataHelper.PutDataToColumGrid(table, this.gridsOfRows, tableColumns, tableManager);
 
-            var TableFill = new TableGeneratorFillHelper();
-            TableFill.FillHeadersByNullLabels(CheckTableHeadersIsEmpty(), this.gridsOfRows, DataTableColumns, table.RowHeaderWidth);
+            var fillHelper = new TableGeneratorFillHelper();
+            fillHelper.FillHeadersByNullLabels(CheckTableHeadersIsEmpty(), this.gridsOfRows, DataTableColumns, table.RowHeaderWidth);
             // An add-column button is offered only when the first top-level column is not closed;
             // an empty column collection makes First() throw.
             if (!(tableColumns.First() is IClosedHeaderElement))
@@ -385,12 +385,12 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
             for (int i = 0; i < rowsDepth; i++)
             {
-                ColumnDefinition columnDefinitionGrid2 = new ColumnDefinition();
-                columnDefinitionGrid2.Width = new GridLength(RowHeaderDataGridColumns[i].ActualWidth);
-                Binding bindingGrid2 = new Binding("ActualWidth");
-                bindingGrid2.Source = RowHeaderDataGridColumns[i];
-                columnDefinitionGrid2.SetBinding(ColumnDefinition.WidthProperty, bindingGrid2);
-                subgrid.ColumnDefinitions.Add(columnDefinitionGrid2);
+                ColumnDefinition columnDefinition = new ColumnDefinition();
+                columnDefinition.Width = new GridLength(RowHeaderDataGridColumns[i].ActualWidth);
+                Binding widthBinding = new Binding("ActualWidth");
+                widthBinding.Source = RowHeaderDataGridColumns[i];
+                columnDefinition.SetBinding(ColumnDefinition.WidthProperty, widthBinding);
+                subgrid.ColumnDefinitions.Add(columnDefinition);
             }
 
             // Every top-level element counts its non-abstract leaves, or one row if it has none,
@@ -399,19 +399,19 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
             for (int i = 0; i < numberRowsNeeded; i++)
             {
-                RowDefinition rowDefinitionGrid2 = new RowDefinition();
+                RowDefinition rowDefinition = new RowDefinition();
                 // Each header row uses the data grid's RowHeight so row labels stay level with
                 // data rows; this assumes rows never grow past it.
-                rowDefinitionGrid2.Height = new GridLength(table.RowHeight);
-                subgrid.RowDefinitions.Add(rowDefinitionGrid2);
+                rowDefinition.Height = new GridLength(table.RowHeight);
+                subgrid.RowDefinitions.Add(rowDefinition);
             }
 
-            var TablePutData = new TableGeneratorPutDataHelper();
-            TablePutData.PutDataToRowHeaders(this.RowHeaderDataGridColumns, this.RowTableElems, subgrid, tableRows, numberRowsNeeded, tableManager);
+            var putDataHelper = new TableGeneratorPutDataHelper();
+            putDataHelper.PutDataToRowHeaders(this.RowHeaderDataGridColumns, this.RowTableElems, subgrid, tableRows, numberRowsNeeded, tableManager);
 
             var matrix = CheckTableRowHeadersIsEmpty(tableRows, subgrid);
-            var TableFill = new TableGeneratorFillHelper();
-            TableFill.FillRowHeadersByNullLabels(matrix, numberRowsNeeded, subgrid, RowHeaderDataGridColumns);
+            var fillHelper = new TableGeneratorFillHelper();
+            fillHelper.FillRowHeadersByNullLabels(matrix, numberRowsNeeded, subgrid, RowHeaderDataGridColumns);
 
             // An add-row button is offered only when the first top-level row is not closed; an
             // empty row collection makes First() throw.
@@ -495,19 +495,19 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             {
                 // Levels are 1-based in GetFirstInDepth, so header column i describes depth i + 1.
                 var firstElement = tableStructureHelpers.GetFirstInDepth(tableRows, i + 1);
-                DataGridTextColumn dataGridTextColumn1 = new DataGridTextColumn();
-                dataGridTextColumn1.HeaderStyle = columnHeaderStyle;
+                DataGridTextColumn headerColumn = new DataGridTextColumn();
+                headerColumn.HeaderStyle = columnHeaderStyle;
 
                 if (firstElement is IClosedHeaderElement)
                 {
-                    dataGridTextColumn1.HeaderTemplate = helper.GetHeadersTemplateNoContextMenu("", i != 0, true);
+                    headerColumn.HeaderTemplate = helper.GetHeadersTemplateNoContextMenu("", i != 0, true);
                 }
                 else
                 {
                     DataType dataType = DataType.NaN;
                     string code = firstElement.Code;
                     string headerID = firstElement.DatabaseID.ToString();
-                    string column11Name = $"{firstElement.CurrentLanguageLabel} ({code})";
+                    string label = $"{firstElement.CurrentLanguageLabel} ({code})";
                     List<IMemberElement> memberElements = null;
                     if (firstElement is IOpenHeaderElement openHeaderElement) dataType = openHeaderElement.DimensionDataType;
                     else if (firstElement is ISemiOpenHeaderElement semiOpenHeaderElement)
@@ -516,7 +516,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
                         var theElement = semiOpenHeaderElement.Members.First();
                     }
 
-                    dataGridTextColumn1.HeaderTemplate = helper.GetHeadersTemplate(
+                    headerColumn.HeaderTemplate = helper.GetHeadersTemplate(
                         code,
                         headerID,
                         i != 0,
@@ -525,13 +525,13 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
                         tableManager,
                         controlManager,
                         memberElements,
-                        column11Name);
+                        label);
                 }
 
-            dataGridTextColumn1.MinWidth = 70;
-                dataGridTextColumn1.Width = 85;
-            RowHeaderDataGrid.Columns.Add(dataGridTextColumn1);
-            RowHeaderDataGridColumns.Add(dataGridTextColumn1);
+            headerColumn.MinWidth = 70;
+                headerColumn.Width = 85;
+            RowHeaderDataGrid.Columns.Add(headerColumn);
+            RowHeaderDataGridColumns.Add(headerColumn);
             }
 
             // Only leaves oriented as rows are kept; their order defines which code each data row
