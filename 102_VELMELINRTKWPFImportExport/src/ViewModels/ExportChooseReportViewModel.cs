@@ -263,15 +263,15 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
 				Filter = "Taxonomy|*.zip",
 				Multiselect = true
 			};
-			bool? flag = openFileDialog.ShowDialog();
-			if (flag.GetValueOrDefault())
+			bool? dialogResult = openFileDialog.ShowDialog();
+			if (dialogResult.GetValueOrDefault())
 			{
 				foreach (FileInfo item in from fileName in openFileDialog.FileNames
 										  select new FileInfo(fileName))
 				{
 					// Files are matched on full path, so picking the same package again is
 					// skipped. This keeps paths unique, which SingleOrDefault relies on.
-					FileInfo taxonomy = Taxonomies.SingleOrDefault((FileInfo taxonomy) => taxonomy.FullName == item.FullName);
+					FileInfo taxonomy = Taxonomies.SingleOrDefault((FileInfo existing) => existing.FullName == item.FullName);
 					if (taxonomy == null)
 					{
 						Taxonomies.Add(item);

@@ -121,8 +121,8 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Pages
 			{
 				Filter = SelectedFormat.FullName + "|" + SelectedFormat.FileExtensions,
 			};
-			bool? flag = openFileDialog.ShowDialog();
-			if (flag.GetValueOrDefault())
+			bool? dialogResult = openFileDialog.ShowDialog();
+			if (dialogResult.GetValueOrDefault())
 			{
 				FileLocation = openFileDialog.FileName;
 			}
