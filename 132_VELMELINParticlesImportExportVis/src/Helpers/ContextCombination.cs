@@ -27,10 +27,10 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export.Helpers
             // sets, so the insertion order of Values does not matter.
             if (other != null && other.GetHashCode() == GetHashCode() && other.Index == Index && other.Values.Count == Values.Count)
             {
-                var setA = new HashSet<KeyValuePair<IDdsContextColumn, object>>(Values);
-                setA.SymmetricExceptWith(other.Values);
+                var symmetricDifference = new HashSet<KeyValuePair<IDdsContextColumn, object>>(Values);
+                symmetricDifference.SymmetricExceptWith(other.Values);
 
-                return setA.Count == 0;
+                return symmetricDifference.Count == 0;
             }
             return false;
         }

@@ -117,7 +117,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
             {
                 // The query is lazy and is read again for each repository, so each pass builds new
                 // FilingIndicator copies from the repository's current state.
-                IEnumerable<FilingIndicator> fils = filingIndicatorRepository.GetFilingIndicatorsForReport(importedReport).Select(indicator => new FilingIndicator(indicator));
+                IEnumerable<FilingIndicator> filingIndicators = filingIndicatorRepository.GetFilingIndicatorsForReport(importedReport).Select(indicator => new FilingIndicator(indicator));
                 int totalCount = ddsStructure.Values.Count();
                 int count = 0;
                 foreach(IDDSRepository repository in ddsStructure.Values)
@@ -127,7 +127,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
                     // commit. Indicators of empty tables are left as they were.
                     if(repository.Rows.Any())
                     {
-                        foreach(FilingIndicator indicator in fils.Where(indicator => indicator.Table.Code.ConceptCode == repository.Code.TableCode))
+                        foreach(FilingIndicator indicator in filingIndicators.Where(indicator => indicator.Table.Code.ConceptCode == repository.Code.TableCode))
                         {
                             indicator.IsReported = true;
                             indicator.IsFiled = true;
