@@ -60,7 +60,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
             }
         }
 
-        private void Insert(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IDDSRepositoryCode code, IEnumerable<string> columns, IQueryBuilder queryBuiler,
+        private void Insert(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IDDSRepositoryCode code, IEnumerable<string> columns, IQueryBuilder queryBuilder,
             Dictionary<IDDSRow, int?> rowsIDBackup)
         {
             foreach (IDDSRow row in rows)
@@ -69,7 +69,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
                 // insert is also undone.
                 rowsIDBackup.Add(row, row.ID);
 
-                using (IDbCommand command = queryBuiler.InsertRow(row))
+                using (IDbCommand command = queryBuilder.InsertRow(row))
                 {
                     command.Transaction = transaction;
                     command.Prepare();
@@ -86,11 +86,11 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
             }
         }
 
-        private void Update(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IDDSRepositoryCode code, IEnumerable<string> columns, IQueryBuilder queryBuiler)
+        private void Update(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IDDSRepositoryCode code, IEnumerable<string> columns, IQueryBuilder queryBuilder)
         {
             foreach (IDDSRow row in rows)
             {
-                using (IDbCommand command = queryBuiler.UpdateRow(row))
+                using (IDbCommand command = queryBuilder.UpdateRow(row))
                 {
                     command.Transaction = transaction;
                     command.ExecuteNonQuery();
@@ -98,7 +98,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
             }
         }
 
-        private void Delete(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IQueryBuilder queryBuiler)
+        private void Delete(IDatabase database, IDbTransaction transaction, IEnumerable<IDDSRow> rows, IQueryBuilder queryBuilder)
         {
             // Rows deleted before they were ever stored have no database record, so they are
             // skipped.
@@ -106,7 +106,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
             
             foreach (IDDSRow row in rowsToDelete)
             {
-                using (IDbCommand command = queryBuiler.DeleteRow(row))
+                using (IDbCommand command = queryBuilder.DeleteRow(row))
                 {
                     command.Transaction = transaction;
                     command.ExecuteNonQuery();
