@@ -126,14 +126,14 @@ namespace VELMELIN.RTP.WPF.Commands
         /// The checks of a cached handler are never replaced. A later call with the same name and
         /// action returns the first handler, even if its checks differ.
         /// </summary>
-        private CommandHandler GetCommandHandler(string functionType, Action<object> action, params Func<object, bool>[] chceckFunctions)
+        private CommandHandler GetCommandHandler(string functionType, Action<object> action, params Func<object, bool>[] checkFunctions)
         {
             if (_actionToCommand.ContainsKey(functionType) && _actionToCommand[functionType].ContainsKey(action))
             {
                 return _actionToCommand[functionType][action];
             }
 
-            CommandHandler commandHandler = new CommandHandler(action, chceckFunctions);
+            CommandHandler commandHandler = new CommandHandler(action, checkFunctions);
 
             if (!_actionToCommand.ContainsKey(functionType))
             {

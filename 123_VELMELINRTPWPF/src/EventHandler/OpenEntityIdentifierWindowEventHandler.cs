@@ -19,15 +19,15 @@ public class OpenEntityIdentifierWindowEventHandler : EventHandlerBase, IEventHa
         // The window is a UI element and must be created on the dispatcher thread.
         Application.Current.Dispatcher.Invoke(() =>
         {
-            var entityIdentimerSelectorWindow = new EntityIdentifiersSelectorWindow()
+            var entityIdentifierSelectorWindow = new EntityIdentifiersSelectorWindow()
             {
                 Owner = Application.Current.MainWindow
             };
-            entityIdentimerSelectorWindow.DataContext =
-                new EntityIdentifierSelectorViewModel(_event.EntityIdentifier, entityIdentimerSelectorWindow);
+            entityIdentifierSelectorWindow.DataContext =
+                new EntityIdentifierSelectorViewModel(_event.EntityIdentifier, entityIdentifierSelectorWindow);
             // ShowDialog blocks until the dialog closes, so the dispatcher Invoke and this handler
             // only return after that.
-            entityIdentimerSelectorWindow.ShowDialog();
+            entityIdentifierSelectorWindow.ShowDialog();
         });
     }
 }

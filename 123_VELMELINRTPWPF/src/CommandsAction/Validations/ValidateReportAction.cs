@@ -59,9 +59,9 @@ namespace VELMELIN.RTP.WPF.CommandsAction.Validations
         /// Tab titles start with the instance ID before the first ':', e.g. "42:..." gives 42; a
         /// title without a numeric prefix makes Convert throw.
         /// </summary>
-        private int GetInstanceIDFromTabTitle(string tabTile)
+        private int GetInstanceIDFromTabTitle(string tabTitle)
         {
-            return Convert.ToInt32(tabTile.Split(':')[0]);
+            return Convert.ToInt32(tabTitle.Split(':')[0]);
         }
     }
 }

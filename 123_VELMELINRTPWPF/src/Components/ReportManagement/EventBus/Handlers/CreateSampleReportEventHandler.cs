@@ -30,11 +30,11 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
                 var sampleReportGenerator = scope.Resolve<ISampleInstanceGenerator>();
 
                 var currencyRepository=scope.Resolve<ICurrencyRepository>();
-                var moduleReposiotory = scope.Resolve<IModuleRepository>();
+                var moduleRepository = scope.Resolve<IModuleRepository>();
                 var inputGenerator = scope.Resolve<IInputGenerator>();
 
                 var reportGenerationInput = GetRaportGenerationInput(_event.ReportGenerationConfiguration, currencyRepository,
-                    moduleReposiotory, inputGenerator);
+                    moduleRepository, inputGenerator);
 
                 sampleReportGenerator.GenerateSampleInstance(reportGenerationInput);
             }

@@ -274,9 +274,9 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 		{
 			// Validation highlights are cleared on every table manager, not only the saved one,
 			// because a save can make earlier results stale anywhere.
-			foreach (var tableManger in ServiceLocator.Current.GetAllInstances<ITableManager>())
+			foreach (var tableManager in ServiceLocator.Current.GetAllInstances<ITableManager>())
 			{
-				tableManger.ClearValidationResultPresentation();
+				tableManager.ClearValidationResultPresentation();
 			}
 
 			Application.Current.Dispatcher.Invoke(new Action(() =>

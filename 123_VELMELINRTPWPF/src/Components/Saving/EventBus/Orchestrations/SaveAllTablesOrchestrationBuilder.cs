@@ -19,7 +19,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
         /// this value.
         /// </summary>
         private int tablesToSaveCount;
-        private int savedTablexCount;
+        private int savedTablesCount;
         private readonly IEventBus _eventBus;
         private readonly IEnumerable<Helpers.OnFinishEventCallback> _callbacks;
         private readonly IEnumerable<ITableManager> _tableManagers;
@@ -53,7 +53,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
             // Counters reset on every Build, so a builder reused for a second orchestration starts
             // from zero. With three tables the callbacks fire on the third completed save.
             tablesToSaveCount = tableManagers.Count();
-            savedTablexCount = 0;
+            savedTablesCount = 0;
 
             // The check goes in before any save step, so an abort from the user's answer happens
             // before any table is written.
@@ -98,21 +98,21 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
         /// <summary>
         /// Counts the saved table and fires the OnFinish callbacks once all tables are saved
         /// </summary>
-        /// <param name="onFinichEventHandlers">OnFinish callbacks collection</param>
+        /// <param name="onFinishEventHandlers">OnFinish callbacks collection</param>
         /// <param name="tableManager">Element corresponding to currently saved table</param>
         /// <param name="controlManager">Control manager of the currently saved table</param>
-        private void IncreaseSavedTablesAndFireOnFinish(IEnumerable<Helpers.OnFinishEventCallback> onFinichEventHandlers, ITableManager tableManager, IControlManager controlManager)
+        private void IncreaseSavedTablesAndFireOnFinish(IEnumerable<Helpers.OnFinishEventCallback> onFinishEventHandlers, ITableManager tableManager, IControlManager controlManager)
         {
             // Not synchronized, so the count is only reliable while save callbacks run one at a
             // time.
-            savedTablexCount++;
-            if (savedTablexCount == tablesToSaveCount)
+            savedTablesCount++;
+            if (savedTablesCount == tablesToSaveCount)
             {
                 // The callbacks receive the table and control manager of whichever save finished
                 // last, not a summary of all tables.
-                foreach (var onFinichEventHandler in onFinichEventHandlers)
+                foreach (var onFinishEventHandler in onFinishEventHandlers)
                 {
-                    onFinichEventHandler(tableManager, controlManager);
+                    onFinishEventHandler(tableManager, controlManager);
                 }
             }
         }
