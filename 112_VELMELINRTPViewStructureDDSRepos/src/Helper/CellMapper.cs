@@ -35,7 +35,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
         /// </summary>
         private void MapCells(IEnumerable<ICell> cells, IReadOnlyDictionary<string, IDDSFactColumn> columnNameToDDSColumnMapping)
         {
-            var cellContoller = new DDSCellController();
+            var cellController = new DDSCellController();
             var columnNameResolver = new ColumnNameResolver();
 
             foreach (var cell in cells)
@@ -46,7 +46,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
 
                 var columnName = columnNameResolver.ResolveColumnName(cell.address);
 
-                cellContoller.SetDDSColumnBinding(cell, columnNameToDDSColumnMapping[columnName]);
+                cellController.SetDDSColumnBinding(cell, columnNameToDDSColumnMapping[columnName]);
             }
         }
     }
