@@ -30,7 +30,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
     {
         private readonly IContainer _container;
         ILog _logger;
-        private string _defaulCurrency;
+        private string _defaultCurrency;
 
         public string WindowTitle => "Import Status";
 
@@ -57,7 +57,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels.Controls
         ) : base(new[] { chooseTablesViewModel }, true)
         {
             _container = container;
-            _defaulCurrency = defaultCurrency;
+            _defaultCurrency = defaultCurrency;
             _logger = LogManager.GetLogger(typeof(ImportProgressViewModel));
 
             RunImport(report, reportRepository, fileFormat, chooseTablesViewModel, fileLocation, eventBus, filingIndicatorRepository);
