@@ -49,7 +49,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             (System.Windows.Application.Current).Dispatcher.Invoke(() =>
             {
                 IReportsTableViewModel reportsTableViewModel = ServiceLocator.Current.GetInstance<IReportsTableViewModel>();
-                IEnumerable<ExtendedLayoutDocument> tabs = new AvalonDocTableTabHelper().GetTableTabs();
+                IEnumerable<ExtendedLayoutDocument> tabs = new AvalonDockTableTabHelper().GetTableTabs();
                 // Zurücksetzen der Validierungsergebnisse
                 ClearOldValidationResultPresentation(tabs, _event.DockingManager, reportsTableViewModel);
 

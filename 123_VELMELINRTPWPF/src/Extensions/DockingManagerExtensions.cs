@@ -25,7 +25,7 @@ namespace VELMELIN.RTP.WPF.Extensions
 
         public static IEnumerable<ExtendedLayoutDocument> GetAllTabsAndFloatingWindows(this DockingManager dockingManager)
         {
-            return new AvalonDocTableTabHelper().GetTableTabs();
+            return new AvalonDockTableTabHelper().GetTableTabs();
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
             // Runs on the UI thread because the tabs are WPF dock elements.
             Application.Current.Dispatcher.Invoke(() =>
             {
-                var tableTabs = new AvalonDocTableTabHelper().GetTableTabs();
+                var tableTabs = new AvalonDockTableTabHelper().GetTableTabs();
 
                 foreach (var tableTab in tableTabs)
                 {

@@ -10,7 +10,7 @@ namespace VELMELIN.RTP.WPF.Helpers;
 /// Collects the report table tabs open in AvalonDock, whether docked in the main window or floating
 /// in their own windows.
 /// </summary>
-internal class AvalonDocTableTabHelper
+internal class AvalonDockTableTabHelper
 {
     public IEnumerable<ExtendedLayoutDocument> GetTableTabs()
     {
