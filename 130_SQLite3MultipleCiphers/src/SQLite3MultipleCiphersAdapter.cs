@@ -32,8 +32,7 @@ public static class SQLite3MultipleCiphersAdapter
             {
                 // X64 is checked first; any other Windows architecture than X64 or X86 falls
                 // through to the final exception.
-                return ReturnIfFilesExists(Path.Combine(GetDirectory(),
-                @"runtimes\win-x64\native\sqlite3mc_x64.dll"));
+                return ReturnIfFilesExists(Path.Combine(GetDirectory(), WINDOWS_X64_BINARY));
             }
             
             if (RuntimeInformation.OSArchitecture == Architecture.X86)
