@@ -199,7 +199,7 @@ namespace VELMELIN.RTP.WPF.Extensions
             // Any element that is not open is treated as semi-open; a missing selection yields a
             // null value.
             var selectedMember = (element as ISemiOpenHeaderElement).SelectedMember;
-            return (selectedMember as IElement)?.DatabaseID;
+            return selectedMember?.DatabaseID;
         }
 
         /// <summary>

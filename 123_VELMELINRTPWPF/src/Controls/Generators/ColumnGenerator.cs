@@ -218,12 +218,12 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 		/// <returns>appened string</returns>
 		private string CombineDatabaseIDs(IEnumerable<IHeaderElement> cellAddress)
 		{
-			var iids = cellAddress
+			var databaseIds = cellAddress
 				.Where(e => e is IClosedHeaderElement)
-				.Select(x => (x as IElement).DatabaseID)
+				.Select(x => x.DatabaseID)
 				.OrderBy(x => x);
 
-			return string.Join("_", iids);
+			return string.Join("_", databaseIds);
 		}
 	}
 }
