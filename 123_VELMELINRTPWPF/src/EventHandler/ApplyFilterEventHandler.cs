@@ -35,7 +35,7 @@ public class ApplyFilterEventHandler : EventHandlerBase, IEventHandler<ApplyFilt
         // and the result may be null.
         Application.Current.Dispatcher.Invoke(() =>
         {
-            tableViewModel = ((FrameworkElement)_event.ControlManager.TableView).DataContext as TableViewModel;
+            tableViewModel = _event.ControlManager.TableView.DataContext as TableViewModel;
         });
         
         // An empty filter set clears the filtered state instead of running a filter.
@@ -96,7 +96,7 @@ public class ApplyFilterEventHandler : EventHandlerBase, IEventHandler<ApplyFilt
             {
                 var visual = new VisualTreeHelpers();
 
-                var contextMenuHelper = ((FrameworkElement)contextMenu).Tag as ContextMenuHelper;
+                var contextMenuHelper = contextMenu.Tag as ContextMenuHelper;
                 var results = filteredRows.Select(row => row[code]).Distinct();
                 var items = new List<ListViewItem>();
 

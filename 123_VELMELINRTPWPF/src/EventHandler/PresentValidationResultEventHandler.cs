@@ -185,7 +185,7 @@ namespace VELMELIN.RTP.WPF.EventHandler
             (System.Windows.Application.Current).Dispatcher.Invoke(() =>
             {
                 var dg = controlManager.TableDataGrid;
-                foreach (var item in (dg as ItemsControl).Items as IEnumerable)
+                foreach (var item in dg.Items as IEnumerable)
                 {
                     foreach (DataGridColumn column in dg.Columns)
                     {
