@@ -93,7 +93,7 @@ public class PerSheetExporter : IPerSheetExporter
             var cell = _excelHelper.PrepareCell(sheet, currentRowIndex, currentColumnIndex, false, false);
 
             // Membership values are written as resolved member values instead of member objects.
-            if(column.DataType == VELMELIN.Commons.DataType.Memebership && (resourceValue as IMember) is not null)
+            if(column.DataType == VELMELIN.Commons.DataType.Memebership && resourceValue is IMember)
                 resourceValue = _dtoHelper.ResolveMemberValue(resourceValue as IMember);
 
             if(resourceValue is not null)

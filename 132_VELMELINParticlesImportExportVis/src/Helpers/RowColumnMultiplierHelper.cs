@@ -114,7 +114,7 @@ public class RowColumnMultiplierHelper : IRowColumnMultiplierHelper
             var cell = _excelHelper.PrepareCell(worksheet, targetRow, targetColumn, false, false);
 
             // if semi open axis resolve membership
-            var resourceValue = (column.Axis as ISemiOpenAxis) is not null ? _dTOHelper.ResolveMemberValue(value as IMember) : value;
+            var resourceValue = column.Axis is ISemiOpenAxis ? _dTOHelper.ResolveMemberValue(value as IMember) : value;
             if(resourceValue is not null)
             {
                 // DateOnly is written as a DateTime at midnight.
