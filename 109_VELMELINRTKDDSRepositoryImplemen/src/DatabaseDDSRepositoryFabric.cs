@@ -35,9 +35,7 @@ namespace VELMELIN.RTK.DDS.Repository.Implementation.Database
                 module.Code.TaxonomyCode, module.Code.TaxonomyVersion);
 
             IQueryBuilder queryBuilder = GetIQueryBuilder(_database, code, ddsStructure);
-            IDDSRepository repository = BuildIDDSRepository(code, _database, queryBuilder, ddsStructure);
-
-            return repository;
+            return BuildIDDSRepository(code, _database, queryBuilder, ddsStructure);
         }
 
         private IDDSRepository BuildIDDSRepository(IDDSRepositoryCode code, IDatabase database, IQueryBuilder queryBuilder, IDDSStructure ddsStructure)

@@ -24,8 +24,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.Matches
 
             // args[1] is the pattern and args[0] the input, so SQL matches(value, pattern) follows
             // Regex.IsMatch(input, pattern) order.
-            bool isMatch = Regex.IsMatch(evaluatedValue, regex);
-            return isMatch;
+            return Regex.IsMatch(evaluatedValue, regex);
         }
     }
 }

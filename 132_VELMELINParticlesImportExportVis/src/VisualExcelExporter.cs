@@ -139,8 +139,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
             // The template must contain a sheet named "MAPPING"; it supplies every table's cell
             // layout.
             var mappingSheet = workbook.Worksheet("MAPPING");
-            var mappings = _mappingExtractor.Extract(mappingSheet);
-            return mappings;
+            return _mappingExtractor.Extract(mappingSheet);
         }
     }
 }

@@ -76,8 +76,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Mapping
 
             // Deferred: each enumeration builds new TableExcelMapping objects, all sharing the
             // same dictionaries.
-            IEnumerable<ITableExcelMapping> mapping = tablesByCode.Values.Select(tbe => new TableExcelMapping(tbe.table, tbe.rows, tbe.columns, tbe.sheets));
-            return mapping;
+            return tablesByCode.Values.Select(tbe => new TableExcelMapping(tbe.table, tbe.rows, tbe.columns, tbe.sheets));
         }
 
         /// <summary>

@@ -22,8 +22,7 @@ public class XbrlCsvImporterHelper
     {
         // The caller owns the returned scope and must dispose it; it carries the XBRL-CSV report
         // utility registrations.
-        var lifetimeScope = rootLifetimeScope.BeginLifetimeScope(ls => ls.AddXbrlCsvImportReportUtility());
-        return lifetimeScope;
+        return rootLifetimeScope.BeginLifetimeScope(ls => ls.AddXbrlCsvImportReportUtility());
     }  
 
     /// <summary>

@@ -62,8 +62,7 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
 
             // Open-table rows and the emptiness probability pass through unchanged to the input
             // generator.
-            var input = inputGenerator.GenerateInput(reportGenerationConfiguration.ReportName, module.ModuleCode, new EntityIdentifier(reportGenerationConfiguration.EntityIdentifier.Identifier, reportGenerationConfiguration.EntityIdentifier.Scheme), currency, factRangeConfiguration, reportGenerationConfiguration.OpenTableRows, reportGenerationConfiguration.EmptinessProbability);
-            return input;
+            return inputGenerator.GenerateInput(reportGenerationConfiguration.ReportName, module.ModuleCode, new EntityIdentifier(reportGenerationConfiguration.EntityIdentifier.Identifier, reportGenerationConfiguration.EntityIdentifier.Scheme), currency, factRangeConfiguration, reportGenerationConfiguration.OpenTableRows, reportGenerationConfiguration.EmptinessProbability);
         }       
     }
 }
