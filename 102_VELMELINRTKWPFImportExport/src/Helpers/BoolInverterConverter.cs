@@ -14,8 +14,7 @@ public class BoolInverterConverter : IValueConverter
     {
         if (value is bool)
         {
-            bool val = (bool)value;
-            return !val;
+            return !(bool)value;
         }
 
         return value;
@@ -25,8 +24,7 @@ public class BoolInverterConverter : IValueConverter
     {
         if (value is bool)
         {
-            bool val = (bool)value;
-            return !val;
+            return !(bool)value;
         }
 
         return value;

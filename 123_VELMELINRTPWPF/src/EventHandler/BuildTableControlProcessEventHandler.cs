@@ -46,7 +46,6 @@ public class BuildTableControlProcessEventHandler: EventHandlerBase, IEventHandl
 
         // The finished event comes last so its handlers see the built headers, the grid and the
         // initial warning.
-        var _event2 = new BuildTableControlFinishedEvent(_event.TableManager, _event.ControlManager, _event.OnFinishEventHandlers);
-        eventBus.PublishEvent(_event2);
+        eventBus.PublishEvent(new BuildTableControlFinishedEvent(_event.TableManager, _event.ControlManager, _event.OnFinishEventHandlers));
     }
 }

@@ -33,15 +33,12 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         {
             this.tableManager = tableManager;
 
-            var oh = header;
-
-            switch (oh.DimensionDataType)
+            switch (header.DimensionDataType)
             {
                 case DataType.DATE:
                     {
-                        // The lambda parameter shadows oh; the factory delegate runs later, on
-                        // double-click.
-                        return GetLabelkWithUnderlyingElement(oh, oh => GetDatePicker(oh));
+                        // The factory delegate runs later, on double-click.
+                        return GetLabelkWithUnderlyingElement(header, openHeader => GetDatePicker(openHeader));
                     }
                 case DataType.INTEGER:
                 case DataType.DECIMAL:
@@ -50,15 +47,15 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 case DataType.PREFIX:
                 case DataType.MONETARY:
                     {
-                        return GetLabelkWithUnderlyingElement(oh, oh => GetTextBox(oh));
+                        return GetLabelkWithUnderlyingElement(header, openHeader => GetTextBox(openHeader));
                     }
                 case DataType.BOOLEAN:
                     {
-                        return GetComboBox(new List<string> { "TRUE", "FALSE" }, oh);
+                        return GetComboBox(new List<string> { "TRUE", "FALSE" }, header);
                     }
                 case DataType.TRUE:
                     {
-                        return GetComboBox(new List<string> { "TRUE" }, oh);
+                        return GetComboBox(new List<string> { "TRUE" }, header);
                     }
             }
 
