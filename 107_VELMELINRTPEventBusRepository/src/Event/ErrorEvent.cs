@@ -18,9 +18,9 @@ namespace VELMELIN.RTP.EventBusRepository.Event
         /// <summary>
         /// The message is kept beside the exception as given and may be null.
         /// </summary>
-        public ErrorEvent(Exception excepption, string message)
+        public ErrorEvent(Exception exception, string message)
         {
-            Exception = excepption;
+            Exception = exception;
             Message = message;
         }
 
