@@ -120,18 +120,17 @@ public sealed class DatabaseCacheHelper : IDatabaseCacheHelper
 
             while (reader.Read())
             {
-                // The dictionary is keyed by the dimension member ID in column 1 and lists every
-                // datapoint address in column 0 that uses it, which is the reverse of the column
-                // order.
-                var dpaId = reader.GetInt32(1);
-                var dmId = reader.GetInt32(0);
+                // Keyed by the datapoint address ID (column 0); each entry lists the dimension
+                // member IDs (column 1) of that address, in row order.
+                var dimensionMemberId = reader.GetInt32(1);
+                var datapointAddressId = reader.GetInt32(0);
 
                 // The cast holds because every value is created as a List; duplicate pairs are
                 // kept, not merged.
-                if (mapping.ContainsKey(dmId))
-                    ((List<int>)mapping[dmId]).Add(dpaId);
+                if (mapping.ContainsKey(datapointAddressId))
+                    ((List<int>)mapping[datapointAddressId]).Add(dimensionMemberId);
                 else
-                    mapping.Add(dmId, new List<int> { dpaId });
+                    mapping.Add(datapointAddressId, new List<int> { dimensionMemberId });
             }
 
             return mapping;
