@@ -179,26 +179,26 @@ public class TableImportHelper : ITableImportHelper
             {
                 contextRowsMap = CreateContextRowsMap(structure.ContextColumns, repository);
             }
-            var zContextRowQueue = _visualExcelHelper.ExtractRowColumnContextValues(structure, sheet, mapping.Rows, Orientation.Y);
-            var zContextColumnQueue = _visualExcelHelper.ExtractRowColumnContextValues(structure, sheet, mapping.Columns, Orientation.X);
+            var rowContexts = _visualExcelHelper.ExtractRowColumnContextValues(structure, sheet, mapping.Rows, Orientation.Y);
+            var columnContexts = _visualExcelHelper.ExtractRowColumnContextValues(structure, sheet, mapping.Columns, Orientation.X);
 
             // Each pair of row and column context entries is one table repeat; the indices become
             // the steps used to offset cells.
-            for (var rowStep = 0; rowStep < zContextRowQueue.Count(); rowStep++)
+            for (var rowStep = 0; rowStep < rowContexts.Count(); rowStep++)
             {
-                for (var colStep = 0; colStep < zContextColumnQueue.Count(); colStep++)
+                for (var colStep = 0; colStep < columnContexts.Count(); colStep++)
                 {
-                    var zColumnCTX = zContextRowQueue.ElementAt(rowStep);
-                    var zRowCTX    = zContextColumnQueue.ElementAt(colStep);
-                    var combinedContext = ConcatContextDictionaries<(string,Orientation)>(new List<IReadOnlyDictionary<(string,Orientation), object>> { zColumnCTX, zRowCTX, sheetContext });
+                    var rowContext = rowContexts.ElementAt(rowStep);
+                    var columnContext = columnContexts.ElementAt(colStep);
+                    var combinedContext = ConcatContextDictionaries<(string,Orientation)>(new List<IReadOnlyDictionary<(string,Orientation), object>> { rowContext, columnContext, sheetContext });
 
                     // Clearing rows with EmptyRowColumnSemiOpenContextException make them be entirely ignored. 
-                    var removedAllEmptyContextCoordinatesCoordinates = combinedContext.Where(c => c.Value is EmptyRowColumnSemiOpenContextException).ToList();
+                    var emptyContextEntries = combinedContext.Where(c => c.Value is EmptyRowColumnSemiOpenContextException).ToList();
                     // The warning is logged only when the repeat actually holds facts, so fully
                     // blank repeats stay quiet.
-                    if (_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && removedAllEmptyContextCoordinatesCoordinates.Any() && _logger.IsEnabled(LogLevel.Warning))
+                    if (_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && emptyContextEntries.Any() && _logger.IsEnabled(LogLevel.Warning))
                     {
-                        foreach (var emptyContext in removedAllEmptyContextCoordinatesCoordinates)
+                        foreach (var emptyContext in emptyContextEntries)
                         {
                             _logger.LogWarning("Semi-open context value ({emptyContextKey}) is null in sheet {sheetName}, related facts will not be imported", emptyContext.Key, sheet.Name);
                         }
@@ -207,7 +207,7 @@ public class TableImportHelper : ITableImportHelper
                     // Repeats are skipped when any context value is the empty marker, or when they
                     // hold no facts and have no context values; in all other cases a row is
                     // resolved, and it may be created.
-                    if (removedAllEmptyContextCoordinatesCoordinates.Any() || (!_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && combinedContext.All(context => context.Value is EmptyRowColumnSemiOpenContextException)))
+                    if (emptyContextEntries.Any() || (!_insertFactHelper.ContainsFacts(structure, sheet, mapping, rowStep, colStep) && combinedContext.All(context => context.Value is EmptyRowColumnSemiOpenContextException)))
                     {
                         continue;
                     }
