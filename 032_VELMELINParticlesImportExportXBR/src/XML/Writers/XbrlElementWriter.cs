@@ -5,8 +5,8 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers;
 
 public sealed class XbrlElementWriter : IXbrlElementWriter
 {
-    private const string EbaXbrlInstanceNamespace = "http://www.xbrl.org/2003/instance";
-    private const string XbrlLinkbaseNamespace = "http://www.w3.org/1999/xlink";
+    private const string XbrlInstanceNamespace = "http://www.xbrl.org/2003/instance";
+    private const string XLinkNamespace = "http://www.w3.org/1999/xlink";
 
     /// <summary>
     /// Creates the empty root in the instance namespace and declares xbrli and xlink up front. The
@@ -14,10 +14,10 @@ public sealed class XbrlElementWriter : IXbrlElementWriter
     /// </summary>
     public XElement GetXbrlElement()
     {
-        var xbrlElement = new XElement(XName.Get("xbrl", EbaXbrlInstanceNamespace));
+        var xbrlElement = new XElement(XName.Get("xbrl", XbrlInstanceNamespace));
 
-        xbrlElement.AddNamesapce(EbaXbrlInstanceNamespace, "xbrli");
-        xbrlElement.AddNamesapce(XbrlLinkbaseNamespace, "xlink");
+        xbrlElement.AddNamesapce(XbrlInstanceNamespace, "xbrli");
+        xbrlElement.AddNamesapce(XLinkNamespace, "xlink");
 
         return xbrlElement;
     }
