@@ -38,10 +38,10 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
 
             // Creating date element
             var periodElement = new XElement(XName.Get("period", "http://www.xbrl.org/2003/instance"));
-            var instanceElement = new XElement(XName.Get("instant", "http://www.xbrl.org/2003/instance"));
-            instanceElement.SetValue(report.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
+            var instantElement = new XElement(XName.Get("instant", "http://www.xbrl.org/2003/instance"));
+            instantElement.SetValue(report.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
 
-            periodElement.Add(instanceElement);
+            periodElement.Add(instantElement);
             contextElement.Add(periodElement);
 
             // Creating scenario element
@@ -49,15 +49,15 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
             {
                 var scenarioElement = new XElement(XName.Get("scenario", "http://www.xbrl.org/2003/instance"));
 
-                foreach (var contextElement2 in context.Elements)
+                foreach (var element in context.Elements)
                 {
                     // Context elements that are neither explicit nor typed are skipped without any
                     // error.
-                    if (contextElement2 is ExplicitContext explicitContext)
+                    if (element is ExplicitContext explicitContext)
                     {
                         scenarioElement.Add(_explicitContextWriter.GetExplicitContextElement(xbrlElement, explicitContext));
                     }
-                    else if (contextElement2 is TypedContext typedContext)
+                    else if (element is TypedContext typedContext)
                     {
                         scenarioElement.Add(_typedContextWriter.GetTypedContextElement(xbrlElement, typedContext));
                     }
