@@ -12,8 +12,7 @@ public class ValueThresholdHelper
     if (fact is Tuple<double, double> factNumberAsNumberWithThreshold)
     {
       var thresholdRound = _thresholdHelper.GetFactThreshold(factNumberAsNumberWithThreshold);
-      Tuple<double, double> factNumberAsSmallerThanZero = new(factNumberAsNumberWithThreshold.Item1, thresholdRound);
-      return factNumberAsSmallerThanZero;
+      return new Tuple<double, double>(factNumberAsNumberWithThreshold.Item1, thresholdRound);
     }
     else if (fact is string factNumberAsString)
     {
