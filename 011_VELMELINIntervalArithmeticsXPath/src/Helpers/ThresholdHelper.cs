@@ -9,13 +9,13 @@ internal class ThresholdHelper
   /// </summary>
   public double GetFactThreshold(Tuple<double, double> fact)
   {
-    var thresholdRound = fact.Item2;
+    var decimals = fact.Item2;
 
     // An infinite digit count gives a zero margin.
-    if (double.IsInfinity(thresholdRound))
+    if (double.IsInfinity(decimals))
       return 0;
 
     // The cast drops any fractional part of the digit count.
-    return _exp10Helper.IntExp10((int)(thresholdRound * -1)) / 2;
+    return _exp10Helper.IntExp10((int)(decimals * -1)) / 2;
   }
 }
