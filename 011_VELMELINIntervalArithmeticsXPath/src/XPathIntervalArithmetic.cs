@@ -29,9 +29,9 @@ namespace VELMELIN.IntervalArithmetics.XPathImplementation
             double d = (interval1.Value - interval1.Radius) / (interval2.Value - interval2.Radius);
 
             double[] partialResults = { Math.Abs(result - a), Math.Abs(result - b), Math.Abs(result - c), Math.Abs(result - d) };
-            double maksimum = partialResults.Max();
+            double radius = partialResults.Max();
             
-            return Interval.FromValueRadius(result, maksimum);
+            return Interval.FromValueRadius(result, radius);
         }
 
         /// <summary>
