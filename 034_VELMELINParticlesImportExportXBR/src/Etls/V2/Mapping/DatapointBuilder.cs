@@ -63,8 +63,8 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V2.Mapping
             // dimension-member lookup is keyed by.
             foreach (var addressPair in _databaseCacheHelper.DatapointAddresses[datapointID])
             {
-                var t = _databaseCacheHelper.Addresses[addressPair.Key];
-                addresses.Add(new Address(t.TableId, t.ColumnName, GetDimensions(addressPair.Value)));
+                var address = _databaseCacheHelper.Addresses[addressPair.Key];
+                addresses.Add(new Address(address.TableId, address.ColumnName, GetDimensions(addressPair.Value)));
             }
             return addresses;
         }
@@ -90,16 +90,16 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V2.Mapping
         private IReadOnlyDictionary<QName, IEnumerable<QName>> GetDimensionMapping(int datapointAddressID)
         {
             var dimensions = new Dictionary<QName, IEnumerable<QName>>();
-            foreach (var datID in _databaseCacheHelper.DatapointAddressDimensionMembers[datapointAddressID])
+            foreach (var dimensionMemberID in _databaseCacheHelper.DatapointAddressDimensionMembers[datapointAddressID])
             {
-                var t = _databaseCacheHelper.DimensionMembers[datID];
+                var dimensionMember = _databaseCacheHelper.DimensionMembers[dimensionMemberID];
                 // Throws KeyNotFoundException when the stored dimension name is not an explicit
                 // dimension in the repository.
-                var dimension = _dimensionMapping.Value[_databaseCacheHelper.Dimensions[t.DimensionID]];
+                var dimension = _dimensionMapping.Value[_databaseCacheHelper.Dimensions[dimensionMember.DimensionID]];
                 if (dimensions.ContainsKey(dimension))
-                    (dimensions[dimension] as List<QName>).Add(_memberMapping.Value[_databaseCacheHelper.Members[t.MemberID]]);
+                    (dimensions[dimension] as List<QName>).Add(_memberMapping.Value[_databaseCacheHelper.Members[dimensionMember.MemberID]]);
                 else
-                    dimensions.Add(dimension, new List<QName>() { _memberMapping.Value[_databaseCacheHelper.Members[t.MemberID]] });
+                    dimensions.Add(dimension, new List<QName>() { _memberMapping.Value[_databaseCacheHelper.Members[dimensionMember.MemberID]] });
             }
 
             return dimensions;
