@@ -27,17 +27,17 @@ namespace VELMELIN.Particles.ImportExport.DatapointList.Import.Readers
         private readonly ILogger _logger;
 
         public DdsLoader(IDdsColumnResolver ddsColumnResolver,
-                         IDimensionResolver dimensionRepository,
-                         ICurrencyResolver currencyRepository,
-                         IMemberResolver memberRepository,
+                         IDimensionResolver dimensionResolver,
+                         ICurrencyResolver currencyResolver,
+                         IMemberResolver memberResolver,
                          IHierarchyNodeResolver hierarchyNodeResolver,
                          IHierarchyNodeRepository hierarchyNodeRepository,
                          ILogger<DdsLoader> logger)
         {
             _ddsColumnResolver = ddsColumnResolver;
-            _dimensionResolver = dimensionRepository;
-            _currencyResolver = currencyRepository;
-            _memberResolver = memberRepository;
+            _dimensionResolver = dimensionResolver;
+            _currencyResolver = currencyResolver;
+            _memberResolver = memberResolver;
             _hierarchyNodeResolver = hierarchyNodeResolver;
             _hierarchyNodeRepository = hierarchyNodeRepository;
             _logger = logger;
