@@ -94,10 +94,10 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             List<Label> ret = new List<Label>();
             if (conceptID.HasValue && _modelDependencies.TranslationsDict.ContainsKey(conceptID.Value))
             {
-                var lst = _modelDependencies.TranslationsDict[conceptID.Value];
-                foreach(var table in lst.Where(t => t.Role == "label"))
+                var translations = _modelDependencies.TranslationsDict[conceptID.Value];
+                foreach(var translation in translations.Where(t => t.Role == "label"))
                 {
-                    ret.Add(new Label(table.IsoCode, table.Text));
+                    ret.Add(new Label(translation.IsoCode, translation.Text));
                 }
             }
             else if (!String.IsNullOrEmpty(tableLabel))
@@ -117,10 +117,10 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
 
             if (conceptID.HasValue && _modelDependencies.TranslationsDict.ContainsKey(conceptID.Value))
             {
-                var lst = _modelDependencies.TranslationsDict[conceptID.Value];
-                foreach (var table in lst.Where(t => t.Role == "description"))
+                var translations = _modelDependencies.TranslationsDict[conceptID.Value];
+                foreach (var translation in translations.Where(t => t.Role == "description"))
                 {
-                    ret.Add(new Label(table.IsoCode, table.Text));
+                    ret.Add(new Label(translation.IsoCode, translation.Text));
                 }
             }
             else if (!String.IsNullOrEmpty(tableDescription))
