@@ -133,11 +133,11 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
 
         protected IEnumerable<Hierarchy> MapHierarchies(int domainID, IDomain domain)
         {
-            List<Hierarchy> hierachies = new List<Hierarchy>();
+            List<Hierarchy> hierarchies = new List<Hierarchy>();
             // A domain without hierarchies gives an empty list, never null.
-            if (!_modelDependencies.HierarchyDict.ContainsKey(domainID)) return hierachies;
-            var hierarcies = _modelDependencies.HierarchyDict[domainID];
-            foreach (var mHier in hierarcies)
+            if (!_modelDependencies.HierarchyDict.ContainsKey(domainID)) return hierarchies;
+            var mHierarchies = _modelDependencies.HierarchyDict[domainID];
+            foreach (var mHier in mHierarchies)
             {
                 var hier = new Hierarchy();
 
@@ -156,9 +156,9 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
                 {
                     hierNode.Owner = hier.Owner;
                 }
-                hierachies.Add(hier);
+                hierarchies.Add(hier);
             }
-            return hierachies;
+            return hierarchies;
         }
 
         protected IEnumerable<ExplicitMember> MapCorrespondingDomainMembers(int domainID, IDomain domain)
