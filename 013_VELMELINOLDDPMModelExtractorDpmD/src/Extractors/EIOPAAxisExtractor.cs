@@ -306,14 +306,14 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
         /// <param name="axis">Axis where the ordinates should be placed.</param>
         private void MapCorrespondingOrdinates(int axisID, Axis axis)
         {
-            HashSet<mAxisOrdinate> mOrdinate = ordinateDict[axisID];
+            HashSet<mAxisOrdinate> mOrdinates = ordinateDict[axisID];
 
             // An open or semi-open axis with one ordinate takes its identity from that ordinate.
             // Any other non-closed axis falls to the else branch and throws on the ClosedAxis
             // cast.
             if (ordinateDict[axisID].Count == 1 && (!(axis is ClosedAxis)))
             {
-                mAxisOrdinate singleOrd = mOrdinate.Single();
+                mAxisOrdinate singleOrd = mOrdinates.Single();
 
                 axis.Labels = LabelsFor(singleOrd.Label, singleOrd.ConceptID);
                 axis.Descriptions = DescriptionsFor(null, singleOrd.ConceptID);
@@ -336,12 +336,12 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             else
             {
                 ClosedAxis closedAxis = (ClosedAxis)axis;
-                mAxisOrdinate firstOfMult = mOrdinate.First();
+                mAxisOrdinate firstOfMult = mOrdinates.First();
                 axis.Labels = LabelsFor(firstOfMult.AxisLabel);
                 // we need ids to assing relationships between ordinates - as ordinates are allowed to repeat inside AxisID - we need to first obtain them
                 // as their code, as well as identify unique codes - let them be placed  at bottom has 0 parentID - and add their categorisations.
                 List<OrdinateWithID> ordinates = new List<OrdinateWithID>();
-                foreach (mAxisOrdinate mOrd in mOrdinate)
+                foreach (mAxisOrdinate mOrd in mOrdinates)
                 {
                     // here we construct each and every ordinate.
                     OrdinateWithID ordWithID = new OrdinateWithID();
