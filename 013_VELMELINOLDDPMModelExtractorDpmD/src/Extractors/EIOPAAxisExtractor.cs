@@ -294,7 +294,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             // replaced by the single ordinate's code.
             axis.Code = mAxis.Orientation + axis.Order.ToString();
             if (mAxis.OptionalKey.HasValue)
-                ((Dictionary<string, object>)axis.OtherProperties).Add("OptionalKey", mAxis.OptionalKey.Value);
+                axis.OtherProperties.Add("OptionalKey", mAxis.OptionalKey.Value);
 
             MapCorrespondingOrdinates(mAxis.ID, axis);
         }
