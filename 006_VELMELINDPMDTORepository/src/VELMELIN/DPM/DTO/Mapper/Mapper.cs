@@ -200,37 +200,37 @@ public class Mapper : IMapper
 	private IEnumerable<IRelease> MapReleases()
 	{
 		var concepts = new List<IRelease>();
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).Where(x => x.Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).Where(x => x.Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x)).Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).SelectMany(x => GetOrdinates(x)).Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenTableGroups(x.RootTableGroups)).Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).Where(x => ((IConcept)x).Release != null).Select(x => new Release(((IConcept)x).Release)));
-		concepts.AddRange(_model.Dictionary.Domains.Where(x => x.Release != null).Select(x => new Release(((IConcept)x).Release)));
-		if (((IConcept)_model.Dictionary.MetricDomain).Release != null)
-			concepts.Add(new Release(((IConcept)_model.Dictionary.MetricDomain).Release));
-		concepts.AddRange(_model.Dictionary.Dimensions.Where(x => x.Release != null).Select(x => new Release(((IConcept)x).Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).SelectMany(x => GetOrdinates(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenTableGroups(x.RootTableGroups)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		concepts.AddRange(_model.Dictionary.Domains.Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		if (_model.Dictionary.MetricDomain.Release != null)
+			concepts.Add(new Release(_model.Dictionary.MetricDomain.Release));
+		concepts.AddRange(_model.Dictionary.Dimensions.Where(x => x.Release != null).Select(x => new Release(x.Release)));
 		concepts.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Hierarchies)
 			.Where(x => x.Release != null)
-			.Select(x => new Release(((IConcept)x).Release)));
+			.Select(x => new Release(x.Release)));
 		concepts.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Hierarchies)
 			.SelectMany(x => x.HierarchyNodes)
 			.Where(x => x.Release != null)
-			.Select(x => new Release(((IConcept)x).Release)));
+			.Select(x => new Release(x.Release)));
 		concepts.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Members)
 			.Where(x => x.Release != null)
-			.Select(x => new Release(((IConcept)x).Release)));
+			.Select(x => new Release(x.Release)));
 		concepts.AddRange(_model.Dictionary.MetricDomain.Members
 			.Where(x => x.Release != null)
-			.Select(x => new Release(((IConcept)x).Release)));
+			.Select(x => new Release(x.Release)));
 		
 		// The list keeps one entry per concept that has a release, so the same release appears
 		// many times. Each entry is rebuilt from its ReleaseCode here, and Map<IRelease> then
