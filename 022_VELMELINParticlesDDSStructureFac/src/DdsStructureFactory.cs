@@ -95,9 +95,7 @@ public sealed class DdsStructureFactory : IDdsStructureFactory
             else if (axis is IOpenAxis openAxis)
             {
                 var dimension = _dimensionRepository.GetByCode(openAxis.TypedCategorisation.TypedDimensionCode);
-                // The explicit cast throws InvalidCastException when the dimension does not
-                // implement IDimensionCodeProvider.
-                var domain = _domainRepository.GetByCode(((IDimensionCodeProvider) dimension).DimensionCode.DomainCode);
+                var domain = _domainRepository.GetByCode(dimension.DimensionCode.DomainCode);
                 var contextColumn = new DdsContextColumn(
                     domain.DataType,
                     axis);

@@ -22,13 +22,11 @@ public sealed class ReportPropertiesWriter:IReportPropertiesWriter
         worksheet.Cell(8, 1).SetValue("Identifier");
         worksheet.Cell(9, 1).SetValue("Identifier schema");
 
-        // The cast to IModuleCodeProvider throws InvalidCastException if report.Module does not
-        // implement it, and the whole sheet is then left with labels only.
-        worksheet.Cell(1, 2).SetValue(((IModuleCodeProvider)report.Module).ModuleCode.OwnerCode.BusinessCode);
-        worksheet.Cell(2, 2).SetValue(((IModuleCodeProvider)report.Module).ModuleCode.TaxonomyCode.FrameworkCode.BusinessCode);
-        worksheet.Cell(3, 2).SetValue(((IModuleCodeProvider)report.Module).ModuleCode.TaxonomyCode.BusinessCode);
-        worksheet.Cell(4, 2).SetValue(((IModuleCodeProvider)report.Module).ModuleCode.TaxonomyCode.Version);
-        worksheet.Cell(5, 2).SetValue(((IModuleCodeProvider)report.Module).ModuleCode.BusinessCode);
+        worksheet.Cell(1, 2).SetValue(report.Module.ModuleCode.OwnerCode.BusinessCode);
+        worksheet.Cell(2, 2).SetValue(report.Module.ModuleCode.TaxonomyCode.FrameworkCode.BusinessCode);
+        worksheet.Cell(3, 2).SetValue(report.Module.ModuleCode.TaxonomyCode.BusinessCode);
+        worksheet.Cell(4, 2).SetValue(report.Module.ModuleCode.TaxonomyCode.Version);
+        worksheet.Cell(5, 2).SetValue(report.Module.ModuleCode.BusinessCode);
         // The period is written from report.Date, so the cell gets a date value rather than text.
         worksheet.Cell(6, 2).SetValue(report.Date);
         worksheet.Cell(7, 2).SetValue(report.Currency.ISOCurrencyCode.LocalName);

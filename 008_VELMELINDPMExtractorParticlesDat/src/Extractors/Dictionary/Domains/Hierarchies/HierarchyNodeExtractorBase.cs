@@ -91,9 +91,7 @@ public abstract class HierarchyNodeExtractorBase<TID> : ParentBasedExtractorBase
         int level = _dataReaderHelper.GetInt32(dataReader, "Level");
         int order = _dataReaderHelper.GetInt32(dataReader, "Order");
 
-        // The member has to provide a QName code; a member that does not implement
-        // ICodeProvider<QName> makes this cast throw.
-        IConcept<QName> concept = _conceptProxyFactory.GetConcept(((ICodeProvider<QName>)member).Code, dataReader);
+        IConcept<QName> concept = _conceptProxyFactory.GetConcept(member.Code, dataReader);
         // The reader is disposed before the children are fetched, so the recursive queries in
         // GetChildHierarchyNodes do not run while this reader is still open.
         dataReader.Dispose();
