@@ -251,7 +251,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
                 node.Id = mHierNode.MemberID;
                 node.parentId = mHierNode.ParentMemberID;
                 // The node code is copied from its member, which is mapped above.
-                node.Node.Code = ((Concept)(object)node.Node.Member).Code;
+                node.Node.Code = ((Concept)node.Node.Member).Code;
                 node.Node.Release = mHierNode.Release;
                 nodesWIthIds.Add(node);
             }
@@ -282,7 +282,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             HierarchyNode res = null;
             foreach (var node in nodes)
             {
-                if (((Concept)(object)node.Member).dbID == nodeMemberID) return node;
+                if (((Concept)node.Member).dbID == nodeMemberID) return node;
                 if (node.ChildHierarchyNodes.Any()) res = GetNodeFromHierarchy(node.ChildHierarchyNodes, nodeMemberID);
                 if (res != null) return res;
             }
