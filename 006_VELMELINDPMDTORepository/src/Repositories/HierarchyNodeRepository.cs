@@ -113,9 +113,7 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
             foreach (var hierarchyNode in hierarchyNodes)
                 newHierarchyNodes.AddRange(FlattenHierarchyNodes(hierarchyNode.ChildCodes.Select(x => GetByCode(x))));
 
-            IEnumerable<IHierarchyNode> result = newHierarchyNodes;
-
-            return result;
+            return newHierarchyNodes;
         }
 
         #endregion
