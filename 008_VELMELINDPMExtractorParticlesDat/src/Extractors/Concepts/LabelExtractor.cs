@@ -45,12 +45,10 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
         public override IReadOnlyDictionary<string, object> GetChildrenQueryParameters(int parentID)
         {
             // The parent id filters translations by their ConceptID column.
-            Dictionary<string, object> queryParameters = new()
+            return new Dictionary<string, object>
             {
                 { "ConceptID", parentID },
             };
-
-            return queryParameters;
         }
 
         public override ILabel GetMappedObject((int conceptId, int languageId, string role, int ownerId) id,
@@ -78,14 +76,12 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
         {
             // ConceptID is qualified because both joined tables have that column; the owner part
             // of the key is not used as a filter.
-            Dictionary<string, object> queryParameters = new()
+            return new Dictionary<string, object>
             {
                 {"mConceptTranslation.ConceptID", id.conceptId},
                 { "LanguageID", id.languageId },
                 { "Role", id.role }
             };
-
-            return queryParameters;
         }
     }
 }

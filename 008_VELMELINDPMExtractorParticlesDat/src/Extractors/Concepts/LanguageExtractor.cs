@@ -35,12 +35,10 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
 
         public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
         {
-            Dictionary<string, object> queryParameters = new()
+            return new Dictionary<string, object>
             {
                 { "LanguageID", id },
             };
-
-            return queryParameters;
         }
     }
 }

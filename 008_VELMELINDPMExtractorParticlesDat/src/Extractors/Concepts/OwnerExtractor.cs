@@ -71,12 +71,10 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
 
         public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
         {
-            Dictionary<string, object> queryParameters = new()
+            return new Dictionary<string, object>
             {
                 { "OwnerID", id },
             };
-
-            return queryParameters;
         }
 
         public override Query GetQuery()

@@ -41,8 +41,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Concepts
         public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
         {
             // The key column is named Id here rather than ReleaseID.
-            Dictionary<string, object> queryParameters = new(1) { { "Id", id } };
-            return queryParameters;
+            return new Dictionary<string, object>(1) { { "Id", id } };
         }
     }
 }

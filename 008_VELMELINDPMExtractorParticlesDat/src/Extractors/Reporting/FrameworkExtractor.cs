@@ -111,11 +111,9 @@ public sealed class FrameworkExtractor : ParentBasedExtractorBase<int, int, IFra
     /// <inheritdoc />
     public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
     {
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             {"FrameworkID", id}
         };
-
-        return activeQueryParameters;
     }
 }

@@ -81,12 +81,10 @@ public sealed class ModuleExtractor : ParentBasedExtractorBase<int, int, IModule
     /// <inheritdoc />
     public override IReadOnlyDictionary<string, object> GetChildrenQueryParameters(int parentID)
     {
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             {"mModule.TaxonomyID", parentID}
         };
-
-        return activeQueryParameters;
     }
 
     /// <inheritdoc />
@@ -151,11 +149,9 @@ public sealed class ModuleExtractor : ParentBasedExtractorBase<int, int, IModule
     public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
     {
         // The column is qualified because the joined table also has a module ID column.
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             {"mModule.ModuleID", id}
         };
-
-        return activeQueryParameters;
     }
 }

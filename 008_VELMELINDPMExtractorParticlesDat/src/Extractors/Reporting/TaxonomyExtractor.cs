@@ -72,12 +72,10 @@ public sealed class TaxonomyExtractor : ParentBasedExtractorBase<int, int, ITaxo
     public override IReadOnlyDictionary<string, object> GetChildrenQueryParameters(int parentID)
     {
         // Taxonomies are children of a framework, filtered by its ID.
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             { "FrameworkID", parentID }
         };
-
-        return activeQueryParameters;
     }
 
     /// <inheritdoc />
@@ -114,11 +112,9 @@ public sealed class TaxonomyExtractor : ParentBasedExtractorBase<int, int, ITaxo
     /// <inheritdoc />
     public override IReadOnlyDictionary<string, object> GetQueryParameters(int id)
     {
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             {"TaxonomyID", id}
         };
-
-        return activeQueryParameters;
     }
 }

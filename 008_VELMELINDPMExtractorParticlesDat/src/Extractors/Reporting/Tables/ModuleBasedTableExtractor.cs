@@ -61,11 +61,9 @@ public sealed class ModuleBasedTableExtractor : TableExtractorBase, IModuleBased
     public override IReadOnlyDictionary<string, object> GetChildrenQueryParameters(int parentID)
     {
         // Qualified because several joined tables may carry a module ID column.
-        var activeQueryParameters = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             {"mModuleBusinessTemplate.ModuleID", parentID}
         };
-
-        return activeQueryParameters;
     }
 }
