@@ -68,17 +68,16 @@ namespace VELMELIN.OLDDPM.Model
                 // Splits the given domains by exact runtime type: null entries and the metric
                 // domain are skipped, only objects whose type is exactly ExplicitDomain go to
                 // ExplicitDomains, everything else is cast to ITypedDomain.
-                IEnumerable<IDomain> d = value;
-                List<ExplicitDomain> l = new List<ExplicitDomain>();
-                List<ITypedDomain> c = new List<ITypedDomain>();
+                List<ExplicitDomain> explicitDomains = new List<ExplicitDomain>();
+                List<ITypedDomain> typedDomains = new List<ITypedDomain>();
 
-                foreach (IDomain o in d)
-                    if (o == null || o is MetricDomain) continue;
-                    else if (o.GetType() == typeof(ExplicitDomain)) l.Add((ExplicitDomain)o);
-                    else c.Add((ITypedDomain)o);
+                foreach (IDomain domain in value)
+                    if (domain == null || domain is MetricDomain) continue;
+                    else if (domain.GetType() == typeof(ExplicitDomain)) explicitDomains.Add((ExplicitDomain)domain);
+                    else typedDomains.Add((ITypedDomain)domain);
                 // Both lists are replaced as a whole; MetricDomain is not changed by this setter.
-                ExplicitDomains = l;
-                TypedDomains = c;
+                ExplicitDomains = explicitDomains;
+                TypedDomains = typedDomains;
             }
         }
 
