@@ -28,13 +28,13 @@ namespace VELMELIN.DPM.DTO.Model.Concepts
         {
             // Properties the source concept lacks are left out rather than stored as null, so an
             // absent key means the source had no such property.
-            var dto = new Dictionary<string, object>();
+            var externalCodes = new Dictionary<string, object>();
 
-            foreach (var by in COMMON_CONSTANTS)
-                if (concept.ContainsProperty(by))
-                    dto.Add(by, concept.GetExternalProperty(by));
+            foreach (var key in COMMON_CONSTANTS)
+                if (concept.ContainsProperty(key))
+                    externalCodes.Add(key, concept.GetExternalProperty(key));
 
-            ExternalCodes = dto;
+            ExternalCodes = externalCodes;
         }
 
         /// <summary>
