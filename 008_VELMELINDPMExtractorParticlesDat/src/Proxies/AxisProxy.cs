@@ -4,7 +4,7 @@ using VELMELIN.DPM.Model.Concepts;
 using VELMELIN.DPM.Model.Enums;
 using VELMELIN.DPM.Model.Interfaces;
 using VELMELIN.DPM.Model.Reporting.Tables;
-using DatabaseDataReader = VELMELIN.DPM.Extractor.ParticlesDatabase.Helpers.IDataReaderHelper;
+using VELMELIN.DPM.Extractor.ParticlesDatabase.Helpers;
 
 namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Proxies;
 
@@ -17,7 +17,7 @@ public sealed class AxisProxy : ExternalPropertiesProvider, IAxis
     private readonly IConcept<string> _concept;
 
     public AxisProxy(
-        DatabaseDataReader dataReaderHelper,
+        IDataReaderHelper dataReaderHelper,
         IAxisOrientationConverter axisOrientationConverter,
         IDataReader dataReader,
         IConceptProxyFactory<string> conceptProxyFactory,
