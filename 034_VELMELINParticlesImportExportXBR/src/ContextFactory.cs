@@ -9,12 +9,12 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import;
 public sealed class ContextFactory : IContextFactory
 {
     private readonly IContextResolver _contextResolver;
-    private readonly IHashCodeUtility _hashCodeUtitlity;
+    private readonly IHashCodeUtility _hashCodeUtility;
 
     public ContextFactory(IContextResolver contextResolver, IHashCodeUtility hashCodeUtility)
     {
         _contextResolver = contextResolver;
-        _hashCodeUtitlity = hashCodeUtility;
+        _hashCodeUtility = hashCodeUtility;
     }
 
     public IContextProvider GetContextProvider(XDocument xbrlDocument)
@@ -40,7 +40,7 @@ public sealed class ContextFactory : IContextFactory
             {
                 // A context without a scenario is stored as a context with no dimensions, so its
                 // facts still have an entry.
-                result.Add(new Context([], _hashCodeUtitlity), [id]);
+                result.Add(new Context([], _hashCodeUtility), [id]);
             }
         }
 

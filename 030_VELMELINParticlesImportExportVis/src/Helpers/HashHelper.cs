@@ -4,11 +4,11 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Import.Helpers
 {
   public class HashHelper : IHashHelper
   {
-    private readonly MD5 _md5Implmentation;
+    private readonly MD5 _md5Implementation;
 
     public HashHelper(MD5 md5Implementation)
     {
-      _md5Implmentation = md5Implementation;
+      _md5Implementation = md5Implementation;
     }
 
     /// <summary>
@@ -18,7 +18,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Import.Helpers
     public string CreateMD5(string input)
     {
       byte[] inputBytes = System.Text.Encoding.Default.GetBytes(input);
-      byte[] hash = _md5Implmentation.ComputeHash(inputBytes);
+      byte[] hash = _md5Implementation.ComputeHash(inputBytes);
 
       return Convert.ToBase64String(hash);
     }
