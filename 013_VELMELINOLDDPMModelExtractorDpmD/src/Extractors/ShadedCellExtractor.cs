@@ -109,7 +109,6 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             
             foreach (var shadedCell in cellsHashSet)
             {
-                var shadedNodeOrdinateID = shadedCell.OrdinateID;
                 var shadedNodeIsAbstract = shadedCell.IsAbstract;
                 // Throws KeyNotFoundException if the ordinate ID is missing from ShadedPositions.
                 Ordinate shadedNodeOrdinate = _modelDependencies.ShadedPositions[shadedCell.OrdinateID];
