@@ -8,7 +8,7 @@ public static class XmlExtensions
     /// Sets an xmlns:prefix attribute. Calling it again with the same prefix replaces the namespace
     /// instead of adding a second declaration.
     /// </summary>
-    public static void AddNamesapce(this XElement element, string @namespace, string prefix)
+    public static void AddNamespace(this XElement element, string @namespace, string prefix)
     {
         element.SetAttributeValue(XNamespace.Xmlns + prefix, @namespace);
     }

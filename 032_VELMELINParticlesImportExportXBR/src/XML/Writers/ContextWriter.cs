@@ -68,7 +68,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
 
             // The namespace is declared on the root rather than on each context, so the prefix is
             // shared across all elements.
-            xbrlElement.AddNamesapce("http://www.xbrl.org/2003/instance", "xbrli");
+            xbrlElement.AddNamespace("http://www.xbrl.org/2003/instance", "xbrli");
 
             return contextElement;
         }

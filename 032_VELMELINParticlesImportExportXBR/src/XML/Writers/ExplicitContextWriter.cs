@@ -18,9 +18,9 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
 
             // Prefixes used in the dimension attribute and the member value must resolve, so their
             // namespaces are declared on the root.
-            xbrlElement.AddNamesapce(explicitContext.DimensionQName.Namespace, explicitContext.DimensionQName.Prefix);
-            xbrlElement.AddNamesapce(explicitContext.MemberQName.Namespace, explicitContext.MemberQName.Prefix);
-            xbrlElement.AddNamesapce("http://xbrl.org/2006/xbrldi", "xbrldi");
+            xbrlElement.AddNamespace(explicitContext.DimensionQName.Namespace, explicitContext.DimensionQName.Prefix);
+            xbrlElement.AddNamespace(explicitContext.MemberQName.Namespace, explicitContext.MemberQName.Prefix);
+            xbrlElement.AddNamespace("http://xbrl.org/2006/xbrldi", "xbrldi");
 
             return element;
         }

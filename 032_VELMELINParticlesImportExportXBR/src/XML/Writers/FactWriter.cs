@@ -49,7 +49,7 @@ public sealed class FactWriter : IFactWriter
                 // A QName value is written as prefix:localName, so its prefix has to be declared
                 // on the root, which the next line does.
                 factElement.SetValue($"{qNameFact.Value.Prefix}:{qNameFact.Value.LocalName}");
-                xbrlElement.AddNamesapce(qNameFact.Value.Namespace, qNameFact.Value.Prefix);
+                xbrlElement.AddNamespace(qNameFact.Value.Namespace, qNameFact.Value.Prefix);
 
                 break;
             default:
@@ -58,7 +58,7 @@ public sealed class FactWriter : IFactWriter
                 break;
         }
 
-        xbrlElement.AddNamesapce(fact.MetricQName.Namespace, fact.MetricQName.Prefix);
+        xbrlElement.AddNamespace(fact.MetricQName.Namespace, fact.MetricQName.Prefix);
 
         return factElement;
     }

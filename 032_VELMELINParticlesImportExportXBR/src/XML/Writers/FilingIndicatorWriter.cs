@@ -35,7 +35,7 @@ public sealed class FilingIndicatorWriter : IFilingIndicatorWriter
             }
         }
 
-        xbrlElement.AddNamesapce("http://www.eurofiling.info/xbrl/ext/filing-indicators", "find");
+        xbrlElement.AddNamespace("http://www.eurofiling.info/xbrl/ext/filing-indicators", "find");
 
         return filingIndicatorsElement;
     }

@@ -17,8 +17,8 @@ public sealed class SchemaRefElementWriter : ISchemaRefElementWriter
         schemaRefElement.SetAttributeValue(XName.Get("href", "http://www.w3.org/1999/xlink"), module.SchemaRef);
         schemaRefElement.SetAttributeValue(XName.Get("type", "http://www.w3.org/1999/xlink"), "simple");
 
-        xbrlElement.AddNamesapce("http://www.w3.org/1999/xlink", "xlink");
-        xbrlElement.AddNamesapce("http://www.xbrl.org/2003/linkbase", "link");
+        xbrlElement.AddNamespace("http://www.w3.org/1999/xlink", "xlink");
+        xbrlElement.AddNamespace("http://www.xbrl.org/2003/linkbase", "link");
 
         return schemaRefElement;
     }

@@ -22,7 +22,7 @@ public sealed class TypedContextWriter : ITypedContextWriter
         if (typedContext.IsNull)
         {
             memberElement.SetAttributeValue(XName.Get("nil", "http://www.w3.org/2001/XMLSchema-instance"), "true");
-            xbrlElement.AddNamesapce("http://www.w3.org/2001/XMLSchema-instance", "xsi");
+            xbrlElement.AddNamespace("http://www.w3.org/2001/XMLSchema-instance", "xsi");
         }
         else
         {
@@ -44,9 +44,9 @@ public sealed class TypedContextWriter : ITypedContextWriter
 
         contextTypedMember.Add(memberElement);
 
-        xbrlElement.AddNamesapce("http://xbrl.org/2006/xbrldi", "xbrldi");
-        xbrlElement.AddNamesapce(typedContext.DimensionQName.Namespace, typedContext.DimensionQName.Prefix);
-        xbrlElement.AddNamesapce(typedContext.DomainQName.Namespace, typedContext.DomainQName.Prefix);
+        xbrlElement.AddNamespace("http://xbrl.org/2006/xbrldi", "xbrldi");
+        xbrlElement.AddNamespace(typedContext.DimensionQName.Namespace, typedContext.DimensionQName.Prefix);
+        xbrlElement.AddNamespace(typedContext.DomainQName.Namespace, typedContext.DomainQName.Prefix);
 
         return contextTypedMember;
     }

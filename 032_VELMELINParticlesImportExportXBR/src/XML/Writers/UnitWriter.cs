@@ -28,12 +28,12 @@ public sealed class UnitWriter : IUnitWriter
             measure.Value = $"{unitQName.Prefix}:{unitQName.LocalName}";
 
             unitElement.Add(measure);
-            xbrlElement.AddNamesapce(unitQName.Namespace, unitQName.Prefix);
+            xbrlElement.AddNamespace(unitQName.Namespace, unitQName.Prefix);
 
             unitElements.Add(unitQName, unitElement);
         }
 
-        xbrlElement.AddNamesapce("http://www.xbrl.org/2003/instance", "xbrli");
+        xbrlElement.AddNamespace("http://www.xbrl.org/2003/instance", "xbrli");
 
         return unitElements;
     }

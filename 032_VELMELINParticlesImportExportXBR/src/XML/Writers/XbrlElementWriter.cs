@@ -16,8 +16,8 @@ public sealed class XbrlElementWriter : IXbrlElementWriter
     {
         var xbrlElement = new XElement(XName.Get("xbrl", XbrlInstanceNamespace));
 
-        xbrlElement.AddNamesapce(XbrlInstanceNamespace, "xbrli");
-        xbrlElement.AddNamesapce(XLinkNamespace, "xlink");
+        xbrlElement.AddNamespace(XbrlInstanceNamespace, "xbrli");
+        xbrlElement.AddNamespace(XLinkNamespace, "xlink");
 
         return xbrlElement;
     }
