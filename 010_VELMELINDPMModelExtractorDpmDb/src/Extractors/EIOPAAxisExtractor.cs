@@ -51,9 +51,9 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
 
             // Only column 0 is read and it must hold an integer. This reader runs on dbConnector
             // and not on _sqlite.
-            var shit = dbConnector.ExecuteReader(queries.ShadedPositionsQuery);
-            while(shit.Read())
-                shadedIDs.Add(shit.GetInt32(0));
+            var reader = dbConnector.ExecuteReader(queries.ShadedPositionsQuery);
+            while(reader.Read())
+                shadedIDs.Add(reader.GetInt32(0));
         }
 
         public IEnumerable<Axis> Extract()
@@ -191,17 +191,17 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
 
                         // The cast throws InvalidCastException if the dimension's domain is typed.
                         var defaultDomain = (ExplicitDomain) openAxisDimension.Domain;
-                        List<IDomainMember> categs = new List<IDomainMember>();
+                        List<IDomainMember> members = new List<IDomainMember>();
 
-                        var kappa = defaultDomain.Members.SingleOrDefault(mem => mem.dbID == mCat.MemberID);
+                        var definedMember = defaultDomain.Members.SingleOrDefault(mem => mem.dbID == mCat.MemberID);
 
-                        if (kappa == null)
+                        if (definedMember == null)
                             throw new MemberNotFoundInDomainException(
                                 $"Member {mCat.MemberCode} (ID={mCat.MemberID}) not found in domain {defaultDomain.Code} (ID={defaultDomain.dbID})");
 
-                        categs.Add(kappa);
+                        members.Add(definedMember);
 
-                        categorisations.Add(new DimensionMember(openAxisDimension, categs));
+                        categorisations.Add(new DimensionMember(openAxisDimension, members));
                     }
                 }
                 else if (axis is SemiOpenAxis)

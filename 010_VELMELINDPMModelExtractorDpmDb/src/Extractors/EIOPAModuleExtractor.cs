@@ -84,9 +84,9 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
                 return new List<TableGroup>();
             }
             
-            var xxx = moduleComponents[key];
+            var mModTables = moduleComponents[key];
             var mapped = new List<TableGroup>();
-            foreach (var mModTab in xxx)
+            foreach (var mModTab in mModTables)
             {
                 // Searches the flat list so nested groups are found too; SingleOrDefault throws if
                 // two groups share a dbID, and rows naming no known group are dropped.
@@ -108,9 +108,9 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
                 return new List<Table>();
             }
 
-            var xxx = moduleComponents[key];
+            var mModTables = moduleComponents[key];
             var mapped = new List<Table>();
-            foreach (var mModTab in xxx)
+            foreach (var mModTab in mModTables)
             {
                 // Only tables already built for this taxonomy are linked; unknown table IDs are
                 // skipped silently.

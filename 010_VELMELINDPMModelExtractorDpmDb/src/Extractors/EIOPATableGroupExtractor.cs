@@ -122,10 +122,10 @@ namespace VELMELIN.DPM.Model.Extractor.DpmDb.Extractors
             {
                 // Linear search over every table built so far; throws if two entries share a dbID,
                 // which the reuse above prevents.
-                var nmsvm = _allTables.SingleOrDefault(t => t.dbID == mTable.ID);
-                if(nmsvm != null)
+                var potentialExisting = _allTables.SingleOrDefault(t => t.dbID == mTable.ID);
+                if(potentialExisting != null)
                 {
-                    mapped.Add(nmsvm);
+                    mapped.Add(potentialExisting);
                     continue;
                 }
 
