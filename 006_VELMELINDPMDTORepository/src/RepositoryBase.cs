@@ -32,11 +32,11 @@ namespace VELMELIN.DPM.DTO.Repository
 
             //Initialize the object cache
             var objects = mapper.Map<TReturnType>();
-            foreach (var returnType in objects)
+            foreach (var mappedObject in objects)
             {
                 // TryAdd keeps the first object mapped for a code; later objects with a duplicate
                 // code are dropped without notice.
-                _objectCache.TryAdd(GetObjectCode(returnType), returnType);
+                _objectCache.TryAdd(GetObjectCode(mappedObject), mappedObject);
             }
 
             RebuildParentCache(mapper.GetParentCodeTypes(), additionalParentMapping);
@@ -70,7 +70,7 @@ namespace VELMELIN.DPM.DTO.Repository
         {
 
 
-            var foundCodeTypes = parentCodeTypes.ToList();
+            var missingCodeTypes = parentCodeTypes.ToList();
             foreach (var codeType in parentCodeTypes)
             {
                 // A parent code type counts as direct only when TCode has exactly one property of
@@ -78,7 +78,7 @@ namespace VELMELIN.DPM.DTO.Repository
                 var prop = typeof(TCode).GetProperties().SingleOrDefault(x => x.PropertyType == codeType);
                 if (prop != null)
                 {
-                    foundCodeTypes.Remove(codeType);
+                    missingCodeTypes.Remove(codeType);
                     // Nullable properties are keyed by their underlying type so that GetByParent,
                     // which looks up by the runtime type of the code, finds them.
                     if (System.Nullable.GetUnderlyingType(prop.PropertyType) != null)
@@ -90,12 +90,12 @@ namespace VELMELIN.DPM.DTO.Repository
             }
 
             if (_logger.IsEnabled(LogLevel.Debug))
-                _logger.LogDebug("{objectType} - Found root codes: {rootCodes}", typeof(TReturnType), string.Join(",", parentCodeTypes.Except(foundCodeTypes).ToList()));
+                _logger.LogDebug("{objectType} - Found root codes: {rootCodes}", typeof(TReturnType), string.Join(",", parentCodeTypes.Except(missingCodeTypes).ToList()));
 
             // Parent types not found directly on TCode are searched for on the codes already
             // indexed, one level further up each time.
-            if (foundCodeTypes.Count > 0)
-                ExtractParents(foundCodeTypes);
+            if (missingCodeTypes.Count > 0)
+                ExtractParents(missingCodeTypes);
 
             if (additionalParentMapping == null)
                 return;
@@ -111,7 +111,7 @@ namespace VELMELIN.DPM.DTO.Repository
         private void ExtractParents(IEnumerable<Type> parentCodeTypes)
         {
             //Find parents Code Type Parents
-            var foundCodeTypes = parentCodeTypes.ToList();
+            var missingCodeTypes = parentCodeTypes.ToList();
             foreach (var foundType in _parentCache.Keys.ToList())
             {
                 foreach (var codeType in parentCodeTypes)
@@ -119,7 +119,7 @@ namespace VELMELIN.DPM.DTO.Repository
                     var prop = foundType.GetProperties().SingleOrDefault(x => x.PropertyType == codeType);
                     if (prop != null)
                     {
-                        foundCodeTypes.Remove(codeType);
+                        missingCodeTypes.Remove(codeType);
                         // Re-indexes the elements under an already indexed parent by that parent's
                         // own parent code, so a grandparent lookup needs no per-object walk.
                         _parentCache.TryAdd(prop.PropertyType, _parentCache[foundType].SelectMany(x => x, (grouping, element) => new { parent = grouping.Key == null ? null : prop.GetValue(grouping.Key) as IDTOCode, element }).ToLookup(x => x.parent, x => x.element));
@@ -129,14 +129,14 @@ namespace VELMELIN.DPM.DTO.Repository
 
             // Recurses only while a pass found something new, so a pass that finds nothing ends
             // the recursion; types still missing are only logged.
-            if (foundCodeTypes.Count() != parentCodeTypes.Count())
+            if (missingCodeTypes.Count() != parentCodeTypes.Count())
             {
                 if (_logger.IsEnabled(LogLevel.Debug))
-                    _logger.LogDebug("{TReturnType} - Found codes {foundCodes}, looking for more", typeof(TReturnType), string.Join(",", parentCodeTypes.Except(foundCodeTypes)));
-                ExtractParents(foundCodeTypes);
+                    _logger.LogDebug("{TReturnType} - Found codes {foundCodes}, looking for more", typeof(TReturnType), string.Join(",", parentCodeTypes.Except(missingCodeTypes)));
+                ExtractParents(missingCodeTypes);
             }
             else if (_logger.IsEnabled(LogLevel.Debug))
-                _logger.LogDebug("{TReturnType} - No more codes found, missing codes {missingCodes}", typeof(TReturnType), string.Join(", ", foundCodeTypes.ToList()));
+                _logger.LogDebug("{TReturnType} - No more codes found, missing codes {missingCodes}", typeof(TReturnType), string.Join(", ", missingCodeTypes.ToList()));
         }
 
         private TCode GetObjectCode(IDTOObject instance)
