@@ -145,7 +145,7 @@ public class Mapper : IMapper
 	private IEnumerable<HierarchyNode> MapHierarchyNodes()
 	{
 		var explicitDomains = _model.Dictionary.Domains.OfType<DictionaryModels.Domains.IExplicitDomain>();
-		return explicitDomains.Cast<DictionaryModels.Domains.IExplicitDomain>()
+		return explicitDomains
 			.SelectMany(domain => domain.Hierarchies, (domain, hierarchy) => new { domain, hierarchy })
 			.SelectMany(p => FlattenHierarchyNodes(p.hierarchy.HierarchyNodes),
 				(p, hierarchyNode) => LabelExtenstions.CreateCodeToConceptMap(new HierarchyNode(hierarchyNode, p.hierarchy, p.domain, explicitDomains.Single(x => x.Members.Contains(hierarchyNode.Member))), hierarchyNode, _codeToConceptMap));
@@ -199,43 +199,43 @@ public class Mapper : IMapper
 	/// </summary>
 	private IEnumerable<IRelease> MapReleases()
 	{
-		var concepts = new List<IRelease>();
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).SelectMany(x => GetOrdinates(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenTableGroups(x.RootTableGroups)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.Dictionary.Domains.Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		var releases = new List<IRelease>();
+		releases.AddRange(_model.ReportingRequirements.Frameworks.Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).SelectMany(x => GetOrdinates(x)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenTableGroups(x.RootTableGroups)).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.ReportingRequirements.Frameworks.SelectMany(x => x.Taxonomies).SelectMany(x => x.Modules).SelectMany(x => FlattenModuleTables(x).Distinct()).SelectMany(x => x.TableComponents).Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.Dictionary.Domains.Where(x => x.Release != null).Select(x => new Release(x.Release)));
 		if (_model.Dictionary.MetricDomain.Release != null)
-			concepts.Add(new Release(_model.Dictionary.MetricDomain.Release));
-		concepts.AddRange(_model.Dictionary.Dimensions.Where(x => x.Release != null).Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.Dictionary.Domains.OfType<
+			releases.Add(new Release(_model.Dictionary.MetricDomain.Release));
+		releases.AddRange(_model.Dictionary.Dimensions.Where(x => x.Release != null).Select(x => new Release(x.Release)));
+		releases.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Hierarchies)
 			.Where(x => x.Release != null)
 			.Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.Dictionary.Domains.OfType<
+		releases.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Hierarchies)
 			.SelectMany(x => x.HierarchyNodes)
 			.Where(x => x.Release != null)
 			.Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.Dictionary.Domains.OfType<
+		releases.AddRange(_model.Dictionary.Domains.OfType<
 				DictionaryModels.Domains.IExplicitDomain>()
 			.SelectMany(x => x.Members)
 			.Where(x => x.Release != null)
 			.Select(x => new Release(x.Release)));
-		concepts.AddRange(_model.Dictionary.MetricDomain.Members
+		releases.AddRange(_model.Dictionary.MetricDomain.Members
 			.Where(x => x.Release != null)
 			.Select(x => new Release(x.Release)));
 		
 		// The list keeps one entry per concept that has a release, so the same release appears
 		// many times. Each entry is rebuilt from its ReleaseCode here, and Map<IRelease> then
 		// applies Distinct.
-		return concepts.Select(x => new Release(x.ReleaseCode));
+		return releases.Select(x => new Release(x.ReleaseCode));
 	}
 	
 	private IEnumerable<IFramework> MapFrameworks() => _model.ReportingRequirements.Frameworks.Select(x => LabelExtenstions.CreateCodeToConceptMap(new Framework(x), x, _codeToConceptMap));
@@ -331,7 +331,7 @@ public class Mapper : IMapper
 		.SelectMany(p => FlattenModuleTables(p.module),
 			(p, table) => (p, table))
 		.SelectMany(p => p.table.TableComponents, (p, axis) => (p, axis))
-		.SelectMany(p => GetOrdinates(p.axis).Cast<ModelModels.Tables.IOrdinate>(),
+		.SelectMany(p => GetOrdinates(p.axis),
 			(p, ordinate) => LabelExtenstions.CreateCodeToConceptMap(new Ordinate(ordinate, _model.Dictionary.MetricDomain, p.axis, p.p.table, p.p.p.p.taxonomy, p.p.p.p.framework), ordinate, _codeToConceptMap));
 
 	/// <summary>
