@@ -47,8 +47,7 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
 
         private IEnumerable<IExplicitCategorisation> GetInheritedCategorisations(OrdinateCode ordinateCode)
         {
-            var inheritedOrdinates = GetInheritedOrdinates(ordinateCode);
-            return inheritedOrdinates.SelectMany(x => x.DimensionalCategorizations);
+            return GetInheritedOrdinates(ordinateCode).SelectMany(x => x.DimensionalCategorizations);
         }
 
         private IReadOnlyList<IOrdinate> GetInheritedOrdinates(OrdinateCode ordinateCode)
@@ -57,7 +56,7 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
 
 
             // Ancestors are searched only among ordinates of the same axis.
-            var brothers = _ordinateRepository.GetByParent(ordinateCode.AxisCode);
+            var axisOrdinates = _ordinateRepository.GetByParent(ordinateCode.AxisCode);
             var currentOrdinate = _ordinateRepository.GetByCode(ordinateCode);
 
             inheritedOrdinates.Add(currentOrdinate);
@@ -66,13 +65,13 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
             {
                 // SingleOrDefault throws if two ordinates on the axis list the same child; the
                 // loop never ends if the parent links form a cycle.
-                var father = brothers.SingleOrDefault(x => x.ChildOrdinateCodes.Contains(inheritedOrdinates.Last().OrdinateCode));
-                if (father == null)
+                var parentOrdinate = axisOrdinates.SingleOrDefault(x => x.ChildOrdinateCodes.Contains(inheritedOrdinates.Last().OrdinateCode));
+                if (parentOrdinate == null)
                 {
                     break;
                 }
 
-                inheritedOrdinates.Add(father);
+                inheritedOrdinates.Add(parentOrdinate);
             }
 
             // Reversed so the list runs from the root ordinate down to the requested one; for the
