@@ -57,14 +57,14 @@ namespace VELMELIN.DPM.DTO.Repository.Repositories
         ///     Get members from enumeration/base metrics
         /// </summary>
         /// <returns>Enumeration members</returns>
-        public IEnumerable<IHierarchyNode> GetFlatHierarchyNodes(MemberCode enumerationMetric)
+        public IEnumerable<IHierarchyNode> GetFlatHierarchyNodes(MemberCode enumerationMetricCode)
         {
             // Any metric that is not an IEnumerationMetric, including a missing one, ends in the
             // exception below.
-            if (_metricRepository.GetByCode(enumerationMetric) is IEnumerationMetric enumerationMetricData)
-                return GetFlatHierarchyNodesForProvider(enumerationMetricData);
+            if (_metricRepository.GetByCode(enumerationMetricCode) is IEnumerationMetric enumerationMetric)
+                return GetFlatHierarchyNodesForProvider(enumerationMetric);
 
-            throw new ArgumentOutOfRangeException($"Provided Member Code {enumerationMetric} is not a Enumeration Metric");
+            throw new ArgumentOutOfRangeException($"Provided Member Code {enumerationMetricCode} is not a Enumeration Metric");
         }
 
         #endregion

@@ -23,19 +23,19 @@ namespace VELMELIN.DPM.DTO.Model.Dictionary.Domains
         {
         }
 
-        /// <param name="hierarchyCode">Code of hierarchy children.</param>
+        /// <param name="hierarchyCodes">Code of hierarchy children.</param>
         /// <param name="memberCodes">Codes of member children.</param>
         /// <param name="defaultMemberCode">The code of the default member.</param>
         /// <param name="domain">The domain to copy.</param>
         public ExplicitDomain(
-            IEnumerable<HierarchyCode> hierarchyCode,
+            IEnumerable<HierarchyCode> hierarchyCodes,
             IEnumerable<MemberCode> memberCodes,
             MemberCode? defaultMemberCode,
             VELMELIN.DPM.Model.Dictionary.Domains.IDomain domain) : base(domain)
         {
             // Unlike MetricDomain, this stores the caller's sequences as they are. A lazy or
             // mutable sequence passed here is re-evaluated on every read, and duplicates are kept.
-            HierarchyCodes = hierarchyCode;
+            HierarchyCodes = hierarchyCodes;
             MemberCodes = memberCodes;
             // Null means the domain has no default member.
             DefaultMemberCode = defaultMemberCode;
