@@ -15,7 +15,7 @@ public sealed class ConceptProxy<TCode> : ExternalPropertiesProvider, IConcept<T
         IDataReader dataReader,
         IModelExtractor<int, IOwner> ownerExtractor,
         IModelExtractor<int, IRelease> releaseExtractor,
-        IParentBasedModelExtractor<int, (int LabelId, int ConceptId, string Content, int LanguageId), ILabel> labelExtractor)
+        IParentBasedModelExtractor<int, (int conceptId, int languageId, string role, int ownerId), ILabel> labelExtractor)
     {
         Code = code;
         CreationDate = GetDateTime(dataReader, "CreationDate");

@@ -9,7 +9,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Proxies;
 /// </summary>
 public sealed class ConceptProxyFactory<TCode>(
     IModelExtractor<int, IOwner> ownerExtractor,
-    IParentBasedModelExtractor<int, (int LabelId, int ConceptId, string Content, int LanguageId), ILabel> labelExtractor,
+    IParentBasedModelExtractor<int, (int conceptId, int languageId, string role, int ownerId), ILabel> labelExtractor,
     IModelExtractor<int, IRelease> releaseExtractor) : IConceptProxyFactory<TCode>
 {
     public IConcept<TCode> GetConcept(TCode code, IDataReader dataReader)
