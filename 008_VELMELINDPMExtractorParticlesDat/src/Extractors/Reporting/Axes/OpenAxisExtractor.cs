@@ -52,12 +52,12 @@ public sealed class OpenAxisExtractor : ParentBasedExtractorBase<int, int, IOpen
         // The categorisation is keyed by the ordinate and dimension pair read from this row, not
         // by the axis ID.
         var typedCategorisation = _typedCategorisationExtractor.GetMappedObject((ordinateID, dimensionID));
-        // Single() throws unless the ordinate extractor yields exactly one root hierarchy for this
+        // Single() throws unless the ordinate extractor yields exactly one root ordinate for this
         // axis, so an open axis with none or several fails here.
-        var typedHierarchy = _axisBasedOrdinateExtractor.GetMappedChildren(id).Single();
+        var ordinate = _axisBasedOrdinateExtractor.GetMappedChildren(id).Single();
         // The axis proxy keeps the live reader, so it must be built before the reader moves on or
         // is disposed.
-        return new OpenAxis(typedCategorisation, typedHierarchy, new AxisProxy(_dataReaderHelper, _axisOrientationConverter, dataReader, _conceptProxyFactory, id), optionalKey);
+        return new OpenAxis(typedCategorisation, ordinate, new AxisProxy(_dataReaderHelper, _axisOrientationConverter, dataReader, _conceptProxyFactory, id), optionalKey);
     }
 
     /// <inheritdoc cref="ParentBasedExtractorBase{TID,TParentID,TModel}.GetQuery"/>

@@ -18,7 +18,7 @@ public sealed class SemiOpenAxisExtractor : ParentBasedExtractorBase<int, int, I
     private readonly IConceptProxyFactory<string> _conceptProxyFactory;
     private readonly IDataReaderHelper _dataReaderHelper;
     private readonly IAxisOrientationConverter _axisOrientationConverter;
-    private readonly IModelExtractor<(int OrdinateID, int DimensionID), ISemiOpenCategorisation> _semiOpenCategorisationExtractor;
+    private readonly IModelExtractor<(int AxisID, int HierarchyID), ISemiOpenCategorisation> _semiOpenCategorisationExtractor;
     private readonly IAxisBasedOrdinateExtractor _axisBasedOrdinateExtractor;
 
     /// <inheritdoc cref="ParentBasedExtractorBase{TID,TParentID,TModel}.GetChildID"/>
@@ -47,12 +47,11 @@ public sealed class SemiOpenAxisExtractor : ParentBasedExtractorBase<int, int, I
         // hierarchy row.
         var hierarchyID = _dataReaderHelper.GetInt32(dataReader, "HierarchyID");
         var optionalKey = _dataReaderHelper.GetBoolean(dataReader, "OptionalKey");
-        // The categorisation is looked up by axis ID and restriction hierarchy ID, passed in the
-        // ordinate and dimension slots of the key.
+        // The categorisation is looked up by axis ID and restriction hierarchy ID.
         var semiOpenCategorisation = _semiOpenCategorisationExtractor.GetMappedObject((id, hierarchyID));
-        // Single() throws unless the axis resolves to exactly one root ordinate hierarchy.
-        var semiOpenHierarchy = _axisBasedOrdinateExtractor.GetMappedChildren(id).Single();
-        return new SemiOpenAxis(semiOpenCategorisation, semiOpenHierarchy, new AxisProxy(_dataReaderHelper, _axisOrientationConverter, dataReader, _conceptProxyFactory, id), optionalKey);
+        // Single() throws unless the axis resolves to exactly one root ordinate.
+        var ordinate = _axisBasedOrdinateExtractor.GetMappedChildren(id).Single();
+        return new SemiOpenAxis(semiOpenCategorisation, ordinate, new AxisProxy(_dataReaderHelper, _axisOrientationConverter, dataReader, _conceptProxyFactory, id), optionalKey);
     }
 
     /// <inheritdoc cref="ParentBasedExtractorBase{TID,TParentID,TModel}.GetQuery"/>
@@ -81,7 +80,7 @@ public sealed class SemiOpenAxisExtractor : ParentBasedExtractorBase<int, int, I
         IConceptProxyFactory<string> conceptProxyFactory,
         IDataReaderHelper dataReaderHelper,
         IAxisOrientationConverter axisOrientationConverter,
-        IModelExtractor<(int OrdinateID, int DimensionID), ISemiOpenCategorisation> semiOpenCategorisationExtractor,
+        IModelExtractor<(int AxisID, int HierarchyID), ISemiOpenCategorisation> semiOpenCategorisationExtractor,
         IAxisBasedOrdinateExtractor axisBasedOrdinateExtractor) : base(compiler, dbConnection, logger)
     {
         _conceptProxyFactory = conceptProxyFactory;
