@@ -215,7 +215,7 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
             // The alter script runs whenever the actual columns differ in any way from the
             // required set, not only when a column is missing, so a table with an extra column
             // would also be altered.
-            if (CheckTableUpdateRequired(dbConnection, tableName, GetaTableRequiredColumns(requiredColumns)))
+            if (CheckTableUpdateRequired(dbConnection, tableName, GetTableRequiredColumns(requiredColumns)))
             {
                 using IDbCommand command = dbConnection.CreateCommand();
                 // Alter queries arrive already formatted with the schema; on failure a partial
@@ -256,7 +256,7 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
         }
     }
 
-    public bool CheckTableUpdateRequired(IDbConnection dbConnection, string tableName, IEnumerable<string> reqiredColumns)
+    public bool CheckTableUpdateRequired(IDbConnection dbConnection, string tableName, IEnumerable<string> requiredColumns)
     {
         if (_logger.IsEnabled(LogLevel.Debug))
             _logger.LogDebug($"Check if {tableName} update is required.");
@@ -266,7 +266,7 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
 
         // Required columns matching exactly means no update; the method returns true when the
         // table must change.
-        return !CheckColumnExists(command, reqiredColumns);
+        return !CheckColumnExists(command, requiredColumns);
     }
 
     /// <summary>
@@ -294,7 +294,7 @@ public class DatabaseTablePreparer : IDatabaseTablePreparer
     /// Reads the required column names from the public static string fields of a names class;
     /// non-string fields yield null entries, which would then never match a real column.
     /// </summary>
-    private IEnumerable<string> GetaTableRequiredColumns(Type table)
+    private IEnumerable<string> GetTableRequiredColumns(Type table)
     {
         FieldInfo[] fieldInfos = table.GetFields(BindingFlags.Public | BindingFlags.Static);
         return fieldInfos.Select(x => x.GetValue(null) as string)!;
