@@ -76,14 +76,14 @@ public class MultiCurrencyProvider : IMultiCurrencyProvider
         IDbConnection dbConnection,
         Compiler compiler)
     {
-        var multicurrecyTableExistence = new QueryFactory(dbConnection, compiler)
+        var multiCurrencyTableRows = new QueryFactory(dbConnection, compiler)
             .Query("sqlite_schema")
             .Select()
             .Where("type", TABLE_TYPE)
             .Where("name", "T__MultiCurrencyColumn")
             .Get();
 
-        if (multicurrecyTableExistence.Any())
+        if (multiCurrencyTableRows.Any())
         {
             var multicurrencyCacheData = new QueryFactory(dbConnection, compiler)
                 .Query("T__MultiCurrencyColumn")
