@@ -93,7 +93,7 @@ public abstract class ExtractorBase<TID, TReturnedType> : IModelExtractor<TID, T
     {
         // A cache hit returns the earlier instance without touching the database, so repeated IDs
         // yield the same object.
-        if (_objectCache.TryGetValue(id, out var resultType))
+        if (_objectCache.TryGetValue(id, out var cachedObject))
         {
             if (_logger.IsEnabled(LogLevel.Debug))
             {
@@ -103,7 +103,7 @@ public abstract class ExtractorBase<TID, TReturnedType> : IModelExtractor<TID, T
                     id);
             }
 
-            return resultType;
+            return cachedObject;
         }
 
         lock (_commandLock)
