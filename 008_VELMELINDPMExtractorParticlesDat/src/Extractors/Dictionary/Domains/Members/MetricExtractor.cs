@@ -61,20 +61,20 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains
         public override IMetric GetMappedObject(int id, IDataReader dataReader)
         {
             // The base metric is always built first, since an enumeration metric wraps it.
-            var concept = new Metric(_periodTypeConverter.GetPeriodType(_dataReaderHelper.GetString(dataReader, "FlowType")), _balanceTypeConverter.GetBalanceType(_dataReaderHelper.GetString(dataReader, "BalanceType")), _dataTypeConverter.GetDataType(_dataReaderHelper.GetString(dataReader, "DataType")), _memberExtractor.GetMappedObject(_dataReaderHelper.GetInt32(dataReader, "CorrespondingMemberID")));
+            var metric = new Metric(_periodTypeConverter.GetPeriodType(_dataReaderHelper.GetString(dataReader, "FlowType")), _balanceTypeConverter.GetBalanceType(_dataReaderHelper.GetString(dataReader, "BalanceType")), _dataTypeConverter.GetDataType(_dataReaderHelper.GetString(dataReader, "DataType")), _memberExtractor.GetMappedObject(_dataReaderHelper.GetInt32(dataReader, "CorrespondingMemberID")));
 
             // Only enumeration metrics carry a referenced hierarchy, starting member and domain.
-            if (concept.DataType == Commons.DataType.E)
+            if (metric.DataType == Commons.DataType.E)
             {
                 int hierarchyID = _dataReaderHelper.GetInt32(dataReader, "ReferencedHierarchyID");
                 int startingMemberID = _dataReaderHelper.GetInt32(dataReader, "HierarchyStartingMemberID");
 
                 // A starting member ID of -1 means the enumeration starts at the hierarchy root,
                 // so no starting node is looked up.
-                return new EnumerationMetric(_hierarchyExtractor.GetMappedObject(hierarchyID), startingMemberID == -1 ? null : _hierarchyNodeExtractor.GetMappedObject((hierarchyID, startingMemberID)), _explicitDomainExtractor.GetMappedObject(_dataReaderHelper.GetInt32(dataReader, "ReferencedDomainID")), _dataReaderHelper.GetBoolean(dataReader, "IsStartingMemberIncluded"), concept);
+                return new EnumerationMetric(_hierarchyExtractor.GetMappedObject(hierarchyID), startingMemberID == -1 ? null : _hierarchyNodeExtractor.GetMappedObject((hierarchyID, startingMemberID)), _explicitDomainExtractor.GetMappedObject(_dataReaderHelper.GetInt32(dataReader, "ReferencedDomainID")), _dataReaderHelper.GetBoolean(dataReader, "IsStartingMemberIncluded"), metric);
             }
 
-            return concept;
+            return metric;
         }
 
         public override Query GetQuery()
