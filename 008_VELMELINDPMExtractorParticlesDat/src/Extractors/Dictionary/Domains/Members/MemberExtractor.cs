@@ -62,11 +62,10 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains
 
         public override IReadOnlyDictionary<string, object> GetChildrenQueryParameters(int parentID)
         {
-            Dictionary<string, object> parameters = new(1);
-
-            parameters.Add("DomainID", parentID);
-
-            return parameters;
+            return new Dictionary<string, object>
+            {
+                { "DomainID", parentID },
+            };
         }
 
         public override IMember GetMappedObject(int id, IDataReader dataReader)
@@ -134,7 +133,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains
         /// </summary>
         private IEnumerable<int> GetCurrencyDomains(Compiler compiler, IDbConnection dbConnection)
         {
-            var dimensionDomainIDs = new XQuery(dbConnection, compiler)
+            var dimensionDomainIDQuery = new XQuery(dbConnection, compiler)
                 .From("mDimension")
                 .Join("mOrdinateCategorisation", "mOrdinateCategorisation.DimensionID", "mDimension.DimensionID")
                 .Join("vwMultiCurrencyConfiguration", "vwMultiCurrencyConfiguration.CurrencyDimensionID", "mOrdinateCategorisation.DimensionID")
@@ -149,20 +148,16 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Dictionary.Domains
 
             try
             {
-                var queryResult = dimensionDomainIDs
+                return dimensionDomainIDQuery
                 .Union(currencyDomainIDQuery, false)
                 .Get<int>();
-
-                return queryResult;
             }
             catch (Exception)
             {
                 if (_logger.IsEnabled(LogLevel.Warning))
                     _logger.LogWarning("Ignoring multicurrency configuration during currency domains resolution as it does not exists.");
 
-                var queryResult = currencyDomainIDQuery.Get<int>();
-
-                return queryResult;
+                return currencyDomainIDQuery.Get<int>();
             }
         }
     }
