@@ -116,16 +116,13 @@ public abstract class ParentBasedExtractorBase<TParentID, TID, TReturnedType> : 
 
         // Each child goes through the cache, so children shared between parents are mapped once;
         // an ID with no row throws.
-        var result = childIDs.Select(x => GetMappedObject(x)).ToList();
-
-        return result;
+        return childIDs.Select(x => GetMappedObject(x)).ToList();
     }
 
     /// <inheritdoc />
     public virtual Query GetChildrenIDsQuery(TParentID parentID)
     {
-        var query = GetChildrenIDsQuery()
+        return GetChildrenIDsQuery()
             .Where(GetChildrenQueryParameters(parentID));
-        return query;
     }
 }

@@ -76,13 +76,11 @@ public sealed class DictionaryContainerExtractor : IDictionaryContainerExtractor
 
         // Each part is read by a separate query, so the parts are not read as one consistent
         // snapshot.
-        var dictionary = new DictionaryContainer(
+        return new DictionaryContainer(
             _dimensionExtractor.GetAllObjects(),
             allDomains,
             _defaultMetricDomainExtractor
                 .GetDefaultMetricDomain(),
             _ownerExtractor.GetAllObjects());
-
-        return dictionary;
     }
 }

@@ -89,12 +89,11 @@ public sealed class FrameworkExtractor : ParentBasedExtractorBase<int, int, IFra
 
         // Taxonomies are loaded eagerly for each framework, which in turn loads their modules and
         // tables.
-        var framework = new Framework(
+        return new Framework(
             _taxonomyExtractor.GetMappedChildren(id),
             _conceptProxyFactory.GetConcept(
                 conceptCode,
                 dataReader));
-        return framework;
     }
 
     /// <inheritdoc />

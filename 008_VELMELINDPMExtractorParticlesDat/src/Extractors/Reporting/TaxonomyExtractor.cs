@@ -88,13 +88,11 @@ public sealed class TaxonomyExtractor : ParentBasedExtractorBase<int, int, ITaxo
             _dataReaderHelper.GetString(dataReader, "Version"));
 
         // Modules are loaded eagerly through the module extractor for every taxonomy.
-        var taxonomy = new Taxonomy(
+        return new Taxonomy(
             _moduleExtractor.GetMappedChildren(id),
             _dataReaderHelper.GetDateTime(dataReader, "PublicationDate"),
             _dataReaderHelper.GetString(dataReader, "TechnicalStandard"),
             _conceptProxyFactory.GetConcept(taxonomyCode, dataReader));
-
-        return taxonomy;
     }
 
     /// <inheritdoc />

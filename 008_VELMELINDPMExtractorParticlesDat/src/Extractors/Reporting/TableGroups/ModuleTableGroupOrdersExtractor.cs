@@ -72,9 +72,7 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Reporting.TableGro
 
             IDictionary<int, int> tableGroupIdOrders = GetTableGroupIdOrder(moduleId);
 
-            IReadOnlyDictionary<ITableGroup, int> mappedObject = MapTableGroups(tableGroupIdOrders, moduleId);
-
-            return mappedObject;
+            return MapTableGroups(tableGroupIdOrders, moduleId);
         }
 
         /// <summary>
