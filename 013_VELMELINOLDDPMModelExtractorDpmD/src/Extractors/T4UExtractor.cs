@@ -63,16 +63,16 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
         /// </summary>
         protected void MapConceptBasics(int id, int conceptID, Concept concept, DataModelContainer modelContainer)
         {
-            var mConcpet = _modelDependencies.ConceptsDict[conceptID];
+            var conceptRow = _modelDependencies.ConceptsDict[conceptID];
             concept.dbID = id;
             // The database ID is also kept as an external code under the key "DB".
             concept.ExternalCodes["DB"] = id.ToString();
-            concept.CreationDate = mConcpet.CreationDate;
-            concept.ModifiedOn = mConcpet.ModificationDate;
-            concept.ValidFrom = mConcpet.FromDate;
-            concept.ValidTo = mConcpet.ToDate;
+            concept.CreationDate = conceptRow.CreationDate;
+            concept.ModifiedOn = conceptRow.ModificationDate;
+            concept.ValidFrom = conceptRow.FromDate;
+            concept.ValidTo = conceptRow.ToDate;
 
-            concept.Owner = modelContainer.Dictionary.Owners.Single(o => o.dbID == mConcpet.OwnerID);
+            concept.Owner = modelContainer.Dictionary.Owners.Single(o => o.dbID == conceptRow.OwnerID);
             return;
         }
 
@@ -216,7 +216,7 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             if (!_modelDependencies.HierarchyNodesDict.ContainsKey(hierarchyID))
                 return new List<HierarchyNode>();
             var mHierNodes = _modelDependencies.HierarchyNodesDict[hierarchyID];
-            var nodesWIthIds = new List<NodeWithIDs>();
+            var nodesWithIds = new List<NodeWithIDs>();
             foreach (mHierarchyNode mHierNode in mHierNodes)
             {
                 NodeWithIDs node = new NodeWithIDs();
@@ -253,15 +253,15 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
                 // The node code is copied from its member, which is mapped above.
                 node.Node.Code = ((Concept)node.Node.Member).Code;
                 node.Node.Release = mHierNode.Release;
-                nodesWIthIds.Add(node);
+                nodesWithIds.Add(node);
             }
             var retList = new List<HierarchyNode>();
-            foreach (var node in nodesWIthIds)
+            foreach (var node in nodesWithIds)
             {
 
                 // Second pass, since a child may come before its parent in the rows. For n nodes
                 // this costs n squared comparisons.
-                node.Node.ChildHierarchyNodes = nodesWIthIds
+                node.Node.ChildHierarchyNodes = nodesWithIds
                                                 .Where(n => n.parentId == node.Id)
                                                 .Select(n => n.Node)
                                                 .ToList();
