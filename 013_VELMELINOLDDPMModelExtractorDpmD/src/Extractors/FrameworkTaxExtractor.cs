@@ -61,21 +61,21 @@ namespace VELMELIN.OLDDPM.Model.Extractor.DpmDb.Extractors
             // order, not any database ordering.
             foreach (mFramework mF in mFrameworks)
             {
-                Framework mFramework = new Framework();
+                Framework framework = new Framework();
 
-                MapConceptBasics(mF.ID, mF.ConceptID, mFramework, _modelContainer);
+                MapConceptBasics(mF.ID, mF.ConceptID, framework, _modelContainer);
 
-                mFramework.Labels = LabelsFor(mF.Label, mF.ConceptID);
-                mFramework.Descriptions = DescriptionsFor(null, mF.ConceptID);
-                mFramework.Code = mF.Code;
-                mFramework.Release = mF.Release;
+                framework.Labels = LabelsFor(mF.Label, mF.ConceptID);
+                framework.Descriptions = DescriptionsFor(null, mF.ConceptID);
+                framework.Code = mF.Code;
+                framework.Release = mF.Release;
 
                 // A framework with no taxonomy rows keeps its default Taxonomies value instead of
                 // getting an empty list.
-                if (_taxonomiesDict.ContainsKey(mF.ID)) mFramework.Taxonomies = MapCorrespondingTaxonomies(mF.ID);
-                frameworks.Add(mFramework);
+                if (_taxonomiesDict.ContainsKey(mF.ID)) framework.Taxonomies = MapCorrespondingTaxonomies(mF.ID);
+                frameworks.Add(framework);
 
-                Logger.log.Debug($"Framework {mFramework.Code} extracted");
+                Logger.log.Debug($"Framework {framework.Code} extracted");
             }
 
             return frameworks;
