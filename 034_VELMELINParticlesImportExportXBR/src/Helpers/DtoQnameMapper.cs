@@ -49,7 +49,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Helpers
         /// <summary>
         /// Keeps namespace and local name and swaps in the model's prefix for that namespace.
         /// </summary>
-        public QName Transfom(QName qname)
+        public QName Transform(QName qname)
         {
             if (_namespaceCache.Value.ContainsKey(qname.Namespace))
                 return new QName(qname.Namespace, _namespaceCache.Value[qname.Namespace], qname.LocalName);

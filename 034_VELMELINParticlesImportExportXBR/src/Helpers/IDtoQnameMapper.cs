@@ -11,6 +11,6 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Helpers
         /// <summary>
         /// Gives the mapped QName only, without resolving the DTO.
         /// </summary>
-        QName Transfom(QName qname);
+        QName Transform(QName qname);
     }
 }

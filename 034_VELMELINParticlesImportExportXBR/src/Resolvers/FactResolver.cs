@@ -33,8 +33,7 @@ public sealed class FactResolver : XbrlResolverBase, IFactResolver
     public FactBase GetFact(XElement factElement, IReadOnlyDictionary<string, QName> currencies)
     {
         var contextReference = factElement.Attribute("contextRef")!.Value;
-        // Transfom is spelled as the mapper interface spells it.
-        var metric = _metricDtoQnameMapper.Transfom(GetQName(factElement.Name, factElement));
+        var metric = _metricDtoQnameMapper.Transform(GetQName(factElement.Name, factElement));
         var metricDto = _metricDtoQnameMapper.Resolve(metric);
 
         switch (metricDto.DataType)
@@ -81,7 +80,7 @@ public sealed class FactResolver : XbrlResolverBase, IFactResolver
                 return new QNameFact(
                     contextReference,
                     metric,
-                    _memberDtoQnameMapper.Transfom(GetQName(factElement.Value, factElement)),
+                    _memberDtoQnameMapper.Transform(GetQName(factElement.Value, factElement)),
                     _hashCodeUtility);
 
             default:
@@ -109,8 +108,6 @@ public sealed class FactResolver : XbrlResolverBase, IFactResolver
     {
         var currencyReference = element.Attribute("unitRef")!.Value;
         // Throws KeyNotFoundException when the unit ID was not resolved.
-        var currency = currencies[currencyReference];
-
-        return currency;
+        return currencies[currencyReference];
     }
 }

@@ -60,7 +60,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
                 var domainElement = element.Descendants().Single();
                 // The domain QName comes from the child element's name, and its text is converted
                 // against that domain.
-                var domainQname = _domainQnameMapper.Transfom(GetQName(domainElement.Name, domainElement));
+                var domainQname = _domainQnameMapper.Transform(GetQName(domainElement.Name, domainElement));
 
                 // A nil typed value is stored as null with an empty raw string and the nil flag
                 // set, so no conversion is attempted.
@@ -78,7 +78,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
                 var dimensionQname = GetDimensionQName(element);
                 // For explicit members the member QName is the element's text content, while the
                 // dimension comes from its attribute.
-                var memberQname = _memberQnameMapper.Transfom(GetQName(element.Value, element));
+                var memberQname = _memberQnameMapper.Transform(GetQName(element.Value, element));
                 yield return GetExplicitContext(dimensionQname, memberQname);
             }
         }
@@ -86,7 +86,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
         private QName GetDimensionQName(XElement element)
         {
             var dimensionAttrValue = element.Attribute("dimension")?.Value ?? throw new InvalidOperationException($"Unable to find dimension attribute in element\n{element}");
-            return _dimensionQnameMapper.Transfom(GetQName(dimensionAttrValue, element));
+            return _dimensionQnameMapper.Transform(GetQName(dimensionAttrValue, element));
         }
 
         /// <summary>
@@ -95,10 +95,10 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
         /// </summary>
         private bool IsNull(XElement domainElement)
         {
-            var xsiNilElement = domainElement.Attribute(XName.Get("nil", "http://www.w3.org/2001/XMLSchema-instance"));
-            if (xsiNilElement is not null)
+            var xsiNilAttribute = domainElement.Attribute(XName.Get("nil", "http://www.w3.org/2001/XMLSchema-instance"));
+            if (xsiNilAttribute is not null)
             {
-                var success = bool.TryParse(xsiNilElement.Value, out var isNil);
+                var success = bool.TryParse(xsiNilAttribute.Value, out var isNil);
                 if (success)
                     return isNil;
             }
