@@ -69,8 +69,8 @@ public sealed class DdsColumnResolver : IDdsColumnResolver {
 			var columnDimensionDictionary = new Dictionary<IDdsColumn, DimensionCode>();
 			// Only open and semi-open context columns get a dimension key; context columns on
 			// other axes are never found by dimension.
-			foreach (var openAxis in ddsStructure.ContextColumns.Where(x => x.Axis is IOpenAxis)) columnDimensionDictionary.Add(openAxis, (openAxis.Axis as IOpenAxis).TypedCategorisation.TypedDimensionCode);
-			foreach (var semiOpenAxis in ddsStructure.ContextColumns.Where(x => x.Axis is ISemiOpenAxis)) columnDimensionDictionary.Add(semiOpenAxis, (semiOpenAxis.Axis as ISemiOpenAxis).SemiOpenCategorisation.ExplicitDimensionCode);
+			foreach (var openAxisColumn in ddsStructure.ContextColumns.Where(x => x.Axis is IOpenAxis)) columnDimensionDictionary.Add(openAxisColumn, (openAxisColumn.Axis as IOpenAxis).TypedCategorisation.TypedDimensionCode);
+			foreach (var semiOpenAxisColumn in ddsStructure.ContextColumns.Where(x => x.Axis is ISemiOpenAxis)) columnDimensionDictionary.Add(semiOpenAxisColumn, (semiOpenAxisColumn.Axis as ISemiOpenAxis).SemiOpenCategorisation.ExplicitDimensionCode);
 			_dimensionCache = GetLookup(columnDimensionDictionary.Keys, x => columnDimensionDictionary[x]);
 		}
 

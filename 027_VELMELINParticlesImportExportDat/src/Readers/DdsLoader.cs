@@ -93,9 +93,9 @@ namespace VELMELIN.Particles.ImportExport.DatapointList.Import.Readers
             IDimension? dimension = _dimensionResolver.Resolve(dimensionValue, null);
             if (dimension == null)
             {
-                foreach (var contexColumn in ddsContextColumns)
+                foreach (var contextColumn in ddsContextColumns)
                 {
-                    dimension = _dimensionResolver.Resolve(dimensionValue, contexColumn);
+                    dimension = _dimensionResolver.Resolve(dimensionValue, contextColumn);
                     if (dimension != null)
                         return dimension;
                 }
