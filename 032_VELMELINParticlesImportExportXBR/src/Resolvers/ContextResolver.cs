@@ -70,12 +70,12 @@ public sealed class ContextResolver : IContextResolver
         // gives a typed context.
         return contextColumn.Axis switch
         {
-            ISemiOpenAxis semiOpenAxis => ResolvExplicitContext(contextColumn, row, semiOpenAxis),
+            ISemiOpenAxis semiOpenAxis => ResolveExplicitContext(contextColumn, row, semiOpenAxis),
             _ => ResolveTypedContext(contextColumn, row, contextColumn.Axis as IOpenAxis)
         };
     }
 
-    private ExplicitContext ResolvExplicitContext(IDdsContextColumn contextColumn, IDdsRepositoryRow row, ISemiOpenAxis semiOpenAxis)
+    private ExplicitContext ResolveExplicitContext(IDdsContextColumn contextColumn, IDdsRepositoryRow row, ISemiOpenAxis semiOpenAxis)
     {
         // Returns null when the row cell holds no member or holds the domain's default member, so
         // callers must accept a null context.

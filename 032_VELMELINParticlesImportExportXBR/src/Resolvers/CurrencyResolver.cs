@@ -45,7 +45,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
 
         private bool ShouldUseContextCurrency(IDdsRepositoryRow row, IDdsFactColumn factColumn)
         {
-            return IsCategorisedWithCurrencyApporachDimensionMemberPair(factColumn) ||
+            return IsCategorisedWithCurrencyApproachDimensionMemberPair(factColumn) ||
                    IsContextWithCurrencyApproachDimensionMember(factColumn.DdsStructure, row);
         }
 
@@ -53,7 +53,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
         /// When either configured code is null, the dimension comparison is false for every
         /// categorisation, so this path is never taken.
         /// </summary>
-        private bool IsCategorisedWithCurrencyApporachDimensionMemberPair(IDdsFactColumn factColumn)
+        private bool IsCategorisedWithCurrencyApproachDimensionMemberPair(IDdsFactColumn factColumn)
         {
             return _categorisationRepository
                 .GetCategorisations(factColumn.Cell.TableCellCode)

@@ -80,7 +80,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML
             var xbrlElement = _xbrlElementWriter.GetXbrlElement();
             document.Add(xbrlElement);
 
-            xbrlElement.Add(_schemaRefElementWriter.GetShemaRefElement(xbrlElement, report.Module));
+            xbrlElement.Add(_schemaRefElementWriter.GetSchemaRefElement(xbrlElement, report.Module));
 
             var unitElements = _unitWriter.GetUnitElements(xbrlElement, factProvider);
             // This maps each unit key to its id attribute. Every unit element must carry an "id"

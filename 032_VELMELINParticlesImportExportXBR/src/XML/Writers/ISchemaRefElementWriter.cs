@@ -8,6 +8,6 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML.Writers
     /// </summary>
     public interface ISchemaRefElementWriter
     {
-        XElement GetShemaRefElement(XElement xbrlElement, IModule module);
+        XElement GetSchemaRefElement(XElement xbrlElement, IModule module);
     }
 }

@@ -10,7 +10,7 @@ public sealed class SchemaRefElementWriter : ISchemaRefElementWriter
     /// Points the instance at the module's schema through a simple XLink. The xlink and link
     /// prefixes used here are declared on the root.
     /// </summary>
-    public XElement GetShemaRefElement(XElement xbrlElement, IModule module)
+    public XElement GetSchemaRefElement(XElement xbrlElement, IModule module)
     {
         var schemaRefElement = new XElement(XName.Get("schemaRef", "http://www.xbrl.org/2003/linkbase"));
 
