@@ -11,14 +11,14 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
     {
         public IDecimalResolver GetDecimalResolver(IReport report)
         {
-            var module = report.Module.ModuleCode.OwnerCode.BusinessCode.ToLower();
+            var owner = report.Module.ModuleCode.OwnerCode.BusinessCode.ToLower();
             var framework = report.Module.ModuleCode.TaxonomyCode.FrameworkCode.BusinessCode.ToLower();
             // This check must stay ahead of the general "boe" branch, because boe insurance
             // reports take the Solvency rules, not the EBA ones. For cbi, only frameworks other
             // than "nst" use EBA. Every unlisted owner falls back to Solvency.
-            if (module == "boe" && framework == "insurance")
+            if (owner == "boe" && framework == "insurance")
                 return new SolvencyDecimalResolver();
-            else if(module == "eba" || module == "srb" || module == "boe" || (module == "cbi" && framework != "nst")) return new EbaDecimalResolver();
+            else if(owner == "eba" || owner == "srb" || owner == "boe" || (owner == "cbi" && framework != "nst")) return new EbaDecimalResolver();
             else return new SolvencyDecimalResolver();
         }
     }

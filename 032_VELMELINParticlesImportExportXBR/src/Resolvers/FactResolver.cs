@@ -38,29 +38,29 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers
             
             // MetricCode.Value is read without a check. The cell is expected to carry a metric
             // code.
-            var metricCode = (_memberRepository.GetByCode(factColumn.Cell.MetricCode.Value));
+            var metric = _memberRepository.GetByCode(factColumn.Cell.MetricCode.Value);
 
             // Data types not listed here throw, so a new data type needs its own branch.
             return factColumn.DataType switch
             {
                 Commons.DataType.Boolean or Commons.DataType.AccComparison => value is bool typedValue
-                                ? new BooleanFact(contextId, metricCode.QName, typedValue, _hashCodeUtility)
-                                : new BooleanFact(contextId, metricCode.QName, Convert.ToBoolean(value, CultureInfo.InvariantCulture),
+                                ? new BooleanFact(contextId, metric.QName, typedValue, _hashCodeUtility)
+                                : new BooleanFact(contextId, metric.QName, Convert.ToBoolean(value, CultureInfo.InvariantCulture),
                                     _hashCodeUtility),
                 Commons.DataType.Date =>
                     value is DateOnly typedValue
-                        ? new DateFact(contextId, metricCode.QName, typedValue, _hashCodeUtility)
+                        ? new DateFact(contextId, metric.QName, typedValue, _hashCodeUtility)
                         : value is DateTime dateTimeValue
-                            ? new DateFact(contextId, metricCode.QName, DateOnly.FromDateTime(dateTimeValue), _hashCodeUtility)
-                            : new DateFact(contextId, metricCode.QName,
+                            ? new DateFact(contextId, metric.QName, DateOnly.FromDateTime(dateTimeValue), _hashCodeUtility)
+                            : new DateFact(contextId, metric.QName,
                             DateOnly.FromDateTime(Convert.ToDateTime(value, CultureInfo.InvariantCulture)), _hashCodeUtility),
-                Commons.DataType.Member => new QNameFact(contextId, metricCode.QName, (value as IMember)!.QName, _hashCodeUtility),
-                Commons.DataType.String or Commons.DataType.Enumeration => new StringFact(contextId, metricCode.QName,
+                Commons.DataType.Member => new QNameFact(contextId, metric.QName, (value as IMember)!.QName, _hashCodeUtility),
+                Commons.DataType.String or Commons.DataType.Enumeration => new StringFact(contextId, metric.QName,
                     Convert.ToString(value) ?? string.Empty, _hashCodeUtility),
-                Commons.DataType.Percent or Commons.DataType.Monetary or Commons.DataType.SolvencyRatio => new DecimalNumberFact(contextId, metricCode.QName,
+                Commons.DataType.Percent or Commons.DataType.Monetary or Commons.DataType.SolvencyRatio => new DecimalNumberFact(contextId, metric.QName,
                     Convert.ToDecimal(value), _decimalResolverFactory.GetDecimalResolver(report).ResolveDecimal(value, factColumn),
                     _currencyResolver.ResolveCurrency(row, factColumn, report), _hashCodeUtility),
-                Commons.DataType.Integer => new IntegerNumberFact(contextId, metricCode.QName,
+                Commons.DataType.Integer => new IntegerNumberFact(contextId, metric.QName,
                     Convert.ToInt64(value), _decimalResolverFactory.GetDecimalResolver(report).ResolveDecimal(value, factColumn), _currencyResolver.ResolveCurrency(row, factColumn, report),
                     _hashCodeUtility),
                 _ => throw new NotImplementedException($"Unable to create fact for data type {factColumn.DataType}.")

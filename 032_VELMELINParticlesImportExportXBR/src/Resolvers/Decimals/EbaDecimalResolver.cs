@@ -22,9 +22,9 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers.Decimals
 
             if (factColumn.DataType == DataType.Monetary)
             {
-                var doubleValue = Convert.ToDecimal(value);
+                var decimalValue = Convert.ToDecimal(value);
                 
-                var absoluteValue = Math.Abs(doubleValue);
+                var absoluteValue = Math.Abs(decimalValue);
 
                 // Monetary amounts are banded by absolute value. For example, 999.99 gives -1,
                 // 2500 gives -2, and 5000000 gives -3. There is no band beyond -3.

@@ -29,9 +29,9 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.Resolvers.Decimals
 
             if (factColumn.DataType == DataType.Monetary)
             {
-                var doubleValue = Convert.ToDecimal(value);
+                var decimalValue = Convert.ToDecimal(value);
                 
-                var absoluteValue = Math.Abs(doubleValue);
+                var absoluteValue = Math.Abs(decimalValue);
 
                 // For example, 500 gives -1, 50000 gives -2, 5000000 gives -3, and 250000000 gives
                 // -4.
