@@ -118,7 +118,7 @@ public static class XbrlExportAutofacIntegration
                 if (configurationReader.Read() && !configurationReader.IsDBNull(0) && !configurationReader.IsDBNull(1) && !configurationReader.IsDBNull(2))
                 {
                     int currencyDimensionExternalDatabaseID = configurationReader.GetInt32(0);
-                    int currencyApproachDiemensionExternalDatabaseID = configurationReader.GetInt32(1);
+                    int currencyApproachDimensionExternalDatabaseID = configurationReader.GetInt32(1);
                     int currencyApproachMemberExternalDatabaseID = configurationReader.GetInt32(2);
 
                     IDimensionRepository dimensionRepository = componentContext.Resolve<IDimensionRepository>();
@@ -127,10 +127,10 @@ public static class XbrlExportAutofacIntegration
                     // resolution, not just the multi-currency setup.
                     Dictionary<int, IExplicitDimension> explicitDimensions = dimensionRepository.GetAll().OfType<IExplicitDimension>().ToDictionary(x => Convert.ToInt32(x.ExternalCodes["DatabaseID"]), x => x);
 
-                    if (explicitDimensions.ContainsKey(currencyDimensionExternalDatabaseID) && explicitDimensions.ContainsKey(currencyApproachDiemensionExternalDatabaseID))
+                    if (explicitDimensions.ContainsKey(currencyDimensionExternalDatabaseID) && explicitDimensions.ContainsKey(currencyApproachDimensionExternalDatabaseID))
                     {
                         IExplicitDimension currencyDimension = explicitDimensions[currencyDimensionExternalDatabaseID];
-                        IExplicitDimension currencyApproachDimension = explicitDimensions[currencyApproachDiemensionExternalDatabaseID];
+                        IExplicitDimension currencyApproachDimension = explicitDimensions[currencyApproachDimensionExternalDatabaseID];
 
                         IMemberRepository memberRepository = componentContext.Resolve<IMemberRepository>();
                         // Single throws when no member, or more than one member, has this
