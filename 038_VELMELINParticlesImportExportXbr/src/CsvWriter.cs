@@ -118,9 +118,9 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
                 {
                     // The suffix is taken from the first fact column even when several cells map
                     // to the datapoint.
-                    var sufix = ResolveDecimalSufix(value, factColumn.Value.FactColumns.First(), factColumn.Value.Report);
-                    if (sufix != null)
-                        serializedValue += sufix;
+                    var suffix = ResolveDecimalSuffix(value, factColumn.Value.FactColumns.First(), factColumn.Value.Report);
+                    if (suffix != null)
+                        serializedValue += suffix;
                 }
 
 
@@ -170,7 +170,7 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
         /// the reader falls back to it. Example: a monetary value resolved to -3 gets no suffix, to
         /// 2 gets "d2".
         /// </summary>
-        private string? ResolveDecimalSufix(object? value, IDdsFactColumn factColumn, IReport report)
+        private string? ResolveDecimalSuffix(object? value, IDdsFactColumn factColumn, IReport report)
         {
             if (!DecimalDataTypes.Contains(factColumn.DataType))
                 return null;
