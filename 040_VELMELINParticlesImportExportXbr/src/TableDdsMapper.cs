@@ -28,13 +28,13 @@ public class TableDdsMapper : ITableDdsMapper
 
         //Compute the final mapping object.
         var tableMappings =
-            tableGroups.Select(ddsStructure =>
+            tableGroups.Select(tableGroup =>
                 {
                     // All structures in a group carry identical JSON bytes, so deserializing the
                     // first one stands for the whole group.
-                    var tableJson = _tableJsonDeserializer.Deserialize(GetJson(ddsStructure.First()));
+                    var tableJson = _tableJsonDeserializer.Deserialize(GetJson(tableGroup.First()));
                     return new CsvTableMapping(
-                        ddsStructure.Select(x => x),
+                        tableGroup.Select(x => x),
                         ResolveFileName(tableJson, moduleJson),
                         tableJson);
                 })

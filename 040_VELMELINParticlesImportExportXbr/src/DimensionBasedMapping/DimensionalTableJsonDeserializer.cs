@@ -24,12 +24,12 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.DimensionBasedMapping
             // Both "datapoint" and "factValue" columns are required; the indexer throws
             // KeyNotFoundException if either is absent.
             var datapointDic = JsonSerializer.Deserialize<IReadOnlyDictionary<string, DataPointJson>>(columns["datapoint"].GetProperty("propertyGroups"), Constants.CamelCaseSerializerOptions);
-            var facValue = JsonSerializer.Deserialize<FactValueJson>(columns["factValue"], Constants.CamelCaseSerializerOptions);
+            var factValue = JsonSerializer.Deserialize<FactValueJson>(columns["factValue"], Constants.CamelCaseSerializerOptions);
             // Every other column is kept only by name, as a dimension column; this query is lazy
             // and runs against the dictionary each time it is enumerated.
             var other = columns.Keys.Where(key => key != "datapoint" && key != "factValue");
 
-            return new TableJson(tableTemplate.Name, datapointDic, facValue, other, namespaces);
+            return new TableJson(tableTemplate.Name, datapointDic, factValue, other, namespaces);
         }
     }
 }
