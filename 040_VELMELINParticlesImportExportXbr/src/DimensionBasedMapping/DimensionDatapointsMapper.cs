@@ -120,10 +120,9 @@ public class DimensionDatapointsMapper : IDatapointsMapper
             .Where(cat => !IsDefaultMember(cat))
             .ToHashSet();
 
-        var remainingDdsFactColumns = factColumns;
         // Sets must be exactly equal: a column with an extra or missing non-default member never
         // matches.
-        var remainingDdsFactColumnsToCategorisation = remainingDdsFactColumns.Where(colMap => explicitDimensions.SetEquals(colMap.Item2));
+        var remainingDdsFactColumnsToCategorisation = factColumns.Where(colMap => explicitDimensions.SetEquals(colMap.Item2));
 
         MemberCode? metricCode = null;
 

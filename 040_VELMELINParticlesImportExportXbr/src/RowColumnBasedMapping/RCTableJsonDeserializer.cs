@@ -28,7 +28,7 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.RowColumnBasedMapping
             return new TableJson(
                 template.Name,
                 dataPoints.Where(x => x.Value.Dimensions != null).ToDictionary(x => x.Key, x => x.Value),
-                (FactValueJson)null!,
+                null!,
                 dataPoints.Where(x => x.Value.Dimensions == null).Select(x => x.Key),
                 namespaces);
         }
