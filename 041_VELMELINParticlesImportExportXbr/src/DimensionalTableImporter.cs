@@ -114,11 +114,11 @@ public class DimensionalTableImporter : ITableImporter {
 		// The last colon-separated part is the code and everything before it is the prefix, so
 		// "a:b:USD" gives prefix "a:b" and code "USD".
 		var split = value.Split(':');
-		var prefix = split.Last();
-		var @namespace = string.Join(':', split[..^1]);
+		var code = split.Last();
+		var prefix = string.Join(':', split[..^1]);
 		// A prefix missing from the namespaces map is used unchanged as the namespace.
-		var convertedNamespace = namespaces.TryGetValue(@namespace, out var n) ? n : @namespace;
+		var convertedNamespace = namespaces.TryGetValue(prefix, out var n) ? n : prefix;
 
-		return _currencyDtoQnameMapper.Transform(new QName(convertedNamespace, string.Empty, prefix));
+		return _currencyDtoQnameMapper.Transform(new QName(convertedNamespace, string.Empty, code));
 	}
 }

@@ -89,8 +89,8 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Import
                 try
                 {
                     using var tableStream = zipArchive.GetEntry(structureHelper.GetTableEntry(tableMapping.CsvFileName)).Open();
-                    var filingIndicatorsModel = _csvReader.Read(tableStream);
-                    tableImporter.Import(filingIndicatorsModel, tableMapping.Json, tableMapping.DdsStructures, ddsReportMapping, jsonModel.DocumentInfo.Namespaces);
+                    var tableModel = _csvReader.Read(tableStream);
+                    tableImporter.Import(tableModel, tableMapping.Json, tableMapping.DdsStructures, ddsReportMapping, jsonModel.DocumentInfo.Namespaces);
                 }
                 catch (Exception ex)
                 {
