@@ -56,16 +56,16 @@ public class ContextValueFactory : IContextValueFactory
             // is a concrete non-default one.
             var defaultMemberCode = (_domainRepository.GetByCode(dimensionCode.DomainCode) as IExplicitDomain)
                 .DefaultMemberCode;
-            var hierarchyCodes = _hierarchyNodeRepository.GetFlatHierarchyNodes(((ISemiOpenAxis)semiOpenContextColumn.Axis).SemiOpenCategorisation)
+            var hierarchyNodes = _hierarchyNodeRepository.GetFlatHierarchyNodes(((ISemiOpenAxis)semiOpenContextColumn.Axis).SemiOpenCategorisation)
                .Where(x => !x.IsAbstract && x.MemberCode != defaultMemberCode)
                .ToList();
 
             // Keep only the shallowest level, then take the lowest Order within it; First throws
             // if no node survives the filters.
-            hierarchyCodes = hierarchyCodes.Where(x => x.Level == hierarchyCodes.Min(y => y.Level)).ToList();
-            var hierarchyNode = hierarchyCodes.First(x => x.Order == hierarchyCodes.Min(y => y.Order));
-            var memberCode = _memberRepository.GetByCode(hierarchyNode.MemberCode);
-            _explicitDimensionCache.Add(semiOpenContextColumn, memberCode);
+            hierarchyNodes = hierarchyNodes.Where(x => x.Level == hierarchyNodes.Min(y => y.Level)).ToList();
+            var hierarchyNode = hierarchyNodes.First(x => x.Order == hierarchyNodes.Min(y => y.Order));
+            var member = _memberRepository.GetByCode(hierarchyNode.MemberCode);
+            _explicitDimensionCache.Add(semiOpenContextColumn, member);
         }
 
         return _explicitDimensionCache[semiOpenContextColumn];
@@ -90,11 +90,11 @@ public class ContextValueFactory : IContextValueFactory
         return _typedDimensionCache[dimensionCode].ElementAt(rowIndex);
     }
 
-    private DimensionCode GetDimensionCode(IDdsContextColumn openContextColumn)
+    private DimensionCode GetDimensionCode(IDdsContextColumn contextColumn)
     {
-        if (openContextColumn.Axis is ISemiOpenAxis semiOpenAxis)
+        if (contextColumn.Axis is ISemiOpenAxis semiOpenAxis)
             return semiOpenAxis.SemiOpenCategorisation.ExplicitDimensionCode;
-        if (openContextColumn.Axis is IOpenAxis openAxis)
+        if (contextColumn.Axis is IOpenAxis openAxis)
             return openAxis.TypedCategorisation.TypedDimensionCode;
         throw new NotImplementedException();
     }
