@@ -176,11 +176,9 @@ public sealed class DatabaseNamesHelper : IDatabaseNamesHelper
             ordinateGroups = GetOrdinateGroups(ordinateGroup, ordinateGroups);
         }
         
-        var factColumnsMap = GetDdsFactColumnsMapping(factColumns, ordinateGroups
+        return GetDdsFactColumnsMapping(factColumns, ordinateGroups
             .Select(x => x.ToImmutableList())
             .ToImmutableList());
-
-        return factColumnsMap;
     }
 
     private IEnumerable<IOrdinate> GetSortedOrdinatesForClosedAxes(IEnumerable<IClosedAxis> closedAxes) =>

@@ -74,8 +74,7 @@ public sealed class DdsStructureFactory : IDdsStructureFactory
                 _logger.LogDebug("Building fact column for cell {cell}.", cell);
 
             var metric = _metricRepository.GetByCode(cell.MetricCode!.Value);
-            var factColumn = new DdsFactColumn(metric.DataType, cell);
-            yield return factColumn;
+            yield return new DdsFactColumn(metric.DataType, cell);
         }
     }
 
@@ -96,11 +95,9 @@ public sealed class DdsStructureFactory : IDdsStructureFactory
             {
                 var dimension = _dimensionRepository.GetByCode(openAxis.TypedCategorisation.TypedDimensionCode);
                 var domain = _domainRepository.GetByCode(dimension.DimensionCode.DomainCode);
-                var contextColumn = new DdsContextColumn(
+                yield return new DdsContextColumn(
                     domain.DataType,
                     axis);
-
-                yield return contextColumn;
             }
         }
     }

@@ -48,9 +48,7 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Export
             }
             var header = new CsvRow(columns.Select((x) => new CsvColumn<string>(x)));
 
-            var csvModel = new CsvModel.CsvModel(header, csvRows);
-
-            return csvModel;
+            return new CsvModel.CsvModel(header, csvRows);
         }
     }
 }

@@ -60,8 +60,6 @@ public class RCCsvTableMapper : ICsvTableMapper
 
         var headerRow = new CsvRow(headerColumns.Select(x => new CsvColumn<string>(x)));
         var bodyRow = new CsvRow(bodyColumns);
-        var csvModel = new CsvModel.CsvModel(headerRow, new[] { bodyRow });
-
-        return csvModel;
+        return new CsvModel.CsvModel(headerRow, new[] { bodyRow });
     }
 }

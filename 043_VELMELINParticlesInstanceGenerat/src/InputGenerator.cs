@@ -46,7 +46,6 @@ public class InputGenerator : GeneratorBase, IInputGenerator
                                       DateRange = new RangeValue(new DateOnly(1990, 1, 1), new DateOnly(2050, 1, 1))
                                   };
 
-        var result = new ReportGenerationInput(reportName, currency, rangesConfiguration, openTableRows, moduleCode, emptinessProbability, tableConfigurations, entityIdentifier);
-        return result;
+        return new ReportGenerationInput(reportName, currency, rangesConfiguration, openTableRows, moduleCode, emptinessProbability, tableConfigurations, entityIdentifier);
     }
 }

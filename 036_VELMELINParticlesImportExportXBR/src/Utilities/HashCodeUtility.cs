@@ -44,9 +44,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Model.Utilities
 		{
 			byte[] input = _encoding.GetBytes(value);
 			byte[] hash = _crypto.ComputeHash(input);
-			var result = new BigInteger(hash);
-
-			return result;
+			return new BigInteger(hash);
 		}
 
 		internal class EncoderUnicodeFallback : EncoderFallback

@@ -58,9 +58,7 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Import.ReportUtility
                 using var parameterStream = entry.Open();
                 var csvModel = _csvReader.Read(parameterStream);
 
-                var parameters = _csvModelConverter.TransformCsvRows(csvModel).ToDictionary(x => x["name"], x => x["value"]);
-
-                return parameters;
+                return _csvModelConverter.TransformCsvRows(csvModel).ToDictionary(x => x["name"], x => x["value"]);
 
             });
 

@@ -45,9 +45,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Etls.V1
             var knownAddresses = possibleAddresses.Where(x => _ddsMapping[repositories].ContainsKey(x));
             // The result is deferred: the address provider's output is filtered and mapped only
             // when the caller enumerates it.
-            var ddsTargets = knownAddresses.Select(x => _ddsMapping[repositories][x]);
-
-            return ddsTargets;
+            return knownAddresses.Select(x => _ddsMapping[repositories][x]);
         }
 
         // Private
