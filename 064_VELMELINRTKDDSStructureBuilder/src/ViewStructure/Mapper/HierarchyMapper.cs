@@ -74,7 +74,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 // A missing ID is passed on as -1.
                 var dimensionIDValue = dimensionID.HasValue ? dimensionID.Value : -1;
                 var domainIDValue = domainID.HasValue ? domainID.Value : -1;
-                var mappedElement = memberMapper.Map(parentNode,dimensionCode.ConceptOwner,dimensionCode.ConceptCode,dimensionIDValue,domainCode.ConceptOwner,domainCode.ConceptCode,domainIDValue,mappedChildren,level, ((Code)parentNode.MemberCode).Release);
+                var mappedElement = memberMapper.Map(parentNode,dimensionCode.ConceptOwner,dimensionCode.ConceptCode,dimensionIDValue,domainCode.ConceptOwner,domainCode.ConceptCode,domainIDValue,mappedChildren,level, parentNode.MemberCode.Release);
                 childElements.Add(mappedElement);
             }
 
@@ -86,12 +86,12 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
         {
             // As in GetChildNodes, the last release argument here comes from the member code
             // and not from the hierarchy code.
-            return nodeRepository.GetByCode(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, ((Code)hierarchyCode).ConceptOwner, ((Code)hierarchyCode).ConceptCode, ((Code)hierarchyCode).Release, ((Code)memberCode).ConceptOwner, ((Code)memberCode).ConceptCode, ((Code)memberCode).Release));
+            return nodeRepository.GetByCode(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, hierarchyCode.ConceptOwner, hierarchyCode.ConceptCode, hierarchyCode.Release, memberCode.ConceptOwner, memberCode.ConceptCode, memberCode.Release));
         }
 
         private IEnumerable<IHierarchyNode> GetChildNodes(DomCode hierarchyCode, DomCode memberCode)
         {
-            return nodeRepository.GetChildHierarchyNodes(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, ((Code)hierarchyCode).ConceptOwner, ((Code)hierarchyCode).ConceptCode, ((Code)hierarchyCode).Release, ((Code)memberCode).ConceptOwner, ((Code)memberCode).ConceptCode, ((Code)memberCode).Release));
+            return nodeRepository.GetChildHierarchyNodes(new DomHierCode(hierarchyCode.DomainOwner, hierarchyCode.DomainCode, hierarchyCode.DomainRelease, hierarchyCode.ConceptOwner, hierarchyCode.ConceptCode, hierarchyCode.Release, memberCode.ConceptOwner, memberCode.ConceptCode, memberCode.Release));
         }
 
         /// <summary>
