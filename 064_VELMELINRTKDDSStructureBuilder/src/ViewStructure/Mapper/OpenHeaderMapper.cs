@@ -27,8 +27,8 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
         internal OpenHeaderElement Map(IOpenAxis axis, IEnumerable<HeaderElement> children, HeaderOrientation orientation)
         {
             var commonLabels = MapCommon(axis);
-            Dictionary<string, string> openLabels = commonLabels.Item1;
-            Dictionary<string, string> closeLabels = commonLabels.Item2;
+            Dictionary<string, string> labels = commonLabels.Item1;
+            Dictionary<string, string> descriptions = commonLabels.Item2;
 
             var dim = dimensionRepository.GetByCode(axis.DimensionalCategorisation.TypedDimensionCode);
             // The domain is cast with "as", so a domain that is not an ITypedDomain gives null and
@@ -48,8 +48,8 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             int dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
 
             return new OpenHeaderElement(
-                openLabels,
-                closeLabels,
+                labels,
+                descriptions,
                 code: code,
                 includeInAddress: true,
                 factDataType: null,

@@ -24,8 +24,8 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
         internal SemOpenHeaderElement Map(ISemiOpenAxis axis, IEnumerable<HeaderElement> children, HeaderOrientation orientation)
         {
             var commonLabels = MapCommon(axis);
-            Dictionary<string, string> openLabels = commonLabels.Item1;
-            Dictionary<string, string> closeLabels = commonLabels.Item2;
+            Dictionary<string, string> labels = commonLabels.Item1;
+            Dictionary<string, string> descriptions = commonLabels.Item2;
 
             var hierarchyCode = axis.DimensionalCategorisation.HierarchyCode;
             var hierNodeMemberCode = axis.DimensionalCategorisation.HierarchyNodeMemberCode;
@@ -56,8 +56,8 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             var dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
 
             return new SemOpenHeaderElement(
-                openLabels,
-                closeLabels,
+                labels,
+                descriptions,
                 code: code,
                 includeInAddress: true,
                 factDataType: null,
