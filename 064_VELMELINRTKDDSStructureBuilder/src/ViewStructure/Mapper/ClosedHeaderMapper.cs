@@ -44,7 +44,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 {
                     // The metric is looked up by owner, code and release of the categorised
                     // member.
-                    var metric = ((IRepository<IMetric, Code>)metricRepository).GetByCode(new Code(dimensionalCategorisation.MemberCode.ConceptOwner, dimensionalCategorisation.MemberCode.ConceptCode, dimensionalCategorisation.MemberCode.Release));
+                    var metric = metricRepository.GetByCode(new Code(dimensionalCategorisation.MemberCode.ConceptOwner, dimensionalCategorisation.MemberCode.ConceptCode, dimensionalCategorisation.MemberCode.Release));
                     metricCategorisation = new MetricCategorisation();
                     metricCategorisation.MemberOwner = metric.Code.ConceptOwner;
                     metricCategorisation.MemberCode = metric.Code.ConceptCode;
