@@ -7,7 +7,6 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
     using VELMELIN.DAL.Connector;
     using VELMELIN.Particles.WebAPI.Services.BFTModels;
     using VELMELIN.Particles.WebAPI.Services.BFTService.Models;
-    using VELMELIN.RTK.DPM.DTO.Codes;
     using VELMELIN.RTK.DPM.DTO.Enums;
     using VELMELIN.RTK.DPM.DTO.Model;
     using VELMELIN.RTK.ReportRepository;
@@ -149,14 +148,14 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
                         ordinateHelper.GetXOrdinates(
                             bftRow,
                             ordinateaxis[AxisOrientation.COLUMNS]
-                            .Single(x => $"c{((Code)x.Current.Code).ConceptCode}" == bftRow.ColumnCode));
+                            .Single(x => $"c{x.Current.Code.ConceptCode}" == bftRow.ColumnCode));
                     // Rows match the same way with an "r" prefix, for example code 020 matches
                     // r020.
                     if (ordinateaxis[AxisOrientation.ROWS].Any())
                         ordinateHelper.GetYOrdinates(
                             bftRow,
                             ordinateaxis[AxisOrientation.ROWS]
-                                .Single(x => $"r{((Code)x.Current.Code).ConceptCode}" == bftRow.RowCode));
+                                .Single(x => $"r{x.Current.Code.ConceptCode}" == bftRow.RowCode));
 
                     foreach (var item in context)
                     {
