@@ -72,7 +72,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export
                             _commonColumnsPrinter.PopulateCommonColumns(worksheet, rowIndex, index, repository, ddsRow, ddsColumn);
                             // Column 5 is the dimension label; it throws KeyNotFoundException if
                             // the dimension ID is not in the cache.
-                            worksheet.Cell(index, 5).SetValue(_dimensionHelper.GetDimensionLabel(ddsColumn.DimensionCode.ID));
+                            worksheet.Cell(index, ExcelConst.Columns.Numbers.Dimension).SetValue(_dimensionHelper.GetDimensionLabel(ddsColumn.DimensionCode.ID));
                             index++;
                         }
 
@@ -87,7 +87,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export
                                 // The resolver also checks the data type, so non-monetary
                                 // multi-currency columns get an empty string.
                                 if (factColumn.IsMultiCurrency)
-                                    worksheet.Cell(index, 8).SetValue(_currencyResolver.GetCurrency(factColumn, ddsRow, report));
+                                    worksheet.Cell(index, ExcelConst.Columns.Numbers.Currency).SetValue(_currencyResolver.GetCurrency(factColumn, ddsRow, report));
 
                                 index++;
                             }

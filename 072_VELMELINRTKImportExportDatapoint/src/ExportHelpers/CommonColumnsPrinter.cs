@@ -16,21 +16,21 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers
         public void PopulateCommonColumns(IXLWorksheet worksheet, int? rowIndex, int rowID, IDDSRepository repository, IDDSRow ddsRow, IDDSColumn column)
         {
             // The table code goes on every row, for context and fact columns alike.
-            worksheet.Cell(rowID, 1).SetValue(repository.Code.TableCode);
+            worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Table).SetValue(repository.Code.TableCode);
 
             // Only fact columns carry row, column and sheet codes; context rows leave columns 2 to
             // 4 empty.
             if (column is IDDSFactColumn)
             {
-                worksheet.Cell(rowID, 2).SetValue(column.DDSRCCode.RowCode);
-                worksheet.Cell(rowID, 3).SetValue(column.DDSRCCode.ColumnCode);
-                worksheet.Cell(rowID, 4).SetValue(column.DDSRCCode.SheetCode);
+                worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Row).SetValue(column.DDSRCCode.RowCode);
+                worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Column).SetValue(column.DDSRCCode.ColumnCode);
+                worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Sheet).SetValue(column.DDSRCCode.SheetCode);
             }
 
             // A null index is written as a null value.
-            worksheet.Cell(rowID, 6).SetValue(rowIndex);
+            worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Index).SetValue(rowIndex);
             // Column 7 holds the converted value; enum members appear as labels.
-            worksheet.Cell(rowID, 7).Value = XLCellValue.FromObject(_valueConverter.GetValue(column, ddsRow));
+            worksheet.Cell(rowID, ExcelConst.Columns.Numbers.Value).Value = XLCellValue.FromObject(_valueConverter.GetValue(column, ddsRow));
         }
     }
 }

@@ -6,14 +6,14 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers
     {
         public void PrintHeaders(IXLWorksheet worksheet)
         {
-            worksheet.Cell(1, 1).SetValue("Table Code");
-            worksheet.Cell(1, 2).SetValue("Row Code");
-            worksheet.Cell(1, 3).SetValue("Column Code");
-            worksheet.Cell(1, 4).SetValue("Sheet Code");
-            worksheet.Cell(1, 5).SetValue("Dimension");
-            worksheet.Cell(1, 6).SetValue("Index");
-            worksheet.Cell(1, 7).SetValue("Value");
-            worksheet.Cell(1, 8).SetValue("Currency");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Table).SetValue("Table Code");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Row).SetValue("Row Code");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Column).SetValue("Column Code");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Sheet).SetValue("Sheet Code");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Dimension).SetValue("Dimension");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Index).SetValue("Index");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Value).SetValue("Value");
+            worksheet.Cell(1, ExcelConst.Columns.Numbers.Currency).SetValue("Currency");
         }
     }
 }

@@ -26,7 +26,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ExcelHelpers
             var ddsRepositoriesDict = ddsRepositories.ToDictionary(x => x.Code.TableCode, x => x);
             var groupingByTables = worksheet.RowsUsed()
                 .Skip(skipRows)
-                .GroupBy(x => x.Cell(1).GetValue<string>(), x => x);
+                .GroupBy(x => x.Cell(ExcelConst.Columns.Numbers.Table).GetValue<string>(), x => x);
 
             var toRet = new Dictionary<IDDSRepository, IEnumerable<IEnumerable<IXLRow>>>();
 
@@ -37,7 +37,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ExcelHelpers
                     var tableRepository = ddsRepositoriesDict[group.Key];
 
                     if (tableRepository.GetContextColumns().Any())
-                        toRet.Add(tableRepository, group.GroupBy(x => x.Cell(6).GetValue<int>(), x => x));
+                        toRet.Add(tableRepository, group.GroupBy(x => x.Cell(ExcelConst.Columns.Numbers.Index).GetValue<int>(), x => x));
                     else
                         toRet.Add(tableRepository, new[] { group });
                 }
