@@ -11,28 +11,28 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export
         /// </summary>
         public void PrintReportPropertesWorksheet(IXLWorksheet worksheet, IReport report)
         {
-            worksheet.Cell(1, 1).SetValue("Issuer");
-            worksheet.Cell(2, 1).SetValue("Framework");
-            worksheet.Cell(3, 1).SetValue("Taxonomy");
-            worksheet.Cell(4, 1).SetValue("Taxonomy version");
-            worksheet.Cell(5, 1).SetValue("Module");
-            worksheet.Cell(6, 1).SetValue("Period");
-            worksheet.Cell(7, 1).SetValue("Currency");
-            worksheet.Cell(8, 1).SetValue("Identifier");
-            worksheet.Cell(9, 1).SetValue("Identifier schema");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Issuer, ExcelConst.ReportProperies.Columns.Header).SetValue("Issuer");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Framework, ExcelConst.ReportProperies.Columns.Header).SetValue("Framework");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Taxonomy, ExcelConst.ReportProperies.Columns.Header).SetValue("Taxonomy");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.TaxonomyVersion, ExcelConst.ReportProperies.Columns.Header).SetValue("Taxonomy version");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Module, ExcelConst.ReportProperies.Columns.Header).SetValue("Module");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Period, ExcelConst.ReportProperies.Columns.Header).SetValue("Period");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Currency, ExcelConst.ReportProperies.Columns.Header).SetValue("Currency");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Identifier, ExcelConst.ReportProperies.Columns.Header).SetValue("Identifier");
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.IdentifierSchema, ExcelConst.ReportProperies.Columns.Header).SetValue("Identifier schema");
 
             // The issuer row shows the module code's concept owner, and the module row below shows
             // its concept code.
-            worksheet.Cell(1, 2).SetValue(report.Module.Code.ConceptOwner);
-            worksheet.Cell(2, 2).SetValue(report.Module.Code.FrameworkCode);
-            worksheet.Cell(3, 2).SetValue(report.Module.Code.TaxonomyCode);
-            worksheet.Cell(4, 2).SetValue(report.Module.Code.TaxonomyVersion);
-            worksheet.Cell(5, 2).SetValue(report.Module.Code.ConceptCode);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Issuer, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Module.Code.ConceptOwner);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Framework, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Module.Code.FrameworkCode);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Taxonomy, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Module.Code.TaxonomyCode);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.TaxonomyVersion, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Module.Code.TaxonomyVersion);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Module, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Module.Code.ConceptCode);
             // The period is the report date as stored, with no formatting.
-            worksheet.Cell(6, 2).SetValue(report.Date);
-            worksheet.Cell(7, 2).SetValue(report.Currency);
-            worksheet.Cell(8, 2).SetValue(report.Identifier);
-            worksheet.Cell(9, 2).SetValue(report.Scheme);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Period, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Date);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Currency, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Currency);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.Identifier, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Identifier);
+            worksheet.Cell(ExcelConst.ReportProperies.Rows.IdentifierSchema, ExcelConst.ReportProperies.Columns.Value).SetValue(report.Scheme);
         }
     }
 }
