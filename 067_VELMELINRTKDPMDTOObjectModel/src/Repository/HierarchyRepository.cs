@@ -23,11 +23,11 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
 
         }
 
-        IReadOnlyCollection<IHierarchy> allHierachies = null;
+        IReadOnlyCollection<IHierarchy> allHierarchies = null;
 
         public IReadOnlyCollection<IHierarchy> GetAll()
         {
-            if (allHierachies != null) return allHierachies;
+            if (allHierarchies != null) return allHierarchies;
 
             var hierarchies = new List<IHierarchy>();
 
@@ -37,8 +37,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                     hierarchies.Add(mapper.Map(hierarchy));
             }
 
-            allHierachies = hierarchies.AsReadOnly();
-            return allHierachies;
+            allHierarchies = hierarchies.AsReadOnly();
+            return allHierarchies;
         }
 
         public IHierarchy GetByCode(DomCode code)
@@ -58,7 +58,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         /// </summary>
         public IReadOnlyCollection<IHierarchy> GetDomainHierarchies(Code domainCode)
         {
-            var ar = new List<Model.Hierarchy>();
+            var hierarchies = new List<Model.Hierarchy>();
 
             var domain = dpmHelper.GetExplicitDomain(domainCode.ConceptCode, domainCode.ConceptOwner, domainCode.Release, ModelContainer.Dictionary);
 
@@ -66,16 +66,16 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             // raising an error.
             if (domain != null)
             {
-                foreach (var h in domain.Hierarchies)
-                    ar.Add(mapper.Map(h));
+                foreach (var hierarchy in domain.Hierarchies)
+                    hierarchies.Add(mapper.Map(hierarchy));
             }
             else
             {
-                foreach (var h in ModelContainer.Dictionary.MetricDomain.Hierarchies)
-                    ar.Add(mapper.Map(h));
+                foreach (var hierarchy in ModelContainer.Dictionary.MetricDomain.Hierarchies)
+                    hierarchies.Add(mapper.Map(hierarchy));
             }
 
-            return ar.AsReadOnly();
+            return hierarchies.AsReadOnly();
         }
     }
 }
