@@ -33,7 +33,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             // and the next call starts over.
             if (allAxes != null) return allAxes;
 
-            var ar = new List<IAxis>();
+            var axes = new List<IAxis>();
 
             foreach (var framework in ModelContainer.ReportingRequirements.Frameworks)
             {
@@ -46,13 +46,13 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                             // Each axis is mapped with its framework, taxonomy and table, since
                             // the axis code is composite across those levels.
                             var dtoAxis = mapper.Map(framework, taxonomy, table, axis);
-                            ar.Add(dtoAxis);
+                            axes.Add(dtoAxis);
                         }
                     }
                 }
             }
 
-            allAxes = ar.AsReadOnly();
+            allAxes = axes.AsReadOnly();
             return allAxes;
         }
 
@@ -78,12 +78,12 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             var taxonomy = dpmHelper.GetTaxonomy(code.TaxonomyCode, code.TaxonomyOwner, code.TaxonomyRelease, framework);
             var table = dpmHelper.GetTable(code.ConceptCode, code.ConceptOwner, code.Release, taxonomy);
 
-            var ar = new List<IAxis>();
+            var axes = new List<IAxis>();
 
             foreach (var axis in table.TableComponents)
-                ar.Add(mapper.Map(framework, taxonomy, table, axis));
+                axes.Add(mapper.Map(framework, taxonomy, table, axis));
 
-            return ar.AsReadOnly();
+            return axes.AsReadOnly();
         }
     }
 }

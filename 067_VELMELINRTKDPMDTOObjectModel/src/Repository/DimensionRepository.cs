@@ -29,11 +29,11 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             // seen.
             if (allDimensions != null) return allDimensions;
 
-            var t = new List<IDimension>();
+            var dimensions = new List<IDimension>();
             foreach (OLDDPM.Model.Dimension dimension in ModelContainer.Dictionary.Dimensions)
-                t.Add(mapper.Map(dimension));
+                dimensions.Add(mapper.Map(dimension));
 
-            allDimensions = t.AsReadOnly();
+            allDimensions = dimensions.AsReadOnly();
             return allDimensions;
 
         }

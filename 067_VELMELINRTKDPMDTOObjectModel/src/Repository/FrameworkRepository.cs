@@ -26,11 +26,11 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
 
             if (allFrameworks != null) return allFrameworks;
 
-            var t = new List<IFramework>();
+            var frameworks = new List<IFramework>();
             foreach (Framework framework in ModelContainer.ReportingRequirements.Frameworks)
-                t.Add(mapper.Map(framework));
+                frameworks.Add(mapper.Map(framework));
 
-            allFrameworks = t.AsReadOnly();
+            allFrameworks = frameworks.AsReadOnly();
 
             return allFrameworks;
 

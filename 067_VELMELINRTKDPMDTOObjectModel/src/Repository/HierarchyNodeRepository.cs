@@ -29,7 +29,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         {
             if (allHierarchyNodes != null) return allHierarchyNodes;
 
-            var ar = new List<IHierarchyNode>();
+            var hierarchyNodes = new List<IHierarchyNode>();
 
             foreach (ExplicitDomain domain in ModelContainer.Dictionary.ExplicitDomains)
             {
@@ -37,14 +37,14 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                 {
                     // Only the top-level nodes are iterated here; GetHierarchyNodeDTO adds every
                     // descendant, so the cache holds the whole tree depth-first.
-                    foreach (var en in hierarchy.HierarchyNodes)
+                    foreach (var rootNode in hierarchy.HierarchyNodes)
                     {
-                        ar.AddRange(GetHierarchyNodeDTO(en, domain.Code, domain.Owner.Code, domain.Release, hierarchy.Code, hierarchy.Owner.Code, hierarchy.Release));
+                        hierarchyNodes.AddRange(GetHierarchyNodeDTO(rootNode, domain.Code, domain.Owner.Code, domain.Release, hierarchy.Code, hierarchy.Owner.Code, hierarchy.Release));
                     }
                 }
             }
 
-            allHierarchyNodes = ar.AsReadOnly();
+            allHierarchyNodes = hierarchyNodes.AsReadOnly();
 
             return allHierarchyNodes;
         }
@@ -112,18 +112,18 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                 hierarchy = dpmHelper.GetHierarchy(hierarchyCode.ConceptCode, hierarchyCode.ConceptOwner, hierarchyCode.Release, domain);
             }
 
-            var ar = new List<IHierarchyNode>();
+            var rootNodes = new List<IHierarchyNode>();
 
             foreach (HierarchyNode hierarchyNode in hierarchy.HierarchyNodes)
             {
-                ar.Add(mapper.Map(hierarchyNode,
+                rootNodes.Add(mapper.Map(hierarchyNode,
                     hierarchyCode.ConceptCode, hierarchyCode.ConceptOwner, hierarchyCode.Release,
                     hierarchyCode.DomainCode, hierarchyCode.DomainOwner, hierarchyCode.DomainRelease)
                     );
             }
 
 
-            return ar.AsReadOnly();
+            return rootNodes.AsReadOnly();
         }
 
 
@@ -135,14 +135,14 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                                                                                     string hierarchyCode, string hierarchyOwner, string hierarchyRelease,
                                                                                     string domainCode, string domainOwner, string domainRelease)
         {
-            var ar = new List<IHierarchyNode>();
+            var childNodes = new List<IHierarchyNode>();
 
-            foreach (var en in hierarchyNode.ChildHierarchyNodes)
+            foreach (var childNode in hierarchyNode.ChildHierarchyNodes)
             {
-                ar.Add(mapper.Map(en, hierarchyCode, hierarchyOwner, hierarchyRelease, domainCode, domainOwner, domainRelease));
+                childNodes.Add(mapper.Map(childNode, hierarchyCode, hierarchyOwner, hierarchyRelease, domainCode, domainOwner, domainRelease));
             }
 
-            return ar;
+            return childNodes;
         }
 
         /// <summary>
@@ -151,18 +151,18 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
         /// </summary>
         private IReadOnlyCollection<IHierarchyNode> GetHierarchyNodeDTO(HierarchyNode hierarchyNode, string domainCode, string domainOwner, string domainRelease, string hierarchyCode, string hierarchyOwner, string hierarchyRelease)
         {
-            var ar = new List<IHierarchyNode>();
+            var nodes = new List<IHierarchyNode>();
 
             // The mapper receives the hierarchy parts before the domain parts even though this
             // method's parameters list the domain first.
-            ar.Add(mapper.Map(hierarchyNode, hierarchyCode, hierarchyOwner, hierarchyRelease, domainCode, domainOwner, domainRelease));
+            nodes.Add(mapper.Map(hierarchyNode, hierarchyCode, hierarchyOwner, hierarchyRelease, domainCode, domainOwner, domainRelease));
 
-            foreach (var en in hierarchyNode.ChildHierarchyNodes)
+            foreach (var childNode in hierarchyNode.ChildHierarchyNodes)
             {
-                ar.AddRange(GetHierarchyNodeDTO(en, domainCode, domainOwner, domainRelease, hierarchyCode, hierarchyOwner, hierarchyRelease));
+                nodes.AddRange(GetHierarchyNodeDTO(childNode, domainCode, domainOwner, domainRelease, hierarchyCode, hierarchyOwner, hierarchyRelease));
             }
 
-            return ar.AsReadOnly();
+            return nodes.AsReadOnly();
         }
     }
 }

@@ -57,7 +57,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
 
         public IReadOnlyCollection<IExplicitMember> GetDomainMembers(Code domainCode)
         {
-            var ar = new List<IExplicitMember>();
+            var members = new List<IExplicitMember>();
 
             var domain = dpmHelper.GetExplicitDomain(domainCode.ConceptCode, domainCode.ConceptOwner, domainCode.Release, ModelContainer.Dictionary);
 
@@ -66,7 +66,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
             if (domain != null)
             {
                 foreach (var domMember in domain.Members)
-                    ar.Add(mapper.Map(domMember, domainCode.ConceptCode, domainCode.ConceptOwner, domainCode.Release));
+                    members.Add(mapper.Map(domMember, domainCode.ConceptCode, domainCode.ConceptOwner, domainCode.Release));
             }
 
             else
@@ -74,7 +74,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository
                 throw new DomainNotFoundException();
             }
 
-            return ar.AsReadOnly();
+            return members.AsReadOnly();
         }
     }
 }

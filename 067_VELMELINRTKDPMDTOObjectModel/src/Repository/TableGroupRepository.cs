@@ -87,11 +87,11 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Repository {
         private IReadOnlyCollection<ITableGroup> GetDTOList(IEnumerable<TableGroup> tableGroupList, Framework framework, Taxonomy taxonomy, bool onlyRoot = false) {
             List<ITableGroup> retval = new List<ITableGroup>();
 
-            foreach (TableGroup table in tableGroupList) {
-                retval.Add(mapper.Map(table, framework.Code, framework.Owner.Code, framework.Release, taxonomy.Code, taxonomy.Version, taxonomy.Owner.Code, taxonomy.Release));
+            foreach (TableGroup tableGroup in tableGroupList) {
+                retval.Add(mapper.Map(tableGroup, framework.Code, framework.Owner.Code, framework.Release, taxonomy.Code, taxonomy.Version, taxonomy.Owner.Code, taxonomy.Release));
                 if (!onlyRoot) {
                     // Recursion depth follows the nesting depth of the groups.
-                    retval.AddRange(GetDTOList(table.TableGroups, framework, taxonomy, false));
+                    retval.AddRange(GetDTOList(tableGroup.TableGroups, framework, taxonomy, false));
                 }
             }
 
