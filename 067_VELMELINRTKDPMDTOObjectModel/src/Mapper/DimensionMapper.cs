@@ -22,9 +22,9 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             else
                 dtoDimension = new Model.ExplicitDimension();
 
-            dtoDimension.Code = new Code(((Concept)((Concept)dimension).Owner).Code, ((Concept)dimension).Code, ((Concept)dimension).Release);
+            dtoDimension.Code = new Code(dimension.Owner.Code, dimension.Code, dimension.Release);
             mapper.Map(dimension, dtoDimension);
-            dtoDimension.ExternalCodes = ((Concept)dimension).ExternalCodes;
+            dtoDimension.ExternalCodes = dimension.ExternalCodes;
             var domain = (Concept)dimension.Domain;
             // Domain code is owner code, domain code and release, for both dimension kinds.
             dtoDimension.DomainCode = new Code(domain.Owner.Code, domain.Code, domain.Release);

@@ -17,8 +17,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             var framework = new Model.Framework();
         	mapper.Map(srcFramework, framework);
             // Framework code is owner code, framework code and release.
-            framework.Code = new Code(((Concept)((Concept)srcFramework).Owner).Code, ((Concept)srcFramework).Code, ((Concept)srcFramework).Release);
-            framework.ExternalCodes = ((Concept)srcFramework).ExternalCodes;
+            framework.Code = new Code(srcFramework.Owner.Code, srcFramework.Code, srcFramework.Release);
+            framework.ExternalCodes = srcFramework.ExternalCodes;
 
             return framework;
         }

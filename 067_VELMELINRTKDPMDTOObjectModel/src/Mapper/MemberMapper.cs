@@ -19,9 +19,9 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             // explicit assignments below.
             mapper.Map(srcMember, destMember);
 
-            destMember.Code = new Codes.DomCode(domainOwner, domainCode, domainRelease, ((OldModel.Concept)srcMember.Owner).Code, ((OldModel.Concept)srcMember).Code, ((OldModel.Concept)srcMember).Release);
+            destMember.Code = new Codes.DomCode(domainOwner, domainCode, domainRelease, srcMember.Owner.Code, srcMember.Code, srcMember.Release);
 
-            destMember.ExternalCodes = ((OldModel.Concept)srcMember).ExternalCodes;
+            destMember.ExternalCodes = srcMember.ExternalCodes;
 
             return destMember;
         }

@@ -16,8 +16,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             var destModule = new Model.Module();
 
-            destModule.Code = new Codes.FraTaxCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, ((OldModel.Concept)srcModule.Owner).Code, ((OldModel.Concept)srcModule).Code, ((OldModel.Concept)srcModule).Release);
-            destModule.ExternalCodes = ((OldModel.Concept)srcModule).ExternalCodes;
+            destModule.Code = new Codes.FraTaxCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, srcModule.Owner.Code, srcModule.Code, srcModule.Release);
+            destModule.ExternalCodes = srcModule.ExternalCodes;
 
             // Runs after Code and ExternalCodes are assigned, so anything it writes to those
             // fields wins.

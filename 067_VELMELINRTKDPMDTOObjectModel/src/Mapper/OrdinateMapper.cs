@@ -24,9 +24,9 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             ordinate.RowColumnCode = srcOrdinate.ExternalCodes["RC"];
             // An empty or null row/column code falls back to the ordinate's concept code, so the
             // code segment is never blank when either is set.
-            ordinate.Code = new Codes.FraTaxTabAxisCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, tableOwner, tableCode, tableRelease, axisOwner, axisCode, axisRelease, ((OldModel.Concept)srcOrdinate.Owner).Code, string.IsNullOrEmpty(ordinate.RowColumnCode) ? ((OldModel.Concept)srcOrdinate).Code : ordinate.RowColumnCode, ((OldModel.Concept)srcOrdinate).Release);
+            ordinate.Code = new Codes.FraTaxTabAxisCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, tableOwner, tableCode, tableRelease, axisOwner, axisCode, axisRelease, srcOrdinate.Owner.Code, string.IsNullOrEmpty(ordinate.RowColumnCode) ? srcOrdinate.Code : ordinate.RowColumnCode, srcOrdinate.Release);
             ordinate.DimensionalCategorisations = dimensionalCategorisationMapper.Map(srcOrdinate.DimensionalCategorizations);
-            ordinate.ExternalCodes = ((OldModel.Concept)srcOrdinate).ExternalCodes;
+            ordinate.ExternalCodes = srcOrdinate.ExternalCodes;
             ordinate.IsAbstract = srcOrdinate.isAbstract;
 
             return ordinate;

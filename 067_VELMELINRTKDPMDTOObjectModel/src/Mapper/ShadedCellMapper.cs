@@ -47,7 +47,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
 
                             // The framework, taxonomy, table and axis owners, codes and releases
                             // are passed in so the ordinate code is fully qualified.
-                            positions.Add(ordinateMapper.Map(ordinate, framework.Code, framework.Owner.Code, ((OldModel.Concept)framework).Release, taxonomy.Code, taxonomy.Version, taxonomy.Owner.Code, taxonomy.Release, ((OldModel.Concept)table).Code, table.Owner.Code, table.Release, ordinate.Axis.Code, ordinate.Axis.Owner.Code, ordinate.Axis.Release) as OMModel.Ordinate);
+                            positions.Add(ordinateMapper.Map(ordinate, framework.Code, framework.Owner.Code, framework.Release, taxonomy.Code, taxonomy.Version, taxonomy.Owner.Code, taxonomy.Release, table.Code, table.Owner.Code, table.Release, ordinate.Axis.Code, ordinate.Axis.Owner.Code, ordinate.Axis.Release) as OMModel.Ordinate);
                             break;
                         }
                 }

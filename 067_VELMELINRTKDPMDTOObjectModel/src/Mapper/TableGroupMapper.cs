@@ -15,8 +15,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             Model.TableGroup destTableGroup = new Model.TableGroup();
 
-            destTableGroup.Code = new Codes.FraTaxCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, ((OldModel.Concept)srcTableGroup.Owner).Code, ((OldModel.Concept)srcTableGroup).Code, ((OldModel.Concept)srcTableGroup).Release);
-            destTableGroup.ExternalCodes = ((OldModel.Concept)srcTableGroup).ExternalCodes;
+            destTableGroup.Code = new Codes.FraTaxCode(frameworkOwner, frameworkCode, frameworkRelease, taxonomyOwner, taxonomyCode, taxonomyVersion, taxonomyRelease, srcTableGroup.Owner.Code, srcTableGroup.Code, srcTableGroup.Release);
+            destTableGroup.ExternalCodes = srcTableGroup.ExternalCodes;
 
             // Runs after Code and ExternalCodes are assigned, so anything it writes to those
             // fields wins.

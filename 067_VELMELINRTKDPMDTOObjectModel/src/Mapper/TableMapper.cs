@@ -16,7 +16,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
 
             // Unlike the other mappers, owners here are identified by Prefix rather than Code.
             destTable.Code = new DTO.Codes.FraTaxCode(framework.Owner.Prefix, framework.Code, framework.Release, taxonomy.Owner.Prefix, taxonomy.Code, taxonomy.Version, taxonomy.Release, table.Owner.Prefix, table.Code, table.Release);
-            destTable.ExternalCodes = ((OldModel.Concept)table).ExternalCodes;
+            destTable.ExternalCodes = table.ExternalCodes;
 
             var shadedCells = new List<DTO.Model.ITableShadedCell>();
 

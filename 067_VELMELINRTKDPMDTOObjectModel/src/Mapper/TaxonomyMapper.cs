@@ -11,8 +11,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             var destTaxonomy = new Model.Taxonomy();
 
-            destTaxonomy.Code = new Codes.FraCode(frameworkOwner, frameworkCode, frameworkRelease, ((OldModel.Concept)srcTaxonomy.Owner).Code, ((OldModel.Concept)srcTaxonomy).Code, ((OldModel.Concept)srcTaxonomy).Release);
-            destTaxonomy.ExternalCodes = ((OldModel.Concept)srcTaxonomy).ExternalCodes;
+            destTaxonomy.Code = new Codes.FraCode(frameworkOwner, frameworkCode, frameworkRelease, srcTaxonomy.Owner.Code, srcTaxonomy.Code, srcTaxonomy.Release);
+            destTaxonomy.ExternalCodes = srcTaxonomy.ExternalCodes;
             // A null publication date stays null; otherwise the value is copied as is.
             destTaxonomy.PublicationDate = srcTaxonomy.PublicationDate is null ? (System.DateTime?)null : srcTaxonomy.PublicationDate;
             destTaxonomy.TechnicalStandard = srcTaxonomy.TechnicalStandard;
