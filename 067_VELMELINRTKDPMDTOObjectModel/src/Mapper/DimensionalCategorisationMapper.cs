@@ -48,9 +48,9 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             var dm = new Model.DimensionMember
                          {
-                             DimensionCode = new Code(((Concept)((Concept)srcDM.Dimension).Owner).Code, ((Concept)srcDM.Dimension).Code, ((Concept)srcDM.Dimension).Release),
+                             DimensionCode = new Code(srcDM.Dimension.Owner.Code, srcDM.Dimension.Code, srcDM.Dimension.Release),
                              MemberCode = new DomCode(((Concept)srcDM.Dimension.Domain).Owner.Code, ((Concept)srcDM.Dimension.Domain).Code, ((Concept)srcDM.Dimension.Domain).Release, ((Concept)srcDM.Members.SingleOrDefault()).Owner.Code, ((Concept)srcDM.Members.SingleOrDefault()).Code, ((Concept)srcDM.Members.SingleOrDefault()).Release),
-                             DimensionID = ((Concept)srcDM.Dimension).dbID,
+                             DimensionID = srcDM.Dimension.dbID,
                              DomainID = ((Concept)srcDM.Dimension.Domain).dbID,
                              MemberID = ((Concept)srcDM.Members.SingleOrDefault()).dbID
                          };
@@ -64,7 +64,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             var mc = new Model.MetricCategorisation
                          {
-                             MemberCode = new DomCode(null, null, null, ((Concept)((Concept)srcMC.Metric).Owner).Code, ((Concept)srcMC.Metric).Code, ((Concept)srcMC.Metric).Release),
+                             MemberCode = new DomCode(null, null, null, ((Concept)srcMC.Metric).Owner.Code, ((Concept)srcMC.Metric).Code, ((Concept)srcMC.Metric).Release),
                              MemberID = ((Concept)srcMC.Metric).dbID
                          };
 
@@ -84,9 +84,9 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             
             var tc = new Model.TypedCategorisation
                          {
-                             TypedDimensionCode = new Code(((Concept)((Concept)srcTD).Owner).Code, ((Concept)srcTD).Code, ((Concept)srcTD).Release),
-                             TypedDomainCode = new Code(((Concept)tdDomain.Owner).Code, tdDomain.Code, tdDomain.Release),
-                             DimensionID = ((Concept)srcTC.Dimension).dbID,
+                             TypedDimensionCode = new Code(srcTD.Owner.Code, srcTD.Code, srcTD.Release),
+                             TypedDomainCode = new Code(tdDomain.Owner.Code, tdDomain.Code, tdDomain.Release),
+                             DimensionID = srcTC.Dimension.dbID,
                              DomainID = tdDomain.dbID
                          };
 
@@ -108,17 +108,17 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             var explicitDomain = srcSOC.Hierarchy.Domain as ExplicitDomain;
             var explicitDimension =srcSOC.Dimension as ExplicitDimension;
 
-            soc.DimensionCode = new Code(((Concept)((Concept)explicitDimension).Owner).Code, ((Concept)explicitDimension).Code, ((Concept)explicitDimension).Release);
+            soc.DimensionCode = new Code(explicitDimension.Owner.Code, explicitDimension.Code, explicitDimension.Release);
             // Hierarchy code uses the owner prefix, while the dimension and member codes use the
             // owner code.
-            soc.HierarchyCode = new DomCode(((Concept)explicitDomain).Owner.Prefix, ((Concept)explicitDomain).Code, ((Concept)explicitDomain).Release, ((Concept)hierarchy).Owner.Prefix, ((Concept)hierarchy).Code, ((Concept)hierarchy).Release);
-            soc.DimensionID = ((Concept)explicitDimension).dbID;
+            soc.HierarchyCode = new DomCode(explicitDomain.Owner.Prefix, explicitDomain.Code, explicitDomain.Release, hierarchy.Owner.Prefix, hierarchy.Code, hierarchy.Release);
+            soc.DimensionID = explicitDimension.dbID;
             // Domain id comes from the dimension's domain, which can differ from the hierarchy's
             // domain used in the codes.
-            soc.DomainID = ((Concept)((Dimension)explicitDimension).Domain as Concept).dbID;
+            soc.DomainID = ((Concept)explicitDimension.Domain).dbID;
             
             if (member != null)
-                soc.HierarchyNodeMemberCode = new DomCode(((Concept)((Concept)explicitDomain).Owner).Code, ((Concept)explicitDomain).Code, ((Concept)explicitDomain).Release, ((Concept)((Concept)member).Owner).Code, ((Concept)member).Code, ((Concept)member).Release);
+                soc.HierarchyNodeMemberCode = new DomCode(explicitDomain.Owner.Code, explicitDomain.Code, explicitDomain.Release, member.Owner.Code, member.Code, member.Release);
 
             return soc;
         }

@@ -31,7 +31,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
 
                 // Without a default member, DefaultMemberCode stays null.
                 if (originalDomain.DefaultMember != null)
-                    dsExplicitDomain.DefaultMemberCode = new DomCode(((Concept)originalDomain).Owner.Prefix, ((Concept)originalDomain).Code, ((Concept)originalDomain).Release, ((Concept)originalDomain.DefaultMember).Owner.Prefix, ((Concept)originalDomain.DefaultMember).Code, ((Concept)originalDomain.DefaultMember).Release);
+                    dsExplicitDomain.DefaultMemberCode = new DomCode(originalDomain.Owner.Prefix, originalDomain.Code, originalDomain.Release, originalDomain.DefaultMember.Owner.Prefix, originalDomain.DefaultMember.Code, originalDomain.DefaultMember.Release);
                 
                 dsDomain = dsExplicitDomain;
             }

@@ -17,14 +17,14 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
         {
             var dtoHier = new Model.Hierarchy();
             mapper.Map(hierarchy, dtoHier);
-            dtoHier.ExternalCodes = ((Concept)hierarchy).ExternalCodes;
+            dtoHier.ExternalCodes = hierarchy.ExternalCodes;
             var hierDomain = (Concept)hierarchy.Domain;
-            var domainCode = new Code(((Concept)hierDomain).Owner.Code, hierDomain.Code, hierDomain.Release);
+            var domainCode = new Code(hierDomain.Owner.Code, hierDomain.Code, hierDomain.Release);
             dtoHier.DomainCode = domainCode;
 
             // Reuses the domain code parts, so the hierarchy code starts with the same owner, code
             // and release as DomainCode.
-            dtoHier.Code = new DomCode(domainCode.ConceptOwner, domainCode.ConceptCode, domainCode.Release, ((Concept)((Concept)hierarchy).Owner).Code, ((Concept)hierarchy).Code, ((Concept)hierarchy).Release);
+            dtoHier.Code = new DomCode(domainCode.ConceptOwner, domainCode.ConceptCode, domainCode.Release, hierarchy.Owner.Code, hierarchy.Code, hierarchy.Release);
             
             return dtoHier;
         }

@@ -19,16 +19,16 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             var dtoHierarchyNode = new Model.HierarchyNode();
             
             // Node code chains domain, hierarchy and member parts, three values each.
-            dtoHierarchyNode.Code = new DomHierCode(domainOwner, domainCode, domainRelease, hierarchyOwner, hierarchyCode, hierarchyRelease, ((Concept)((Concept)hierarchyNode.Member).Owner).Code, ((Concept)hierarchyNode.Member).Code, ((Concept)hierarchyNode.Member).Release);
+            dtoHierarchyNode.Code = new DomHierCode(domainOwner, domainCode, domainRelease, hierarchyOwner, hierarchyCode, hierarchyRelease, ((Concept)hierarchyNode.Member).Owner.Code, ((Concept)hierarchyNode.Member).Code, ((Concept)hierarchyNode.Member).Release);
             
             dtoHierarchyNode.ComparisonOperator = hierarchyNode.ComparisonOperator;            
             // The member's external codes win; the node's own are used only when the member has
             // none.
-            dtoHierarchyNode.ExternalCodes = ((Concept)hierarchyNode.Member).ExternalCodes ?? ((Concept)hierarchyNode).ExternalCodes;
+            dtoHierarchyNode.ExternalCodes = ((Concept)hierarchyNode.Member).ExternalCodes ?? hierarchyNode.ExternalCodes;
             dtoHierarchyNode.IsAbstract = hierarchyNode.isAbstract;
             // Member code reuses the given domain parts, so the member is assumed to sit in the
             // hierarchy's domain.
-            dtoHierarchyNode.MemberCode = new DomCode(domainOwner, domainCode, domainRelease, ((Concept)((Concept)hierarchyNode.Member).Owner).Code, ((Concept)hierarchyNode.Member).Code, ((Concept)hierarchyNode.Member).Release);
+            dtoHierarchyNode.MemberCode = new DomCode(domainOwner, domainCode, domainRelease, ((Concept)hierarchyNode.Member).Owner.Code, ((Concept)hierarchyNode.Member).Code, ((Concept)hierarchyNode.Member).Release);
             dtoHierarchyNode.Weight = hierarchyNode.Weight;
             // Labels and description come from the node, not from its member.
             mapper.Map(hierarchyNode, dtoHierarchyNode);

@@ -18,13 +18,13 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
 
             mapper.Map(srcHierarchy, destHier);
 
-            destHier.ExternalCodes = ((OldModel.Concept)srcHierarchy).ExternalCodes;
+            destHier.ExternalCodes = srcHierarchy.ExternalCodes;
 
             destHier.Code = new Codes.DomCode(
-                ((OldModel.Concept)(srcHierarchy.Domain as OldModel.Concept).Owner).Code,
+                (srcHierarchy.Domain as OldModel.Concept).Owner.Code,
                 (srcHierarchy.Domain as OldModel.Concept).Code,
                 (srcHierarchy.Domain as OldModel.Concept).Release,
-                ((OldModel.Concept)srcHierarchy.Owner).Code,
+                srcHierarchy.Owner.Code,
                 srcHierarchy.Code,
                 srcHierarchy.Release);
 

@@ -19,12 +19,12 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
             mapper.Map(srcHierarchyNode, destNode);
 
             destNode.ComparisonOperator = srcHierarchyNode.ComparisonOperator;
-            destNode.Code = new Codes.HierCode(hierarchyOwner, hierarchyCode, hierarchyRelease, ((OldModel.Concept)srcHierarchyNode.Owner).Code, ((OldModel.Concept)srcHierarchyNode).Code, ((OldModel.Concept)srcHierarchyNode).Release);
-            destNode.ExternalCodes = ((OldModel.Concept)srcHierarchyNode).ExternalCodes;
+            destNode.Code = new Codes.HierCode(hierarchyOwner, hierarchyCode, hierarchyRelease, srcHierarchyNode.Owner.Code, srcHierarchyNode.Code, srcHierarchyNode.Release);
+            destNode.ExternalCodes = srcHierarchyNode.ExternalCodes;
             destNode.IsAbstract = srcHierarchyNode.isAbstract;
 
             // A node whose Member is not a Concept gets null from the "as" cast and throws here.
-            destNode.MetricCode = new Codes.Code(((OldModel.Concept)(srcHierarchyNode.Member as OldModel.Concept).Owner).Code, (srcHierarchyNode.Member as OldModel.Concept).Code, (srcHierarchyNode.Member as OldModel.Concept).Release);
+            destNode.MetricCode = new Codes.Code((srcHierarchyNode.Member as OldModel.Concept).Owner.Code, (srcHierarchyNode.Member as OldModel.Concept).Code, (srcHierarchyNode.Member as OldModel.Concept).Release);
 
             destNode.Weight = srcHierarchyNode.Weight;
 

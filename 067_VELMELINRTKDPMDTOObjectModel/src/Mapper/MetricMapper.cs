@@ -43,7 +43,7 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Mapper
                 destMetric.BalanceType = (Enums.BalanceType?)Enum.Parse(typeof(Enums.BalanceType), balanceStringValue, true);
             }
 
-            destMetric.Code = new Codes.Code(((OldModel.Concept)(srcMetric as OldModel.Concept).Owner).Code, (srcMetric as OldModel.Concept).Code, (srcMetric as OldModel.Concept).Release);
+            destMetric.Code = new Codes.Code((srcMetric as OldModel.Concept).Owner.Code, (srcMetric as OldModel.Concept).Code, (srcMetric as OldModel.Concept).Release);
 
             destMetric.ExternalCodes = (srcMetric as OldModel.Concept).ExternalCodes;
 
