@@ -100,8 +100,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Helper
                 // A group matches only when its code, owner and release all match.
                 if (tg.Code == code && tg.Owner.Code == owner && tg.Release == release) return tg;
 
-                TableGroup tg2 = GetTableGroup(code, owner, release, tg.TableGroups);
-                if (tg2 != null) return tg2;
+                TableGroup nestedMatch = GetTableGroup(code, owner, release, tg.TableGroups);
+                if (nestedMatch != null) return nestedMatch;
             }
 
             return null;
@@ -143,8 +143,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Helper
                     if (o.Owner.Code == owner && o.Release == release)
                         return o;
 
-                Ordinate o2 = GetOrdinate(code, rowColumnCode, owner, release, o.ChildOrdinates);
-                if (o2 != null) return o2;
+                Ordinate childMatch = GetOrdinate(code, rowColumnCode, owner, release, o.ChildOrdinates);
+                if (childMatch != null) return childMatch;
             }
 
             return null;
@@ -195,8 +195,8 @@ namespace VELMELIN.RTK.DPM.DTO.ObjectModel.Helper
                 // Owner then throws NullReferenceException.
                 if (hn.Code == code && (hn.Member as Concept).Owner.Code == owner && hn.Release == release) return hn;
 
-                HierarchyNode hn2 = GetHierarchyNode(code, owner, release, hn.ChildHierarchyNodes);
-                if (hn2 != null) return hn2;
+                HierarchyNode childMatch = GetHierarchyNode(code, owner, release, hn.ChildHierarchyNodes);
+                if (childMatch != null) return childMatch;
             }
 
             return null;
