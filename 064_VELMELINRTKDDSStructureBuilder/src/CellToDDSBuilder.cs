@@ -48,9 +48,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
                 facts.Add(CellToFact(c, tableStructure, tableID));
 
             ConceptCode tableCode = new ConceptCode(tableID, tableStructure.TableCode.TableCode, tableStructure.TableCode.TableCode, tableStructure.TableCode.TableOwner);
-            DDSStructure result = new DDSStructure(tableCode, $"T__{tableID}__C", facts, contexts);
-
-            return result;
+            return new DDSStructure(tableCode, $"T__{tableID}__C", facts, contexts);
         }
 
         /// <summary>
@@ -143,24 +141,22 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
         /// </summary>
         private ConceptCode GetDefaultMember(IEnumerable<ConceptCode> ddsMembers, IEnumerable<MemberElement> srcMembers)
         {
-            MemberElement defaultMember = srcMembers.FirstOrDefault();
+            MemberElement firstMember = srcMembers.FirstOrDefault();
 
-            if (defaultMember != null)
+            if (firstMember != null)
             {
-                IExplicitDomain domain = domainRepository.GetByCode(new Code(defaultMember.DomainOwner, defaultMember.DomainCode, defaultMember.Release)) as IExplicitDomain;
+                IExplicitDomain domain = domainRepository.GetByCode(new Code(firstMember.DomainOwner, firstMember.DomainCode, firstMember.Release)) as IExplicitDomain;
 
                 // Throws if the domain is not explicit, since the cast then yields null.
-                IExplicitMember dM = memberRepository.GetByCode(domain.DefaultMemberCode);
+                IExplicitMember defaultMember = memberRepository.GetByCode(domain.DefaultMemberCode);
 
                 string memberCode = string.Empty;
-                if (dM.Code.DomainOwner == dM.Code.ConceptOwner)
-                    memberCode = dM.Code.DomainOwner + "_" + dM.Code.DomainCode + ":" + dM.Code.ConceptCode;
+                if (defaultMember.Code.DomainOwner == defaultMember.Code.ConceptOwner)
+                    memberCode = defaultMember.Code.DomainOwner + "_" + defaultMember.Code.DomainCode + ":" + defaultMember.Code.ConceptCode;
                 else
-                    memberCode = dM.Code.ConceptOwner + "_" + dM.Code.DomainOwner + "_" + dM.Code.DomainCode + ":" + dM.Code.ConceptCode;
+                    memberCode = defaultMember.Code.ConceptOwner + "_" + defaultMember.Code.DomainOwner + "_" + defaultMember.Code.DomainCode + ":" + defaultMember.Code.ConceptCode;
 
-                ConceptCode ddsMember = new ConceptCode(Convert.ToInt32(dM.ExternalCodes["DB"]), memberCode, dM.Code.ConceptCode, dM.Code.ConceptOwner);
-
-                return ddsMember;
+                return new ConceptCode(Convert.ToInt32(defaultMember.ExternalCodes["DB"]), memberCode, defaultMember.Code.ConceptCode, defaultMember.Code.ConceptOwner);
             }
             else
                 return null;
@@ -262,8 +258,8 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
 
             // Ceiling division maps counter n to group ceil(n / columnsPerTable); a
             // columnsPerTable of zero gives infinity and makes Convert.ToInt32 throw.
-            int colCount = Convert.ToInt32(Math.Ceiling(factColumnCounter / Convert.ToDouble(columnsPerTable)));
-            string tableIdColumnCount = $"T__{tableID}__F{colCount}";
+            int columnGroup = Convert.ToInt32(Math.Ceiling(factColumnCounter / Convert.ToDouble(columnsPerTable)));
+            string factTableName = $"T__{tableID}__F{columnGroup}";
 
             IDDSFactColumn result = null;
 
@@ -271,7 +267,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
                 result = new DDSEnumerationFactColumn(
                     memberDbIDsConcatenated,
                     rcCode,
-                    tableIdColumnCount,
+                    factTableName,
                     cell.dataType,
                     metric,
                     dimensionMemberPairs,
@@ -280,11 +276,11 @@ namespace VELMELIN.RTK.DDS.Structure.Builder
                 result = new DDSFactColumn(
                     memberDbIDsConcatenated,
                     rcCode,
-                    tableIdColumnCount,
+                    factTableName,
                     cell.dataType,
                     metric,
                     dimensionMemberPairs,
-                    _multiCurrencyHelper.IsMultiCurrency(tableIdColumnCount, memberDbIDsConcatenated));
+                    _multiCurrencyHelper.IsMultiCurrency(factTableName, memberDbIDsConcatenated));
 
             return result;
         }
