@@ -25,10 +25,10 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.TableBuilder
         /// </summary>
         internal IEnumerable<Address> Build(TableStructure tableStructure)
         {
-            var tString = tableStructure.TableCode;
+            var tableCode = tableStructure.TableCode;
             // The table is found by its full framework, taxonomy and table code. The fields are
             // copied in the order FraTaxCode's constructor takes them.
-            var table = tableRepository.GetByCode(new FraTaxCode(tString.FrameworkOwner, tString.FrameworkCode, tString.FrameworkRelease, tString.TaxonomyOwner, tString.TaxonomyCode, tString.TaxonomyVersion, tString.TaxonomyRelease, tString.TableOwner, tString.TableCode, tString.TableRelease));
+            var table = tableRepository.GetByCode(new FraTaxCode(tableCode.FrameworkOwner, tableCode.FrameworkCode, tableCode.FrameworkRelease, tableCode.TaxonomyOwner, tableCode.TaxonomyCode, tableCode.TaxonomyVersion, tableCode.TaxonomyRelease, tableCode.TableOwner, tableCode.TableCode, tableCode.TableRelease));
             
             var greyoutList = new List<Address>();
             foreach (var shadedCell in table.TableShadedCells)

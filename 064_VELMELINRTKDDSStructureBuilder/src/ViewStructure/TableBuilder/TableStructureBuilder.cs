@@ -48,27 +48,27 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.TableBuilder
         public TableStructure Build(ViewStructureCode TableCode, int instanceID)
         {
             // Each call fills a new structure, so results from earlier calls are not shared.
-            TableStructure TableBuilder = new TableStructure();
-            TableBuilder.InstanceID = instanceID;
-            TableBuilder.TableCode = TableCode;
+            TableStructure tableStructure = new TableStructure();
+            tableStructure.InstanceID = instanceID;
+            tableStructure.TableCode = TableCode;
             // Column axes fill the columns and row axes fill the rows, while sheet axes give
             // the sheets. Swapping rows and columns would transpose the table.
-            TableBuilder.EditableColumns = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.COLUMNS, TableCode);
-            TableBuilder.EditableRows = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.ROWS, TableCode);
-            TableBuilder.EditableSheets = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.SHEETS, TableCode);
+            tableStructure.EditableColumns = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.COLUMNS, TableCode);
+            tableStructure.EditableRows = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.ROWS, TableCode);
+            tableStructure.EditableSheets = this.headerBuilder.Build(DPM.DTO.Enums.AxisOrientation.SHEETS, TableCode);
             // Greyouts are built after all three header sets, because the greyout mapper receives
             // the filled structure.
-            TableBuilder.Greyouts = this.greyoutsBuilder.Build(TableBuilder);
+            tableStructure.Greyouts = this.greyoutsBuilder.Build(tableStructure);
 
 
             TableStructureHelper tbHelper = new TableStructureHelper();
             // The flat list is appended to, not replaced. Its order is rows, then columns, then
             // sheets, each tree depth-first.
-            TableBuilder.flatHeaderList.AddRange(tbHelper.GetFlatHeadersList(TableBuilder));
+            tableStructure.flatHeaderList.AddRange(tbHelper.GetFlatHeadersList(tableStructure));
            // Runs last, once the headers and the flat list are in place.
-           TableBuilder.GetTableType();
+           tableStructure.GetTableType();
 
-            return TableBuilder;
+            return tableStructure;
         }
     }
 }
