@@ -86,25 +86,25 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
         {
             if (hashCode.HasValue) return hashCode.Value;
             hashCode = FrameworkOwner.GetHashCode();
-            var frameworkCode = FrameworkCode.GetHashCode();
-            var taxonomyOwner = TaxonomyOwner.GetHashCode();
-            var taxonomyCode = TaxonomyCode.GetHashCode();
-            var tableOwner = TableOwner.GetHashCode();
-            var tableCode = TableCode.GetHashCode();
-            var taxonomyVersion = TaxonomyVersion.GetHashCode();
-            var tableRelease = TableRelease.GetHashCode();
-            var frameworkRelease = FrameworkRelease.GetHashCode();
-            var taxonomyRelease = TaxonomyRelease.GetHashCode();
+            var frameworkCodeHash = FrameworkCode.GetHashCode();
+            var taxonomyOwnerHash = TaxonomyOwner.GetHashCode();
+            var taxonomyCodeHash = TaxonomyCode.GetHashCode();
+            var tableOwnerHash = TableOwner.GetHashCode();
+            var tableCodeHash = TableCode.GetHashCode();
+            var taxonomyVersionHash = TaxonomyVersion.GetHashCode();
+            var tableReleaseHash = TableRelease.GetHashCode();
+            var frameworkReleaseHash = FrameworkRelease.GetHashCode();
+            var taxonomyReleaseHash = TaxonomyRelease.GetHashCode();
 
-            hashCode = (hashCode ^ frameworkCode) * frameworkCode;
-            hashCode = (hashCode ^ taxonomyOwner) * taxonomyOwner;
-            hashCode = (hashCode ^ taxonomyCode) * taxonomyCode;
-            hashCode = (hashCode ^ tableOwner) * tableOwner;
-            hashCode = (hashCode ^ tableCode) * tableCode;
-            hashCode = (hashCode ^ taxonomyVersion) * taxonomyVersion;
-            hashCode = (hashCode ^ tableRelease) * tableRelease;
-            hashCode = (hashCode ^ frameworkRelease) * frameworkRelease;
-            hashCode = (hashCode ^ taxonomyRelease) * taxonomyRelease;
+            hashCode = (hashCode ^ frameworkCodeHash) * frameworkCodeHash;
+            hashCode = (hashCode ^ taxonomyOwnerHash) * taxonomyOwnerHash;
+            hashCode = (hashCode ^ taxonomyCodeHash) * taxonomyCodeHash;
+            hashCode = (hashCode ^ tableOwnerHash) * tableOwnerHash;
+            hashCode = (hashCode ^ tableCodeHash) * tableCodeHash;
+            hashCode = (hashCode ^ taxonomyVersionHash) * taxonomyVersionHash;
+            hashCode = (hashCode ^ tableReleaseHash) * tableReleaseHash;
+            hashCode = (hashCode ^ frameworkReleaseHash) * frameworkReleaseHash;
+            hashCode = (hashCode ^ taxonomyReleaseHash) * taxonomyReleaseHash;
             return (int)hashCode;
         }
     }
