@@ -140,9 +140,9 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
             // Sorting by match count puts the unambiguous position first; this relies on a
             // Dictionary keeping insertion order when nothing has been removed from it, which the
             // standard implementation does but does not promise.
-            var sortedDictByLength= from wordPair in unsortedDict
-                orderby wordPair.Value.Count
-                select wordPair;
+            var sortedDictByLength= from pair in unsortedDict
+                orderby pair.Value.Count
+                select pair;
 
             Dictionary<IOrdinate, List<ClosedHeaderElement>> statefulSortedDictByLength = new Dictionary<IOrdinate, List<ClosedHeaderElement>>();
             foreach (var pair in sortedDictByLength)

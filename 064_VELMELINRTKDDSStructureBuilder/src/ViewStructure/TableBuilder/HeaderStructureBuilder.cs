@@ -190,13 +190,13 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.TableBuilder
             foreach (var ordinate in ordinates)
             {
                 // One repository call per ordinate, at every depth.
-                var child = ordinateRepository.GetChildOrdinates(ordinate.Code, ordinate.RowColumnCode);
+                var childOrdinates = ordinateRepository.GetChildOrdinates(ordinate.Code, ordinate.RowColumnCode);
                 List<HeaderElement> children = new List<HeaderElement>();
                 // Abstract ordinates are flagged as an empty hierarchy and get no possible code.
                 var isEmptyHierarchy = ordinate.IsAbstract;
                 var possibleCode = !ordinate.IsAbstract;
-                if (child.Any()) //Recursively check for child elements of current item
-                    children = GetClosedHeaders(child, axisLabels, axisCode, nextAxes);
+                if (childOrdinates.Any()) //Recursively check for child elements of current item
+                    children = GetClosedHeaders(childOrdinates, axisLabels, axisCode, nextAxes);
                 else if (nextAxes.Any()) //check if current axis no other child but to link
                 {
                     // A leaf carrying the next axis is flagged as an empty hierarchy even when it
