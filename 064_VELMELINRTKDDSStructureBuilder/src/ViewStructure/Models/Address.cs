@@ -116,12 +116,12 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
         public IEnumerator<HeaderElement> GetEnumerator()
         {
-            return (IEnumerator<HeaderElement>)_address.GetEnumerator();
+            return _address.GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return (System.Collections.IEnumerator)_address.GetEnumerator();
+            return _address.GetEnumerator();
         }
 
         private void SetPropertyChangedEvent(HeaderElement headerElement)
