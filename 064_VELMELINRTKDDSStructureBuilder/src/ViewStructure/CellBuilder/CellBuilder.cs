@@ -91,8 +91,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.CellBuilder
             Address greyoutAddress = new Address(address
                 .Where(x => x is ClosedHeaderElement).ToList().AsReadOnly());
 
-            bool result = greyouts.Contains(greyoutAddress);
-            return result;
+            return greyouts.Contains(greyoutAddress);
         }
 
         private Cell BuildCell(Address address, IEnumerable<Address> greyouts)

@@ -104,8 +104,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
         public OpenHeaderElement Copy()
         {
-            OpenHeaderElement openDimensionCopy = new OpenHeaderElement(this);
-            return openDimensionCopy;
+            return new OpenHeaderElement(this);
         }
     }
 }

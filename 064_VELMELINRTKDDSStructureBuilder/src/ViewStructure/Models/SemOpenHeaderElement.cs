@@ -50,8 +50,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
         public SemOpenHeaderElement Copy()
         {
-            SemOpenHeaderElement copy = new SemOpenHeaderElement(this);
-            return copy;
+            return new SemOpenHeaderElement(this);
         }
 
         public override bool Equals(object obj)
