@@ -59,9 +59,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService
                     bftEtl.ExecuteETL(_database, bftDatabase, ddsMapping, solvencyDecimalResolver, report, memberMappingProvider);
 
                     // Convert the entities stored in the BFT to a BFT report representation.
-                    var bftReport = new ConvertToModelHelper().BuildBFTReportModel(bftDatabase, closedOrdinateFlatMapping, contextColumnsMapping, report);
-
-                    return bftReport;
+                    return new ConvertToModelHelper().BuildBFTReportModel(bftDatabase, closedOrdinateFlatMapping, contextColumnsMapping, report);
                 }
             }
         }

@@ -142,8 +142,7 @@ public abstract class Validator : IValidator
         }
         // The repository receives the enabled rules, so stored rows for a code outside this list
         // cannot be mapped when read.
-        var result = new ValidationResultsRepository(_databaseConnection, ResultPageSize, _instanceId, OriginTableCode, validationRules);
-        return result;
+        return new ValidationResultsRepository(_databaseConnection, ResultPageSize, _instanceId, OriginTableCode, validationRules);
     }
 
     /// <summary>
