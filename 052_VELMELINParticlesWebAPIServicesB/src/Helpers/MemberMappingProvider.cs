@@ -12,20 +12,20 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.Helpers
     /// </summary>
     public sealed class MemberMappingProvider : IMemberMappingProvider
     {
-        private readonly Lazy<IReadOnlyDictionary<int, string>> _qnameLabelMapping;
+        private readonly Lazy<IReadOnlyDictionary<int, string>> _labelsByMemberId;
 
         public MemberMappingProvider(IMemberRepository memberRepository)
         {
             // Members load once, on the first label lookup; a missing "DB" code or a duplicate id
             // throws at that point.
-            this._qnameLabelMapping = new Lazy<IReadOnlyDictionary<int, string>>(() => memberRepository.GetAll().ToDictionary(x => Convert.ToInt32(x.ExternalCodes["DB"]), x =>  x.Label.First().Value));
+            this._labelsByMemberId = new Lazy<IReadOnlyDictionary<int, string>>(() => memberRepository.GetAll().ToDictionary(x => Convert.ToInt32(x.ExternalCodes["DB"]), x =>  x.Label.First().Value));
             
         }
 
         public string GetLabel(int id)
         {
             // Throws for an id that has no member.
-            return this._qnameLabelMapping.Value[id];
+            return this._labelsByMemberId.Value[id];
         }
     }
 }

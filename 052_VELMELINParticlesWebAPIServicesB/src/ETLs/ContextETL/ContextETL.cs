@@ -16,10 +16,10 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
         /// Builds one entry per context column of the structure, keyed by dimension code; a
         /// duplicate dimension code among the columns makes Add throw.
         /// </summary>
-        public Dictionary<string, object> GetRowContextMapping(IDatabase sourceDatabase, IDDSRow row, IDDSStructure key)
+        public Dictionary<string, object> GetRowContextMapping(IDatabase sourceDatabase, IDDSRow row, IDDSStructure ddsStructure)
         {
             Dictionary<string, object> result = new Dictionary<string, object>();
-            foreach (IDDSContextColumn contextColumn in key.ContextColumns)
+            foreach (IDDSContextColumn contextColumn in ddsStructure.ContextColumns)
             {
                 var dimensionCode = contextColumn.DimensionCode.Code;
                 var mappingValue = row[contextColumn.ColumnName];

@@ -20,7 +20,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
 
             commandText.AppendLine("SELECT ID FROM Context WHERE ");
 
-            List<string> params_list = new List<string>();
+            List<string> conditions = new List<string>();
 
             foreach (var column in columnValueMapping)
             {
@@ -29,11 +29,11 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
                 // in SQL.
                 if (columnValue == null)
                 {
-                    params_list.Add($"{column.Key} IS NULL");
+                    conditions.Add($"{column.Key} IS NULL");
                 }
                 else
                 {
-                    params_list.Add($"{column.Key} == @{column.Key}");
+                    conditions.Add($"{column.Key} == @{column.Key}");
                 }
 
                 // The parameter is added even when the condition uses IS NULL, since the VALUES
@@ -47,7 +47,7 @@ namespace VELMELIN.Particles.WebAPI.Services.BFTService.ETLs.ContextETL
 
             // An empty mapping leaves an empty column list and a bare WHERE, which is not valid
             // SQL.
-            commandText.AppendLine($"{string.Join(" and ", params_list)};");
+            commandText.AppendLine($"{string.Join(" and ", conditions)};");
             command.CommandText = commandText.ToString();
 
             return command;
