@@ -67,8 +67,8 @@ namespace VELMELIN.Particles.Validation.Engine.Repositories
 		private static void PreparePrerequisites(IDbConnection database)
 		{
 			var prerequisites = GetPrerequisites();
-			var validationRuleSqlQueries = prerequisites.Split("\n", StringSplitOptions.RemoveEmptyEntries);
-			foreach (var sqlQuery in validationRuleSqlQueries)
+			var prerequisiteQueries = prerequisites.Split("\n", StringSplitOptions.RemoveEmptyEntries);
+			foreach (var sqlQuery in prerequisiteQueries)
 			{
 				DatabaseConnectionHelper.ExecuteNonQuery(database, sqlQuery);
 			}
@@ -363,7 +363,7 @@ WHERE vrt.ModuleID = @ModuleId;"), "@InstanceId", mainReport.InstanceId), "@Modu
 			// INSERT OR REPLACE writes the link, and the UPDATE repeats the assignment for the row
 			// matching the main instance and indicator. The returned object carries the new report
 			// without reading back from the database.
-			using var instanceReferenceIndicator = DatabaseConnectionHelper.AddParameter(
+			using var command = DatabaseConnectionHelper.AddParameter(
 				DatabaseConnectionHelper.AddParameter(
 					DatabaseConnectionHelper.AddParameter(
 						DatabaseConnectionHelper.CreateCommand(_dbConnection, @"INSERT OR REPLACE INTO dInstanceReferenceIndicator (MainInstanceID, ReferencedInstanceID, ReferenceIndicatorID) VALUES (@MainInstanceId, @ReferencedInstanceId, @ReferenceIndicatorId); UPDATE dInstanceReferenceIndicator SET ReferencedInstanceID = @ReferencedInstanceId WHERE MainInstanceID = @MainInstanceId AND ReferenceIndicatorID = @ReferenceIndicatorId;"),
@@ -374,7 +374,7 @@ WHERE vrt.ModuleID = @ModuleId;"), "@InstanceId", mainReport.InstanceId), "@Modu
 				"@ReferenceIndicatorId",
 				reportValidationReferenceIndicator.ReferenceIndicator.ID);
 
-			instanceReferenceIndicator.ExecuteNonQuery();
+			command.ExecuteNonQuery();
 			return new ReportReferenceIndicator(reportValidationReferenceIndicator, referencedReport);
 		}
 
