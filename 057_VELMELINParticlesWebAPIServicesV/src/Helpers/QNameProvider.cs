@@ -60,13 +60,13 @@ namespace VELMELIN.Particles.WebAPI.Services.ValidationService.Helpers
 
                 // Labels are cached for enumeration fact columns and semi-open columns alike,
                 // keyed by the bracketed qualified name found in formulas.
-                foreach (var value in ddsStructure.Columns)
+                foreach (var column in ddsStructure.Columns)
                 {
-                    if (value is IDDSEnumerationFactColumn enumerationfact)
+                    if (column is IDDSEnumerationFactColumn enumerationfact)
                     {
                         UpdateMemberCache(enumerationfact.PossibleMembers);
                     }
-                    else if (value is IDDSSemiOpenContextColumn openContext)
+                    else if (column is IDDSSemiOpenContextColumn openContext)
                     {
                         UpdateMemberCache(openContext.PossibleMembers);
                     }
