@@ -30,11 +30,11 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ModelHelpers
             private readonly Lazy<ILookup<string, IDDSColumn>> _sheetCache;
             private readonly Lazy<ILookup<int, IDDSColumn>> _dimensionCache;
 
-            private readonly string _tableCodeCache;
+            private readonly string _tableCode;
 
             public DDSCache(IDDSStructure ddsStructure)
             {
-                _tableCodeCache = ddsStructure.TableCode.Code;
+                _tableCode = ddsStructure.TableCode.Code;
                 _rowCache = GetLookup(ddsStructure.Columns, x => x.DDSRCCode.RowCode);
                 _columnCache = GetLookup(ddsStructure.Columns, x => x.DDSRCCode.ColumnCode);
                 _sheetCache = GetLookup(ddsStructure.Columns, x => x.DDSRCCode.SheetCode);
@@ -77,7 +77,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Import.ModelHelpers
 
                 // Several columns remaining means the coordinates are ambiguous. An empty
                 // intersection returns null.
-                if (resultSet.Count() > 1) throw new OverlapingOrdinatesException(_tableCodeCache, rowCode, columnCode, sheetCode);
+                if (resultSet.Count() > 1) throw new OverlapingOrdinatesException(_tableCode, rowCode, columnCode, sheetCode);
 
                 return resultSet.SingleOrDefault();
             }
