@@ -31,13 +31,13 @@ namespace VELMELIN.PRIVEVIO.ImportExport.VisualExcel.Mapping
         /// </summary>
         private Dictionary<string, TBE> result = new Dictionary<string, TBE>();
         public IEnumerable<TableExcelMapping> Extract(IXLWorksheet mappingSheet){
-            int cpt = 1;
+            int currentRow = 1;
             // Only used rows count, so the progress total matches the loop even when blank rows
             // sit between entries.
-            int nbRows = mappingSheet.RowsUsed().Count();
+            int rowCount = mappingSheet.RowsUsed().Count();
             foreach (IXLRow row in mappingSheet.RowsUsed())
             {
-                OnStepProgress?.Invoke(this, new OnStepProgressEventArgument(cpt, nbRows));
+                OnStepProgress?.Invoke(this, new OnStepProgressEventArgument(currentRow, rowCount));
 
                 string tableCode        = row.Cell(1).GetString();
                 string dimensionColCode = row.Cell(2).GetString();
@@ -65,7 +65,7 @@ namespace VELMELIN.PRIVEVIO.ImportExport.VisualExcel.Mapping
                     // whole extraction.
                     default: throw new NotImplementedException();
                 }
-                cpt ++;
+                currentRow ++;
             }
             // Lazily projected, so changes to the result before enumeration show up in the
             // mappings.
