@@ -24,7 +24,7 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
 
             // The "DATA" and "DATAEND" entries must be present in the mapping, or the indexer
             // throws.
-            int dataSided = mapping["DATA"];
+            int dataBegin = mapping["DATA"];
             int dataEnd = mapping["DATAEND"];
 
             // For row based layouts, copying starts at the topmost header row that belongs to a
@@ -34,9 +34,9 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
 
             // The first context fills the template block in place, so copying starts from the
             // second context. An empty context set makes First() throw.
-            FillContext(sheet, mapping, orientation, contexts.First(), dataSided, dto);
+            FillContext(sheet, mapping, orientation, contexts.First(), dataBegin, dto);
 
-            var toCopy = (isColumnBased) ? sheet.Range(dataSided, 1, dataEnd, columnsCount) : sheet.Range(headerLineNo, dataSided, rowsCount, dataEnd);
+            var toCopy = (isColumnBased) ? sheet.Range(dataBegin, 1, dataEnd, columnsCount) : sheet.Range(headerLineNo, dataBegin, rowsCount, dataEnd);
 
             Dictionary<int, IXLDataValidation> indexedDataValidation = null; //only for ColumnBased
 
@@ -54,7 +54,7 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
             {
                 var context = contexts.ElementAt(i);
 
-                int position = dataSided + (i * step);
+                int position = dataBegin + (i * step);
                 var copyTo = (isColumnBased) ? sheet.Cell(position, 1) : sheet.Cell(headerLineNo, position);
                 if (indexedDataValidation != null)
                 {
@@ -88,8 +88,8 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Export.Exporters
                     IXLDataValidation originalDV = kvp.Value;
 
 
-                    var dv = sheet.Range(dataStart, col, lastDataRow, col);
-                    var newDV = dv.SetDataValidation();
+                    var validationRange = sheet.Range(dataStart, col, lastDataRow, col);
+                    var newDV = validationRange.SetDataValidation();
                     newDV.AllowedValues = originalDV.AllowedValues;
                     newDV.Value = originalDV.Value;
                 }
