@@ -33,8 +33,8 @@ namespace VELMELIN.RTK.ImportExport.VisualExcel.Import
                 var rcCode = column.RcCode;
                 // For sheet-level contexts the mapping holds a row number; the value is always
                 // read from column 2 of that row.
-                var cellAddress = mapping.Sheets[rcCode];
-                var cell = sheet.Cell(cellAddress, 2);
+                var row = mapping.Sheets[rcCode];
+                var cell = sheet.Cell(row, 2);
 
                 // Add value to collection
                 var semiOpenColumn = column as IDDSSemiOpenContextColumn;
