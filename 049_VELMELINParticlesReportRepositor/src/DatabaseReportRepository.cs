@@ -12,7 +12,7 @@ namespace VELMELIN.Particles.ReportRepository.Database
         /// Dates are stored as text in this form, e.g. 2023-12-31, and parsed back with
         /// Convert.ToDateTime.
         /// </summary>
-        private const string REFERENCE_DATA_STRING_FORMAT = "yyyy-MM-dd";
+        private const string REFERENCE_DATE_STRING_FORMAT = "yyyy-MM-dd";
 
         private const string TABLE_NAME = "dInstance";
         private const string INSTANCE_ID_COLUMN_NAME = "InstanceID";
@@ -50,7 +50,7 @@ namespace VELMELIN.Particles.ReportRepository.Database
                 { nameof(DatabaseReport.EntityName), report.Name},
                 { nameof(DatabaseReport.EntityScheme), report.Scheme},
                 { nameof(DatabaseReport.EntityIdentifier), report.Identifier},
-                { nameof(DatabaseReport.PeriodEndDateOrInstant), report.Date.ToString(REFERENCE_DATA_STRING_FORMAT)},
+                { nameof(DatabaseReport.PeriodEndDateOrInstant), report.Date.ToString(REFERENCE_DATE_STRING_FORMAT)},
                 { nameof(DatabaseReport.EntityCurrency), report.Currency.ISOCurrencyCode.LocalName},
             };
 
@@ -158,7 +158,7 @@ namespace VELMELIN.Particles.ReportRepository.Database
                 EntityIdentifier = report.Identifier,
                 EntityScheme = report.Scheme,
                 EntityName = report.Name,
-                PeriodEndDateOrInstant = report.Date.ToString(REFERENCE_DATA_STRING_FORMAT),
+                PeriodEndDateOrInstant = report.Date.ToString(REFERENCE_DATE_STRING_FORMAT),
                 ModuleID = Convert.ToInt32(report.Module.ExternalCodes["DatabaseID"]),
             };
         }

@@ -12,7 +12,7 @@ namespace VELMELIN.RTK.ReportRepository.SQLite.Helpers
         /// <summary>
         /// Dates are stored as text. For example, 31 December 2023 is written as "2023-12-31".
         /// </summary>
-        private const string REFERENCE_DATA_STRING_FORMAT = "yyyy-MM-dd";
+        private const string REFERENCE_DATE_STRING_FORMAT = "yyyy-MM-dd";
 
         public string GetAllReportsQuery { get; } = "SELECT dI.InstanceID, dI.EntityName, mM.ModuleID, mM.ModuleCode, dI.EntityScheme, dI.EntityIdentifier, dI.PeriodEndDateOrInstant, dI.EntityCurrency FROM dInstance dI INNER JOIN mModule mM ON dI.ModuleID = mM.ModuleID";
         public string CreateNewReportQuery { get; } = "INSERT INTO dInstance (ModuleID, EntityName, Timestamp, EntityScheme, EntityIdentifier, PeriodEndDateOrInstant, EntityCurrency) VALUES (?, ?, ?, ?, ?, ?, ?)";
@@ -61,7 +61,7 @@ namespace VELMELIN.RTK.ReportRepository.SQLite.Helpers
                 System.DateTime.Now,
                 report.Scheme, 
                 report.Identifier,
-                report.Date.ToString(REFERENCE_DATA_STRING_FORMAT), 
+                report.Date.ToString(REFERENCE_DATE_STRING_FORMAT), 
                 report.Currency
             );
             
@@ -84,7 +84,7 @@ namespace VELMELIN.RTK.ReportRepository.SQLite.Helpers
                 report.Name,
                 report.Scheme,
                 report.Identifier,
-                report.Date.ToString(REFERENCE_DATA_STRING_FORMAT), 
+                report.Date.ToString(REFERENCE_DATE_STRING_FORMAT), 
                 report.Currency, 
                 report.InstanceID);
             
