@@ -59,7 +59,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.Builder
 
             foreach (IDDSFactColumn factColumn in ddsStructure.FactColumns)
             {
-                IEnumerable<ContextElement> dimensionalCategorization = new DimensionalCategorisationHelper().GetDimensionalCategoristaion(factColumn);
+                IEnumerable<ContextElement> dimensionalCategorization = new DimensionalCategorisationHelper().GetDimensionalCategorisation(factColumn);
 
                 // With no open or semi-open columns, the categorisation alone is the single
                 // context for the column.

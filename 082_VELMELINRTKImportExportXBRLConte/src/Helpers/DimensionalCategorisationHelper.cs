@@ -11,7 +11,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMapping.Builder.Helpers
         /// Default members are left out, matching how the default of a semi-open column is
         /// expressed by omitting the dimension.
         /// </summary>
-        public IEnumerable<ContextElement> GetDimensionalCategoristaion(IDDSFactColumn factColumn)
+        public IEnumerable<ContextElement> GetDimensionalCategorisation(IDDSFactColumn factColumn)
         {
             List<ContextElement> dimCat = new List<ContextElement>();
 
