@@ -214,20 +214,18 @@ namespace VELMELIN.RTK.ImportExport.XBRL.ContextAddressMappingV2.DatabaseProvide
             {
                 while (reader.Read())
                 {
-                    // Column 0 is the datapoint-address ID and column 1 the dimension-member ID,
-                    // so key2 is the outer key here.
-                    int key1 = reader.GetInt32(1);
-                    int key2 = reader.GetInt32(0);
+                    int dimensionMemberID = reader.GetInt32(1);
+                    int datapointAddressID = reader.GetInt32(0);
 
-                    if (mapping.ContainsKey(key2))
+                    if (mapping.ContainsKey(datapointAddressID))
                     {
-                        (mapping[key2] as List<int>).Add(key1);
+                        (mapping[datapointAddressID] as List<int>).Add(dimensionMemberID);
                     }
                     else
                     {
-                        mapping.Add(key2, new List<int>
+                        mapping.Add(datapointAddressID, new List<int>
                         {
-                            key1
+                            dimensionMemberID
                         });
                     }
                 }
