@@ -60,8 +60,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
         {
             var intValue = Convert.ToInt32(ddsValue);
             // Single throws when no member or more than one member has this ID.
-            var result = contextColumn.PossibleMembers.Single(x => x.ID == intValue);
-            return result;
+            return contextColumn.PossibleMembers.Single(x => x.ID == intValue);
         }
 
         private TypedContext ResolvTypedContext(IDDSContextColumn contextColumn, IDDSRow row)
@@ -78,15 +77,13 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
                                   HttpUtility.HtmlEncode(value is DateTime ? ((DateTime)value).ToString(DATE_PATTERN, System.Globalization.CultureInfo.InvariantCulture) : value) +
                                   $"</{contextColumn.DomainCode.XBRL}>";
 
-                var typedContext = new TypedContext(dimension, valueString, false);
-                return typedContext;
+                return new TypedContext(dimension, valueString, false);
             }
 
             {
                 // A null value becomes a nil domain element rather than an empty one.
                 var valueString = "<" + contextColumn.DomainCode.XBRL + " xsi:nil=\"true\" />";
-                var typedContext = new TypedContext(dimension, valueString, true);
-                return typedContext;
+                return new TypedContext(dimension, valueString, true);
             }
         }
     }

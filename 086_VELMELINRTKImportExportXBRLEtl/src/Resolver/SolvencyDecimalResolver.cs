@@ -30,8 +30,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
             // Prefix match, so a table code such as "S.06.02.01" also counts as one of the listed
             // tables.
             var filteredStructures = ddsStructures.Where(x => tables.Any(y => x.TableCode.Code.StartsWith(y)));
-            var factColumns = filteredStructures.Select(x => x.FactColumns.Select(y => y.FactTableName)).SelectMany(x => x).Distinct().ToList();
-            _filingRulesTables = factColumns;
+            _filingRulesTables = filteredStructures.Select(x => x.FactColumns.Select(y => y.FactTableName)).SelectMany(x => x).Distinct().ToList();
         }
 
         public int ResolvDecimal(dynamic value, IDDSFactColumn factColumn)

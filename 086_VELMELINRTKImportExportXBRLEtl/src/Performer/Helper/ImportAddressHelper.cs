@@ -22,9 +22,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Performer.Helper
         /// </summary>
         public IEnumerable<IAddress> GetAddresses(Context context, FactBase fact)
         {
-            var addresses = _addressProvider.GetAddresses(context.ContextAddressMappingUID, fact.MetricAddressMappingUID).ToList();
-
-            return addresses;
+            return _addressProvider.GetAddresses(context.ContextAddressMappingUID, fact.MetricAddressMappingUID).ToList();
         }
     }
 }

@@ -39,9 +39,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Performer.Helper
             // Throws KeyNotFoundException when the fact names an unknown context, or when the ID
             // is missing from Contexts.
             var contextID = _nameToIDMapping[fact.ContextID];
-            var context = _contextProvider.Contexts[contextID];
-
-            return context;
+            return _contextProvider.Contexts[contextID];
         }
     }
 }
