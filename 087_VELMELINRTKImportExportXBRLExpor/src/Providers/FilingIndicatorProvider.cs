@@ -38,7 +38,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Exporter.Providers
         {
             using (IDataReader dataReader = database.ExecuteReader(QUERY, new object[] { instanceID }))
             {
-                List<FilingIndicator> _list = new List<FilingIndicator>();
+                List<FilingIndicator> filingIndicators = new List<FilingIndicator>();
                 while (dataReader.Read())
                 {
                     var code = dataReader["XbrlFilingIndicatorCode"];
@@ -50,12 +50,12 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Exporter.Providers
                     FilingIndicator fi = new FilingIndicator(tableID is DBNull ? 0 : Convert.ToInt32(tableID), filed is DBNull ? -1 : Convert.ToInt32(filed), code is DBNull ? null : code.ToString()); 
                     // Only the first row per BusinessTemplateCode is kept; later duplicates are
                     // ignored, so query row order decides which wins.
-                    if (!_list.Any(x => x.BusinessTemplateCode == fi.BusinessTemplateCode))
+                    if (!filingIndicators.Any(x => x.BusinessTemplateCode == fi.BusinessTemplateCode))
                     {
-                        _list.Add(fi);
+                        filingIndicators.Add(fi);
                     }
                 }
-                return _list;
+                return filingIndicators;
             }
         }
     }

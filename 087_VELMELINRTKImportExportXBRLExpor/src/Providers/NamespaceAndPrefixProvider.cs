@@ -41,9 +41,9 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Exporter.Providers
             {
                 return null;
             }
-            var radioButtonMatch = NamespaceToPrefixMapping.Single(x => x.Value == prefix);
+            var match = NamespaceToPrefixMapping.Single(x => x.Value == prefix);
 
-            return radioButtonMatch.Key;
+            return match.Key;
         }
 
         /// <summary>
@@ -52,15 +52,15 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Exporter.Providers
         /// </summary>
         Dictionary<string, string> GetMapping(IDatabase database)
         {
-            var mc = new Dictionary<string, string>();
+            var mapping = new Dictionary<string, string>();
             using (var reader = database.ExecuteReader(QUERY))
             {
                 while (reader.Read())
                 {
-                    mc.Add(reader.GetString(0), reader.GetString(1));
+                    mapping.Add(reader.GetString(0), reader.GetString(1));
                 }
             }
-            return mc;
+            return mapping;
         }
     }
 }
