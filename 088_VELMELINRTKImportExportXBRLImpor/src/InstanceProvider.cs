@@ -44,7 +44,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer
 			XElement entityIdentifier = context.Element(XName.Get("entity", "http://www.xbrl.org/2003/instance")).FirstNode as XElement;
 			XElement period = context.Element(XName.Get("period", "http://www.xbrl.org/2003/instance")).FirstNode as XElement;
 
-			int ID = GetModuleID(schemaRefModuleIDMapping, schemaRefHrefValue);
+			int moduleID = GetModuleID(schemaRefModuleIDMapping, schemaRefHrefValue);
 
 		    var entityValue = entityIdentifier.Value;
 		    XAttribute scheme = entityIdentifier.Attribute(XName.Get("scheme"));
@@ -53,12 +53,10 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer
 
 		    // Modules are matched by their "DB" external code; Single throws unless exactly one
 		    // module matches.
-		    IModule mdl = _moduleRepository.GetAll().Single(x => Convert.ToInt32(x.ExternalCodes["DB"]) == ID);
+		    IModule module = _moduleRepository.GetAll().Single(x => Convert.ToInt32(x.ExternalCodes["DB"]) == moduleID);
 
             // Convert.ToDateTime parses with the current culture.
-            IReport report = _reportRepository.CreateNewReport(new ImportReport(mdl, instanceName, entityScheme, entityValue, Convert.ToDateTime(periodValue), currency));
-
-			return report;
+            return _reportRepository.CreateNewReport(new ImportReport(module, instanceName, entityScheme, entityValue, Convert.ToDateTime(periodValue), currency));
 		}
 
 		/// <summary>
