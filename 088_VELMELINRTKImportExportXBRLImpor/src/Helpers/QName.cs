@@ -10,11 +10,11 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Importer.Helpers
     /// </summary>
     public struct QName
     {
-        private const char SPLITER = ':';
+        private const char SEPARATOR = ':';
 
         public QName(XElement element, IReadOnlyDictionary<string, string> prefixes = null)
         {
-            string[] parts = element.Value.Split(SPLITER);
+            string[] parts = element.Value.Split(SEPARATOR);
             Name = parts.Last();
             // With a prefix, the namespace is looked up from the nearest declaration and is empty
             // if none is found.
