@@ -52,9 +52,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Model.Context {
       string key = string.Join("|", valueChain);
 
       var calculator = new HashCodeUtility();
-      var UIDBigInteger = calculator.GetBigIntegerHashCode(key);
-
-      return UIDBigInteger;
+      return calculator.GetBigIntegerHashCode(key);
     }
 
     private BigInteger CalculateContextAddressMappingUID() {
@@ -65,9 +63,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Model.Context {
       string key = string.Join("|", valueChain);
 
       var calculator = new HashCodeUtility();
-      var UIDBigInteger = calculator.GetBigIntegerHashCode(key);
-
-      return UIDBigInteger;
+      return calculator.GetBigIntegerHashCode(key);
     }
   }
 }

@@ -66,9 +66,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Model.Facts {
 
 
       var calculator = new HashCodeUtility();
-      var UIDBigInteger = calculator.GetBigIntegerHashCode(key);
-
-      return UIDBigInteger;
+      return calculator.GetBigIntegerHashCode(key);
     }
 
     /// <summary>
@@ -76,9 +74,7 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Model.Facts {
     /// </summary>
     private BigInteger CalculateMetricAddressMappingUID() {
       var calculator = new HashCodeUtility();
-      var UIDBigInteger = calculator.GetBigIntegerHashCode(Metric);
-
-      return UIDBigInteger;
+      return calculator.GetBigIntegerHashCode(Metric);
     }
 
     public override string ToString() {
