@@ -50,26 +50,26 @@ namespace VELMELIN.RTK.Validation.Implementation.Repositories
         /// </summary>
         private void CreateTables(IDatabase database)
         {
-            string tables = "";
+            string tableQueries = "";
             using (var cmd = database.CreateCommand())
             {
                 cmd.CommandText = "SELECT PrerequisitesTableQuery FROM vPrerequisitesQuery";
                 using (var reader = cmd.ExecuteReader())
                 {
                     // The result of Read is ignored; if the view has no rows, GetString throws
-                    // instead of leaving tables empty.
+                    // instead of leaving tableQueries empty.
                     reader.Read();
-                    tables = reader.GetString(0);
+                    tableQueries = reader.GetString(0);
                 }
             }
 
             // Blank lines are dropped by RemoveEmptyEntries, so a script of "A\n\nB" runs just A
             // and B.
-            foreach (string table in tables.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string tableQuery in tableQueries.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries))
             {
                 using (var cmd = database.CreateCommand())
                 {
-                    cmd.CommandText = table;
+                    cmd.CommandText = tableQuery;
                     cmd.ExecuteNonQuery();
                 };
             }
@@ -109,10 +109,10 @@ namespace VELMELIN.RTK.Validation.Implementation.Repositories
 
         private void AddCommandParam(IDbCommand command, string paramName, object paramValue)
         {
-            var contextParam = command.CreateParameter();
-            contextParam.ParameterName = paramName;
-            contextParam.Value = paramValue;
-            command.Parameters.Add(contextParam);
+            var parameter = command.CreateParameter();
+            parameter.ParameterName = paramName;
+            parameter.Value = paramValue;
+            command.Parameters.Add(parameter);
         }
 
         /// <summary>
