@@ -167,12 +167,12 @@ namespace VELMELIN.RTK.Validation.Implementation.Repositories.ResultRepositories
                 var scope = GetString("Scope");
                 var context = GetString("Context");
 
-                var lMem = reader["Left"];
-                var rMem = reader["Right"];
+                var rawLeft = reader["Left"];
+                var rawRight = reader["Right"];
 
                 // Throws when a result's code is not in the supplied rule dictionary. The raw Left
                 // and Right values are also passed on as-is, with DBNull turned into null.
-                results.Add(new ValidationResult(formula, expression, _instanceID, left, right, codeOccurrence[code]++, scope, context, _validationRules[code], (lMem is DBNull ? null : lMem), (rMem is DBNull ? null : rMem)));
+                results.Add(new ValidationResult(formula, expression, _instanceID, left, right, codeOccurrence[code]++, scope, context, _validationRules[code], (rawLeft is DBNull ? null : rawLeft), (rawRight is DBNull ? null : rawRight)));
             }
 
             return results;
