@@ -6,11 +6,11 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Model
     public class StringNode : Node, IStringNode
     {
         /// <summary>
-        /// The parameter holds text despite its name; it may still carry surrounding quotes.
+        /// The text may still carry surrounding quotes.
         /// </summary>
-        public StringNode(string number)
+        public StringNode(string text)
         {
-            Value = number;
+            Value = text;
         }
 
         public string Value { get; }

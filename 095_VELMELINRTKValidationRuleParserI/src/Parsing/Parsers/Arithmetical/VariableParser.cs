@@ -54,12 +54,12 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 			// dictionary indexer.
 			var table = prefixes["t"];
 
-			var referenceInterval = prefixes.ContainsKey("ri") ? prefixes["ri"] : null;
+			var referenceIndicator = prefixes.ContainsKey("ri") ? prefixes["ri"] : null;
 			var defaultValue = prefixes.ContainsKey(DEFAULT_VALUE_PREFIX) ? prefixes[DEFAULT_VALUE_PREFIX] : null;
 			// Any value other than "true" or "false" in any letter case makes bool.Parse throw a
 			// FormatException.
 			var isSequence = prefixes.ContainsKey(IS_SEQUENCE_PREFIX) ? bool.Parse(prefixes[IS_SEQUENCE_PREFIX].ToLower()) : (bool?) null;
-			var variableNode = new VariableNode(table, referenceInterval, defaultValue, isSequence);
+			var variableNode = new VariableNode(table, referenceIndicator, defaultValue, isSequence);
 
 			// Addresses are added in the order the dictionary enumerates them, so nothing here
 			// relies on a fixed x, y, z order.
