@@ -28,10 +28,10 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.IronyGrammar.BaseGrammar.Func
         /// Builds one or more parameters split by the delimiter; an empty list "()" does not match
         /// this rule.
         /// </summary>
-        protected static NonTerminal GetFunctionParameterList(BnfExpression delimeter, BnfExpression parameterExpression, Grammar grammar)
+        protected static NonTerminal GetFunctionParameterList(BnfExpression delimiter, BnfExpression parameterExpression, Grammar grammar)
         {
             var parameterList = new NonTerminal("ParameterList");
-            parameterList.Rule = grammar.MakePlusRule(parameterList, (BnfTerm)delimeter, parameterExpression);
+            parameterList.Rule = grammar.MakePlusRule(parameterList, delimiter, parameterExpression);
             return parameterList;
         }
     }

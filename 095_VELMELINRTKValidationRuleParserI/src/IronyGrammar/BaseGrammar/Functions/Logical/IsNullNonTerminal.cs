@@ -11,17 +11,17 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.IronyGrammar.BaseGrammar.Func
     /// </summary>
     public class IsNullNonTerminal : FunctionNonTerminal
     {
-        public IsNullNonTerminal(Grammar grammar, VariableTerminal variableTerminal, StringTyDimValNonTerminal stringTyDimvValNonTerminal, ExDimValNonTerminal exDimValNonTerminal, NumericTyDimValNonTerminal numericTyDimValNonTerminal) :
-            base("IsNullNonTerminal", grammar, GetIsNullParameters(variableTerminal, stringTyDimvValNonTerminal, exDimValNonTerminal, numericTyDimValNonTerminal), "IsNull", GrammarNodeType.IsNull)
+        public IsNullNonTerminal(Grammar grammar, VariableTerminal variableTerminal, StringTyDimValNonTerminal stringTyDimValNonTerminal, ExDimValNonTerminal exDimValNonTerminal, NumericTyDimValNonTerminal numericTyDimValNonTerminal) :
+            base("IsNullNonTerminal", grammar, GetIsNullParameters(variableTerminal, stringTyDimValNonTerminal, exDimValNonTerminal, numericTyDimValNonTerminal), "IsNull", GrammarNodeType.IsNull)
         {
         }
 
-        private static NonTerminal GetIsNullParameters(VariableTerminal variableTerminal, StringTyDimValNonTerminal stringTyDimvValNonTerminal, ExDimValNonTerminal exDimValNonTerminal, NumericTyDimValNonTerminal numericTyDimValNonTerminal)
+        private static NonTerminal GetIsNullParameters(VariableTerminal variableTerminal, StringTyDimValNonTerminal stringTyDimValNonTerminal, ExDimValNonTerminal exDimValNonTerminal, NumericTyDimValNonTerminal numericTyDimValNonTerminal)
         {
             NonTerminal parameter = new NonTerminal("IsNullParameters");
             // Any other expression, such as a constant or an arithmetic term, will fail to parse
             // as an IsNull argument.
-            parameter.Rule = variableTerminal | stringTyDimvValNonTerminal | exDimValNonTerminal | numericTyDimValNonTerminal;
+            parameter.Rule = variableTerminal | stringTyDimValNonTerminal | exDimValNonTerminal | numericTyDimValNonTerminal;
             return parameter;
         }
     }
