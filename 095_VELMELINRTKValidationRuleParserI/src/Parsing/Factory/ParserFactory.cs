@@ -142,7 +142,7 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Factory
 			}
 			else if (node.ChildNodes.Count == 1)
 			{
-				return Resolve(((ParseTreeNodeList)node.ChildNodes).Single());
+				return Resolve(node.ChildNodes.Single());
 			}
 			else
 			{
