@@ -47,9 +47,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Abstract
 
 		protected void EnsureArgCount(ParseTreeNode functionNode, int min, int? max = null)
 		{
-			var args = GetArguments(functionNode).Count();
+			var argCount = GetArguments(functionNode).Count();
 
-			if (args < min || (max.HasValue && args > max.Value))
+			if (argCount < min || (max.HasValue && argCount > max.Value))
 			{
 				var message = "Number of arguments is incorrect, should be ";
 				// When there is no upper limit, min 2 produces "over 1.", meaning at least 2.

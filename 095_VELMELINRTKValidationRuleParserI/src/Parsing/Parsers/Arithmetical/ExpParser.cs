@@ -22,13 +22,13 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
         {
             EnsureArgCount(node, 3, 3);
 
-            var argument = GetArguments(node);
+            var arguments = GetArguments(node);
 
             // Select is lazy, so each argument is resolved and checked only when ExpNode
             // enumerates the sequence, and again on every later enumeration.
-            var param = argument.Select(x => AssureValueDefinition(_factory.Resolve(x)
+            var values = arguments.Select(x => AssureValueDefinition(_factory.Resolve(x)
                                                                 .Parse(), "Exp() argument"));
-            return new ExpNode(param);
+            return new ExpNode(values);
         }
     }
 }

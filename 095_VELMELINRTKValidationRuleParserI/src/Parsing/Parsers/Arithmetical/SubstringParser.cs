@@ -27,17 +27,17 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Arithmetical
 
             // The casts are unchecked; an argument of the wrong kind becomes null instead of
             // raising a parse error.
-            IValueNode param1 = _factory.Resolve(arguments.ElementAt(0))
-                                        .Parse() as IValueNode;
-            INumericNode param2 = _factory.Resolve(arguments.ElementAt(1))
-                                          .Parse() as INumericNode;
+            IValueNode value = _factory.Resolve(arguments.ElementAt(0))
+                                       .Parse() as IValueNode;
+            INumericNode startIndex = _factory.Resolve(arguments.ElementAt(1))
+                                              .Parse() as INumericNode;
             // With two arguments the length is null, which SubstringNode receives as "no length
             // given".
-            INumericNode param3 = arguments.Count() == 2
+            INumericNode length = arguments.Count() == 2
                 ? null
                 : _factory.Resolve(arguments.ElementAt(2)).Parse() as INumericNode;
 
-            return new SubstringNode(param1, param2, param3);
+            return new SubstringNode(value, startIndex, length);
         }
     }
 }

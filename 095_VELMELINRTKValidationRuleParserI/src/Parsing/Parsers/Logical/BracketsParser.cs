@@ -47,9 +47,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Logical
             if (!node.ChildNodes.Any())
                 return null;
 
-            var childs = node.ChildNodes.Select(x => GetChild(x)).ToList();
+            var children = node.ChildNodes.Select(x => GetChild(x)).ToList();
             // Exactly one branch may lead to a real node; none or more than one throws in Single.
-            return childs.Single(x => x != null);
+            return children.Single(x => x != null);
         }
     }
 }

@@ -22,9 +22,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Logical
         {
             EnsureArgCount(node, 2, 2);
 
-            var argument = GetArguments(node);
+            var arguments = GetArguments(node);
 
-            var first = _factory.Resolve(argument.First())
+            var first = _factory.Resolve(arguments.First())
                                 .Parse();
 
             // A variable is accepted as is; anything else must pass the value check, and the
@@ -35,9 +35,9 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Logical
             // Only one of these casts is used, chosen by the same definition test made further
             // down.
             var variableNode = first as VariableNode;
-            var stringNode1 = first as IStringNode;
+            var stringNode = first as IStringNode;
 
-            var lastArg = _factory.Resolve(argument.Last())
+            var lastArg = _factory.Resolve(arguments.Last())
                                   .Parse();
 
             // The pattern must be a string node; a variable or number here fails with "Second
@@ -51,7 +51,7 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Logical
             if (first.Definition == Definition.VARIABLE)
                 return new MatchesVariableNode(variableNode, regexNode);
 
-            return new MatchesStringNode(stringNode1, regexNode);
+            return new MatchesStringNode(stringNode, regexNode);
         }
     }
 }

@@ -34,11 +34,11 @@ namespace VELMELIN.RTK.Validation.RuleParser.Irony.Parsing.Parsers.Other
 
             // Addresses are matched by their string form in order, so the same parts in a
             // different order count as different.
-            var addr1 = vars.First().Address.Select(a => a.ToString());
+            var firstAddress = vars.First().Address.Select(a => a.ToString());
             foreach (var otherVariable in vars.Skip(1))
             {
-                var addr2 = otherVariable.Address.Select(a => a.ToString());
-                if (!addr1.SequenceEqual(addr2))
+                var otherAddress = otherVariable.Address.Select(a => a.ToString());
+                if (!firstAddress.SequenceEqual(otherAddress))
                     throw new ArgumentException("Scope() function argument variables addresses must be equal");
             }
 
