@@ -63,26 +63,26 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.IntervalArithmetics.Scal
             if (dataType == DataType.Monetary)
             {
                 // Thresholds use the magnitude, so -2500 and 2500 get the same precision.
-                var absolutVal = System.Math.Abs(val);
+                var absoluteValue = System.Math.Abs(val);
 
                 // Tiers run from the largest down, and the first match wins. For example,
                 // 250000000 takes -4, 2500000 takes -3, 2500 takes -2 and 25 takes -1.
-                if (absolutVal >= 100000000)
+                if (absoluteValue >= 100000000)
                 {
                     return Interval.FromValueDecimal(val, -4).ToJSON();
                 }
 
-                if (absolutVal >= 1000000)
+                if (absoluteValue >= 1000000)
                 {
                     return Interval.FromValueDecimal(val, -3).ToJSON();
                 }
 
-                if (absolutVal >= 1000)
+                if (absoluteValue >= 1000)
                 {
                     return Interval.FromValueDecimal(val, -2).ToJSON();
                 }
 
-                if (absolutVal >= 0)
+                if (absoluteValue >= 0)
                 {
                     return Interval.FromValueDecimal(val, -1).ToJSON();
                 }
