@@ -38,9 +38,7 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
                     // Letters become two-digit numbers, so a 20-character LEI can grow to 38
                     // digits before the mod-97 test.
                     var leiAsNumeric = ReplaceLetters(lei);
-                    var leiIsValid = new LeiValidator().Validate(leiAsNumeric);
-
-                    return leiIsValid;
+                    return new LeiValidator().Validate(leiAsNumeric);
                 }
             }
             return false;

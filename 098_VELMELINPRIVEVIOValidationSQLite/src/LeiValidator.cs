@@ -9,9 +9,9 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
         {
             // Letters are mapped a second time here, and TryParse fails on any character that is
             // neither a digit nor a letter.
-            var t = BigInteger.TryParse(ReplaceLetters(lei), out var value);
+            var isNumber = BigInteger.TryParse(ReplaceLetters(lei), out var value);
             // A valid LEI leaves remainder 1 mod 97 once its letters are converted to numbers.
-            return t && value % 97 == 1;
+            return isNumber && value % 97 == 1;
         }
 
         // A-Z => 10-35
