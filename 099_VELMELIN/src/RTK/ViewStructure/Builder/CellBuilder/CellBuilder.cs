@@ -112,7 +112,7 @@ namespace VELMELIN.RTK.ViewStructure.Builder.CellBuilder
         {
             var cell = new Cell();
 
-            cell.address = new Address((IAddress)address, false);
+            cell.address = new Address(address, false);
 
             // With an empty grey-out list the shading check is skipped and isShaded keeps its
             // default.
@@ -162,10 +162,10 @@ namespace VELMELIN.RTK.ViewStructure.Builder.CellBuilder
             {
                 foreach (Address address in addressesToMultiply)
                 {
-                    List<IHeaderElement> tempAddress = new List<IHeaderElement>();
-                    tempAddress.AddRange(address);
-                    tempAddress.Add(axis);
-                    addressesFound.Add(new Address(tempAddress));
+                    List<IHeaderElement> headerToAdd = new List<IHeaderElement>();
+                    headerToAdd.AddRange(address);
+                    headerToAdd.Add(axis);
+                    addressesFound.Add(new Address(headerToAdd));
                 }
             }
 
