@@ -144,15 +144,15 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                 }
                 // A missing dimension or domain ID is sent on as -1, because MemberMapper takes
                 // plain ints.
-                int dimensionID1 = dimensionID != null ? dimensionID.Value : -1;
-                int domainID1 = domainID != null ? domainID.Value : -1;
+                int dimensionIDValue = dimensionID != null ? dimensionID.Value : -1;
+                int domainIDValue = domainID != null ? domainID.Value : -1;
                 MemberElement myMember = memberMapper.Map(parentNode,
                                                           dimensionCode.ConceptOwner,
                                                           dimensionCode.ConceptCode,
-                                                          dimensionID1,
+                                                          dimensionIDValue,
                                                           domainCode.ConceptOwner,
                                                           domainCode.ConceptCode,
-                                                          domainID1,
+                                                          domainIDValue,
                                                           grandChildren,
                                                           level);
                 children.Add(myMember);
@@ -214,23 +214,23 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                 // The first dimension-member categorisation of the ordinate supplies the member,
                 // dimension and domain codes.
                 IDimensionMember myMember = rootOrdinate.DimensionalCategorisations.Where(c => c is IDimensionMember).Select(c => c as IDimensionMember).FirstOrDefault();
-                bool isSet = false;
+                bool isDummy = false;
                 // An ordinate without its own member borrows the member of its first child
                 // ordinate. First() throws if it has no children, and if that child also has no
                 // member, myMember stays null and the reads below throw.
                 if (myMember == null)
                 {
-                    isSet = true;
+                    isDummy = true;
                     myMember = ordinateRepo.GetChildOrdinates(rootOrdinate.Code, rootOrdinate.RowColumnCode).First().DimensionalCategorisations.Where(c => c is IDimensionMember).Select(c => c as IDimensionMember).FirstOrDefault();
                 }
                 // A borrowed member is marked with the code "dummy", and its memberID and domainID
                 // are set to -1. Owner, dimension and domain codes still come from the child's
                 // member.
-                var memberCode = isSet ? "dummy" : myMember.MemberCode.ConceptCode;
+                var memberCode = isDummy ? "dummy" : myMember.MemberCode.ConceptCode;
                 // memberID is filled from DimensionID, not from a member ID. It ends up in the
                 // element's last argument, dbID.
-                var memberID = isSet ? -1 : myMember.DimensionID;
-                var domainID = isSet ? -1 : myMember.DomainID;
+                var memberID = isDummy ? -1 : myMember.DimensionID;
+                var domainID = isDummy ? -1 : myMember.DomainID;
                 var memberOwner = myMember.MemberCode.ConceptOwner;
                 var dimensionOwner = myMember.DimensionCode.ConceptOwner;
                 var dimensionCode = myMember.DimensionCode.ConceptCode;
