@@ -32,20 +32,18 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
             // Converts the domain's data type to the view DataType by name. It throws if the name
             // has no matching DataType member.
             DataType dataType = (DataType)Enum.Parse(typeof(DataType), typedDomain.DataType.ToString());
-            var open_code = axis.Code.ConceptCode;
+            var code = axis.Code.ConceptCode;
             int dimensionID = axis.DimensionalCategorisation.DimensionID;
             int domainID = axis.DimensionalCategorisation.DomainID;
-            int externalCode = Convert.ToInt32(axis.ExternalCodes["DB"]);
+            int dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
             // The element gets a null DataType and the resolved dataType. The axis "DB" external
             // code must parse as an integer.
-            var openHeader = new OpenHeaderElement(commonProps.Item1, commonProps.Item2, open_code, true,
-                                                   default(DataType?), new Address(children), orientation,
-                                                   dimension.Code.ConceptOwner, dimension.Code.ConceptCode,
-                                                   dataType, dimensionID, 
-                                                   typedDomain.Code.ConceptOwner, typedDomain.Code.ConceptCode, 
-                                                   domainID, externalCode);
-
-            return openHeader;
+            return new OpenHeaderElement(commonProps.Item1, commonProps.Item2, code, true,
+                                         default(DataType?), new Address(children), orientation,
+                                         dimension.Code.ConceptOwner, dimension.Code.ConceptCode,
+                                         dataType, dimensionID, 
+                                         typedDomain.Code.ConceptOwner, typedDomain.Code.ConceptCode, 
+                                         domainID, dbID);
         }
     }
 }

@@ -46,17 +46,17 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                                                             dimensionID,
                                                             domainCode,
                                                             domainID);
-            var semiOpen_code = axis.Code.ConceptCode;
-            var externalCode = Convert.ToInt32(axis.ExternalCodes["DB"]);
+            var code = axis.Code.ConceptCode;
+            var dbID = Convert.ToInt32(axis.ExternalCodes["DB"]);
             return new SemiOpenHeaderElement(commonProps.Item1,
                                              commonProps.Item2,
-                                             semiOpen_code, 
+                                             code, 
                                              true,
                                              default(DataType?), 
                                              new Address(children), 
                                              orientation, 
                                              nodes,
-                                             externalCode);
+                                             dbID);
         }
 
         /// <summary>
