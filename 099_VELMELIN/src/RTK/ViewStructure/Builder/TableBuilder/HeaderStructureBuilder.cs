@@ -73,9 +73,7 @@ namespace VELMELIN.RTK.ViewStructure.Builder.TableBuilder
             // closed headers.
             List<IAxis> invertedAxesList = GenerateInvertedSemiAndOpenAxisList(semiOpenAxes, openAxes);
 
-            var headers = StackSemiAndOpenAxes(invertedAxesList, closedHeaders);
-
-            return headers;
+            return StackSemiAndOpenAxes(invertedAxesList, closedHeaders);
         }
 
         private List<IAxis> GenerateInvertedSemiAndOpenAxisList(IEnumerable<ISemiOpenAxis> soAxes, IEnumerable<IOpenAxis> oAxes)
