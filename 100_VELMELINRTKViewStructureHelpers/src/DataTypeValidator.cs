@@ -197,10 +197,10 @@ namespace VELMELIN.RTK.ViewStructure.Helpers
                 case DataType.DECIMAL:
                 case DataType.MONETARY:
                 {
-                    decimal l;
-                    if (decimal.TryParse(value, out l))
+                    decimal number;
+                    if (decimal.TryParse(value, out number))
                     {
-                        return l;
+                        return number;
                     }
 
                     success = false;
