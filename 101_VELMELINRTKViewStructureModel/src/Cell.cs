@@ -96,8 +96,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 {
                     // The stored value must match exactly one possible member, otherwise Single
                     // throws.
-                    var memberID = (DDSColumn as IDDSEnumerationFactColumn).PossibleMembers.Single(x => x.ID == Convert.ToInt32(rowValue)).ID;
-                    return memberID;
+                    return (DDSColumn as IDDSEnumerationFactColumn).PossibleMembers.Single(x => x.ID == Convert.ToInt32(rowValue)).ID;
                 }
 
                 return rowValue;
@@ -219,27 +218,27 @@ namespace VELMELIN.RTK.ViewStructure.Model
 
             // Validation parses the string form with the current culture. A PERCENTAGE value may
             // carry a trailing sign: "12.5%" is checked as "12.5".
-            var cast = value.ToString();
+            var text = value.ToString();
 
             switch (dataType)
             {
                 case DataType.BOOLEAN:
                 case DataType.TRUE:
                     bool boolValue;
-                    return bool.TryParse(cast, out boolValue);
+                    return bool.TryParse(text, out boolValue);
                 case DataType.DECIMAL:
                 case DataType.MONETARY:
                     decimal decValue;
-                    return decimal.TryParse(cast, out decValue);
+                    return decimal.TryParse(text, out decValue);
                 case DataType.PERCENTAGE:
                     decimal decRowValue;
-                    if (cast.EndsWith("%"))
-                        return decimal.TryParse(cast.Substring(0, cast.Length - 1), out decRowValue);
+                    if (text.EndsWith("%"))
+                        return decimal.TryParse(text.Substring(0, text.Length - 1), out decRowValue);
                     else
-                        return decimal.TryParse(cast, out decRowValue);
+                        return decimal.TryParse(text, out decRowValue);
                 case DataType.INTEGER:
                     long intValue;
-                    return long.TryParse(cast, out intValue);
+                    return long.TryParse(text, out intValue);
                 // All other data types, including NaN, are accepted without checking.
                 default:
                     return true;
@@ -274,7 +273,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 return false;
             }
 
-            return GetHashCode() == (obj as Cell).GetHashCode();
+            return GetHashCode() == obj.GetHashCode();
         }
 
         public override int GetHashCode()
