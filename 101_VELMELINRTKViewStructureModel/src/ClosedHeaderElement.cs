@@ -125,7 +125,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
             }
 
             // Equality compares cached hashes only.
-            return GetHashCode() == (obj as ClosedHeaderElement).GetHashCode();
+            return GetHashCode() == obj.GetHashCode();
         }
 
         public override int GetHashCode()

@@ -71,9 +71,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 return false;
             }
 
-            var enumEleObj = obj as EnumerationClosedHeaderElement;
-
-            return GetHashCode() == enumEleObj.GetHashCode();
+            return GetHashCode() == obj.GetHashCode();
         }
 
         /// <summary>

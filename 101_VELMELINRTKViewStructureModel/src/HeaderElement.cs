@@ -159,9 +159,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 return false;
             }
 
-            var headerEleObj = obj as HeaderElement;
-
-            return GetHashCode() == headerEleObj.GetHashCode();
+            return GetHashCode() == obj.GetHashCode();
         }
 
         /// <summary>

@@ -85,9 +85,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
                 return false;
             }
 
-            var memberObj = obj as MemberElement;
-
-            return GetHashCode() == memberObj.GetHashCode();
+            return GetHashCode() == obj.GetHashCode();
         }
 
         /// <summary>

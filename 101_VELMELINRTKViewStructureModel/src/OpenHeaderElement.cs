@@ -101,7 +101,7 @@ namespace VELMELIN.RTK.ViewStructure.Model
       }
 
       // This is necessary to ensure the value, which may have originally been generated from the DDS, is used when evaluating equality
-      return GetHashCode() == (obj as OpenHeaderElement).GetHashCode();
+      return GetHashCode() == obj.GetHashCode();
     }
 
     public override int GetHashCode()
