@@ -272,9 +272,9 @@ namespace VELMELIN.RTK.ViewStructure.Model
             // Serializing and deserializing the object produces copies of all nested header
             // elements and addresses, not shared references. The "as" cast yields null if the
             // result is not an ITableStructure.
-            MemorySerializer ms = new MemorySerializer();
-            System.IO.MemoryStream temp = ms.SerializeToStream(this);
-            return ms.DeserializeFromStream(temp) as ITableStructure;
+            MemorySerializer serializer = new MemorySerializer();
+            System.IO.MemoryStream stream = serializer.SerializeToStream(this);
+            return serializer.DeserializeFromStream(stream) as ITableStructure;
         }
 
         public IReadOnlyCollection<IHeaderElement> FlatHeaderList
