@@ -128,7 +128,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
         /// For example, step 3 of 8 gives 37.5, which rounds to 38. An overall count of zero makes
         /// the result infinite or NaN, and Convert.ToInt32 throws on that.
         /// </summary>
-        private void ExportChooseTablesViewModel_OnStepProgress(object sender, OnStepProgressEventArgument e)
+        private void DdsMappingUtility_OnStepProgress(object sender, OnStepProgressEventArgument e)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
@@ -177,7 +177,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
 
             // Subscribes here because the iterator body only starts on the first MoveNext. The
             // unsubscribe below runs only once the sequence is fully enumerated.
-            _ddsMappingUtility.OnStepProgress += ExportChooseTablesViewModel_OnStepProgress;
+            _ddsMappingUtility.OnStepProgress += DdsMappingUtility_OnStepProgress;
 
             var mappings = _ddsMappingUtility.GetMapping(_report);
 
@@ -209,7 +209,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
                 }
             }
 
-            _ddsMappingUtility.OnStepProgress -= ExportChooseTablesViewModel_OnStepProgress;
+            _ddsMappingUtility.OnStepProgress -= DdsMappingUtility_OnStepProgress;
         }
 
         private IReadOnlyDictionary<IDDSStructure, IDDSRepository> FilteredDDSStructure(IReport report)
