@@ -185,7 +185,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.Models.Import
 
                     case FormatType.VisualExcel:
                         VisualExcelImporterHelper visualExcelImporterHelper = new(_moduleRepository, _eventBus);
-                        if (!visualExcelImporterHelper.HandleDPLInstance(report, _defaultCurrency, _entityIdentifiers, fileFormatVm.FileLocation)) return;
+                        if (!visualExcelImporterHelper.HandleVisualExcelInstance(report, _defaultCurrency, _entityIdentifiers, fileFormatVm.FileLocation)) return;
                         _selectedPages.Add(chooseTablesPage);
                         break;
 

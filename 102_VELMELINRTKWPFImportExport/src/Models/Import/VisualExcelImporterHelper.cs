@@ -28,7 +28,7 @@ internal sealed class VisualExcelImporterHelper
         _eventBus = eventBus;
     }
 
-    public bool HandleDPLInstance(
+    public bool HandleVisualExcelInstance(
         Controls.ReportProperties.Models.Report report,
         string defaultCurrency,
         IEnumerable<IEntityIdentifier> entityIdentifiers,
