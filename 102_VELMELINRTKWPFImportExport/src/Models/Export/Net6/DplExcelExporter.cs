@@ -11,8 +11,6 @@ using VELMELIN.RTK.ImportExport.Notifications;
 using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using DplAutofac = VELMELIN.Particles.ImportExport.DatapointList.Export.Autofac.DatapointListExporterAutofacIntegration;
-using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
-using IDdsStructric = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IDdsStructureModel = VELMELIN.RTK.DDS.Structure.Model.IDDSStructure;
 using IReportModel = VELMELIN.RTK.ReportRepository.IReport;
 

@@ -13,8 +13,6 @@ using VELMELIN.RTK.ImportExport.Notifications.EventHandlerArguments;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using VELMELIN.RTK.WPF.ImportExport.Helpers;
 using VisualExcelAutofac = VELMELIN.Particles.ImportExport.VisualExcel.Export.Autofac.VisualExcelExporterAutofacExtension;
-using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
-using IDdsStructric = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IDdsStructureModel = VELMELIN.RTK.DDS.Structure.Model.IDDSStructure;
 using IReportModel = VELMELIN.RTK.ReportRepository.IReport;
 
