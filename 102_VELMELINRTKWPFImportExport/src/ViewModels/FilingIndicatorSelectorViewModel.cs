@@ -98,7 +98,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
                 OnPropertyChanged("SearchString");
                 // Value must not be null, and FilingIndicators must already be populated with
                 // FilingIndicator objects, or this throws.
-                FilterReports(value.Trim(), FilingIndicators.Cast<FilingIndicator>());
+                FilterIndicators(value.Trim(), FilingIndicators.Cast<FilingIndicator>());
                 // The visible set has changed, so the header's yes/no/partial state must be
                 // recomputed.
                 UpdateAllReportedField(null);
@@ -125,7 +125,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
         }
 
         // updates the visibility property of this filing indicator as a result of a search box filter change
-        private void FilterReports(string searchString, IEnumerable<FilingIndicator> items)
+        private void FilterIndicators(string searchString, IEnumerable<FilingIndicator> items)
         {
             foreach (FilingIndicator indicator in items)
             {

@@ -45,7 +45,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
 
                 // Module must be set before this changes, because filtering writes to the
                 // all-tables item. A null value throws on Trim.
-                FilterReports(value.Trim(), TableItems);
+                FilterTableItems(value.Trim(), TableItems);
             }
         }
 
@@ -114,7 +114,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
         /// A parent stays visible when any descendant matches, whatever its own text. Only the
         /// search text is lowercased; FilterString is compared as is.
         /// </summary>
-        private void FilterReports(string searchString, IEnumerable<IAbstractTableItem> items)
+        private void FilterTableItems(string searchString, IEnumerable<IAbstractTableItem> items)
         {
             // This reads the stored field rather than the parameter. An empty or blank search
             // clears the filtered flag.
@@ -124,7 +124,7 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
             {
                 if (item.Children is not null && item.Children.Any())
                 {
-                    FilterReports(searchString, item.Children);
+                    FilterTableItems(searchString, item.Children);
 
                     if (item.Children.Any(x => x.VisibilityState == Visibility.Visible))
                     {
@@ -143,10 +143,10 @@ namespace VELMELIN.RTK.WPF.ImportExport.ViewModels
         {
             var frameworkCode = _module.Code;
             var tableRepositoryItems = _tableRepository.GetRootModuleTables(frameworkCode)
-                .Select(table => new TableItem(table)).Cast<AbstractTableItem>();
+                .Select(table => new TableItem(table));
 
             var tableGroupRepositoryItems = _tableGroupRepository.GetRootModuleTableGroups(frameworkCode)
-                .Select(x => new TableGroupItem(x, _tableRepository, _tableGroupRepository)).Cast<AbstractTableItem>();
+                .Select(x => new TableGroupItem(x, _tableRepository, _tableGroupRepository));
 
             // At the top level, tables come before groups.
             List<AbstractTableItem> firstLevelTablesAndTableGroups = new List<AbstractTableItem>();
