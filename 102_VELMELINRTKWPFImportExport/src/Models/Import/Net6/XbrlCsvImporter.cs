@@ -11,7 +11,7 @@ using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using System.Data;
 using System.IO;
-using DbsAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImportAutofacIntegration;
+using XbrlImportAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImportAutofacIntegration;
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
 using IDdsStructure = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IReport = VELMELIN.RTK.ReportRepository.IReport;
@@ -51,7 +51,7 @@ public class XbrlCsvImporter : Net6ComponentIntegrator, IImporter
                 // The XBRL-CSV registrations go on first and their result is passed to the XBRL
                 // integration, which layers its registrations on top with the shared connection.
                 var xbrlCsvImportIntegration = XbrlCsvAutofac.AddXbrlCsvImport(GetContainerBuilderWithLogger(builder));
-                _ = DbsAutofac.AddXbrlImportIntegration(xbrlCsvImportIntegration, database);
+                _ = XbrlImportAutofac.AddXbrlImportIntegration(xbrlCsvImportIntegration, database);
             }
         );
 

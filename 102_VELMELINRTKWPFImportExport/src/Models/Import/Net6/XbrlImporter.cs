@@ -10,7 +10,7 @@ using VELMELIN.RTK.ReportRepository;
 using VELMELIN.RTK.WPF.ImportExport.Models.Net6;
 using System.Data;
 using System.IO;
-using DbsAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImportAutofacIntegration;
+using XbrlImportAutofac = VELMELIN.Particles.ImportExport.XBRL.Import.Autofac.XbrlImportAutofacIntegration;
 using IDdsRepository = VELMELIN.Particles.DDS.Repository.IDdsRepository;
 using IDdsStructure = VELMELIN.Particles.DDS.Structure.IDdsStructure;
 using IReport = VELMELIN.RTK.ReportRepository.IReport;
@@ -45,7 +45,7 @@ internal class XbrlImporter : Net6ComponentIntegrator, IImporter
         using var currentLifetimeScope = LifetimeScope.BeginLifetimeScope(
             builder =>
             {
-                _ = DbsAutofac.AddXbrlImportIntegration(GetContainerBuilderWithLogger(builder), database);
+                _ = XbrlImportAutofac.AddXbrlImportIntegration(GetContainerBuilderWithLogger(builder), database);
             }
         );
 
