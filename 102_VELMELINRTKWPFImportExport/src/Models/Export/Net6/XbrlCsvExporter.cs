@@ -48,7 +48,7 @@ public class XbrlCsvExporter
                 GetContainerBuilderWithLogger(builder).AddXbrlCsvExport().AddXbrlExport());
         // Both the XBRL-CSV and the XBRL registrations go into a child scope, which is disposed
         // when Export returns.
-        IReportBuilder xbrlExporter = container.Resolve<IReportBuilder>();
+        IReportBuilder xbrlCsvExporter = container.Resolve<IReportBuilder>();
 
         RaiseOnNextStep(new OnNextStepEventArgument(PreparingExporterStep, PreparingData));
 
@@ -63,7 +63,7 @@ public class XbrlCsvExporter
         using FileStream fileStream = File.Open(outputPath, FileMode.Create);
         // FileMode.Create truncates an existing file. If the export throws, a partial file stays
         // behind and the remaining steps are never raised.
-        xbrlExporter.Export(reportMapped, ddsStructuresMapped, fileStream);
+        xbrlCsvExporter.Export(reportMapped, ddsStructuresMapped, fileStream);
 
         RaiseOnNextStep(new OnNextStepEventArgument(Exporting, ExportFinished));
         // A null next step tells listeners that the whole process has ended.
