@@ -69,7 +69,7 @@ namespace VELMELIN.RTP.EventBusRepository.EventBus.Abstract
         {
             try
             {
-                InvokOnHandlingStart(_event);
+                InvokeOnHandlingStart(_event);
                 log.Info("Handling event " + _event + " with handler " + handler);
                 handler.Handle(_event);
             }
@@ -99,11 +99,11 @@ namespace VELMELIN.RTP.EventBusRepository.EventBus.Abstract
             {
                 // Runs after success or failure, so every start notification is paired with a
                 // finish.
-                InvokeOnHandlingFinshed(_event);
+                InvokeOnHandlingFinished(_event);
             }
         }
 
-        private void InvokeOnHandlingFinshed(IEvent _event)
+        private void InvokeOnHandlingFinished(IEvent _event)
         {
             if(OnHandlingFinished != null)
             {
@@ -111,7 +111,7 @@ namespace VELMELIN.RTP.EventBusRepository.EventBus.Abstract
             }
         }
 
-        private void InvokOnHandlingStart(IEvent _event)
+        private void InvokeOnHandlingStart(IEvent _event)
         {
             if (OnHandlingStart != null)
             {
