@@ -75,7 +75,7 @@ namespace VELMELIN.RTP.EventBusRepository.Orchestration
             {
                 // The returned task runs all steps; Abort may be called from another thread while
                 // it runs, and it affects only steps not yet started.
-                var task = Task.Run(() =>
+                return Task.Run(() =>
                 {
 
                     foreach (var pair in _orchestration.OrderBy(x => x.Key))
@@ -96,8 +96,6 @@ namespace VELMELIN.RTP.EventBusRepository.Orchestration
                         }
                     }
                 });
-
-                return task;
             }
             catch (Exception ex)
             {
