@@ -20,9 +20,9 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
             if (headerElement is ISemiOpenHeaderElement
                 || headerElement is IOpenHeaderElement)
             {
-                var newDDSColumn = GetDDSColumn(ddsStructure, headerElement);
+                var ddsColumn = GetDDSColumn(ddsStructure, headerElement);
 
-                tableController.SetDDSColumnBinding(newDDSColumn, headerElement);
+                tableController.SetDDSColumnBinding(ddsColumn, headerElement);
 
                 return;
             }

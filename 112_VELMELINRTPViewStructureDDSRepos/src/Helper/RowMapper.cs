@@ -30,7 +30,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
                 MapFirstRow(newTableStructure, firstRow, ddsStructure);
             }
 
-            MapRemaningRows(newTableStructure, rows, ddsStructure);
+            MapRemainingRows(newTableStructure, rows, ddsStructure);
 
             // Cells are built after expansion so that they cover the rows and columns that were
             // added.
@@ -76,7 +76,7 @@ namespace VELMELIN.RTP.ViewStructure.DDSRepositoryToViewStructureMapper.Helper
             }
         }
 
-        private void MapRemaningRows(ITableStructure newTableStructure, IEnumerable<IDDSRow> rows, IDDSStructure ddsStructure)
+        private void MapRemainingRows(ITableStructure newTableStructure, IEnumerable<IDDSRow> rows, IDDSStructure ddsStructure)
         {
             var tableExpander = new TableExpander();
 
