@@ -27,7 +27,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Import.Autofac
             // One MD5 instance is shared by every resolve and is registered only as MD5.
             // HashAlgorithm instances keep internal state, so concurrent hashing through this
             // shared instance needs outside coordination.
-            containerBuilder.Register(md5 => MD5.Create()).SingleInstance();
+            containerBuilder.Register(_ => MD5.Create()).SingleInstance();
             // Returned so registrations can be chained.
             return containerBuilder;
         }
