@@ -30,10 +30,10 @@ namespace VELMELIN.RTK.DDS.Structure.Model {
         /// columns were added.
         /// </summary>
         public IEnumerable<IDDSFactColumn> FactColumns =>
-            from IDDSColumn col in Columns where col is IDDSFactColumn select (IDDSFactColumn)col;
+            from col in Columns where col is IDDSFactColumn select (IDDSFactColumn)col;
 
         public IEnumerable<IDDSContextColumn> ContextColumns =>
-            from IDDSColumn col in Columns where col is IDDSContextColumn select (IDDSContextColumn)col;
+            from col in Columns where col is IDDSContextColumn select (IDDSContextColumn)col;
 
         /// <summary>
         /// Returns the list itself, typed as an IEnumerable, so callers can cast it back and change
