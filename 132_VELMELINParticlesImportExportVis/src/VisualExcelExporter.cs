@@ -25,19 +25,19 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
         private readonly IVisualExcelTemplateResolver _visualExcelTemplateResolver;
         private readonly ISheetMultiplier _sheetMultiplier;
         private readonly ITableOfContentBuilder _tableOfContentBuilder;
-        private readonly IDDSHelper _dshelper;
+        private readonly IDDSHelper _ddsHelper;
         private readonly IContextExtractor _contextExtractor;
         private readonly IPerSheetExporter _perSheetExporter;
         private readonly IMappingExtractor _mappingExtractor;
         private readonly IReportPropertiesWriter _reportPropertiesWriter;
 
-        public VisualExcelExporter(IVisualExcelTemplateResolver visualExcelTemplateResolver, ISheetMultiplier sheetMultiplier, ITableOfContentBuilder tableOfContentBuilder, IDDSHelper dshelper, IContextExtractor contextExtractor, IPerSheetExporter perSheetExporter, IMappingExtractor mappingExtractor, IReportPropertiesWriter propertiesWriter, ILogger<VisualExcelExporter> logger)
+        public VisualExcelExporter(IVisualExcelTemplateResolver visualExcelTemplateResolver, ISheetMultiplier sheetMultiplier, ITableOfContentBuilder tableOfContentBuilder, IDDSHelper ddsHelper, IContextExtractor contextExtractor, IPerSheetExporter perSheetExporter, IMappingExtractor mappingExtractor, IReportPropertiesWriter propertiesWriter, ILogger<VisualExcelExporter> logger)
         {
             _logger = logger;
             _visualExcelTemplateResolver = visualExcelTemplateResolver;
             _sheetMultiplier = sheetMultiplier;
             _tableOfContentBuilder = tableOfContentBuilder;
-            _dshelper = dshelper;
+            _ddsHelper = ddsHelper;
             _contextExtractor = contextExtractor;
             _perSheetExporter = perSheetExporter;
             _mappingExtractor = mappingExtractor;
@@ -76,7 +76,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
                     var ddsRepository = pair.Value;
 
                     // A table with no rows gets no data and keeps the template sheet unchanged.
-                    if (!_dshelper.IsReported(ddsRepository))
+                    if (!_ddsHelper.IsReported(ddsRepository))
                         continue;
 
                     var tableCode = ddsStructure.Table.Code.BusinessCode;
@@ -91,7 +91,7 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
                     IReadOnlyDictionary<ContextCombination, IXLWorksheet> sheets;
                     // Without an open sheet axis, one empty context stands for the whole table and
                     // the template sheet itself is filled.
-                    if (_dshelper.ContainsOpenAxis(ddsStructure, Orientation.Sheet))
+                    if (_ddsHelper.ContainsOpenAxis(ddsStructure, Orientation.Sheet))
                         sheets = _sheetMultiplier.Multiply(sheet, ddsContextAndData, mapping);
                     else
                         sheets = new Dictionary<ContextCombination, IXLWorksheet> {{new ContextCombination(), sheet}};
