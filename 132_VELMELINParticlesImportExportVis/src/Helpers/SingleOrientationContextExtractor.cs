@@ -31,10 +31,10 @@ public class SingleOrientationContextExtractor : ISingleOrientationContextExtrac
         {
             var ddsRowContext = new ContextCombination();
 
-            foreach(var columnContext in structure.ContextColumns)
+            foreach(var contextColumn in structure.ContextColumns)
             {
-                var value = row[columnContext];
-                ddsRowContext.Values.Add(columnContext, value);
+                var value = row[contextColumn];
+                ddsRowContext.Values.Add(contextColumn, value);
             }
 
             if(orientation != Orientation.Z)
