@@ -44,22 +44,22 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
         ifnull(r.Code, 'EMPTY_RELEASE') = @releaseCode) 
  LIMIT 1;";
 
-                var param1 = command.CreateParameter();
-                param1.ParameterName = "@taxonomyCode";
-                param1.Value = taxonomyCode.BusinessCode;
+                var taxonomyCodeParameter = command.CreateParameter();
+                taxonomyCodeParameter.ParameterName = "@taxonomyCode";
+                taxonomyCodeParameter.Value = taxonomyCode.BusinessCode;
 
-                var param2 = command.CreateParameter();
-                param2.ParameterName = "@taxonomyVersion";
-                param2.Value = taxonomyCode.Version;
+                var taxonomyVersionParameter = command.CreateParameter();
+                taxonomyVersionParameter.ParameterName = "@taxonomyVersion";
+                taxonomyVersionParameter.Value = taxonomyCode.Version;
 
-                var param3 = command.CreateParameter();
-                param3.ParameterName = "@releaseCode";
+                var releaseCodeParameter = command.CreateParameter();
+                releaseCodeParameter.ParameterName = "@releaseCode";
                 // No release code is sent as an empty string, not as a database null.
-                param3.Value = taxonomyCode.ReleaseCode?.BusinessCode ?? string.Empty;
+                releaseCodeParameter.Value = taxonomyCode.ReleaseCode?.BusinessCode ?? string.Empty;
 
-                command.Parameters.Add(param1);
-                command.Parameters.Add(param2);
-                command.Parameters.Add(param3);
+                command.Parameters.Add(taxonomyCodeParameter);
+                command.Parameters.Add(taxonomyVersionParameter);
+                command.Parameters.Add(releaseCodeParameter);
 
                 using (var reader = command.ExecuteReader())
                 {
@@ -79,14 +79,14 @@ namespace VELMELIN.Particles.ImportExport.VisualExcel.Export
             const int bufferSize = 2048;
             var buffer = new byte[bufferSize];
             long dataIndex = 0;
-            long retval;
+            long bytesRead;
 
             using (var stream = new MemoryStream())
             {
-                while ((retval = reader.GetBytes(0, dataIndex, buffer, 0, buffer.Length)) > 0)
+                while ((bytesRead = reader.GetBytes(0, dataIndex, buffer, 0, buffer.Length)) > 0)
                 {
-                    stream.Write(buffer, 0, (int)retval);
-                    dataIndex += retval;
+                    stream.Write(buffer, 0, (int)bytesRead);
+                    dataIndex += bytesRead;
                 }
 
                 return stream.ToArray();
