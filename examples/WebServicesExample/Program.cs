@@ -26,7 +26,8 @@ var containerPath = Directory.Exists(args[0]) ? BuildContainer(args[0], work) : 
 var databaseManager = new UnencryptedDatabaseManager();
 var configuration = new AutofacRepositoryConfiguration();
 
-// W2: a record per report of the container (they share one copy of it), then list them.
+// Container management (053): a record per report of the container (they share one copy of it),
+// then list them.
 List<int> instanceIDs;
 using (var database = databaseManager.GetDatabase(containerPath, JournalMode.WAL))
 using (var container = configuration.GetContainer(database))
@@ -48,8 +49,8 @@ foreach (var id in ids)
     var entity = await management.GetReportStorageEntity(id, packageGUID);
     Console.WriteLine($"Report {id}: instance {report.InstanceID}, module {report.Module.Code.ConceptCode}, {report.Identifier}, {report.Date:yyyy-MM-dd}");
 
-    // W1: the flat table. CreateBFT disposes the database it is given, so the calls below open the
-    // report's database again, as a web host does per call.
+    // BFT service (052): the flat table. CreateBFT disposes the database it is given, so the calls
+    // below open the report's database again, as a web host does per call.
     var bft = await new BFTService().CreateBFT(await management.GetDatabase(id, packageGUID), report);
     foreach (var row in bft.BFTRows)
     {
@@ -57,7 +58,8 @@ foreach (var id in ids)
     }
     using var database = await management.GetDatabase(id, packageGUID);
 
-    // W4: the rules, and the report validated into its result file (cached, zipped beside it).
+    // Validation (057): the rules, and the report validated into its result file (cached, zipped
+    // beside it).
     var validation = new ValidationService();
     Console.WriteLine($"  Rules: {string.Join(", ", (await validation.GetValidationRules(database)).Select(x => x.Code))}");
     var decorator = new CompressionDecorator();
@@ -68,7 +70,7 @@ foreach (var id in ids)
     }
     Console.WriteLine($"  Results: {entity.ValidationResultJSONPath} ({decorator.CompressedFilePath})");
 
-    // W5: the results to Excel.
+    // Validation Excel export (056): the results to Excel.
     var excelPath = Path.Combine(work, $"{id}_validation.xlsx");
     using (var excel = await new ValidationExcelExportService().ExportValidationResultToExcel(results))
     using (var file = File.Create(excelPath))
@@ -78,15 +80,16 @@ foreach (var id in ids)
     Console.WriteLine($"  Excel: {excelPath}");
 }
 
-// W7: the entity of an XBRL file. (Its import, AddReport, needs an importer configuration; the one
-// the code has (ImporterAutofacConfiguration, over 081) is not in the build, so none is given.)
+// XBRL import (061): the entity of an XBRL file. (Its import, AddReport, needs an importer
+// configuration; the one the code has (ImporterAutofacConfiguration, over 081) is not in the
+// build, so none is given.)
 if (args.Length > 1)
 {
     var (scheme, identifier) = await new XbrlImportService(storage, databaseManager, new VELMELIN.Particles.WebAPI.Services.XbrlImportService.XBRLImport.ImportHelper(), null).GetEntityIdentifier(args[1]);
     Console.WriteLine($"Entity of {args[1]}: {scheme} {identifier}");
 }
 
-// W2: remove the first report (from the stored copy and the storage).
+// Container management (053): remove the first report (from the stored copy and the storage).
 await management.RemoveReport(ids[0], packageGUID);
 Console.WriteLine($"Removed {ids[0]}; stored reports: {string.Join(", ", await management.GetAllReportIDs(packageGUID))}");
 Console.WriteLine($"Files are in {work}");

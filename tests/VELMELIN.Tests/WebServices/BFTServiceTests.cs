@@ -4,8 +4,8 @@ using Xunit;
 namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
-/// W1 (052): the flat table of sample report 100, one row per stored value with its table, row,
-/// column, unit, decimals, header labels and, for the open table, the line's key.
+/// BFT service (052): the flat table of sample report 100, one row per stored value with its
+/// table, row, column, unit, decimals, header labels and, for the open table, the line's key.
 /// </summary>
 public class BFTServiceTests
 {

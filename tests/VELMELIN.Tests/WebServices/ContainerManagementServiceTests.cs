@@ -3,8 +3,8 @@ using Xunit;
 namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
-/// W2 (053): stored reports listed, read and removed; the data copy two records share is removed
-/// with the last of them.
+/// Container management (053): stored reports listed, read and removed; the data copy two
+/// records share is removed with the last of them.
 /// </summary>
 public class ContainerManagementServiceTests
 {

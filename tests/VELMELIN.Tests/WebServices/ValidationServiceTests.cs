@@ -7,9 +7,9 @@ using Xunit;
 namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
-/// W4 (057 over 094) and W5 (056): the rules of 070_validation.sql listed and run on sample report
-/// 100 into the stored report's result file (cached as JSON, zipped by the decorator); the results
-/// written to Excel.
+/// Validation (057 over 094) and validation Excel export (056): the rules of 070_validation.sql
+/// listed and run on sample report 100 into the stored report's result file (cached as JSON,
+/// zipped by the decorator); the results written to Excel.
 /// </summary>
 public class ValidationServiceTests
 {

@@ -4,8 +4,8 @@ using Xunit;
 namespace VELMELIN.Tests.WebServices;
 
 /// <summary>
-/// W7 (061): the entity of an XBRL file, read without storing it, comes back as the interface
-/// declares it: (scheme, identifier).
+/// XBRL import (061): the entity of an XBRL file, read without storing it, comes back as the
+/// interface declares it: (scheme, identifier).
 /// </summary>
 public class XbrlImportServiceTests
 {
