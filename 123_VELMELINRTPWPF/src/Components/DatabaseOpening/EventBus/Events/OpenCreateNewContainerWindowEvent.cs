@@ -30,9 +30,9 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events
 
 		public OpenCreateNewContainerWindowEventOutput EventOutput { get; }
 
-		public OpenCreateNewContainerWindowEvent(IOrchestrationAborter orchestrationAbroter)
+		public OpenCreateNewContainerWindowEvent(IOrchestrationAborter orchestrationAborter)
 		{
-			OrchestrationAborter = orchestrationAbroter;
+			OrchestrationAborter = orchestrationAborter;
 			// Created up front so later steps can hold the same instance before the window fills
 			// it.
 			EventOutput = new OpenCreateNewContainerWindowEventOutput();
