@@ -6,9 +6,9 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events
 {
     public class CopyDatabaseFileEvent : IOrchestrationEvent, IErrorMessageEvent
     {
-        public CopyDatabaseFileEvent(OpenCreateNewContainerWindowEvent.OpenCreateNewContainerWindowEventOutput eventIntput)
+        public CopyDatabaseFileEvent(OpenCreateNewContainerWindowEvent.OpenCreateNewContainerWindowEventOutput eventInput)
         {
-            EventIntput = eventIntput;
+            EventInput = eventInput;
             EventOutput = new FilePathEventOutput();
         }
 
@@ -16,7 +16,7 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Events
 
         public string ErrorMessage => new ServiceLocatorHelper().MessageProvider.GetMessageStructure("CopyDatabaseFileEvent").Message;
 
-        public OpenCreateNewContainerWindowEvent.OpenCreateNewContainerWindowEventOutput EventIntput { get; }
+        public OpenCreateNewContainerWindowEvent.OpenCreateNewContainerWindowEventOutput EventInput { get; }
 
         public FilePathEventOutput EventOutput { get; }
     }

@@ -21,10 +21,10 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
             var containerUtilityHelper = new ServiceLocatorHelper().ContainerUtility;
 
             // The overwrite flag is true, so an existing file at the target path is replaced.
-            File.Copy(containerUtilityHelper.GetDatabasePath(_event.EventIntput.SelectedDatabaseCollection.DataContainer), _event.EventIntput.NewContainerFilePath, true);
+            File.Copy(containerUtilityHelper.GetDatabasePath(_event.EventInput.SelectedDatabaseCollection.DataContainer), _event.EventInput.NewContainerFilePath, true);
 
             // Set only after the copy returns, so a failed copy leaves FilePath unset.
-            _event.EventOutput.FilePath = _event.EventIntput.NewContainerFilePath;
+            _event.EventOutput.FilePath = _event.EventInput.NewContainerFilePath;
         }
     }
 }
