@@ -30,12 +30,12 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
                 {
                     // With no database registered, the loaded one was never taken into use and is
                     // closed.
-                    CloseDatabaes(_event.DatabaseInput.Database);
+                    CloseDatabase(_event.DatabaseInput.Database);
                 }
             }
         }
 
-        private void CloseDatabaes(IDatabase database)
+        private void CloseDatabase(IDatabase database)
         {
             database.Dispose();
         }

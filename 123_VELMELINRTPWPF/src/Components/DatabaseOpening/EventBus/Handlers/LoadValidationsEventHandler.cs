@@ -18,10 +18,10 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
 
         public void Handle(LoadValidationsEvent _event)
         {
-            RegisterValidaitonRuleProvider(_event.DatabaseInput);
+            RegisterValidationRuleProvider(_event.DatabaseInput);
         }
 
-        private void RegisterValidaitonRuleProvider(Events.Outputs.DatabaseOutput databases)
+        private void RegisterValidationRuleProvider(Events.Outputs.DatabaseOutput databases)
         {
             var srlHelper = new ServiceLocatorHelper();
 

@@ -33,14 +33,14 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
                 var moduleRepository = scope.Resolve<IModuleRepository>();
                 var inputGenerator = scope.Resolve<IInputGenerator>();
 
-                var reportGenerationInput = GetRaportGenerationInput(_event.ReportGenerationConfiguration, currencyRepository,
+                var reportGenerationInput = GetReportGenerationInput(_event.ReportGenerationConfiguration, currencyRepository,
                     moduleRepository, inputGenerator);
 
                 sampleReportGenerator.GenerateSampleInstance(reportGenerationInput);
             }
         }
 
-        private IReportGenerationInput GetRaportGenerationInput(IReportGenerationConfiguration reportGenerationConfiguration,
+        private IReportGenerationInput GetReportGenerationInput(IReportGenerationConfiguration reportGenerationConfiguration,
             ICurrencyRepository currencyRepository, 
             IModuleRepository moduleRepository,
             IInputGenerator inputGenerator)
