@@ -41,7 +41,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 		{
 			// Saving stops before the loading window appears, so an incomplete table shows only
 			// the message box.
-			if (!CheckDataCompletness(_event.TableManager, _event.ControlManager))
+			if (!CheckDataCompleteness(_event.TableManager, _event.ControlManager))
 				return;
 
 			ITableStructure tableStructure = _event.TableManager.TableStructure;
@@ -94,8 +94,8 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 		{
 			CommitTable(_event, ddsRepo);
 
-			// Remove asterix from the tab name
-			RemoveAsterixFromTabName(_event);
+			// Remove asterisk from the tab name
+			RemoveAsteriskFromTabName(_event);
 
 			// Clear any validation result presentation
 			ClearPreviousValidationResultsPresentation();
@@ -301,14 +301,14 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 				ddsRepo.DeleteRow(row);
 			}
 
-			var hemp = new HeaderElementMapper();
+			var headerElementMapper = new HeaderElementMapper();
 			foreach (var cell in cellsToRemove)
 			{
 				foreach (var header in cell.address.Where(e => e.Orientation != RTKEnums.HeaderOrientation.SHEETS))
 				{
 					// Unmapping uses the row kept in rowsRemoved, since the row is no longer in
 					// the repository once deleted.
-					hemp.UnmapHeaderElement(header, rowsRemoved.Single(r => r.ID == cell.PK_ID.Single()));
+					headerElementMapper.UnmapHeaderElement(header, rowsRemoved.Single(r => r.ID == cell.PK_ID.Single()));
 				}
 			}
 
@@ -321,9 +321,9 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 
 		private void RemoveDeletedHeaderElementsAndUpdateDDS(ITableManager tableManager, IEnumerable<IHeaderElement> headerElementToCheck, IEnumerable<ICell> newCellSet, RTKEnums.HeaderOrientation orientation)
 		{
-			OpenTableController otc = new OpenTableController();
-			Action add = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action(() => otc.AddRow(tableManager.TableStructure)) : new Action(() => otc.AddColumn(tableManager.TableStructure));
-			Action<int> remove = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action<int>((x) => otc.RemoveRow(x, tableManager.TableStructure)) : new Action<int>((x) => otc.RemoveColumn(x, tableManager.TableStructure));
+			OpenTableController openTableController = new OpenTableController();
+			Action add = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action(() => openTableController.AddRow(tableManager.TableStructure)) : new Action(() => openTableController.AddColumn(tableManager.TableStructure));
+			Action<int> remove = orientation == RTKEnums.HeaderOrientation.ROWS ? new Action<int>((x) => openTableController.RemoveRow(x, tableManager.TableStructure)) : new Action<int>((x) => openTableController.RemoveColumn(x, tableManager.TableStructure));
 
 			int removedItemCount = 0;
 
@@ -353,7 +353,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 			}
 		}
 
-		private void RemoveAsterixFromTabName(SaveTableEvent _event)
+		private void RemoveAsteriskFromTabName(SaveTableEvent _event)
 		{
 			Application.Current.Dispatcher.Invoke(new Action(() =>
 			{
@@ -383,7 +383,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Handlers
 			return cellsToRemove;
 		}
 
-		private bool CheckDataCompletness(ITableManager tableManager, IControlManager controlManager)
+		private bool CheckDataCompleteness(ITableManager tableManager, IControlManager controlManager)
 		{
 			if (!tableManager.AllContextFilled())
 			{
