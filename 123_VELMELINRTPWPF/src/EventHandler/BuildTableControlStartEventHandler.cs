@@ -36,7 +36,7 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
         // otherwise it stays up while the build continues through BuildTableControlProcessEvent.
         Helpers.LoadingWindowHelper.LoadingWindowHelper.DisplayLoadingWindow(_event, _serviceLocatorHelper.MessageProvider.GetMessageStructure("BuildTableControlStartEventHandler_Loading").Message);
         // A table is built only if it belongs to the module of the report with this instance ID.
-        if (ShouldeTableBeOpened(_event.InstanceID, _event.TableCode))
+        if (ShouldTableBeOpened(_event.InstanceID, _event.TableCode))
         {
             // Single throws unless exactly one stored report has this instance ID.
             var tableStructure = _serviceLocatorHelper.GetInstance<TableStructureBuilder>().Build(_event.TableCode, _event.InstanceID);
@@ -69,7 +69,7 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
     /// Compares the ten code parts field by field through a DTO code, so any mismatch in owner,
     /// code, version or release excludes the table.
     /// </summary>
-    private bool ShouldeTableBeOpened(int instanceID, RTK.ViewStructure.ICode tableCode)
+    private bool ShouldTableBeOpened(int instanceID, RTK.ViewStructure.ICode tableCode)
     {
         var report = _serviceLocatorHelper.GetInstance<IReportRepository>().GetAllReports().Single(x => x.InstanceID == instanceID);
         var tables = _serviceLocatorHelper.GetInstance<RTK.DPM.DTO.Repository.ITableRepository>().GetModuleTables(report.Module.Code);
@@ -158,10 +158,10 @@ public class BuildTableControlStartEventHandler : EventHandlerBase, IEventHandle
         {
             // An open table loads at most one page of rows; the rest are not mapped here.
             var rows = crtRepository.UnderlyingRepository.Rows.Take(TableViewModel.MaxNumberOfRowsPerPage).ToList();
-            var mapper = ddsToViewStructureMapper.Map(tableManager.TableStructure, rows, tableManager.DDSStructure);
+            var mappedStructures = ddsToViewStructureMapper.Map(tableManager.TableStructure, rows, tableManager.DDSStructure);
             // Single throws unless the mapper returns exactly one entry for the row list.
-            tableManager.TableStructure = mapper.Single().Value.TableStructure;
-            tableManager.Cells = mapper.Single().Value.Cells;
+            tableManager.TableStructure = mappedStructures.Single().Value.TableStructure;
+            tableManager.Cells = mappedStructures.Single().Value.Cells;
             return;
         }
 
