@@ -38,7 +38,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 case DataType.DATE:
                     {
                         // The factory delegate runs later, on double-click.
-                        return GetLabelkWithUnderlyingElement(header, openHeader => GetDatePicker(openHeader));
+                        return GetLabelWithUnderlyingElement(header, openHeader => GetDatePicker(openHeader));
                     }
                 case DataType.INTEGER:
                 case DataType.DECIMAL:
@@ -47,7 +47,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 case DataType.PREFIX:
                 case DataType.MONETARY:
                     {
-                        return GetLabelkWithUnderlyingElement(header, openHeader => GetTextBox(openHeader));
+                        return GetLabelWithUnderlyingElement(header, openHeader => GetTextBox(openHeader));
                     }
                 case DataType.BOOLEAN:
                     {
@@ -154,7 +154,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             var dp = sender as HeaderElementDatePicker;
             var openHeader = dp.HeaderElement as IOpenHeaderElement;
 
-            var tmpValue = openHeader.Value;
+            var previousValue = openHeader.Value;
 
             openHeader.Value = dp.SelectedDate;
 
@@ -163,8 +163,8 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             // handler again with the old date.
             if (dp.TableManager.IsContextDuplicated(dp.HeaderElement))
             {
-                openHeader.Value = tmpValue;
-                dp.SelectedDate = tmpValue as DateTime?;
+                openHeader.Value = previousValue;
+                dp.SelectedDate = previousValue as DateTime?;
 
                 var messageObj = new ServiceLocatorHelper().MessageProvider.GetMessageStructure("OpenAxisValueManagementElementFactory_CombinationExists");
                 var messageBox = new CustomMessageBox(messageObj);
@@ -178,7 +178,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             // The picker is swapped back to its label whether the date was accepted or refused.
             CloseDatePicker(dp);
         }
-        private HeaderElementLabel GetLabelkWithUnderlyingElement(IOpenHeaderElement openHeader, Func<IOpenHeaderElement, FrameworkElement> elementFactory)
+        private HeaderElementLabel GetLabelWithUnderlyingElement(IOpenHeaderElement openHeader, Func<IOpenHeaderElement, FrameworkElement> elementFactory)
         {
             var label = new HeaderElementLabel(openHeader, tableManager);
             label.MinWidth = 50;
@@ -351,7 +351,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
 
                 // The previous value is kept so it can be restored if the new value makes the key
                 // combination duplicate another one.
-                var tmpValue = openHeader.Value;
+                var previousValue = openHeader.Value;
                 openHeader.Value = dataValidator.ConvertBack(showText, openHeader.DimensionDataType);
 
                 tbox.Text = showText;
@@ -362,9 +362,9 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 {
 
                     // On a clash the text box shows the old value in display form, not edit form.
-                    dataValidator.ConvertToDisplay(tmpValue, openHeader.DimensionDataType, out string onErrorShowText);
+                    dataValidator.ConvertToDisplay(previousValue, openHeader.DimensionDataType, out string onErrorShowText);
                     tbox.Text = onErrorShowText;
-                    openHeader.Value = tmpValue;
+                    openHeader.Value = previousValue;
 
                     var messageObj = new ServiceLocatorHelper().MessageProvider.GetMessageStructure("OpenAxisValueManagementElementFactory_CombinationExists");
                     var messageBox = new CustomMessageBox(messageObj);
