@@ -58,7 +58,7 @@ namespace VELMELIN.RTP.WPF.Commands
         }
         #endregion
         #region Other
-        public void SetUpdateContianerListAction(Action updateContainerList)
+        public void SetUpdateContainerListAction(Action updateContainerList)
         {
         }
         #endregion

@@ -286,7 +286,7 @@ namespace VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels
 
         public void SetUpdateContainerListAction(Action updateContainerListAction)
         {
-            ((SelectDownloadingPath)SelectDownloadingPath).SetUpdateContianerListAction(updateContainerListAction);
+            ((SelectDownloadingPath)SelectDownloadingPath).SetUpdateContainerListAction(updateContainerListAction);
         }
 
         protected void OnPropertyChanged(string name)
