@@ -140,14 +140,14 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
             return contextDictionary;
         }
 
-        private IValidationRule GetParsedValidationRule(string formula, string filter, string preriquisits,
+        private IValidationRule GetParsedValidationRule(string formula, string filter, string prerequisites,
             string scope, string join)
         {
             // Instances may be given the same parser, and the lock lets only one Parse run on it
             // at a time.
             lock (_parser)
             {
-                return _parser.Parse(formula, filter, preriquisits, scope, join);
+                return _parser.Parse(formula, filter, prerequisites, scope, join);
             }
         }
 
@@ -207,10 +207,10 @@ namespace VELMELIN.RTP.WPF.Components.Validations.Controls.Models
             // Reads VariableContext, which parses the context first if needed. A context variable
             // with an empty value empties its table's list but keeps the key. Keys are unique, so
             // Single never sees more than one match.
-            foreach (var uncompleteContext in VariableContext.Where(c => c.Value.Any(v => string.IsNullOrEmpty(v))))
+            foreach (var incompleteContext in VariableContext.Where(c => c.Value.Any(v => string.IsNullOrEmpty(v))))
             {
                 var nodeInScope =
-                    variableScope.Where(p => p.Key == uncompleteContext.Key.Table.Replace(" ", "_"));
+                    variableScope.Where(p => p.Key == incompleteContext.Key.Table.Replace(" ", "_"));
                 if (nodeInScope.Any())
                 {
                     nodeInScope.Single().Value.Clear();
