@@ -19,13 +19,10 @@ namespace VELMELIN.RTP.WPF.Helpers
         private void SetUpFileDialog()
         {
             SetUpOpenFileDialog();
-            SetUpCloseFileDialog();
+            SetUpSaveFileDialog();
         }
 
-        /// <summary>
-        /// Despite its name, this configures the save dialog.
-        /// </summary>
-        private void SetUpCloseFileDialog()
+        private void SetUpSaveFileDialog()
         {
             SaveFileDialog.Filter = "Excel workbook|*.xlsx";
             SaveFileDialog.Title = "Save an excel workbook";
