@@ -69,7 +69,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             PreviousCommand = new(this, SetCurrentPage);
             FirstCommand = new(this, SetCurrentPage);
 
-            PropertyChanged += OnCurrentRowChange;
+            PropertyChanged += OnCurrentPageChanged;
 
             PropertyChanged += OnFilterAppliedChanged;
 
@@ -101,7 +101,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
 
         }
 
-        private void OnCurrentRowChange(object sender, PropertyChangedEventArgs e)
+        private void OnCurrentPageChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName.Equals(nameof(CurrentPage)))
             {
