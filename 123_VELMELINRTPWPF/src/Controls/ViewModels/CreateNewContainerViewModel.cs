@@ -15,7 +15,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
     public class CreateNewContainerViewModel : INotifyPropertyChanged
     {
         private string path;
-        private int _comboSelectedItem;
+        private int _comboSelectedIndex;
         private readonly IReadOnlyDictionary<string, IDatabaseCollection> _containerMapping;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -77,10 +77,10 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
 
         public int ComboSelectedIndex
         {
-            get => _comboSelectedItem;
+            get => _comboSelectedIndex;
             set
             {
-                _comboSelectedItem = value;
+                _comboSelectedIndex = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ComboSelectedIndex)));
                 CreateContainerCommand.RaiseCanExecuteChanged();
             }
