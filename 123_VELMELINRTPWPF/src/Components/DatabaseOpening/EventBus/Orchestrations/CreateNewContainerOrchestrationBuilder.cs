@@ -65,11 +65,11 @@ public class CreateNewContainerOrchestrationBuilder : IOrchestrationBuilder
 
         // The copy reads the same window output, and its own EventOutput feeds the open step
         // below.
-        var copyDatabaseFileEventOutput = new CopyDatabaseFileEvent(openCreateNewContainerWindowEvent.EventOutput);
+        var copyDatabaseFileEvent = new CopyDatabaseFileEvent(openCreateNewContainerWindowEvent.EventOutput);
 
         orchestrationToAppend.AddEvent<CopyDatabaseFileEvent>(
             orchestrationToAppend.HighestUsedStep + 1,
-            copyDatabaseFileEventOutput);
+            copyDatabaseFileEvent);
 
         orchestrationToAppend.AddEvent<LoadingWindowOpenEvent>(
             orchestrationToAppend.HighestUsedStep + 1,
@@ -77,13 +77,13 @@ public class CreateNewContainerOrchestrationBuilder : IOrchestrationBuilder
 
         // The open step's output is handed to the load builder, which appends the standard
         // container load steps and returns the combined orchestration.
-        var openDatabaseFromFilePathEventOutput = new OpenDatabaseFromFilePathEvent(copyDatabaseFileEventOutput.EventOutput, orchestrationToAppend.GetAborter());
+        var openDatabaseFromFilePathEvent = new OpenDatabaseFromFilePathEvent(copyDatabaseFileEvent.EventOutput, orchestrationToAppend.GetAborter());
         orchestrationToAppend.AddEvent<OpenDatabaseFromFilePathEvent>(
             orchestrationToAppend.HighestUsedStep + 1,
-            openDatabaseFromFilePathEventOutput);
+            openDatabaseFromFilePathEvent);
 
         // Call the standard container opren orchestrator using the appending orchestrator.
-        return new LoadContainerOrchiestrationBuilder(_eventBus, openDatabaseFromFilePathEventOutput.EventOutput)
+        return new LoadContainerOrchiestrationBuilder(_eventBus, openDatabaseFromFilePathEvent.EventOutput)
             .Build(orchestrationToAppend);
     }
 }
