@@ -172,9 +172,9 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
             // Closed sheet axes are sent along with the chosen open and semi-open values, so the
             // published event covers every sheet axis.
-            List<IClosedHeaderElement> abscissaAxisTypes = new TableStructureHelpers().GetClosedHeaderSheetElements(tableManager.TableStructure.Sheets);
+            List<IClosedHeaderElement> closedSheetHeaders = new TableStructureHelpers().GetClosedHeaderSheetElements(tableManager.TableStructure.Sheets);
 
-            SheetContextAppliedEvent sheetContextAppliedEvt = new SheetContextAppliedEvent(tableManager, controlManager, allCombos, logger, abscissaAxisTypes, null);
+            SheetContextAppliedEvent sheetContextAppliedEvt = new SheetContextAppliedEvent(tableManager, controlManager, allCombos, logger, closedSheetHeaders, null);
             ServiceLocator.Current.GetInstance<VELMELIN.RTP.EventBusRepository.EventBus.Abstract.IEventBus>().PublishEvent(sheetContextAppliedEvt);
         }
         private void BlockDataGrid(object sender, SelectionChangedEventArgs e, IControlManager controlManager) 
