@@ -154,12 +154,12 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             // An empty search shows every report.
             if (string.IsNullOrEmpty(SearchString)) return true;
 
-            var table = parameter as IReport;
+            var report = parameter as IReport;
 
             // Name and Module are joined without a separator and compared case-insensitively
             // against the trimmed search, so a match may span both: name "Abc" with module "X1"
             // gives "abcx1", which the search " CX " matches.
-            return (table.Name + table.Module)
+            return (report.Name + report.Module)
                 .ToLower().Contains(SearchString.ToLower().Trim());
         }
 
@@ -172,15 +172,15 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
         {
             if (parameter is MouseButtonEventArgs mouseEvtArgs)
             {
-                ExtendedReport listBoxItem = 
+                ExtendedReport report = 
                     (mouseEvtArgs.OriginalSource as FrameworkElement).DataContext 
                         as ExtendedReport;
 
                 // Null if it clicked on the scroll bar or between items
-                if (listBoxItem is not null && listBoxItem.IsReportValid)
+                if (report is not null && report.IsReportValid)
                 {
                     // change the selected value
-                    listBoxItem.IsSelected = !listBoxItem.IsSelected;
+                    report.IsSelected = !report.IsSelected;
                 }
             }
         }
@@ -194,12 +194,12 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             var identifier = report.Identifier;
             var scheme = report.Scheme;
             
-            var button = new CustomMessageBox(new ServiceLocatorHelper().MessageProvider.GetMessageStructure("ReportSelectorViewModel_AddEI"), identifier, scheme).Show();
+            var result = new CustomMessageBox(new ServiceLocatorHelper().MessageProvider.GetMessageStructure("ReportSelectorViewModel_AddEI"), identifier, scheme).Show();
             
             // After the identifier is stored the list is rebuilt so report validity reflects it.
             // The rebuilt reports are new objects, so selections made in the dialog are not
             // carried over.
-            if (button == System.Windows.Forms.DialogResult.Yes)
+            if (result == System.Windows.Forms.DialogResult.Yes)
             {
                 new EntityIdentifierHelper("entityidentifiers.json").AddEntityIdentifier(identifier, scheme);
                 Application.Current.Dispatcher.Invoke(() =>
@@ -349,23 +349,23 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
         {
             // Tabs are collected into a list before any is closed, so the loop runs over a fixed
             // set.
-            var tableManagerList = tableManagers.Select(x => (x as SharedTableControlManager)!.Tab).ToList();
-            foreach(var tableManager in tableManagerList) {
+            var tabs = tableManagers.Select(x => (x as SharedTableControlManager)!.Tab).ToList();
+            foreach(var tab in tabs) {
                 var tabKey = "";
                 
                 // The trailing unsaved marker is stripped to get the tab key: "Sheet1*" becomes
                 // "Sheet1". The closing event is published before the tab closes.
-                if(tableManager.Title.EndsWith("*"))
+                if(tab.Title.EndsWith("*"))
                 {
-                    tabKey = tableManager.Title.Substring(0, tableManager.Title.Length - 1);
+                    tabKey = tab.Title.Substring(0, tab.Title.Length - 1);
                 } else
                 {
-                    tabKey = tableManager.Title;
+                    tabKey = tab.Title;
                 }
 
                 eventBus.PublishEvent(new Event.TabClosingEvent(tabKey));
 
-                tableManager.Close();
+                tab.Close();
             }
         }
         
