@@ -35,17 +35,17 @@ namespace VELMELIN.RTP.WPF.Components.DatabaseOpening.EventBus.Handlers
                     var messageBox = new CustomMessageBox(new ServiceLocatorHelper().MessageProvider.GetMessageStructure("EnsureAllTablesSavedEventHandler"));
 
 
-                    var box = messageBox.Show();
+                    var result = messageBox.Show();
 
-                    if (box == DialogResult.Yes)
+                    if (result == DialogResult.Yes)
                     {
                         _event.Output.ShouldSaveTables = true;
                     }
-                    else if (box == DialogResult.No)
+                    else if (result == DialogResult.No)
                     {
                         _event.Output.ShouldSaveTables = false;
                     }
-                    else if (box == DialogResult.Cancel)
+                    else if (result == DialogResult.Cancel)
                     {
                         // Closes the progress window first, since aborting skips the later steps
                         // that would close it.
