@@ -95,16 +95,15 @@ namespace VELMELIN.RTP.WPF.Helpers
                 // are found later.
                 foreach (var value in values)
                 {
-                    var nameTextBox = new ListViewItem();
-                    nameTextBox.SetBinding(ListViewItem.ContentProperty, new Binding("DisplayValue"));
-                    nameTextBox.SetBinding(ListViewItem.IsSelectedProperty, new Binding("IsSelected"));
+                    var item = new ListViewItem();
+                    item.SetBinding(ListViewItem.ContentProperty, new Binding("DisplayValue"));
+                    item.SetBinding(ListViewItem.IsSelectedProperty, new Binding("IsSelected"));
                     
-                    var item = nameTextBox;
                     // The dynamic cast picks the FilterItem constructor overload from the value's
                     // runtime type, not from object.
                     item.DataContext = new FilterItem((dynamic)value, dataType, memberElements);
                     
-                    items.Add(nameTextBox);
+                    items.Add(item);
                 }
                 factory.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler((s, e) =>
                 {
@@ -174,9 +173,9 @@ namespace VELMELIN.RTP.WPF.Helpers
                     // been added.
                     var filterValuesSelected = filterSelector.listView.Items.Cast<ListViewItem>().Where(item => item.IsSelected);
 
-                    foreach (var fvs in filterValuesSelected)
+                    foreach (var selectedItem in filterValuesSelected)
                     {
-                        allFilters.Add(new Filter(keyValuePair.Key, (fvs.DataContext as FilterItem).CrtValue));
+                        allFilters.Add(new Filter(keyValuePair.Key, (selectedItem.DataContext as FilterItem).CrtValue));
                     }
 
                     var lessText = filterSelector.lessTextBox.Text;
@@ -404,9 +403,9 @@ namespace VELMELIN.RTP.WPF.Helpers
 
             // Distinct values across every row of the underlying repository. They are only read
             // the first time a menu is built for dbID.
-            var allKeyValuePairs = GetAllValues(tableManager.CRTRepository.UnderlyingRepository, dbID);
+            var columnValues = GetAllValues(tableManager.CRTRepository.UnderlyingRepository, dbID);
 
-            var contextMenu = GetHeaderContextMenu(dbID, dataType, allKeyValuePairs, memberElements, tableManager, controlManager);
+            var contextMenu = GetHeaderContextMenu(dbID, dataType, columnValues, memberElements, tableManager, controlManager);
             
 
             // Expects a FilterSelector to be findable in the menu's visual tree at this point.
