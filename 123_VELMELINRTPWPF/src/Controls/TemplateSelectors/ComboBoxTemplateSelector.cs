@@ -86,20 +86,20 @@ namespace VELMELIN.RTP.WPF.Controls.TemplateSelectors
 
         private bool IsHeaderMemberSelected(IMemberElement member, IReadOnlyCollection<IHeaderElement> headers)
         {
-            foreach (var accumulator in headers)
+            foreach (var header in headers)
             {
-                var ctx = accumulator;
+                var element = header;
                 // Walks down a chain through the first child only, stopping at the first element
                 // that is not semi-open or has no children.
-                while (ctx is ISemiOpenHeaderElement)
+                while (element is ISemiOpenHeaderElement)
                 {
-                    var semiOpenElement = ctx as ISemiOpenHeaderElement;
+                    var semiOpenElement = element as ISemiOpenHeaderElement;
                     if (semiOpenElement.SelectedMember != null && semiOpenElement.SelectedMember.Equals(member))
                     {
                         return true;
                     }
 
-                    ctx = semiOpenElement.Children.FirstOrDefault();
+                    element = semiOpenElement.Children.FirstOrDefault();
                 }
             }
 
