@@ -25,9 +25,9 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         protected override DataTemplate GetEditBoxTemplate()
         {
             var cellTemplate = new DataTemplate();
-            var datepicker = new FrameworkElementFactory(typeof(DatePicker));
-            cellTemplate.VisualTree = datepicker;
-            datepicker.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(DatePickerLoaded));
+            var datePickerFactory = new FrameworkElementFactory(typeof(DatePicker));
+            cellTemplate.VisualTree = datePickerFactory;
+            datePickerFactory.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(DatePickerLoaded));
 
             return cellTemplate;
         }

@@ -18,28 +18,28 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
         {
             var cellTemplate = new DataTemplate();
 
-            var comboFactory = new FrameworkElementFactory(typeof(DatePicker));
-            comboFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Stretch);
-            comboFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Stretch);
-            comboFactory.SetValue(Control.PaddingProperty, new Thickness(5));
-            comboFactory.SetValue(DatePicker.IsDropDownOpenProperty, true);
+            var datePickerFactory = new FrameworkElementFactory(typeof(DatePicker));
+            datePickerFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Stretch);
+            datePickerFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Stretch);
+            datePickerFactory.SetValue(Control.PaddingProperty, new Thickness(5));
+            datePickerFactory.SetValue(DatePicker.IsDropDownOpenProperty, true);
 
-            comboFactory.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler((s, e) => this.DatePickerLoaded(s, e, table)));
-            cellTemplate.VisualTree = comboFactory;
+            datePickerFactory.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler((s, e) => this.DatePickerLoaded(s, e, table)));
+            cellTemplate.VisualTree = datePickerFactory;
 
             // Shaded cells get a disabled grey picker with no binding; the Loaded handler is still
             // attached.
             if (cell.isShaded)
             {
-                comboFactory.SetValue(Control.BackgroundProperty, System.Windows.Media.Brushes.Gray);
-                comboFactory.SetValue(UIElement.IsEnabledProperty, false);
+                datePickerFactory.SetValue(Control.BackgroundProperty, System.Windows.Media.Brushes.Gray);
+                datePickerFactory.SetValue(UIElement.IsEnabledProperty, false);
                 return cellTemplate;
             }
 
             var binding = new Binding(columnName);
             binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             binding.Converter = new StringToDateConverter();
-            comboFactory.SetBinding(DatePicker.SelectedDateProperty, binding);
+            datePickerFactory.SetBinding(DatePicker.SelectedDateProperty, binding);
 
             return cellTemplate;
         }
@@ -53,13 +53,13 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
 
             // Wait for the DataTemplate to bind the DataContext propoerties
             Thread.Sleep(100);
-            System.Timers.Timer aTimer = new System.Timers.Timer(300);
+            System.Timers.Timer timer = new System.Timers.Timer(300);
 
             // Hook up the Elapsed event for the timer. 
-            aTimer.Elapsed += (ts, te) => this.Timer_Elapsed(ts, te, dp, table);
+            timer.Elapsed += (ts, te) => this.Timer_Elapsed(ts, te, dp, table);
 
-            aTimer.AutoReset = false;
-            aTimer.Enabled = true;
+            timer.AutoReset = false;
+            timer.Enabled = true;
         }
 
         /// <summary>
