@@ -32,29 +32,29 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
 
         protected override DataTemplate GetEditBoxTemplate()
         {
-            DataTemplate _template = new DataTemplate()
+            DataTemplate template = new DataTemplate()
             {
                 DataType = typeof(EditBoxValue)
             };
-            FrameworkElementFactory myStackFactory = new FrameworkElementFactory(typeof(TextBox));
-            myStackFactory.SetValue(TextBox.MinWidthProperty, (double)50);
-            Binding widthProperty = new Binding();
+            FrameworkElementFactory textBoxFactory = new FrameworkElementFactory(typeof(TextBox));
+            textBoxFactory.SetValue(TextBox.MinWidthProperty, (double)50);
+            Binding widthBinding = new Binding();
             // The source is the width captured when the template is built, so it does not track
             // later resizing of the list view.
-            widthProperty.Source = listView.ActualWidth;
-            myStackFactory.SetValue(TextBox.MaxWidthProperty, widthProperty);
-            Binding textPorperty = new Binding();
-            textPorperty.Source = editBoxValue;
-            textPorperty.Path = new PropertyPath("Text");
+            widthBinding.Source = listView.ActualWidth;
+            textBoxFactory.SetValue(TextBox.MaxWidthProperty, widthBinding);
+            Binding textBinding = new Binding();
+            textBinding.Source = editBoxValue;
+            textBinding.Path = new PropertyPath("Text");
             // Updating on every keystroke keeps editBoxValue.Text current for the Enter check in
             // KeyOnListEdit.
-            textPorperty.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
-            myStackFactory.SetValue(TextBox.TextProperty, textPorperty);
-            myStackFactory.SetValue(TextBox.TextWrappingProperty, TextWrapping.Wrap);
-            myStackFactory.AddHandler(TextBox.LoadedEvent, new RoutedEventHandler(EditBoxLoaded));
-            _template.VisualTree = myStackFactory;
+            textBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+            textBoxFactory.SetValue(TextBox.TextProperty, textBinding);
+            textBoxFactory.SetValue(TextBox.TextWrappingProperty, TextWrapping.Wrap);
+            textBoxFactory.AddHandler(TextBox.LoadedEvent, new RoutedEventHandler(EditBoxLoaded));
+            template.VisualTree = textBoxFactory;
 
-            return _template;
+            return template;
         }
 
         private void EditBoxLoaded(object sender, RoutedEventArgs e)
