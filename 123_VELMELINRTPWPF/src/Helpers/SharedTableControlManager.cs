@@ -135,7 +135,7 @@ namespace VELMELIN.RTP.WPF.Helpers
                 {
                     if (cell is CellViewModelExtension)
                     {
-                        view.Add((cell as CellViewModelExtension));
+                        view.Add(cell);
 
                     }
                     else

@@ -61,9 +61,8 @@ public class TableGeneratorPutDataHelper
             // the previous header's subtree.
             row = 0;
 
-            if (tableColumns.ToList()[i] is ISemiOpenHeaderElement headerElement)
+            if (tableColumns.ToList()[i] is ISemiOpenHeaderElement headerElementSemiOpen)
             {
-                ISemiOpenHeaderElement headerElementSemiOpen = tableColumns.ToList()[i] as ISemiOpenHeaderElement;
                 Border border = new();
 
                 TableGeneratorBorderChecker checkBorder = new TableGeneratorBorderChecker();

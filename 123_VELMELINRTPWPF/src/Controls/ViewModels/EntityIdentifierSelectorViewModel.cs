@@ -160,7 +160,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
         {
             // Rows appear in reverse of the stored order, e.g. stored A, B, C gives [new row, C,
             // B, A].
-            var entities = _entityIdentifierHelper.GetEntityIdentifiers().Select(x => new ExistingEntityRow(x as IEntityIdentifier)).Reverse().ToList<IEntityIdentifierRow>();
+            var entities = _entityIdentifierHelper.GetEntityIdentifiers().Select(x => new ExistingEntityRow(x)).Reverse().ToList<IEntityIdentifierRow>();
             // The new-entry row is always first. It is prefilled only when an identifier is
             // passed, and refreshes after add or delete leave it blank.
             entities.Insert(0, new NewEntityRow(entityIdentifier));
@@ -255,8 +255,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
             {
                 if (other != null)
                 {
-                    IEntityIdentifier id = other as IEntityIdentifier;
-                    if (Identifier == id.Identifier && Scheme == id.Scheme)
+                    if (Identifier == other.Identifier && Scheme == other.Scheme)
                         return true;
                 }
                 return false;
