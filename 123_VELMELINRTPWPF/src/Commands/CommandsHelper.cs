@@ -20,8 +20,7 @@ namespace VELMELIN.RTP.WPF.Commands
 
         public CommandsHelper()
         {
-            var _serviceLocatorHelper = new ServiceLocatorHelper();
-            _canExecuteHelper = new CanExecuteHelper(_serviceLocatorHelper);
+            _canExecuteHelper = new CanExecuteHelper(new ServiceLocatorHelper());
             _actionToCommand = new Dictionary<string, Dictionary<Action<object>, CommandHandler>>();
         }
 

@@ -77,8 +77,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
                         TableGeneratorBorderChecker tgbc = new TableGeneratorBorderChecker();
                         // The empty label gives these placeholders no left edge and a half-width
                         // bottom.
-                        Thickness th = tgbc.CheckBorderRowHeader(i, j, "", howManyRows, RowHeaderDataGridColumns);
-                        l.BorderThickness = th;
+                        l.BorderThickness = tgbc.CheckBorderRowHeader(i, j, "", howManyRows, RowHeaderDataGridColumns);
                         System.Windows.Controls.TextBlock lt = new System.Windows.Controls.TextBlock();
 
                         lt.TextWrapping = TextWrapping.WrapWithOverflow;

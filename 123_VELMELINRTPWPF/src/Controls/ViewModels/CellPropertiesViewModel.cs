@@ -119,12 +119,10 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels
 
         private void SetCurrency(object obj)
         {
-            var currencySupportedcells = CellsWithMultiCurrency;
-
             // The exception ends the loop. Cells written before it keep the new currency.
             try
             {
-                foreach (var cell in currencySupportedcells)
+                foreach (var cell in CellsWithMultiCurrency)
                 {
                     cell.DDSRow.SetCurrency(cell.DDSFactColumn.ColumnName, _selectedCurrency?.MemberID);
                 }

@@ -31,8 +31,7 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
             {
                 LoadingWindowHelper.DisplayLoadingWindow(_event, serviceLocatorHelper.MessageProvider.GetMessageStructure("EditReportPropertiesFinishedEventHandler").Message);
 
-                var tableServiceLocatorHelper = new ServiceLocatorHelper();
-                tableServiceLocatorHelper.GetInstance<IReportsTableViewModel>().UpdateReportInstance(_event.Report);
+                serviceLocatorHelper.GetInstance<IReportsTableViewModel>().UpdateReportInstance(_event.Report);
 
                 LoadingWindowHelper.CloseLoadingWindow(_event);
             });

@@ -46,7 +46,7 @@ namespace VELMELIN.RTP.WPF.Components.ReportManagement.EventBus.Handlers
           int validationsInstanceID = resultsDataGridVM.ValidationResultsRepository.FailedResultsRepository.GetResults(0).ValidationResults.First().InstanceID;
 
           // Validation results are dropped when their report is gone or is no longer visible.
-          var report = reportViewModel.Reports.Select(x => x).SingleOrDefault(x => x.InstanceID == validationsInstanceID);
+          var report = reportViewModel.Reports.SingleOrDefault(x => x.InstanceID == validationsInstanceID);
           if (report == null || report.IsVisible != Visibility.Visible)
           {
             resultsDataGridVM.ValidationResultsRepository = EmptyValidationResultsRepository.Instance;

@@ -63,9 +63,8 @@ namespace VELMELIN.RTP.WPF.Components.Validations.EventBus.Handlers
             IReport report = serviceLocatorHelper.GetInstance<IReportRepository>().GetAllReports().Single(x => x.InstanceId == instanceID);
 
             var logger = CreateLogger("ReportValidator") as ILogger<ReportValidator>;
-            IValidationResultsRepository validationResultsRepository = ResolveIReportValidator(report, database, logger)
+            return ResolveIReportValidator(report, database, logger)
                 .GetValidationResults(rulesRepository);
-            return validationResultsRepository;
         }
 
         private IReportValidator ResolveIReportValidator(IReport report, IDbConnection database, ILogger<ReportValidator> logger)
