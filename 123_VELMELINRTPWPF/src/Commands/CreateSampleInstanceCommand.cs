@@ -72,7 +72,7 @@ namespace VELMELIN.RTP.WPF.Commands
             IEnumerable<string> currencies = new CurrenciesHelper().GetCurrencies();
             IEnumerable<IEntityIdentifier> entityIdentifiers = new EntityIdentifierHelper("entityidentifiers.json").GetEntityIdentifiers();
             string defaultCurrency = _serviceLocatorHelper.SettingsProvider.DefaultCurrency;
-            IEventBus _eventBus = _serviceLocatorHelper.EventBus;
+            IEventBus eventBus = _serviceLocatorHelper.EventBus;
 
             // Invoke is synchronous, so Execute blocks until the modal window closes.
             DispatcherHelper.UIDispatcher.Invoke(() =>
@@ -85,7 +85,7 @@ namespace VELMELIN.RTP.WPF.Commands
                 SampleInstanceGeneratorViewModel sampleInstanceGeneratorViewModel =
                     new SampleInstanceGeneratorViewModel(
                         modules, entityIdentifiers, currencies, defaultCurrency,
-                        _eventBus, sampleInstanceGeneratorWindow);
+                        eventBus, sampleInstanceGeneratorWindow);
 
                 sampleInstanceGeneratorWindow.DataContext = sampleInstanceGeneratorViewModel;
 

@@ -16,11 +16,11 @@ namespace VELMELIN.RTP.WPF.Commands
 
         public bool CanExecute(object parameter)
         {
-            var _serviceLocatorHelper = new ServiceLocatorHelper();
+            var serviceLocatorHelper = new ServiceLocatorHelper();
 
             // The database check comes first and short-circuits, so the reports view model is
             // resolved only once a database is present.
-            return _serviceLocatorHelper.IsRegistered<VELMELIN.DAL.Connector.IDatabase>() && _serviceLocatorHelper.GetInstance<IReportsTableViewModel>().Reports.Count() > 0;
+            return serviceLocatorHelper.IsRegistered<VELMELIN.DAL.Connector.IDatabase>() && serviceLocatorHelper.GetInstance<IReportsTableViewModel>().Reports.Count() > 0;
         }
 
         public void Execute(object parameter)
