@@ -90,8 +90,7 @@ namespace VELMELIN.RTP.WPF.Controls.ViewModels.TableView
 
         public override bool CanExecute(object parameter)
         {
-            // Same bound as FIRST_PAGE.
-            return base.CanExecute(parameter) && _tableViewModel.CurrentPage > 1;
+            return base.CanExecute(parameter) && _tableViewModel.CurrentPage > TableViewModel.FIRST_PAGE;
         }
 
         public override void Execute(object parameter)
