@@ -68,7 +68,7 @@ public class ApplyFilterEventHandler : EventHandlerBase, IEventHandler<ApplyFilt
                 tableViewModel.IsFilterApplied = true;
                 tableViewModel.FiltersRows = filteredRows;
                 // The page is reset to 1 because the old page number may exceed the new row count.
-                tableViewModel.CurrentPage = 1;
+                tableViewModel.CurrentPage = TableViewModel.FIRST_PAGE;
             }
         }
         else
@@ -115,7 +115,7 @@ public class ApplyFilterEventHandler : EventHandlerBase, IEventHandler<ApplyFilt
 
                     // Selection is kept by matching values, so values that are no longer present
                     // simply drop out.
-                    if (selectedItems.Any(item => (item.DataContext as FilterItem).CrtValue == value))
+                    if (selectedItems.Any(selected => (selected.DataContext as FilterItem).CrtValue == value))
                     {
                         filterItem.IsSelected = true;
                         item.IsSelected = true;
