@@ -71,14 +71,14 @@ namespace VELMELIN.RTP.WPF.EventHandler
             });
         }
 
-        private void ClearOldValidationResultPresentation(IEnumerable<ExtendedLayoutDocument> tabs, DockingManager dockingManager, IReportsTableViewModel tableList)
+        private void ClearOldValidationResultPresentation(IEnumerable<ExtendedLayoutDocument> tabs, DockingManager dockingManager, IReportsTableViewModel reportsTableViewModel)
         {
             foreach (var tab in tabs)
             {
                 tab.TableManager.ClearValidationResultPresentation();
             }
             dockingManager.ClearTabColors();
-            tableList.ClearValidationErrors();
+            reportsTableViewModel.ClearValidationErrors();
         }
                 
         private void ColorTableCells(ITableManager tableManager, IControlManager controlManager, ValidationResult result)
@@ -323,17 +323,17 @@ namespace VELMELIN.RTP.WPF.EventHandler
             var unchangedTabs = new List<string>();
             foreach (var tableCode in tableCodes)
             {
-                var exTab = (dockingManager).GetTabOrFloatingWindowByName(instanceID.ToString() + ": " + tableCode);
+                var existingTab = (dockingManager).GetTabOrFloatingWindowByName(instanceID.ToString() + ": " + tableCode);
 
                 // The tab must also belong to the same instance and its title must hold the
                 // manager key, so a tab with a similar name from another report is not reused.
-                if (exTab != null && exTab.TableManager.TableStructure.InstanceID == instanceID && exTab.Title.Contains(exTab.TableManager.Key))
+                if (existingTab != null && existingTab.TableManager.TableStructure.InstanceID == instanceID && existingTab.Title.Contains(existingTab.TableManager.Key))
                 {
-                    unchangedTabs.Add(exTab.Title);
+                    unchangedTabs.Add(existingTab.Title);
 
-                    ApplyContext(exTab.TableManager, exTab.ControlManager, result, new Action(delegate ()
+                    ApplyContext(existingTab.TableManager, existingTab.ControlManager, result, new Action(delegate ()
                     {
-                        ApplyTableFiltersAndColorCells(exTab.TableManager, exTab.ControlManager, result);
+                        ApplyTableFiltersAndColorCells(existingTab.TableManager, existingTab.ControlManager, result);
                     }));                                      
                 }
             }
@@ -446,10 +446,10 @@ namespace VELMELIN.RTP.WPF.EventHandler
         {
             for (var header = headerElement; header != null && !(header is IClosedHeaderElement); header = header.Children.FirstOrDefault())
             {
-                var hookCode = header.Code.ToUpper();
-                if (contextValues.Any(c => c.Key.Address.Any(x => x.ToString().ToUpper() == hookCode)))
+                var headerCode = header.Code.ToUpper();
+                if (contextValues.Any(c => c.Key.Address.Any(x => x.ToString().ToUpper() == headerCode)))
                 {
-                    var context = contextValues.Single(c => c.Key.Address.Any(x => x.ToString().ToUpper() == hookCode));
+                    var context = contextValues.Single(c => c.Key.Address.Any(x => x.ToString().ToUpper() == headerCode));
                     // Existing filters win. Note that this changes the shared result, so later
                     // tables of the same result see the added keys.
                     if (!result.Filters.ContainsKey(header.DatabaseID))
