@@ -43,10 +43,10 @@ public class ExpandTableStructureEventHandler : EventHandlerBase, IEventHandler<
                 controller.AddColumn(tableManager.TableStructure);
             }
 
-            var help = new TableExpansionHelper();
+            var tableExpansionHelper = new TableExpansionHelper();
             // The new element must receive its DDS data before the cells are mapped, or the
             // mapping would not include it.
-            help.SetDDSForLastElementAdded(tableManager, orientation);
+            tableExpansionHelper.SetDDSForLastElementAdded(tableManager, orientation);
 
             var mapper = new CellMapper();
             tableManager.Cells = mapper.MapCells(tableManager.TableStructure, tableManager.DDSStructure);

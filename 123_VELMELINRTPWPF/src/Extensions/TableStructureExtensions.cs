@@ -60,22 +60,22 @@ namespace VELMELIN.RTP.WPF.Extensions
             var tableStructureHeader = tableStructure.Sheets.FirstOrDefault();
             var dictionaryCurrentSheets = new Dictionary<IHeaderElement, IHeaderElement>();
 
-            foreach (var copyCurrentSheet in currentSheets)
+            foreach (var sheet in currentSheets)
             {
-                if (copyCurrentSheet is ISemiOpenHeaderElement)
+                if (sheet is ISemiOpenHeaderElement)
                 {
                     // The copy has its selection cleared so it can serve as a dictionary key that
                     // matches the structure's unselected header; matching relies on the header
                     // types' equality.
-                    var semiOpenHeaderElement = (copyCurrentSheet as ISemiOpenHeaderElement).Copy();
+                    var semiOpenHeaderElement = (sheet as ISemiOpenHeaderElement).Copy();
                     semiOpenHeaderElement.SelectedMember = default;
-                    dictionaryCurrentSheets.Add(semiOpenHeaderElement, copyCurrentSheet);
+                    dictionaryCurrentSheets.Add(semiOpenHeaderElement, sheet);
                 }
-                else if (copyCurrentSheet is IOpenHeaderElement)
+                else if (sheet is IOpenHeaderElement)
                 {
-                    var openHeaderElement = (copyCurrentSheet as IOpenHeaderElement).Copy();
+                    var openHeaderElement = (sheet as IOpenHeaderElement).Copy();
                     openHeaderElement.Value = default;
-                    dictionaryCurrentSheets.Add(openHeaderElement, copyCurrentSheet);
+                    dictionaryCurrentSheets.Add(openHeaderElement, sheet);
                 }
             }
 

@@ -46,8 +46,8 @@ namespace VELMELIN.RTP.WPF.CommandsAction.Validations
 
         private void AfterSaveCallback(IEventBus eventBus, DockingManager dockingManager, int instanceID)
         {
-            ValidateReportOrchestrationBuilder showValidationReportOrchestrationBuilder = new ValidateReportOrchestrationBuilder(instanceID, dockingManager, eventBus);
-            showValidationReportOrchestrationBuilder.Build().Execute();
+            ValidateReportOrchestrationBuilder validateReportOrchestrationBuilder = new ValidateReportOrchestrationBuilder(instanceID, dockingManager, eventBus);
+            validateReportOrchestrationBuilder.Build().Execute();
         }
 
         private int GetInstanceIDFromTabObject(string tabTitle)

@@ -47,7 +47,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
         /// <returns>Orchestration that saves all tables</returns>
         public IOrchestration Build(IOrchestration orchestrationToAppend)
         {
-            var tableManagers = GetCurrentTableManager();
+            var tableManagers = GetCurrentTableManagers();
             var controlManagers = ServiceLocator.Current.GetAllInstances<IControlManager>();
 
             // Counters reset on every Build, so a builder reused for a second orchestration starts
@@ -84,7 +84,7 @@ namespace VELMELIN.RTP.WPF.Components.Saving.EventBus.Orchestrations
             return orchestrationToAppend;
         }
 
-        private IEnumerable<ITableManager> GetCurrentTableManager()
+        private IEnumerable<ITableManager> GetCurrentTableManagers()
         {
             // An empty or missing list means all registered table managers are saved, not none.
             if (_tableManagers == null || !_tableManagers.Any())
