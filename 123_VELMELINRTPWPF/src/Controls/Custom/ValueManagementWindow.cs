@@ -145,10 +145,10 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             var dataTemplate = new DataTemplate();
             dataTemplate.DataType = typeof(string);
 
-            FrameworkElementFactory TextBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
-            TextBlockFactory.SetBinding(TextBlock.TextProperty, new Binding());
-            TextBlockFactory.SetValue(TextBox.TextWrappingProperty, TextWrapping.Wrap);
-            dataTemplate.VisualTree = TextBlockFactory;
+            FrameworkElementFactory textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
+            textBlockFactory.SetBinding(TextBlock.TextProperty, new Binding());
+            textBlockFactory.SetValue(TextBox.TextWrappingProperty, TextWrapping.Wrap);
+            dataTemplate.VisualTree = textBlockFactory;
             listView.ItemTemplate = dataTemplate;
             listView.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Disabled);
             return listView;

@@ -80,8 +80,8 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             combo.ItemContainerStyle = style;
             // Returns null and throws on the next line if the combo template has no part with this
             // name.
-            var Scrollviewer = combo.Template.FindName("DropDownScrollViewer", combo) as ScrollViewer;
-            Scrollviewer.ScrollChanged += this.ComboBoxScrollChanged;
+            var scrollViewer = combo.Template.FindName("DropDownScrollViewer", combo) as ScrollViewer;
+            scrollViewer.ScrollChanged += this.ComboBoxScrollChanged;
             combo.SelectionChanged += (s, ee) => this.ComboSelectionChanged(s, ee, table);
         }
 

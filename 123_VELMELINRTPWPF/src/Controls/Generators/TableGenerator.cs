@@ -464,24 +464,24 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
         private DataGrid GenerateDataGridForRowHeaders(IReadOnlyCollection<IHeaderElement> tableRows)
         {
-            DataGrid RowHeaderDataGrid = new DataGrid();
-            RowHeaderDataGrid.SetValue(ScrollViewer.CanContentScrollProperty, true);
-            RowHeaderDataGrid.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Auto);
-            RowHeaderDataGrid.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto);
-            RowHeaderDataGrid.HorizontalAlignment = HorizontalAlignment.Stretch;
-            RowHeaderDataGrid.VerticalAlignment = VerticalAlignment.Top;
-            Grid.SetRow(RowHeaderDataGrid, 1);
-            Grid.SetColumnSpan(RowHeaderDataGrid, rowsDepth);
-            RowHeaderDataGrid.RowHeaderWidth = 0;
-            RowHeaderDataGrid.ColumnHeaderHeight = 30;
-            RowHeaderDataGrid.HeadersVisibility = DataGridHeadersVisibility.All;
-            RowHeaderDataGrid.RowHeight = 30;
-            RowHeaderDataGrid.CanUserReorderColumns = false;
-            RowHeaderDataGrid.AutoGenerateColumns = false;
-            RowHeaderDataGrid.CanUserAddRows = false;
-            RowHeaderDataGrid.CanUserDeleteRows = false;
-            RowHeaderDataGrid.BorderThickness = new Thickness(1, 1, 0, 0);
-            RowHeaderDataGrid.BorderBrush = Brushes.Black;
+            DataGrid rowHeaderDataGrid = new DataGrid();
+            rowHeaderDataGrid.SetValue(ScrollViewer.CanContentScrollProperty, true);
+            rowHeaderDataGrid.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Auto);
+            rowHeaderDataGrid.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto);
+            rowHeaderDataGrid.HorizontalAlignment = HorizontalAlignment.Stretch;
+            rowHeaderDataGrid.VerticalAlignment = VerticalAlignment.Top;
+            Grid.SetRow(rowHeaderDataGrid, 1);
+            Grid.SetColumnSpan(rowHeaderDataGrid, rowsDepth);
+            rowHeaderDataGrid.RowHeaderWidth = 0;
+            rowHeaderDataGrid.ColumnHeaderHeight = 30;
+            rowHeaderDataGrid.HeadersVisibility = DataGridHeadersVisibility.All;
+            rowHeaderDataGrid.RowHeight = 30;
+            rowHeaderDataGrid.CanUserReorderColumns = false;
+            rowHeaderDataGrid.AutoGenerateColumns = false;
+            rowHeaderDataGrid.CanUserAddRows = false;
+            rowHeaderDataGrid.CanUserDeleteRows = false;
+            rowHeaderDataGrid.BorderThickness = new Thickness(1, 1, 0, 0);
+            rowHeaderDataGrid.BorderBrush = Brushes.Black;
 
             Style columnHeaderStyle = new Style();
             columnHeaderStyle.Setters.Add(new Setter(Control.BorderThicknessProperty, new Thickness(0, 0, 0.75, 1)));
@@ -530,7 +530,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
 
             headerColumn.MinWidth = 70;
                 headerColumn.Width = 85;
-            RowHeaderDataGrid.Columns.Add(headerColumn);
+            rowHeaderDataGrid.Columns.Add(headerColumn);
             RowHeaderDataGridColumns.Add(headerColumn);
             }
 
@@ -539,7 +539,7 @@ namespace VELMELIN.RTP.WPF.Controls.Generators
             RowHeadersCollection = columnGenerator.GetAllLeafInCollection(tableRows)
                 .Where(item => item.Orientation == HeaderOrientation.ROWS).ToList();
 
-            return RowHeaderDataGrid;
+            return rowHeaderDataGrid;
         }
 
         private int CheckHowManyRowsIs(IReadOnlyCollection<IHeaderElement> treeNodeCollection)
