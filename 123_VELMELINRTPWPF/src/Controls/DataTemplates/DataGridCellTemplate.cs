@@ -28,7 +28,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             var stackPanel = new FrameworkElementFactory(typeof(StackPanel));
             stackPanel.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Stretch);
             stackPanel.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Stretch);
-            stackPanel.AppendChild(this.CreateTextBox(columnName, cell));
+            stackPanel.AppendChild(this.CreateTextBlock(columnName, cell));
             // These types open a list or date picker when edited, so they show the dropdown
             // marker.
             if (new List<DataType>
@@ -63,7 +63,7 @@ namespace VELMELIN.RTP.WPF.Controls.DataTemplates
             return polygon;
         }
 
-        private FrameworkElementFactory CreateTextBox(string columnName, ICell cell)
+        private FrameworkElementFactory CreateTextBlock(string columnName, ICell cell)
         {
             var textBlock = new FrameworkElementFactory(typeof(TextBlock));
 
