@@ -26,7 +26,7 @@ using Xunit;
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// Opening a container (P2) from the step after the key and the licence: the test attaches the
+    /// Opening a container from the step after the key and the licence: the test attaches the
     /// unencrypted test container itself, as OpenDatabaseFromFilePathEventHandler does, then runs the
     /// program's own steps: RegisterDatabase (what RegisterDatabaseEventHandler calls), the
     /// validation rules of LoadValidationsEventHandler and the filing indicator helper

@@ -31,7 +31,7 @@ using Xunit;
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// Import (P12), export (P13), a report's filing indicators (P14) and the sample report (P16) as
+    /// Import, export, a report's filing indicators and the sample report as
     /// the program runs them once its wizard or window has the user's choices: the work of 102's
     /// ExportProgressViewModel and ImportProgressViewModel, its filing indicator selector, 123's
     /// sample report window and handler, on the registrations of RegisterDatabase over the test

@@ -7,7 +7,7 @@ using Xunit;
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// The proxy of the settings window (P17), as the licence and container utilities get it.
+    /// The proxy of the settings window, as the licence and container utilities get it.
     /// </summary>
     public sealed class SettingsTests : IDisposable
     {

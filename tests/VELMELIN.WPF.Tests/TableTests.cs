@@ -10,7 +10,7 @@ using Xunit;
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// Editing and saving a table (P9, P10) on the test container, through the classes the save
+    /// Editing and saving a table on the test container, through the classes the save
     /// chain's handlers and the header filter menus use.
     /// </summary>
     [Collection(ProgramCollection.Name)]

@@ -16,7 +16,7 @@ using ParticlesReportRepository = VELMELIN.Particles.ReportRepository.IReportRep
 namespace VELMELIN.WPF.Tests
 {
     /// <summary>
-    /// Validation in the program (P11) on report 100 and the rules of 070_validation.sql: the report
+    /// Validation in the program on report 100 and the rules of 070_validation.sql: the report
     /// validated through ValidateReportEventHandler and a table through ValidateTableEventHandler,
     /// rules disabled, results paged and filtered as the results grid reads them, a result shown in
     /// its table through PresentValidationResultEventHandler's context filters, and the results

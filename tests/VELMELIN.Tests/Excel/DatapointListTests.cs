@@ -12,7 +12,7 @@ using Xunit;
 namespace VELMELIN.Tests.Excel;
 
 /// <summary>
-/// Jobs P12/P13 for the datapoint-list workbook, through the registrations 102's Net6 DplExcelExporter
+/// Import and export of the datapoint-list workbook, through the registrations 102's Net6 DplExcelExporter
 /// (026) and DplImporter (028) add in their child scopes.
 /// </summary>
 public class DatapointListTests : IClassFixture<ExcelContainerFixture>

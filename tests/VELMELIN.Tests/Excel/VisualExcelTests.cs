@@ -12,7 +12,7 @@ using Xunit;
 namespace VELMELIN.Tests.Excel;
 
 /// <summary>
-/// Jobs P12/P13 for the Visual Excel workbook, through the registrations 102's Net6 VisualExcelExporter
+/// Import and export of the Visual Excel workbook, through the registrations 102's Net6 VisualExcelExporter
 /// (125) and VisualExcelImporter (114) add in their child scopes, on the taxonomy's template.
 /// </summary>
 public class VisualExcelTests : IClassFixture<ExcelContainerFixture>

@@ -23,7 +23,7 @@ using Dds = VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models;
 namespace VELMELIN.Tests.RtkData;
 
 /// <summary>
-/// The desktop program's report and table jobs (P6-P10, P14) on the RTK data layer, through the
+/// The desktop program's report, table and filing indicator jobs on the RTK data layer, through the
 /// registrations of 123's ServiceLocatorHelper.RegisterDatabase and the classes its handlers call:
 /// reports (092), view structures (099/101, 112), DDS structures (064), the CRT repository (118 over
 /// 109) and filing indicators (069). Report 200 of the test container holds two open-table lines.

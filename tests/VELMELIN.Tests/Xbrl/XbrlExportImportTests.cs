@@ -16,7 +16,7 @@ using VELMELIN.Tests.ParticlesDds;
 namespace VELMELIN.Tests.Xbrl;
 
 /// <summary>
-/// P13 and P12 for XBRL through the registrations 102's Net6 XbrlExporter and XbrlImporter use
+/// Export and import of XBRL through the registrations 102's Net6 XbrlExporter and XbrlImporter use
 /// (033 AddXbrlExport, 035 AddXbrlImportIntegration, each in a child scope of the container's
 /// registrations): the sample report 100 is exported, and the file imported into a new report.
 /// </summary>

@@ -19,7 +19,7 @@ using VELMELIN.Tests.ParticlesDds;
 namespace VELMELIN.Tests.XbrlCsv;
 
 /// <summary>
-/// P13 and P12 for XBRL-CSV through the registrations 102's Net6 XbrlCsvExporter and XbrlCsvImporter
+/// Export and import of XBRL-CSV through the registrations 102's Net6 XbrlCsvExporter and XbrlCsvImporter
 /// use (039 AddXbrlCsvExport + 033 AddXbrlExport; 042 AddXbrlCsvImport + 035 AddXbrlImportIntegration,
 /// each in a child scope of the container's registrations): the sample report 100 is exported as a
 /// package, and the package imported into a new report.
