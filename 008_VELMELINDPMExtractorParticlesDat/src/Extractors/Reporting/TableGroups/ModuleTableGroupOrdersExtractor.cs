@@ -20,6 +20,8 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Reporting.TableGro
 
         private const string TEMPLATE_OR_TABLE_TABLE = "mTemplateOrTable";
 
+        private const string TABLE_GROUP_TYPE = "TableGroup";
+
         private readonly Compiler _compiler;
 
         private readonly IDbConnection _dbConnection;
@@ -168,14 +170,15 @@ namespace VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Reporting.TableGro
         }
 
         /// <summary>
-        /// Inner join keeps only module rows whose business template ID matches a template-or-table
-        /// ID; the module filter is added separately in the constructor.
+        /// Inner join keeps only module rows whose business template is a table group; the module
+        /// filter is added separately in the constructor.
         /// </summary>
         private Query GetQuery()
         {
             return new Query()
                 .From(MODULE_BUSINESS_TEMPLATE_TABLE)
                 .Join(TEMPLATE_OR_TABLE_TABLE, $"{TEMPLATE_OR_TABLE_TABLE}.{TemplateOrTable.ID}", $"{MODULE_BUSINESS_TEMPLATE_TABLE}.{ModuleBusinessTemplate.BUSINESS_TEMPLATE_ID}", "=", "inner join")
+                .Where($"{TEMPLATE_OR_TABLE_TABLE}.{TemplateOrTable.TYPE}", TABLE_GROUP_TYPE)
                 .Select($"{TEMPLATE_OR_TABLE_TABLE}.{TemplateOrTable.ID}")
                 .Select($"{MODULE_BUSINESS_TEMPLATE_TABLE}.{ModuleBusinessTemplate.ORDER}");
         }
