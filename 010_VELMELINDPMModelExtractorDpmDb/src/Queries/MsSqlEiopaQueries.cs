@@ -18,22 +18,24 @@ WHERE tt.TemplateOrTableType NOT IN ('AnnotatedTable', 'BusinessTable')
 ORDER BY tt.[Order]";
 
         /// <summary>
-        /// Unlike the SQLite version this returns table rows (seven columns, no group filter), and
-        /// the template join does not match on TaxonomyID.
+        /// The groups of the SQLite query; T-SQL cannot filter on a column alias, so the group test
+        /// is in the WHERE clause.
         /// </summary>
         public override string TableGroupsLeafQuery =>
             @"SELECT tt.TaxonomyID,
-       tem.TemplateOrTableID AS ID,
-       tem.TemplateOrTableCode,
-       tem.TemplateOrTableLabel,
-       isnull(tem.ParentTemplateOrTableID, -1),
-       tem.ConceptID,
-       t.XbrlFilingIndicatorCode
-  FROM mTable t
-       JOIN
-       mTaxonomyTable tt ON t.TableID = tt.TableID
-       JOIN
-       mTemplateOrTable tem ON tem.TemplateOrTableID = tt.AnnotatedTableID
- ORDER BY tem.[Order]";
+       tt.TemplateOrTableID AS ID,
+       isnull(tt.ParentTemplateOrTableID, -1) AS Parent,
+       tt.TemplateOrTableCode,
+       tt.TemplateOrTableLabel,
+       tt.TemplateOrTableType,
+       tt.ConceptID,
+       'group' AS Type
+  FROM mTemplateOrTable tt
+ WHERE EXISTS (
+           SELECT 1
+             FROM mTemplateOrTable innerTT
+            WHERE innerTT.ParentTemplateOrTableID = tt.TemplateOrTableID
+       )
+ ORDER BY tt.[Order]";
     }
 }
