@@ -133,10 +133,11 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Export.XML
             }
 
             // 
-            // Adding instructions
+            // Adding instructions; the streaming one goes into the root first, so that the
+            // checksum covers the root as written.
             // 
-            AddCommentary(document);
             AddStreamingInstruction(document);
+            AddCommentary(document);
 
             ProgressLogging.LogProgressIfEnabled(_logger, () => new(ProgressReporting.Status.Finished, ProgressMessage));
 
