@@ -41,6 +41,12 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.RowColumnBasedMapping
             foreach (var dp in table.DataPoints)
             {
                 var matchingFactColumns = MapFactColumns(dp, factColumnsMap);
+                // A data point that matches no remaining fact column fails the table, as in the
+                // dimensional mapper.
+                if (!matchingFactColumns.Any())
+                {
+                    throw new TableMappingException($"Failed to map {table.Name} table's datapoint {dp.Key}.", table.Name);
+                }
                 factsMapping.Add(dp.Key, new DatapointMapping(matchingFactColumns, contextColumnsMap, ddsStructure));
 
                 // Consumed fact columns are removed so a later data point can never claim a column
@@ -70,7 +76,7 @@ namespace VELMELIN.Particles.ImportExport.XbrlCsv.Helpers.RowColumnBasedMapping
             var supersetColumns = factColumnsMap.Where(col => col.Value.IsSupersetOf(splitDataPoint));
             var exactColumns = supersetColumns.Where(col => col.Value.SetEquals(splitDataPoint));
             // An exact set match wins over broader superset matches; with no match at all an empty
-            // list is returned.
+            // list is returned, and Map fails the table.
             if (exactColumns.Any())
             {
                 return exactColumns.Select(x => x.Key).ToList();
