@@ -16,6 +16,8 @@ namespace VELMELIN.Particles.InstanceGenerator;
 /// </summary>
 public class ContextValueFactory : IContextValueFactory
 {
+    private const int MAX_DUPLICATE_DRAWS = 10000;
+
     private readonly IDictionary<DimensionCode, HashSet<object>> _typedDimensionCache;
     private readonly IDictionary<IDdsContextColumn, IMember> _explicitDimensionCache;
     private readonly IRandomValueFactory _randomValueFactory;
@@ -81,9 +83,14 @@ public class ContextValueFactory : IContextValueFactory
             _typedDimensionCache.Add(dimensionCode, new HashSet<object>());
 
         // Grows the set until it holds rowIndex + 1 values; a random duplicate does not raise
-        // Count, so the loop simply draws again, which keeps row keys unique.
+        // Count, so the loop draws again, which keeps row keys unique. A data type or range with
+        // too few distinct values stops after MAX_DUPLICATE_DRAWS duplicates instead of drawing
+        // for ever.
+        var duplicateDraws = 0;
         while (_typedDimensionCache[dimensionCode].Count <= rowIndex)
-            _typedDimensionCache[dimensionCode].Add(_randomValueFactory.GetValue(openContextColumn.DataType, factRangeConfiguration));
+            if (!_typedDimensionCache[dimensionCode].Add(_randomValueFactory.GetValue(openContextColumn.DataType, factRangeConfiguration))
+                && ++duplicateDraws == MAX_DUPLICATE_DRAWS)
+                throw new InvalidOperationException($"The typed dimension {dimensionCode} has fewer than {rowIndex + 1} distinct values to draw from.");
 
         // ElementAt relies on the set's enumeration order staying stable while items are only
         // added; for rowIndex 2 it returns the third value drawn.
