@@ -16,12 +16,12 @@ namespace VELMELIN.RTK.ViewStructure.Model
         public string DomainCode { get; internal set; }
 
         /// <summary>
-        /// Only this assembly can set the parts. Output example: "5|X|A|7|X|B" for dimension 5 X/A
-        /// and domain 7 X/B.
+        /// Only this assembly can set the parts. Output example: "3|X|m1|5|X|A|7|X|B" for member 3
+        /// X/m1, dimension 5 X/A and domain 7 X/B.
         /// </summary>
         public override string ToString()
         {
-            return string.Join("|", DimensionID, DimensionOwner, DimensionCode, DomainID, DomainOwner, DomainCode);
+            return string.Join("|", base.ToString(), DimensionID, DimensionOwner, DimensionCode, DomainID, DomainOwner, DomainCode);
         }
     }
 }

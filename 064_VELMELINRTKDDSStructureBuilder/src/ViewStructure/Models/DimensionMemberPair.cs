@@ -13,7 +13,7 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Models
 
         public override string ToString()
         {
-            return $"{DimensionID}|{DimensionOwner}|{DimensionCode}|{DomainID}|{DomainOwner}|{DomainCode}";
+            return $"{base.ToString()}|{DimensionID}|{DimensionOwner}|{DimensionCode}|{DomainID}|{DomainOwner}|{DomainCode}";
         }
     }
 }
