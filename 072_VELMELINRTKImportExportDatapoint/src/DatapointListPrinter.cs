@@ -5,6 +5,7 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export
     using VELMELIN.RTK.ImportExport.DatapointList.Export.ExportHelpers;
     using VELMELIN.RTK.ImportExport.DatapointList.Export.ModelHelpers;
     using VELMELIN.RTK.ReportRepository;
+    using VELMELIN.RTK.Utilities.Enums;
     using ClosedXML.Excel;
     using System.Collections.Generic;
     using System.Linq;
@@ -84,9 +85,9 @@ namespace VELMELIN.RTK.ImportExport.DatapointList.Export
                             {
                                 _commonColumnsPrinter.PopulateCommonColumns(worksheet, rowIndex, index, repository, ddsRow, factColumn);
 
-                                // The resolver also checks the data type, so non-monetary
-                                // multi-currency columns get an empty string.
-                                if (factColumn.IsMultiCurrency)
+                                // Monetary columns get the row's currency, or the report's
+                                // for a single-currency column.
+                                if (factColumn.DataType == DataType.MONETARY)
                                     worksheet.Cell(index, ExcelConst.Columns.Numbers.Currency).SetValue(_currencyResolver.GetCurrency(factColumn, ddsRow, report));
 
                                 index++;
