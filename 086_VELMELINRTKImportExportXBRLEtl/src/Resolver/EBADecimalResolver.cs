@@ -36,16 +36,15 @@ namespace VELMELIN.RTK.ImportExport.XBRL.Etl.Resolver
             }
             else
             {
-                // Runs for every type other than Decimal and Integer, so the value is converted
-                // before the Monetary check; a value that cannot be converted to decimal throws
-                // even when the column is not monetary.
-                decimal valueDecimal = Convert.ToDecimal((dynamic)value);
-
-                decimal absoluteValueDecimal = Math.Abs(valueDecimal);
                 // Negative XBRL decimals round to the left of the point: 999.99 gives -1 (tens),
                 // 250000 gives -2 (hundreds), 2000000 gives -3 (thousands).
                 if (factColumn.DataType.Equals(DataType.MONETARY))
                 {
+                    // Only a monetary value is converted, so a date or text value is never read
+                    // as a decimal.
+                    decimal valueDecimal = Convert.ToDecimal((dynamic)value);
+
+                    decimal absoluteValueDecimal = Math.Abs(valueDecimal);
                     // The absolute value is used so that negative amounts fall in the same band as
                     // positive ones.
                     if (absoluteValueDecimal >= 0 && absoluteValueDecimal < 1000)
