@@ -116,12 +116,12 @@ namespace VELMELIN.RTK.DDS.Structure.Builder.ViewStructure.Mapper
                 // Dummy ordinates get the code "dummy" and -1 IDs, yet owners and dimension codes
                 // still come from the borrowed child member.
                 var code = isDummy ? "dummy": value.MemberCode.ConceptCode;
-                var dimensionID = isDummy ? -1: value.DimensionID;
+                var memberID = isDummy ? -1: value.MemberID;
                 var domainID = isDummy ? -1 : value.DomainID; 
                 
-                // dimensionID is passed in the dbID slot, and value.DimensionID in the
-                // dimension-ID slot.
-                result.Add(memberMapper.Map(new Dictionary<string, string>(ordinate.Label),new Dictionary<string, string>(ordinate.Description),code,value.MemberCode.ConceptOwner,ordinate.IsAbstract,value.DimensionCode.ConceptOwner,value.DimensionCode.ConceptCode,value.DimensionID,value.MemberCode.DomainOwner,value.MemberCode.DomainCode,domainID, MapFromClosedSheetAxisOrdinates(ordinateRepo.GetChildOrdinates(ordinate.Code, ordinate.RowColumnCode),ordinateRepo,level + 1),level, value.MemberCode.Release,dimensionID));
+                // memberID is passed in the dbID slot, and value.DimensionID in the dimension-ID
+                // slot.
+                result.Add(memberMapper.Map(new Dictionary<string, string>(ordinate.Label),new Dictionary<string, string>(ordinate.Description),code,value.MemberCode.ConceptOwner,ordinate.IsAbstract,value.DimensionCode.ConceptOwner,value.DimensionCode.ConceptCode,value.DimensionID,value.MemberCode.DomainOwner,value.MemberCode.DomainCode,domainID, MapFromClosedSheetAxisOrdinates(ordinateRepo.GetChildOrdinates(ordinate.Code, ordinate.RowColumnCode),ordinateRepo,level + 1),level, value.MemberCode.Release,memberID));
             }
 
             return result;

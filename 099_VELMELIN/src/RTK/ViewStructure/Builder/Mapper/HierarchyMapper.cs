@@ -227,9 +227,8 @@ namespace VELMELIN.RTK.ViewStructure.Builder.Mapper
                 // are set to -1. Owner, dimension and domain codes still come from the child's
                 // member.
                 var memberCode = isDummy ? "dummy" : myMember.MemberCode.ConceptCode;
-                // memberID is filled from DimensionID, not from a member ID. It ends up in the
-                // element's last argument, dbID.
-                var memberID = isDummy ? -1 : myMember.DimensionID;
+                // memberID ends up in the element's last argument, dbID.
+                var memberID = isDummy ? -1 : myMember.MemberID;
                 var domainID = isDummy ? -1 : myMember.DomainID;
                 var memberOwner = myMember.MemberCode.ConceptOwner;
                 var dimensionOwner = myMember.DimensionCode.ConceptOwner;
