@@ -25,7 +25,8 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         /// <returns></returns>
         internal HeaderElementComboBox Get(IOpenHeaderElement openHeader, ITableManager tableManager, List<string> initialValues = null)
         {
-            // A null list is treated as empty, leaving only the manage entry for non-boolean axes.
+            // A null list is treated as empty, leaving only the manage entry for axes other than
+            // boolean and true.
             if (initialValues == null)
             {
                 initialValues = new List<string>();
@@ -46,9 +47,9 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 comboBox.Items.Add("TRUE");
                 comboBox.Items.Add("FALSE");
             }
-            else if (openHeader.DimensionDataType == DataType.INTEGER) {
-                // Integer axes offer only "TRUE" and get no manage entry, so the handler skips
-                // them too.
+            else if (openHeader.DimensionDataType == DataType.TRUE) {
+                // True axes offer only "TRUE" and get no manage entry, so the handler skips them
+                // too.
                 comboBox.Items.Add("TRUE");
             }
             else{
@@ -69,9 +70,9 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         {
             HeaderElementComboBox comboBox = (HeaderElementComboBox)sender;
             IOpenHeaderElement openHeader = comboBox.HeaderElement as IOpenHeaderElement;
-            // Index 0 is only the manage-values entry for axes other than yes/no and integer, so
+            // Index 0 is only the manage-values entry for axes other than yes/no and true, so
             // picking it opens a dialog instead of choosing a value.
-            if (openHeader.DimensionDataType != DataType.BOOLEAN && openHeader.DimensionDataType != DataType.INTEGER && e.AddedItems.Count > 0 && e.AddedItems[0] == comboBox.Items.GetItemAt(0))
+            if (openHeader.DimensionDataType != DataType.BOOLEAN && openHeader.DimensionDataType != DataType.TRUE && e.AddedItems.Count > 0 && e.AddedItems[0] == comboBox.Items.GetItemAt(0))
             {
                 // The manage entry must never stay selected: the previous selection is restored,
                 // or the box is cleared if there was none. This reassignment raises
