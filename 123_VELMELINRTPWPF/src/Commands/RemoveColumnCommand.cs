@@ -17,8 +17,8 @@ using System.Windows.Input;
 namespace VELMELIN.RTP.WPF.Commands
 {
     /// <summary>
-    /// Toggles removal marks on the columns of the selected cells. A cell already marked is
-    /// restored, and one not marked is marked.
+    /// Toggles removal marks on the columns of the selected cells. A cell already marked in its
+    /// column is restored, and one not marked there is marked.
     /// </summary>
     public class RemoveColumnCommand : Command, ICommand
     {
@@ -70,9 +70,9 @@ namespace VELMELIN.RTP.WPF.Commands
                 IEnumerable<VELMELIN.RTK.ViewStructure.ICell> cells = tableManager.Cells.Where(cell => cell.address.Any(el => el.Equals(rootHeader)) && context.All(sheet => cell.address.Contains(sheet)));
                 foreach (CellViewModelExtension cell in cells)
                 {
-                    // The toggle is decided per cell, so a column that is partly marked ends up
-                    // with each cell flipped.
-                    if (!cell.ToBeRemoved)
+                    // The toggle is decided per cell by its column mark alone, so a cell marked
+                    // through its row keeps that mark.
+                    if (!cell.removeInColumn)
                     {
                         //mark the column of this cell to be removed
                         cell.RemoveInColumn();

@@ -16,8 +16,8 @@ using System.Windows.Input;
 namespace VELMELIN.RTP.WPF.Commands
 {
     /// <summary>
-    /// Toggles removal marks on the rows of the selected cells. Marked cells are restored, and
-    /// unmarked cells are marked.
+    /// Toggles removal marks on the rows of the selected cells. Cells marked in their row are
+    /// restored, and the others are marked.
     /// </summary>
     public class RemoveRowCommand : Command, ICommand
     {
@@ -58,7 +58,9 @@ namespace VELMELIN.RTP.WPF.Commands
                         // The cell is looked up by the column header text. A result that is not a
                         // CellViewModelExtension gives null, and the next line then throws.
                         CellViewModelExtension cell = dynamicObject.GetCell(column.Header.ToString()) as CellViewModelExtension;
-                        if (!cell.ToBeRemoved)
+                        // Decided by the row mark alone, so a cell marked through its column keeps
+                        // that mark.
+                        if (!cell.removeInRow)
                         {
                             //mark the row of this cell to be removed
                             cell.RemoveInRow();
