@@ -241,8 +241,9 @@ namespace VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels
                 WebProxy webProxy = null;
                 if (IsProxyEnable)
                 {
-                    // A non-numeric port gives FormatException. A port outside -1..65535 gives
-                    // ArgumentOutOfRangeException. Both are caught below.
+                    // A non-numeric port gives FormatException, one too large for an int
+                    // OverflowException, and one outside -1..65535 ArgumentOutOfRangeException.
+                    // All are caught below.
                     var proxyUri = new UriBuilder("http", _proxyAddress, int.Parse(_proxyPort)).Uri;
                     if (_isAuthenticationRequired)
                     {
@@ -263,7 +264,7 @@ namespace VELMELIN.RTP.WPF.Components.Settings.Controls.ViewModels
                 _licenseHelper.RegisterLicenseUtility(_settings.LicenseFilePath, VELMELIN.Particles.Licensing.LicenseFile.Models.ApplicationType.Particles, webProxy);
                 _serviceLocatorHelper.RegisterContainerUtility(webProxy);
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentOutOfRangeException)
             {
                 new CustomMessageBox(new ServiceLocatorHelper().MessageProvider.GetMessageStructure("ProxySettinngs_InvalidAddress")).Show();
             }
