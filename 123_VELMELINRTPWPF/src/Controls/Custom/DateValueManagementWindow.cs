@@ -106,6 +106,7 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 this.inEdit = true;
                 this.listView.SelectedItem = listItemToEdit;
                 this.listView.Items.Remove(editedItem);
+                this.comboValueInEdit = this.srcComboBox.Items.Contains(editedItem) ? editedItem : null;
                 this.srcComboBox.Items.Remove(editedItem);
                 // Kept so the picker opens on the date being replaced.
                 this.selectedDate = (DateTime?)this.dataValidator.ConvertBack(editedItem, DataType.DATE);

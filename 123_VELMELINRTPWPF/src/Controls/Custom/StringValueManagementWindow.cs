@@ -148,7 +148,8 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
                 listView.SelectedItem = newItem;
                 listView.Items.Remove(itemString);
                 // Removed from the combo now; EnterOnListEdit inserts it again when the edit is
-                // confirmed.
+                // confirmed, and OnClosed when the window closes before that.
+                comboValueInEdit = srcComboBox.Items.Contains(itemString) ? itemString : null;
                 srcComboBox.Items.Remove(itemString);
                 // Shows the value in editable form when ConvertBack succeeds, otherwise the raw
                 // text.

@@ -25,6 +25,8 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
         protected ListView listView;
         protected ILog logger;
         protected ListViewItem elementInEdit;
+        // The source combo's value taken out for the edit in progress, or null for a new value.
+        protected string comboValueInEdit;
         protected DataTypeValidator dataValidator;
         protected abstract DataTemplate GetEditBoxTemplate();
 
@@ -52,6 +54,23 @@ namespace VELMELIN.RTP.WPF.Controls.Custom
             // constructor path uses them.
             logger = LogManager.GetLogger(typeof(ValueManagementWindow));
             dataValidator = new DataTypeValidator();
+        }
+
+        /// <summary>
+        /// Closing the window during an edit cancels it, so the value taken out of the source
+        /// combo for the edit goes back there.
+        /// </summary>
+        protected override void OnClosed(System.EventArgs e)
+        {
+            if (inEdit && comboValueInEdit != null && !srcComboBox.Items.Contains(comboValueInEdit))
+            {
+                srcComboBox.Items.Insert(1, comboValueInEdit);
+                if (resetComboValue)
+                {
+                    srcComboBox.SelectedItem = comboValueInEdit;
+                }
+            }
+            base.OnClosed(e);
         }
 
         protected void AddButtonClicked(object sender, RoutedEventArgs e)
