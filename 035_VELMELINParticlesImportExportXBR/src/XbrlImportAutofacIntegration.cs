@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Security.Cryptography;
 using Autofac;
 using VELMELIN.Particles.ImportExport.XBRL.Import;
@@ -108,11 +109,10 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Autofac
                 }
                     
             }
-            catch (Exception)
+            catch (DbException)
             {
-                // Any failure, not only a missing table, selects the older layout: a closed
-                // connection, lost permissions or a dialect without LIMIT would all register the
-                // V1 pipeline.
+                // Only the database's own error, such as a missing table, selects the older
+                // layout; a closed connection throws on to the caller.
                 return true;
             }
         }
