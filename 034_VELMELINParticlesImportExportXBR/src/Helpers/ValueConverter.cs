@@ -36,6 +36,7 @@ namespace VELMELIN.Particles.ImportExport.XBRL.Import.Helpers
             switch (dataType)
             {
                 case DataType.Boolean:
+                case DataType.Check:
                     // "0" and "1" are handled first because System.Convert.ToBoolean rejects them.
                     if(value == "0")
                         return false;
