@@ -11,10 +11,9 @@ namespace VELMELIN.RTK.Validation.SQLite.BoundFunctions.LEI
     public class IsLeiSQLiteFunction : SQLiteFunction
     {
         /// <summary>
-        /// The pattern has no anchors, so any 20-character run matching it inside a longer string
-        /// also counts as a match.
+        /// Anchored, so only the whole string counts, not a 20-character run inside a longer one.
         /// </summary>
-        private const string PATTERN = "[A-Z0-9]{18,18}[0-9]{2,2}"; // should have a length of 20 and say that the first 18 aplhanumeric and second 2 are numeric.
+        private const string PATTERN = "^[A-Z0-9]{18,18}[0-9]{2,2}$"; // should have a length of 20 and say that the first 18 aplhanumeric and second 2 are numeric.
         private readonly Regex _regex;
 
         public IsLeiSQLiteFunction()
