@@ -6,6 +6,7 @@ using VELMELIN.DPM.DTO.Model.Dictionary.Domains;
 using VELMELIN.DPM.DTO.Model.Reporting.Tables;
 using VELMELIN.DPM.DTO.Repository;
 using VELMELIN.DPM.DTO.Repository.Repositories;
+using VELMELIN.DPM.Extractor.ParticlesDatabase.Extractors.Reporting.TableGroups;
 using VELMELIN.DPM.Extractor.ParticlesDatabase.Helpers;
 using VELMELIN.DPM.Model.Enums;
 using Autofac;
@@ -37,6 +38,15 @@ public class DpmModelTests : IClassFixture<DdsContainerFixture>
         Assert.Equal("TF", module.ModuleCode.TaxonomyCode.FrameworkCode.BusinessCode);
         Assert.Equal(["T 01.01", "T 02.01"], Resolve<ITableRepository>().GetByParent(module.ModuleCode).Select(x => x.TableCode.BusinessCode).Order());
         Assert.Equal("Balance", Resolve<ILabelRepository>().GetLabel(Table("T 01.01").TableCode));
+    }
+
+    [Fact]
+    public void ModuleTableGroupOrdersHoldOnlyTheModulesGroups()
+    {
+        // The module lists the table T 01.01 beside its group T.
+        using var fixture = new DdsContainerFixture("INSERT INTO mModuleBusinessTemplate VALUES (1, 2, 2);");
+        var orders = fixture.Container.Resolve<IModuleTableGroupOrdersExtractor>().GetMappedObject(1);
+        Assert.Equal([("T", 1)], orders.Select(x => (x.Key.Code, x.Value)));
     }
 
     [Fact]

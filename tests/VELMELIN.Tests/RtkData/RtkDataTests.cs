@@ -123,6 +123,11 @@ public class RtkDataTests : IClassFixture<RtkDataFixture>
         var amount = Cell(table.Cells, "r0010", "c0010");
         Assert.Equal((DataType.MONETARY, 1500.25m), (amount.dataType, Convert.ToDecimal(amount.value)));
         Assert.Equal(DataType.PERCENTAGE, Cell(table.Cells, "r0010", "c0020").dataType);
+
+        // Headers alike but for the member of their dimension are different headers.
+        VELMELIN.RTK.ViewStructure.Model.ClosedHeaderElement Header(string member) => new(new Dictionary<string, string>(), new Dictionary<string, string>(), "r0010", true, null,
+            new VELMELIN.RTK.ViewStructure.Model.Address(), HeaderOrientation.ROWS, false, [new VELMELIN.RTK.ViewStructure.Model.DimensionMemberPair { MemberCode = member }], null, new Dictionary<string, string>(), "X", 1);
+        Assert.NotEqual(Header("x1"), Header("x2"));
     }
 
     [Fact]

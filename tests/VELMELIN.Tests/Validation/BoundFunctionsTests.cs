@@ -74,6 +74,8 @@ namespace VELMELIN.Tests.Validation
                 ("@ISIN", "ISIN/US0378331005"), ("@BADISIN", "US0378331006"));
 
             Assert.Equal(new long[] { 1, 0, 1, 0, 1, 0, 1, 0, 1 }, row.Take(9).Select(Convert.ToInt64));
+            // The LEI structure is the whole value, not a run of 20 characters inside a longer one.
+            Assert.Equal(0L, Convert.ToInt64(Row(connection, "SELECT hasLEIstructure(@V)", ("@V", "X5493001KJTIIGC8Y1R12"))[0]));
             Assert.Equal(4.0, Convert.ToDouble(row[9]), 9);
             // NULL reaches the functions as in the web service.
             Assert.All(row.Skip(10), v => Assert.Equal(DBNull.Value, v));

@@ -1,3 +1,5 @@
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Linq;
 using Autofac;
 using VELMELIN.DPM.DTO.Repository;
@@ -45,6 +47,8 @@ public class XbrlExportImportTests : IClassFixture<DdsContainerFixture>
     public void SampleReportIsExportedWithItsFactsContextsUnitsAndFilingIndicators()
     {
         var xbrl = XDocument.Load(new MemoryStream(ExportSampleReport(_fixture))).Root;
+        // The checksum after the root covers the root as written, its streaming instruction included.
+        Assert.Equal("Checksum: " + Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(xbrl.ToString()))), ((XComment)xbrl.NextNode).Value);
 
         Assert.Equal("http://www.example.com/xbrl/tst/fws/tf/1.0.0/mod/mod.xsd",
             xbrl.Element(XName.Get("schemaRef", "http://www.xbrl.org/2003/linkbase")).Attribute(XName.Get("href", "http://www.w3.org/1999/xlink")).Value);
@@ -89,9 +93,13 @@ public class XbrlExportImportTests : IClassFixture<DdsContainerFixture>
     {
         var file = ExportSampleReport(_fixture);
         using var fixture = new DdsContainerFixture(oldMapping ? "DROP TABLE Datapoint_Address_Dimension_Member" : null);
+        // A connection that is not open chooses no layout: the error reaches the caller.
+        Assert.Throws<InvalidOperationException>(() => new ContainerBuilder().AddXbrlImportIntegration(new Microsoft.Data.Sqlite.SqliteConnection("Data Source=:memory:")));
         using var scope = fixture.Container.BeginLifetimeScope(builder => builder.AddXbrlImportIntegration(fixture.Connection));
         // The mapping layout is chosen from the container: V1 without Datapoint_Address_Dimension_Member.
         Assert.IsType(oldMapping ? typeof(Particles.ImportExport.XBRL.Import.Etls.V1.Etl) : typeof(Particles.ImportExport.XBRL.Import.Etls.V2.Etl), scope.Resolve<Particles.ImportExport.XBRL.Import.Etls.IEtl>());
+        // A fact of the Check type is read as a boolean.
+        Assert.Equal(true, scope.Resolve<Particles.ImportExport.XBRL.Import.Helpers.IValueConverter>().Convert("1", VELMELIN.Commons.DataType.Check));
 
         var reports = scope.Resolve<IReportRepository>();
         var sample = reports.GetReportById(100);
